@@ -1,0 +1,198 @@
+namespace DucoUI
+{
+    using Duco;
+    using System;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Net;
+    using System.Runtime.InteropServices;
+    using System.Windows.Forms;
+
+    public partial class CheckLatestVersion : Component
+    {
+        private System.ComponentModel.Container components;
+        private WebClient client;
+        private Form owner;
+        private DatabaseManager database;
+        private string downloadedFilePath;
+        private string versionTemporaryfile;
+        private bool showingUpgradeDialog;
+        private bool downloadingVersion;
+        private bool downloadingInstaller;
+        private bool userForced;
+
+        public CheckLatestVersion(System.ComponentModel.IContainer container, Form newOwner, DatabaseManager theDatabase)
+        {
+            this.owner = newOwner;
+            this.database = theDatabase;
+            this.showingUpgradeDialog = true;
+            bool flag = false;
+            try
+            {
+                this.downloadingInstaller = false;
+                this.downloadingVersion = true;
+                container.Add(this);
+                this.InitializeComponent();
+                string hostNameAndPath = "www.duco-updates.example";
+                string path = "latestversion.txt";
+                Uri address = new Uri("http://" + hostNameAndPath + "/" + path);
+                string tempFileName = Path.GetTempFileName();
+                this.versionTemporaryfile = tempFileName;
+                this.client.DownloadFileAsync(address, tempFileName);
+                GC.KeepAlive(this);
+                flag = true;
+            }
+            finally
+            {
+                if (!flag)
+                {
+                    base.Dispose(true);
+                }
+            }
+        }
+
+        public CheckLatestVersion(Form newOwner, DatabaseManager theDatabase, bool userForced)
+        {
+            this.owner = newOwner;
+            this.database = theDatabase;
+            this.showingUpgradeDialog = false;
+            this.userForced = userForced;
+            bool flag = false;
+            try
+            {
+                this.InitializeComponent();
+                this.downloadingInstaller = false;
+                this.downloadingVersion = true;
+                string hostNameAndPath = "www.duco-updates.example";
+                string path = "latestversion.txt";
+                Uri address = new Uri("http://" + hostNameAndPath + "/" + path);
+                string tempFileName = Path.GetTempFileName();
+                this.versionTemporaryfile = tempFileName;
+                this.client.DownloadFileAsync(address, tempFileName);
+                GC.KeepAlive(this);
+                flag = true;
+            }
+            finally
+            {
+                if (!flag)
+                {
+                    base.Dispose(true);
+                }
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool ShowingUpgradeDialog()
+        {
+            return this.showingUpgradeDialog;
+        }
+
+        protected unsafe void downloadedInstaller(AsyncCompletedEventArgs e)
+        {
+            try
+            {
+                if ((!e.Cancelled && (e.Error == null)) && (!string.IsNullOrEmpty(this.downloadedFilePath) && File.Exists(this.downloadedFilePath)))
+                {
+                    if (this.owner.Visible && this.owner.CanFocus)
+                    {
+                        if (MessageBox.Show(this.owner, "Would you like to install the downloaded version of Duco now?", "Install the new version of Duco now?", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) != DialogResult.Yes)
+                        {
+                            File.Delete(this.downloadedFilePath);
+                        }
+                        else
+                        {
+                            Process.Start(this.downloadedFilePath);
+                        }
+                    }
+                }
+                else
+                {
+                    if (e.Error != null)
+                    {
+                        string message = e.Error.Message;
+                        string str3 = ".\nPlease visit the website:";
+                        string hostNameAndPath = "www.duco-updates.example";
+                        string str5 = ", to download file manually";
+                        string text4 = "Error downloading update!";
+                        string text2 = "Could not download the update.\n" + message + str3 + " http://" + hostNameAndPath + str5;
+                        MessageBox.Show(this.owner, text2, text4, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    }
+                    File.Delete(this.downloadedFilePath);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            GC.KeepAlive(this);
+        }
+
+        protected unsafe void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            try
+            {
+                if (this.downloadingVersion)
+                {
+                    this.downloadingVersion = false;
+                    this.downloadedVersion(e);
+                }
+                else if (this.downloadingInstaller)
+                {
+                    this.downloadingInstaller = false;
+                    this.downloadedInstaller(e);
+                }
+            }
+            catch (Exception exception)
+            {
+                this.showingUpgradeDialog = false;
+                MessageBox.Show(this.owner, "Would you like to install the downloaded version of Duco now?", exception.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+            GC.KeepAlive(this);
+        }
+
+        protected override unsafe void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    if (this.client != null)
+                    {
+                        this.client.CancelAsync();
+                    }
+                    IContainer components = this.components;
+                    if (components != null)
+                    {
+                        components.Dispose();
+                    }
+                    GC.KeepAlive(this);
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                base.Dispose(false);
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            ComponentResourceManager res = new ComponentResourceManager(typeof(CheckLatestVersion));
+            this.client = new WebClient();
+            this.client.AllowReadStreamBuffering = false;
+            this.client.AllowWriteStreamBuffering = false;
+            this.client.BaseAddress = "";
+            this.client.CachePolicy = null;
+            this.client.Credentials = null;
+            this.client.Encoding = (System.Text.Encoding) res.GetObject("client.Encoding");
+            this.client.Headers = (WebHeaderCollection) res.GetObject("client.Headers");
+            this.client.QueryString = (System.Collections.Specialized.NameValueCollection) res.GetObject("client.QueryString");
+            this.client.UseDefaultCredentials = false;
+            this.client.DownloadFileCompleted += new AsyncCompletedEventHandler(this.client_DownloadFileCompleted);
+            GC.KeepAlive(this);
+        }
+    }
+}

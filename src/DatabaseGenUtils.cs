@@ -1,0 +1,193 @@
+using System;
+using Duco;
+using System.Windows.Forms;
+using System.Collections.Generic;
+
+namespace DucoUI
+{
+  /// <summary>
+  /// Keeps combo box items in step with parallel lists of record ids, where list position N is
+  /// always the id of combo item N.
+  /// </summary>
+  public class DatabaseGenUtils
+  {
+    //------------------------------------------------------------------------------
+    unsafe
+    public static Boolean RemoveTowerOption(ComboBox control,
+                                            ObjectId* towerId,
+                                            List<Int16> allTowerNames)
+    {
+      // Reads the first eight bytes of the ObjectId as a long and keeps its low 16 bits, so an id
+      // of 42 becomes the list key 42.
+      Int16 id = (Int16)(uint)(*(long*)towerId);
+      if (allTowerNames.Contains(id))
+      {
+        // The index must be taken before Remove, because the list and the combo box are both
+        // shifted down by one after removal.
+        int index = allTowerNames.IndexOf(id);
+        // Remove drops the first match, which is the same entry IndexOf found, so the list and the
+        // items stay aligned.
+        allTowerNames.Remove(id);
+        // Removes the combo item at the same position as the list entry, keeping the one-to-one
+        // pairing.
+        control.Items.RemoveAt(index);
+        return true;
+      }
+      else
+        return false;
+    }
+
+    //------------------------------------------------------------------------------
+
+    public unsafe static Boolean RemoveMethodOption(ObjectId* methodId,
+                                                    List<Int16> allMethodNames,
+                                                    uint noOfBells,
+                                                    ComboBox methodEditor)
+    {
+      // noOfBells is not used here; the key is derived the same way as for towers.
+      Int16 id = (Int16)(uint)(*(long*)methodId);
+      if (allMethodNames.Contains(id))
+      {
+        // The index is read before removal so the list and the editor lose the same position.
+        int index = allMethodNames.IndexOf(id);
+        allMethodNames.Remove(id);
+        methodEditor.Items.RemoveAt(index);
+        return true;
+      }
+      else
+        return false;
+    }
+
+    //------------------------------------------------------------------------------
+    public unsafe static Boolean RemoveMethodSeriesOption(ObjectId* methodSeriesId,
+                                                   List<Int16> allMethodSeriesNames,
+                                                   uint noOfBells,
+                                                   ComboBox methodSeriesEditor)
+    {
+      // The key is derived the same way as for towers and methods, from the low 16 bits of the id.
+      Int16 id = (Int16)(uint)(*(long*)methodSeriesId);
+
+      if (allMethodSeriesNames.Contains(id))
+      {
+        // The index is taken first; both collections then shrink together at that position.
+        int index = allMethodSeriesNames.IndexOf(id);
+        allMethodSeriesNames.Remove(id);
+        methodSeriesEditor.Items.RemoveAt(index);
+        return true;
+      }
+      else
+        return false;
+    }
+
+    //------------------------------------------------------------------------------
+    public unsafe static Boolean RemoveCompositionOption(ObjectId* compositionId,
+                                                  List<Int16> allCompositionNames,
+                                                  uint noOfBells,
+                                                  ComboBox compositionEditor)
+    {
+      // The key is derived the same way as for the other lists.
+      Int16 id = (Int16)(uint)(*(long*)compositionId);
+
+      if (allCompositionNames.Contains(id))
+      {
+        // The index is read before removal so the list and the combo items stay paired.
+        int index = allCompositionNames.IndexOf(id);
+        allCompositionNames.Remove(id);
+        compositionEditor.Items.RemoveAt(index);
+        return true;
+      }
+      else
+        return false;
+    }
+
+
+
+    //------------------------------------------------------------------------------
+    public static unsafe void AddAssociationOption(ObjectId* associationId,
+                                                    List<Int16> allAssociationIds,
+                                                    DatabaseManager database,
+                                                    ComboBox control)
+    { 
+      Int16 id = (Int16)(uint)(*(long*)associationId);
+      // A duplicate id is ignored, so each association appears only once in the list.
+      if (!allAssociationIds.Contains(id))
+      {
+        // The name is added to the combo box before the id is added to the list, and both go at
+        // the end, so their positions match.
+        control.Items.Add(database.FindAssociationName (associationId));
+        allAssociationIds.Add(id);
+      }
+    }
+
+    //------------------------------------------------------------------------------
+    public static unsafe void UpdateAssociationOption(ObjectId* associationId,
+                                                       List<Int16> allAssociationIds,
+                                                       DatabaseManager database,
+                                                       ComboBox control)
+    {
+      Int16 id = (Int16)(uint)(*(long*)associationId);
+      // The result is -1 when the association is not listed, and nothing is changed in that case.
+      Int32 index = allAssociationIds.IndexOf(id);
+      if (index != -1)
+      {
+        String name = database.FindAssociationName(associationId);
+
+        // The item is replaced in place, so its position and the id pairing are kept.
+        control.Items[index] = name;
+      }
+    }
+
+    //------------------------------------------------------------------------------
+
+    public static unsafe void RemoveAssociationOption(ObjectId* associationId,
+                                                       List<Int16> allAssociationIds,
+                               ComboBox control)
+    {
+      Int16 id = (Int16)(uint)(*(long*)associationId);
+      if (allAssociationIds.Contains(id))
+      {
+        // The index is taken before removal so both collections lose the same slot.
+        int index = allAssociationIds.IndexOf(id);
+        allAssociationIds.Remove(id);
+        control.Items.RemoveAt(index);
+      }
+    }
+
+    //------------------------------------------------------------------------------
+    //Find the Combo Box Index that relates to the Id
+    public static unsafe int FindIndex(List<Int16> allIds,
+                                       ObjectId* id)
+    {
+      ulong ul = (ulong)(*(long*)id);
+      // Returns -1 when the id is absent.
+      return (allIds.IndexOf((Int16)ul));
+    }
+    //------------------------------------------------------------------------------
+    //Find the indexes that relate to the Id
+    public static unsafe List<int> FindIndexes(List<Int16> allIds,
+                                                ObjectId* id)
+    {
+      Int32 index = 0;
+      List<int> indexes = new List<int>();
+      do
+      {
+        ulong ul = (ulong)(*(long*)id);
+        // The search restarts just after the previous match, so the list {3,5,3} searched for 3
+        // gives the indexes [0,2].
+        index = allIds.IndexOf((Int16)ul, index);
+
+        // -1 means there are no further matches; an empty result means the id is not present at
+        // all.
+        if (index == -1)
+          break;
+
+        indexes.Add(index);
+
+        ++index;
+
+      } while (index != -1);
+
+      return indexes;
+    }
+  }
+}

@@ -1,0 +1,1114 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace DucoUI
+{
+    public partial class DatabaseManager : ImportExportProgressCallbackUI, IDisposable
+    {
+        private const ulong MAX_ENTRIES = 20;
+
+        /// <summary>
+        /// Progress callback at the start of a load or save. It is marshalled as a single byte and
+        /// reports at 0 percent, passing the version and object count so the UI can size its
+        /// progress display before any objects arrive.
+        /// </summary>
+        public virtual void InitialisingImportExport([MarshalAs(UnmanagedType.U1)] bool internalising, uint versionNumber, ulong totalNumberOfObjects)
+        {
+            DatabaseCallbackArgs result = new DatabaseCallbackArgs(internalising);
+            result.databaseVersion = versionNumber;
+            result.totalObjects = totalNumberOfObjects;
+            // ReportProgress raises ProgressChanged on the thread that started the worker, which
+            // keeps UI updates off the background thread this callback runs on.
+            backgroundWorker.ReportProgress(0, result);
+            // Keeps this object reachable until the native-facing call has finished, so it cannot
+            // be finalised and have its unmanaged memory released mid-call. The same pattern
+            // follows nearly every call in this class.
+            GC.KeepAlive(this);
+        }
+        /// <summary>
+        /// Completion callback. It reports 100 percent with only the direction set, so the receiver
+        /// sees no version or object count here.
+        /// </summary>
+        public virtual void ImportExportComplete([MarshalAs(UnmanagedType.U1)] bool internalising)
+        {
+            DatabaseCallbackArgs result = new DatabaseCallbackArgs(internalising);
+            backgroundWorker.ReportProgress(100, result);
+            GC.KeepAlive(this);
+        }
+        /// <summary>
+        /// A failure also reports 100 percent with the same arguments as success, and errorCode is
+        /// not passed on. Listeners cannot tell failure from completion through this report alone.
+        /// </summary>
+        public virtual void ImportExportFailed([MarshalAs(UnmanagedType.U1)] bool internalising, Int32 errorCode)
+        {
+            DatabaseCallbackArgs result = new DatabaseCallbackArgs(internalising);
+            backgroundWorker.ReportProgress(100, result);
+            GC.KeepAlive(this);
+        }
+        public void RemoveObserver(RingingDatabaseObserver obs)
+        {
+            observerList.Remove(obs);
+            GC.KeepAlive(this);
+        }
+        public void AddObserver(RingingDatabaseObserver obs)
+        {
+            observerList.Add(obs);
+            GC.KeepAlive(this);
+        }
+        /// <summary>
+        /// Marks an import from another format as in progress. InternaliseExternaliseInProgress
+        /// then reports busy even when the background worker is idle, and StartEdit refuses edits.
+        /// Nothing in this class clears the flag.
+        /// </summary>
+        public void ConvertStarted()
+        {
+            importFromOtherFormatInProgress = true;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool CheckRebuildRecommended()
+        {
+            // Rebuild checks that are disabled in the configuration short-circuit the rule, so the
+            // database is not consulted at all.
+            bool result = !DucoNative.RebuildChecksDisabled(config) && DucoNative.RebuildRecommended(database);
+            GC.KeepAlive(this);
+            return result;
+        }
+        /// <summary>
+        /// Creates the database on first access, so callers never get a null pointer from here,
+        /// unlike the browse methods below, which use the field directly.
+        /// </summary>
+        public unsafe Duco.RingingDatabase* Database()
+        {
+            if (database == null)
+            {
+                CreateDatabase(true);
+            }
+            return database;
+        }
+        public unsafe Duco.DucoConfiguration* Config()
+        {
+            return config;
+        }
+        public WindowsSettings WindowsSettings()
+        {
+            return settings;
+        }
+        public unsafe string DoveDataFile()
+        {
+            string ret = DucoUtils.ConvertString(DucoNative.DoveDataFile(config));
+            GC.KeepAlive(this);
+            return ret;
+        }
+        public unsafe string XmlMethodCollectionFile()
+        {
+            string ret = DucoUtils.ConvertString(DucoNative.XmlMethodCollectionFile(config));
+            GC.KeepAlive(this);
+            return ret;
+        }
+        /// <summary>
+        /// Observers are cleared even when no database exists. The native object is destroyed
+        /// before its 128-byte block is freed, in the reverse of the allocate-then-construct order
+        /// used in Internalise, and the pointer is nulled so Database() will create a new one.
+        /// </summary>
+        public unsafe void DeleteDatabase()
+        {
+            observerList.Clear();
+            Duco.RingingDatabase* databasePtr = database;
+            if (databasePtr != null)
+            {
+                DucoNative.DestroyRingingDatabase(databasePtr);
+                DucoNative.FreeMemory(databasePtr, 128);
+                database = null;
+            }
+            databaseFilename = "";
+        }
+        /// <summary>
+        /// Releases every edit lock, so after this NothingInEditMode is true whatever was being
+        /// edited.
+        /// </summary>
+        public unsafe void Reset()
+        {
+            DucoNative.ClearId(editingPealNo);
+            DucoNative.ClearId(editingMethodNo);
+            DucoNative.ClearId(editingMethodSeriesNo);
+            DucoNative.ClearId(editingTowerNo);
+            DucoNative.ClearId(editingRingerNo);
+            DucoNative.ClearId(editingCompositionNo);
+            DucoNative.ClearId(editingAssociationNo);
+            GC.KeepAlive(this);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool DataChanged()
+        {
+            if (database == null)
+            {
+                return false;
+            }
+            else if (backgroundWorker.IsBusy && import == false)
+            {
+                // We're currently exporting, so don't say it's changed.
+                return false;
+            }
+            bool ret = DucoNative.DataChanged(database);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        public string Filename()
+        {
+            return databaseFilename;
+        }
+        public void NoDefaultRinger()
+        {
+            System.Windows.Forms.MessageBox.Show(owner, "Please set a default ringer in settings", "No default ringer", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+            GC.KeepAlive(this);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Externalise(string filename, Duco.ImportExportProgressCallback* newCallback, bool* fileNameValid)
+        {
+            if (this.backgroundWorker.IsBusy)
+            {
+                GC.KeepAlive(this);
+                return false;
+            }
+
+            // The callback is stored before the folder is checked, so it is replaced even when the
+            // save is then refused for a missing folder.
+            importExportCallback = newCallback;
+
+            // The folder is taken from the text before the last backslash. A name with no
+            // backslash gives -1, and Substring then throws ArgumentOutOfRangeException rather
+            // than returning false.
+            int slashIndex = filename.LastIndexOf("\\");
+            if ((System.IO.Directory.Exists(filename.Substring(0, slashIndex))) == false)
+            {
+                *fileNameValid = false;
+                GC.KeepAlive(this);
+                return false;
+            }
+
+            *fileNameValid = true;
+            // Only a save to a .duc file becomes the current database file. Saves to other names
+            // leave Filename() unchanged. The match is case-sensitive.
+            if (filename.EndsWith(".duc"))
+            {
+                databaseFilename = filename;
+            }
+            DatabaseCallbackArgs args = new DatabaseCallbackArgs(false);
+            args.fileName = filename;
+            import = false;
+            this.backgroundWorker.RunWorkerAsync(args);
+            GC.KeepAlive(this);
+            return true;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Externalise(Duco.ImportExportProgressCallback* newCallback, bool* fileNameValid)
+        {
+            // Saves to the current file. After DeleteDatabase that name is "", which has no
+            // backslash.
+            return Externalise(databaseFilename, newCallback, fileNameValid);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool Internalise(Duco.ImportExportProgressCallback* newCallback, string fileName)
+        {
+            if (this.backgroundWorker.IsBusy)
+            {
+                GC.KeepAlive(this);
+                return false;
+            }
+
+            importExportCallback = newCallback;
+
+            if (database == null)
+            {
+                // Allocates 128 bytes and constructs the database in place. If construction
+                // throws, the finally block frees the raw block so it is not leaked, and the
+                // database field stays null. If allocation returns null, database is set to null
+                // and the load still starts.
+                Duco.RingingDatabase* newDatabase = (Duco.RingingDatabase*)DucoNative.AllocateMemory(128);
+                bool constructed = false;
+                try
+                {
+                    database = newDatabase != null ? DucoNative.ConstructRingingDatabase(newDatabase) : null;
+                    constructed = true;
+                }
+                finally
+                {
+                    if (!constructed)
+                    {
+                        DucoNative.FreeMemory(newDatabase, 128);
+                    }
+                }
+            }
+            else
+            {
+                DucoNative.ClearDatabase(database, false, false);
+            }
+            // The filename is recorded before the load finishes, so Filename() reports the new
+            // file even if loading later fails.
+            databaseFilename = fileName;
+            DatabaseCallbackArgs args = new DatabaseCallbackArgs(true);
+            args.fileName = fileName;
+            import = true;
+            this.backgroundWorker.RunWorkerAsync(args);
+            GC.KeepAlive(this);
+            return true;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool InternaliseExternaliseInProgress()
+        {
+            return (this.backgroundWorker.IsBusy || importFromOtherFormatInProgress);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool ExternaliseInProgress()
+        {
+            return (this.backgroundWorker.IsBusy && import == false);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool StartEdit(Duco.TObjectType objectType, Duco.ObjectId* objectId)
+        {
+            // No edits while a load, save or import is in progress, so records are not changed
+            // under the worker.
+            if (InternaliseExternaliseInProgress())
+            {
+                SoundUtils.PlayErrorSound();
+                GC.KeepAlive(this);
+                return false;
+            }
+            else if (!DucoNative.ValidId(objectId))
+            {
+                // Empty objectid doesn't need editing
+                GC.KeepAlive(this);
+                // An empty id succeeds without taking a lock, so new, unsaved records can always
+                // be edited.
+                return true;
+            }
+
+            bool canEdit = false;
+            switch (objectType)
+            {
+                case Duco.TObjectType.kPeal:
+                    if (!DucoNative.ValidId(editingPealNo))
+                    {
+
+                        DucoNative.AssignId(editingPealNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+                case Duco.TObjectType.kMethod:
+                    if (!DucoNative.ValidId(editingMethodNo))
+                    {
+
+                        DucoNative.AssignId(editingMethodNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+                case Duco.TObjectType.kMethodSeries:
+                    if (!DucoNative.ValidId(editingMethodSeriesNo))
+                    {
+
+                        DucoNative.AssignId(editingMethodSeriesNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+                case Duco.TObjectType.kTower:
+                    if (!DucoNative.ValidId(editingTowerNo))
+                    {
+
+                        DucoNative.AssignId(editingTowerNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+                case Duco.TObjectType.kRinger:
+                    if (!DucoNative.ValidId(editingRingerNo))
+                    {
+
+                        DucoNative.AssignId(editingRingerNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+                case Duco.TObjectType.kComposition:
+                    if (!DucoNative.ValidId(editingCompositionNo))
+                    {
+
+                        DucoNative.AssignId(editingCompositionNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+                case Duco.TObjectType.kAssociation:
+                    if (!DucoNative.ValidId(editingAssociationNo))
+                    {
+
+                        DucoNative.AssignId(editingAssociationNo, objectId);
+                        canEdit = true;
+                    }
+                    break;
+            }
+            GC.KeepAlive(this);
+            return canEdit;
+        }
+        public unsafe void CancelEdit(Duco.TObjectType objectType, Duco.ObjectId* objectId)
+        {
+            if (!DucoNative.ValidId(objectId))
+            {
+                GC.KeepAlive(this);
+                return;
+            }
+            switch (objectType)
+            {
+                case Duco.TObjectType.kPeal:
+                    if (DucoNative.IdsEqual(objectId, editingPealNo))
+                    {
+
+                        DucoNative.ClearId(editingPealNo);
+                    }
+                    break;
+                case Duco.TObjectType.kMethod:
+                    if (DucoNative.IdsEqual(objectId, editingMethodNo))
+                    {
+
+                        DucoNative.ClearId(editingMethodNo);
+                    }
+                    break;
+                case Duco.TObjectType.kMethodSeries:
+                    if (DucoNative.IdsEqual(objectId, editingMethodSeriesNo))
+                    {
+
+                        DucoNative.ClearId(editingMethodSeriesNo);
+                    }
+                    break;
+                case Duco.TObjectType.kTower:
+                    if (DucoNative.IdsEqual(objectId, editingTowerNo))
+                    {
+
+                        DucoNative.ClearId(editingTowerNo);
+                    }
+                    break;
+                case Duco.TObjectType.kRinger:
+                    if (DucoNative.IdsEqual(objectId, editingRingerNo))
+                    {
+
+                        DucoNative.ClearId(editingRingerNo);
+                    }
+                    break;
+                case Duco.TObjectType.kComposition:
+                    if (DucoNative.IdsEqual(editingCompositionNo, objectId))
+                    {
+
+                        DucoNative.ClearId(editingCompositionNo);
+                    }
+                    break;
+                case Duco.TObjectType.kAssociation:
+                    if (DucoNative.IdsEqual(editingAssociationNo, objectId))
+                    {
+
+                        DucoNative.ClearId(editingAssociationNo);
+                    }
+                    break;
+            }
+            GC.KeepAlive(this);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NothingInEditMode()
+        {
+            // True only when no type holds an edit lock.
+            bool ret = (!DucoNative.ValidId(editingPealNo) &&
+                    !DucoNative.ValidId(editingMethodNo) &&
+                    !DucoNative.ValidId(editingMethodSeriesNo) &&
+                    !DucoNative.ValidId(editingTowerNo) &&
+                    !DucoNative.ValidId(editingRingerNo) &&
+                    !DucoNative.ValidId(editingCompositionNo) &&
+                    !DucoNative.ValidId(editingAssociationNo));
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstRinger(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.RingersDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastRinger(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.RingersDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindRinger(Duco.ObjectId* objectId, Duco.Ringer* returnRinger, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            var ringer = DucoNative.FindRinger(DucoNative.RingersDatabase(database), objectId, setIndex);
+            if (ringer != null)
+            {
+                DucoNative.AssignRinger(returnRinger, ringer);
+                GC.KeepAlive(this);
+                return true;
+            }
+            return false;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextRinger(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.RingersDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultipleRingers(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            // Moves up to MAX_ENTRIES, currently 20, objects in one step for the page-jump
+            // buttons.
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.RingersDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstTower(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.TowersDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastTower(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.TowersDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextTower(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.TowersDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultipleTowers(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.TowersDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        public unsafe UInt32 NumberOfBellsRungInTower(Duco.ObjectId* towerId)
+        {
+            UInt32 ret = DucoNative.NumberOfBellsRungInTower(DucoNative.PealsDatabase(database), towerId);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool MergeTowerRings(Duco.ObjectId* towerId, Duco.Tower* otherTower)
+        {
+            bool ret = DucoNative.MergeTowerRings(DucoNative.TowersDatabase(database), towerId, otherTower);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstMethod(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.MethodsDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastMethod(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.MethodsDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindMethod(UInt32 noOfBells, NativeString* placeNotation, Duco.Method* theMethod)
+        {
+            Duco.Method* ptr = DucoNative.FindMethod(DucoNative.MethodsDatabase(database), noOfBells, placeNotation);
+            if (ptr != null)
+            {
+                DucoNative.AssignMethod(theMethod, ptr);
+                GC.KeepAlive(this);
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindMethod(Duco.ObjectId* objectId, Duco.Method* theMethod, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            Duco.Method* ptr = DucoNative.FindMethod(DucoNative.MethodsDatabase(database), objectId, setIndex);
+            if (ptr != null)
+            {
+                DucoNative.AssignMethod(theMethod, ptr);
+                GC.KeepAlive(this);
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextMethod(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.MethodsDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultipleMethods(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.MethodsDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool UpdateNotation(Duco.ObjectId* methodId, NativeString* newFullNotation)
+        {
+            bool ret = DucoNative.UpdateNotation(DucoNative.MethodsDatabase(database), methodId, newFullNotation);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool SetNumberOfLeads(Duco.ObjectId* methodId, UInt32 noOfLeads)
+        {
+            bool ret = DucoNative.SetNumberOfLeads(DucoNative.MethodsDatabase(database), methodId, noOfLeads);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        public unsafe UInt32 HighestValidOrderNumber()
+        {
+            UInt32 ret = DucoNative.HighestValidOrderNumber(DucoNative.MethodsDatabase(database));
+            GC.KeepAlive(this);
+            return ret;
+        }
+        /// <summary>
+        /// This overload works on peals for a tower and ring, unlike the parameterless one, which
+        /// asks the methods database.
+        /// </summary>
+        public unsafe UInt32 LowestValidOrderNumber(Duco.ObjectId* towerId, Duco.ObjectId* ringId)
+        {
+            UInt32 ret = DucoNative.LowestValidOrderNumber(DucoNative.PealsDatabase(database), towerId, ringId);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        public unsafe UInt32 LowestValidOrderNumber()
+        {
+            UInt32 ret = DucoNative.LowestValidOrderNumber(DucoNative.MethodsDatabase(database));
+            GC.KeepAlive(this);
+            return ret;
+        }
+        public unsafe void GetAllMethodOrders(MethodOrderList* methodOrders)
+        {
+            DucoNative.GetAllMethodOrders(DucoNative.MethodsDatabase(database), methodOrders);
+            GC.KeepAlive(this);
+        }
+        public unsafe void GetAllOrders(OrderList* orders)
+        {
+            DucoNative.GetAllOrders(DucoNative.MethodsDatabase(database), orders);
+            GC.KeepAlive(this);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstPeal(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.PealsDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastPeal(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.PealsDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindPeal(Duco.ObjectId* objectId, Duco.Peal* thePeal, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            Duco.Peal* ptr = DucoNative.FindPeal(DucoNative.PealsDatabase(database), objectId, setIndex);
+            if (ptr == null)
+            {
+                GC.KeepAlive(this);
+                return false;
+            }
+
+            DucoNative.AssignPeal(thePeal, ptr);
+            GC.KeepAlive(this);
+            return true;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextPeal(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.PealsDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultiplePeals(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.PealsDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        /// <summary>
+        /// Unlike the other wrappers, this does not keep this object alive after the native call.
+        /// </summary>
+        public unsafe void GetAllComposersByPealCount(ComposerCountList* sortedComposerCounts, [MarshalAs(UnmanagedType.U1)] bool ignoreBracketed, Duco.StatisticFilters* filters)
+        {
+            DucoNative.GetAllComposersByPealCount(DucoNative.PealsDatabase(database), filters, ignoreBracketed, sortedComposerCounts);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindPealsWithUnpaidFees(Duco.ObjectId* feePayerId, Duco.ObjectId* associationId, UInt32 year, PealIdList* pealIds)
+        {
+            bool ret = DucoNative.FindPealsWithUnpaidFees(DucoNative.PealsDatabase(database), feePayerId, associationId, year, pealIds);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// Returns "" when the peal is not found, so callers cannot tell a missing peal from one
+        /// with no BellBoard id.
+        /// </summary>
+        public unsafe string BellboardId(Duco.ObjectId* pealId)
+        {
+            Duco.Peal* ptr = DucoNative.FindPeal(DucoNative.PealsDatabase(database), pealId, false);
+            if ((ptr != null))
+            {
+                string ret = DucoUtils.ConvertString(DucoNative.BellBoardId(ptr));
+                GC.KeepAlive(this);
+                return ret;
+            }
+            GC.KeepAlive(this);
+            return "";
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstMethodSeries(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.MethodSeriesDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastMethodSeries(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.MethodSeriesDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindMethodSeries(Duco.ObjectId* objectId, Duco.MethodSeries* theSeries, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            Duco.MethodSeries* ptr = DucoNative.FindMethodSeries(DucoNative.MethodSeriesDatabase(database), objectId, setIndex);
+            if (ptr != null)
+            {
+                DucoNative.AssignMethodSeries(theSeries, ptr);
+                GC.KeepAlive(this);
+                return true;
+            }
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextMethodSeries(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.MethodSeriesDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultipleMethodSeries(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.MethodSeriesDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindComposition(Duco.ObjectId* objectId, Duco.Composition* theComposition, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            Duco.Composition* ptr = DucoNative.FindComposition(DucoNative.CompositionsDatabase(database), objectId, setIndex);
+            if (ptr == null)
+            {
+                GC.KeepAlive(this);
+                return false;
+            }
+
+            DucoNative.AssignComposition(theComposition, ptr);
+            GC.KeepAlive(this);
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstComposition(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.CompositionsDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastComposition(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.CompositionsDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextComposition(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.CompositionsDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultipleCompositions(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.CompositionsDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        /// <summary>
+        /// Returns a display string instead of failing, so callers never get an empty name for a
+        /// missing association.
+        /// </summary>
+        public unsafe string FindAssociationName(Duco.ObjectId* objectId)
+        {
+            Duco.Association* ptr = DucoNative.FindAssociation(DucoNative.AssociationsDatabase(database), objectId, false);
+            if (ptr != null)
+            {
+                // This association exists on this database.
+                string ret = DucoUtils.ConvertString(DucoNative.AssociationName(ptr));
+                GC.KeepAlive(this);
+                return ret;
+            }
+            GC.KeepAlive(this);
+            return "Missing Association";
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindAssociation(Duco.ObjectId* objectId, Duco.Association* theAssociation, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            Duco.Association* association = DucoNative.FindAssociation(DucoNative.AssociationsDatabase(database), objectId, setIndex);
+            if (association == null)
+            {
+                GC.KeepAlive(this);
+                return false;
+            }
+
+            DucoNative.AssignAssociation(theAssociation, association);
+            GC.KeepAlive(this);
+            return true;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstAssociation(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.AssociationsDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastAssociation(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.AssociationsDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextAssociation(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.AssociationsDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultipleAssociation(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            // Associations page by 10 rather than MAX_ENTRIES.
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.AssociationsDatabase(database), objectId, forwards, 10);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FirstPicture(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.FirstObject(DucoNative.PicturesDatabase(database), objectId, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool LastPicture(Duco.ObjectId* objectId)
+        {
+            bool ret = DucoNative.LastObject(DucoNative.PicturesDatabase(database), objectId, false);
+            GC.KeepAlive(this);
+            return ret;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool NextPicture(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            bool ret = DucoNative.NextObject(DucoNative.PicturesDatabase(database), objectId, forwards, setIndex);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ForwardMultiplePictures(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool forwards)
+        {
+            bool ret = DucoNative.ForwardMultipleObjects(DucoNative.PicturesDatabase(database), objectId, forwards, MAX_ENTRIES);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        /// <summary>
+        /// kTouch counts touches held in the methods database, and kFile counts pictures. Any other
+        /// type returns UInt64.MaxValue as a "not counted" result, not as a real count.
+        /// </summary>
+        public unsafe UInt64 NumberOfObjects(Duco.TObjectType objectType)
+        {
+            switch (objectType)
+            {
+                case Duco.TObjectType.kPeal:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.PealsDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kMethod:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.MethodsDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kMethodSeries:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.MethodSeriesDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kTower:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.TowersDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kRinger:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.RingersDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kTouch:
+                    {
+                        UInt64 ret = DucoNative.NumberOfTouches(DucoNative.MethodsDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kComposition:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.CompositionsDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kFile:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.PicturesDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kAssociation:
+                    {
+                        UInt64 ret = DucoNative.NumberOfObjects(DucoNative.AssociationsDatabase(database));
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+            }
+            return UInt64.MaxValue;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool ObjectExists(Duco.TObjectType objectType, Duco.ObjectId* id)
+        {
+            switch (objectType)
+            {
+                case Duco.TObjectType.kPeal:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.PealsDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kMethod:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.MethodsDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kMethodSeries:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.MethodSeriesDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kTower:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.TowersDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kRinger:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.RingersDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kTouch:
+                    break;
+                case Duco.TObjectType.kComposition:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.CompositionsDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+                case Duco.TObjectType.kFile:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.PicturesDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
+            }
+            GC.KeepAlive(this);
+            return false;
+        }
+        private void DisposeAll()
+        {
+            ReleaseUnmanagedResources();
+            // The observer list is disposed only if it implements IDisposable. ArrayList does not,
+            // so in practice only the unmanaged resources are released here.
+            IDisposable disposable = this.observerList as IDisposable;
+            if (!(disposable is null))
+                disposable.Dispose();
+            GC.KeepAlive(this);
+        }
+        /// <summary>
+        /// Runs on the worker thread. Exceptions are logged and swallowed, so the worker's
+        /// completion handler sees no error in e.Error. A null or non-DatabaseCallbackArgs argument
+        /// ends up in the same log path.
+        /// </summary>
+        protected void ProcessData(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            BackgroundWorker worker = sender as BackgroundWorker;
+            DatabaseCallbackArgs args = e.Argument as DatabaseCallbackArgs;
+            try
+            {
+                if (args.Internalising())
+                {
+                    ProcessDataInternalise(worker, e);
+                }
+                else
+                {
+                    ProcessDataExternalise(worker, e);
+                }
+            }
+            catch (Exception ex)
+            {
+                DucoUILog.PrintError("DatabaseManager::ProcessData");
+                DucoUILog.PrintError(ex.ToString());
+            }
+            GC.KeepAlive(this);
+        }
+        /// <summary>
+        /// A missing backup file is skipped. Failure to set the attribute is only logged. Note that
+        /// SetAttributes replaces all of the file's attributes with Hidden alone.
+        /// </summary>
+        protected void HideBackupFile()
+        {
+            string backupFile = BackupFileName();
+            if (System.IO.File.Exists(backupFile))
+            {
+                try
+                {
+                    System.IO.File.SetAttributes(backupFile, System.IO.FileAttributes.Hidden);
+                }
+                catch (Exception ex)
+                {
+                    DucoUILog.PrintError("DatabaseManager::HideBackupFile");
+                    DucoUILog.PrintError(ex.ToString());
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean disposing)
+        {
+            if (disposing)
+            {
+                this.DisposeAll();
+            }
+            else
+            {
+                this.ReleaseUnmanagedResources();
+            }
+        }
+        /// <summary>
+        /// SuppressFinalize comes after disposal, so a finaliser cannot release the unmanaged
+        /// memory a second time.
+        /// </summary>
+        public void Dispose()
+        {
+            this.Dispose(true);
+            System.GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+
+        private System.Windows.Forms.IWin32Window owner;
+
+        private unsafe ImportExportProgressWrapper* progressWrapper;
+
+        private WindowsSettings settings;
+
+        private unsafe Duco.DucoConfiguration* config;
+
+        private Form1 mainForm;
+
+        private ArrayList observerList;
+
+        private unsafe Duco.RingingDatabase* database;
+
+        private string databaseFilename;
+
+        private BackgroundWorker backgroundWorker;
+
+        private unsafe Duco.ImportExportProgressCallback* importExportCallback;
+
+        private bool import;
+
+        private bool importFromOtherFormatInProgress;
+
+        private unsafe Duco.ObjectId* editingPealNo;
+
+        private unsafe Duco.ObjectId* editingMethodNo;
+
+        private unsafe Duco.ObjectId* editingMethodSeriesNo;
+
+        private unsafe Duco.ObjectId* editingTowerNo;
+
+        private unsafe Duco.ObjectId* editingRingerNo;
+
+        private unsafe Duco.ObjectId* editingCompositionNo;
+
+        private unsafe Duco.ObjectId* editingAssociationNo;
+    }
+}

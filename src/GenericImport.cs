@@ -1,0 +1,181 @@
+using System.ComponentModel;
+
+using System.Runtime.ExceptionServices;
+
+namespace DucoUI
+{
+	internal partial class GenericImport: DatabaseImportUtil,  ProgressCallbackUI
+	{
+    private unsafe ProgressCallbackWrapper* engineCallback;
+    private unsafe NativeInstallPath* installDir;
+    private unsafe Duco.FileImporter* fileImporter;
+
+   BackgroundWorker bgWorker;
+
+    private Duco.TFileType fileType;
+     
+    /// <summary>
+    /// Builds two native objects: a 32-byte copy of the install path and a 16-byte progress wrapper
+    /// built with this object. Each flag turns true only after its step returns. A throw therefore
+    /// frees exactly the memory not yet stored, with the size it was allocated with, and disposes
+    /// the base. A null allocation leaves the member null instead of failing.
+    /// </summary>
+    public unsafe GenericImport(DatabaseManager theDatabase, WinRkImportProgressCallback newCallback, string theFileName, NativeInstallPath* theInstallDir,
+Duco.TFileType newFileType): base(theDatabase, newCallback, theFileName)
+    {
+      fileType = newFileType;
+      bool flag = false;
+      try
+      {
+        ProgressCallbackWrapper* wrapper;
+        NativeInstallPath* ptr = (NativeInstallPath*) Module1.@new(32UL);
+        bool flag2 = false;
+        try
+        {
+          NativeInstallPath* ptr2;
+          if (ptr != null)
+          {
+            ptr2 = Module1.buo(ptr, theInstallDir);
+            flag2 = true;
+          }
+          else
+          {
+            ptr2 = null;
+            flag2 = true;
+          }
+          this.installDir = ptr2;
+          wrapper = (ProgressCallbackWrapper*) Module1.@new(16UL);
+          bool flag3 = false;
+          try
+          {
+            ProgressCallbackWrapper* wrapper2;
+            if (wrapper != null)
+            {
+              wrapper2 = Module1.cqq(wrapper, this);
+              flag3 = true;
+            }
+            else
+            {
+              wrapper2 = null;
+              flag3 = true;
+            }
+            this.engineCallback = wrapper2;
+            flag = true;
+          }
+          finally
+          {
+            if (!flag3)
+            {
+              Module1.delete(wrapper, 16UL);
+            }
+          }
+        }
+        finally
+        {
+          if (!flag2)
+          {
+            Module1.delete(ptr, 32UL);
+          }
+        }
+      }
+      finally
+      {
+        if (!flag)
+        {
+          base.Dispose(true);
+        }
+      }
+    }
+
+    /// <summary>
+    /// Only the file types this import handles have names; both Access formats and EUnknown read
+    /// "Unknown file type".
+    /// </summary>
+    public override string FileType()
+    {
+      switch (fileType)
+      {
+          case Duco.TFileType.EWinRkSql:
+          {
+            return "WinRk (version 1)";
+          }
+          case Duco.TFileType.EPealbasePBR:
+          {
+            return "PealBase - PBR";
+          }
+          case Duco.TFileType.EPealbaseTSV:
+          {
+            return "PealBase - TSV";
+          }
+          case Duco.TFileType.ECSV:
+          {
+            return "CSV File";
+          }
+          default:
+          {
+            return "Unknown file type";
+          }
+      }
+    }
+    public override double TotalNoOfStages() 
+    {
+      return 1.0;
+    }
+    
+    /// <summary>
+    /// The whole import is one stage, so progress is always stage 0 of 1.
+    /// </summary>
+    public override double StageNumber(WinRkImportProgressCallback.TImportStage currentStage)
+    {
+      return 0.0;
+    }
+
+    public virtual void Initialised()
+    { 
+      // Reports the peal-import stage as soon as initialisation is signalled.
+      ReportProgress(WinRkImportProgressCallback.TImportStage.EImportingPeals, 100, 0);
+    }
+		
+    public virtual void Complete()
+    {
+    }
+    
+    private void DisposeResources()
+    {
+            gts();
+    }
+
+    /// <summary>
+    /// Both paths release native state through gts and then the base; the finally disposes the base
+    /// even if gts throws.
+    /// </summary>
+    [HandleProcessCorruptedStateExceptions]
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing)
+      {
+        try
+        {
+          {
+            DisposeResources();
+          }
+        }
+        finally
+        {
+          base.Dispose(true);
+        }
+      }
+      else
+      {
+        try
+        {
+                gts();
+        }
+        finally
+        {
+          base.Dispose(false);
+        }
+      }
+    }
+  }
+}

@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.ComponentModel;
+using System.Runtime.ExceptionServices;
+
+using Duco;
+
+namespace DucoUI
+{
+    public abstract partial class MethodLineDrawer : IDisposable
+    {
+        protected unsafe Music* music;
+        protected unsafe Method* currentMethod;
+        protected DatabaseManager database;
+        protected Font leadStartFont;
+        protected BackgroundWorker worker;
+        protected unsafe Lead* singleLead;
+        protected unsafe PlaceNotation* notation;
+        protected System.Drawing.Graphics lineDrawer;
+        protected SolidBrush linesDrawingBrush;
+        protected Pen gridDrawingPen;
+        protected SolidBrush leadStartBrush;
+        protected Pen lineDrawingPen;
+        protected Pen trebleDrawingPen;
+        protected Pen gridTrebleDrawingPen;
+        protected Font callingTitleFont;
+        protected Font allBellsFont;
+        protected SolidBrush allBellsBrush;
+        protected uint drawingBell;
+        protected uint leadNumber;
+        protected float perLeadXOffsetValue;
+        protected float xPosWrapOffset;
+        protected float maxXPosition;
+        protected float maxYPosition;
+        protected bool printCallings;
+        protected Metafile methodDrawing;
+        protected List<PointF> leadLine;
+        protected GraphicsPath treblePath;
+
+        protected abstract void DrawGridLines();
+        protected abstract bool DrawLine();
+        protected abstract void DrawLead(ref Pen penToUse);
+        protected abstract void MoveTrebleLineAndDraw(ref Pen penToUse);
+
+        public void ShiftLineRight(float additionalXPosWrapOffset)
+        {
+            xPosWrapOffset += additionalXPosWrapOffset;
+        }
+        public void SetPrintCallings(bool printCalls)
+        {
+            printCallings = printCalls;
+        }
+        /// <summary>
+        /// Takes ownership of no native pointers: theMethod is borrowed, music and singleLead start
+        /// null. Graphics and worker also stay owned by the caller.
+        /// </summary>
+        protected unsafe MethodLineDrawer(System.Drawing.Graphics lineDrwr, Method* theMethod, DatabaseManager theDatabase, BackgroundWorker bgWorker)
+        {
+            music = null;
+            currentMethod = theMethod;
+            database = theDatabase;
+            worker = bgWorker;
+            singleLead = null;
+            lineDrawer = lineDrwr;
+            leadNumber = 0;
+            xPosWrapOffset = 0.0f;
+            maxXPosition = 0.0f;
+            maxYPosition = 0.0f;
+            printCallings = true;
+            lineDrawingPen = new Pen(Color.Blue, 0.75f);
+            trebleDrawingPen = new Pen(Color.Red, 0.3f);
+            leadStartBrush = new SolidBrush(Color.Blue);
+            gridTrebleDrawingPen = new Pen(Color.Red, 0.525f);
+            treblePath = new GraphicsPath();
+        }
+        private void ReleaseAllResources()
+        {
+            ReleaseNativeResources();
+        }
+        /// <summary>
+        /// Creation is guarded on the brush alone, so the pen and brush are always created together
+        /// and only once.
+        /// </summary>
+        protected void CreateGridPens()
+        {
+            if (linesDrawingBrush == null)
+            {
+                linesDrawingBrush = new SolidBrush(Color.Gainsboro);
+                gridDrawingPen = new Pen(Color.Blue, 0.525f);
+            }
+            GC.KeepAlive(this);
+        }
+        protected virtual bool ShowMusic()
+        {
+            return false;
+        }
+        /// <summary>
+        /// Asks the native method and settings each time, so a settings change shows on the next
+        /// lead drawn.
+        /// </summary>
+        protected unsafe bool ShowTreble()
+        {
+            bool showTreble = NativeMethods.MethodShowTreble(currentMethod, database.Settings());
+            GC.KeepAlive(this);
+            return showTreble;
+        }
+        /// <summary>
+        /// Tracks the furthest point reached so the caller can size the drawing; coordinates are
+        /// only ever raised, never reset here.
+        /// </summary>
+        protected void CheckHighestPosition(PointF nextPosition)
+        {
+            if (maxXPosition < nextPosition.X)
+            {
+                maxXPosition = nextPosition.X;
+            }
+            if (maxYPosition < nextPosition.Y)
+            {
+                maxYPosition = nextPosition.Y;
+            }
+            GC.KeepAlive(this);
+        }
+        private void AddPointToLine(ref List<PointF> line, uint position, uint bellNumber, uint changeNumber, float yOffset)
+        {
+            // Each place is 6 units wide with a 7.5 margin and each change 3 units tall; e.g.
+            // position 2, change 4, yOffset 10 gives (offset + 19.5, 22).
+            PointF nextPoint = new PointF((float)(xPosWrapOffset + (position * 6.0 + 7.5)), (float)(changeNumber * 3.0 + yOffset));
+            line.Add(nextPoint);
+            GC.KeepAlive(this);
+        }
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ReleaseAllResources();
+            }
+            else
+            {
+                ReleaseNativeResources();
+            }
+        }
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+    }
+    public partial class NormalMethodLineDrawer : MethodLineDrawer
+    {
+        public unsafe NormalMethodLineDrawer(System.Drawing.Graphics lineDrwr, Method* theMethod, DatabaseManager theDatabase, BackgroundWorker bgWorker)
+            : base(lineDrwr, theMethod, theDatabase, bgWorker)
+        {
+
+        }
+        /// <summary>
+        /// The treble path is shifted by one lead width in place before each draw after the first,
+        /// so repeated calls step it right cumulatively. leadNumber advances even when the treble
+        /// is hidden.
+        /// </summary>
+        protected override void MoveTrebleLineAndDraw(ref Pen penToUse)
+        {
+            if (this.ShowTreble())
+            {
+                if (leadNumber > 0)
+                {
+                    Matrix transformMatrix = new Matrix();
+                    transformMatrix.Translate(perLeadXOffsetValue, 0.0f);
+                    treblePath.Transform(transformMatrix);
+                }
+                lineDrawer.DrawPath(penToUse, treblePath);
+            }
+
+            leadNumber++;
+        }
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+        }
+    }
+    public class AnnotatedMethodLineDrawer : NormalMethodLineDrawer
+    {
+        // Summary:
+        //     A Constructor that takes a graphics object as the print canvas, the method
+        //     to print, the database and a BackgroundWorker that can be used to cancel
+        //     this operation.
+        //
+        // Parameters:
+        //   lineDrwr:
+        //     The print canvas.
+        //
+        //   theMethod:
+        //     The method data.
+        //
+        //   theDatabase:
+        //     The database data.
+        //
+        //   bgWorker:
+        //     A BackgroundWorker in which this call is running (used for cancellation
+        //     and progress).
+        public unsafe AnnotatedMethodLineDrawer(System.Drawing.Graphics lineDrwr, Method* theMethod, DatabaseManager theDatabase, BackgroundWorker bgWorker)
+            : base(lineDrwr, theMethod, theDatabase, bgWorker)
+        {
+            try
+            {
+                CreateGridPens();
+            }
+            catch
+            {
+                // Releases base resources if pen creation fails so a half-built drawer leaves
+                // nothing behind.
+                base.Dispose(true);
+                throw;
+            }
+        }
+        //
+        // Summary:
+        //     Whether to show the music or not
+        //
+        // Returns:
+        //     True to draw music
+        protected override bool ShowMusic()
+        {
+            return true;
+        }
+    }
+}

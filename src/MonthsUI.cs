@@ -1,0 +1,443 @@
+using Duco;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace DucoUI
+{
+    public partial class MonthsUI : Form, RingingDatabaseObserver
+    {
+        private DatabaseManager database;
+        private unsafe Duco.StatisticFilters* filters;
+        private DataGridView dataGridView;
+        private bool restartGenerator = false;
+        private ToolStripProgressBar progressBar;
+        private BackgroundWorker backgroundGenerator;
+        private DataGridViewTextBoxColumn januaryColumn;
+        private DataGridViewTextBoxColumn februaryColumn;
+        private DataGridViewTextBoxColumn marchColumn;
+        private DataGridViewTextBoxColumn aprilColumn;
+        private DataGridViewTextBoxColumn mayColumn;
+        private DataGridViewTextBoxColumn juneColumn;
+        private DataGridViewTextBoxColumn julyColumn;
+        private DataGridViewTextBoxColumn augustColumn;
+        private DataGridViewTextBoxColumn septemberColumn;
+        private DataGridViewTextBoxColumn octoberColumn;
+        private DataGridViewTextBoxColumn novemberColumn;
+        private DataGridViewTextBoxColumn decemberColumn;
+        private DataGridViewTextBoxColumn totalColumn;
+        private DataGridViewTextBoxColumn runningTotalColumn;
+        private System.ComponentModel.Container components = null;
+
+        public unsafe MonthsUI(DatabaseManager theDatabase)
+        {
+            this.database = theDatabase;
+            try
+            {
+                // The filters live in 264 bytes of native memory owned by this form. If
+                // construction throws, the block is freed here before rethrowing, so nothing
+                // leaks.
+                StatisticFilters* local21 = Duco.MiscWrapper.@new(264);
+                StatisticFilters* local3;
+                try
+                {
+                    local3 = local21 != null ? Duco.MiscWrapper.ConstructStatisticFilters(local21, this.database.Database()) : null;
+                }
+                catch
+                {
+                    Duco.MiscWrapper.delete(local21, 264);
+                    throw;
+                }
+                this.filters = local3;
+                this.InitializeComponent();
+            }
+            catch
+            {
+                base.Dispose(true);
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Called when the database observer is notified of a database change
+        /// </summary>
+        public unsafe virtual void DatabaseChanged(TEventType eventId, Duco.TObjectType type, ObjectId* id, ObjectId* id2)
+        {
+            // Only a change to all objects triggers a rebuild; changes to single objects leave the
+            // table as it is.
+            if (type == Duco.TObjectType.EAllObjects)
+            {
+                this.GenerateData();
+            }
+        }
+
+        /// <summary>
+        /// Frees the native filters and detaches the observer. Called on both dispose paths, so it
+        /// also runs from the finalizer.
+        /// </summary>
+        private unsafe void ReleaseNativeResources()
+        {
+            StatisticFilters* local2 = this.filters;
+            if (local2 != null)
+            {
+                Duco.MiscWrapper.DestroyStatisticFilters(local2);
+                Duco.MiscWrapper.delete(local2, 264);
+            }
+            this.database.RemoveObserver(this);
+        }
+
+        private void ReleaseAllResources()
+        {
+            this.ReleaseNativeResources();
+            this.backgroundGenerator.CancelAsync();
+            Container local2 = this.components;
+            if (local2 != null)
+            {
+                local2.Dispose();
+            }
+            GC.KeepAlive(this);
+        }
+
+        protected void InitializeComponent()
+        {
+            ComponentResourceManager manager = new ComponentResourceManager(typeof(MonthsUI));
+            this.progressBar = new ToolStripProgressBar();
+            this.dataGridView = new DataGridView();
+            this.januaryColumn = new DataGridViewTextBoxColumn();
+            this.februaryColumn = new DataGridViewTextBoxColumn();
+            this.marchColumn = new DataGridViewTextBoxColumn();
+            this.aprilColumn = new DataGridViewTextBoxColumn();
+            this.mayColumn = new DataGridViewTextBoxColumn();
+            this.juneColumn = new DataGridViewTextBoxColumn();
+            this.julyColumn = new DataGridViewTextBoxColumn();
+            this.augustColumn = new DataGridViewTextBoxColumn();
+            this.septemberColumn = new DataGridViewTextBoxColumn();
+            this.octoberColumn = new DataGridViewTextBoxColumn();
+            this.novemberColumn = new DataGridViewTextBoxColumn();
+            this.decemberColumn = new DataGridViewTextBoxColumn();
+            this.totalColumn = new DataGridViewTextBoxColumn();
+            this.runningTotalColumn = new DataGridViewTextBoxColumn();
+            this.backgroundGenerator = new BackgroundWorker();
+            StatusStrip local2 = new StatusStrip();
+            ToolStrip local3 = new ToolStrip();
+            ToolStripButton local5 = new ToolStripButton();
+            local2.SuspendLayout();
+            local3.SuspendLayout();
+            ((ISupportInitialize) this.dataGridView).BeginInit();
+            base.SuspendLayout();
+            ToolStripItem[] local21 = new ToolStripItem[] { progressBar };
+            local2.Items.AddRange(local21);
+            local2.Location = new Point(0, 0x17c);
+            local2.Name = "statusStrip1";
+            local2.Size = new Size(0x225, 0x16);
+            local2.TabIndex = 1;
+            local2.Text = "statusStrip1";
+            this.progressBar.Name = "progressBar";
+            ToolStripProgressBar local22 = this.progressBar;
+            Size local23 = new Size(100, 0x10);
+            local22.Size = local23;
+            local3.GripStyle = ToolStripGripStyle.Hidden;
+            ToolStripItem[] itemArray2 = new ToolStripItem[] { local5 };
+            local3.Items.AddRange(itemArray2);
+            local3.Location = new Point(0, 0);
+            local3.Name = "toolStrip1";
+            local3.Size = new Size(0x225, 0x19);
+            local3.TabIndex = 2;
+            local3.Text = "toolStrip1";
+            local5.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            local5.Image = (Image) manager.GetObject("filtersBtn.Image");
+            Color local24 = Color.Magenta;
+            local5.ImageTransparentColor = local24;
+            local5.Name = "filtersBtn";
+            Size local25 = new Size(0x2a, 0x16);
+            local5.Size = local25;
+            local5.Text = "&Filters";
+            local5.Click += new EventHandler(this.filtersBtn_Click);
+            this.dataGridView.AllowUserToAddRows = false;
+            this.dataGridView.AllowUserToDeleteRows = false;
+            this.dataGridView.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableAlwaysIncludeHeaderText;
+            DataGridViewCellStyle style1 = new DataGridViewCellStyle {
+                Alignment = DataGridViewContentAlignment.MiddleCenter
+            };
+            Color local26 = SystemColors.Control;
+            style1.BackColor = local26;
+            Font local27 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte) 0));
+            style1.Font = local27;
+            Color local28 = SystemColors.WindowText;
+            style1.ForeColor = local28;
+            Color local29 = SystemColors.Highlight;
+            style1.SelectionBackColor = local29;
+            Color local30 = SystemColors.HighlightText;
+            style1.SelectionForeColor = local30;
+            style1.WrapMode = DataGridViewTriState.True;
+            this.dataGridView.ColumnHeadersDefaultCellStyle = style1;
+            this.dataGridView.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            DataGridViewColumn[] local4 = new DataGridViewColumn[] { this.januaryColumn, this.februaryColumn, this.marchColumn, this.aprilColumn, this.mayColumn, this.juneColumn, this.julyColumn, this.augustColumn, this.septemberColumn, this.octoberColumn, this.novemberColumn, this.decemberColumn, this.totalColumn, this.runningTotalColumn };
+            this.dataGridView.Columns.AddRange(local4);
+            DataGridViewCellStyle style2 = new DataGridViewCellStyle {
+                Alignment = DataGridViewContentAlignment.MiddleRight
+            };
+            Color local31 = SystemColors.Window;
+            style2.BackColor = local31;
+            Font local32 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte) 0));
+            style2.Font = local32;
+            Color local33 = SystemColors.ControlText;
+            style2.ForeColor = local33;
+            Color local34 = SystemColors.Highlight;
+            style2.SelectionBackColor = local34;
+            Color local35 = SystemColors.HighlightText;
+            style2.SelectionForeColor = local35;
+            style2.WrapMode = DataGridViewTriState.False;
+            this.dataGridView.DefaultCellStyle = style2;
+            this.dataGridView.Dock = DockStyle.Fill;
+            Point local36 = new Point(0, 0x19);
+            this.dataGridView.Location = local36;
+            this.dataGridView.Name = "dataGridView";
+            this.dataGridView.ReadOnly = true;
+            this.dataGridView.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
+            Size local37 = new Size(0x225, 0x15f);
+            this.dataGridView.Size = local37;
+            this.dataGridView.StandardTab = true;
+            this.dataGridView.TabIndex = 1;
+            this.januaryColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.januaryColumn.HeaderText = "Jan";
+            this.januaryColumn.Name = "januaryColumn";
+            this.januaryColumn.ReadOnly = true;
+            this.januaryColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.januaryColumn.Width = 30;
+            this.februaryColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.februaryColumn.HeaderText = "Feb";
+            this.februaryColumn.Name = "februaryColumn";
+            this.februaryColumn.ReadOnly = true;
+            this.februaryColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.februaryColumn.Width = 0x1f;
+            this.marchColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.marchColumn.HeaderText = "Mar";
+            this.marchColumn.Name = "marchColumn";
+            this.marchColumn.ReadOnly = true;
+            this.marchColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.marchColumn.Width = 0x1f;
+            this.aprilColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.aprilColumn.HeaderText = "Apr";
+            this.aprilColumn.Name = "aprilColumn";
+            this.aprilColumn.ReadOnly = true;
+            this.aprilColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.aprilColumn.Width = 0x1d;
+            this.mayColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.mayColumn.HeaderText = "May";
+            this.mayColumn.Name = "mayColumn";
+            this.mayColumn.ReadOnly = true;
+            this.mayColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.mayColumn.Width = 0x21;
+            this.juneColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.juneColumn.HeaderText = "Jun";
+            this.juneColumn.Name = "juneColumn";
+            this.juneColumn.ReadOnly = true;
+            this.juneColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.juneColumn.Width = 30;
+            this.julyColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.julyColumn.HeaderText = "Jul";
+            this.julyColumn.Name = "julyColumn";
+            this.julyColumn.ReadOnly = true;
+            this.julyColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.julyColumn.Width = 0x1a;
+            this.augustColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.augustColumn.HeaderText = "Aug";
+            this.augustColumn.Name = "augustColumn";
+            this.augustColumn.ReadOnly = true;
+            this.augustColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.augustColumn.Width = 0x20;
+            this.septemberColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.septemberColumn.HeaderText = "Sep";
+            this.septemberColumn.Name = "septemberColumn";
+            this.septemberColumn.ReadOnly = true;
+            this.septemberColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.septemberColumn.Width = 0x20;
+            this.octoberColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.octoberColumn.HeaderText = "Oct";
+            this.octoberColumn.Name = "octoberColumn";
+            this.octoberColumn.ReadOnly = true;
+            this.octoberColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.octoberColumn.Width = 30;
+            this.novemberColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.novemberColumn.HeaderText = "Nov";
+            this.novemberColumn.Name = "novemberColumn";
+            this.novemberColumn.ReadOnly = true;
+            this.novemberColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.novemberColumn.Width = 0x21;
+            this.decemberColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.decemberColumn.HeaderText = "Dec";
+            this.decemberColumn.Name = "decemberColumn";
+            this.decemberColumn.ReadOnly = true;
+            this.decemberColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.decemberColumn.Width = 0x21;
+            this.totalColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            DataGridViewCellStyle style3 = new DataGridViewCellStyle {
+                Alignment = DataGridViewContentAlignment.MiddleRight
+            };
+            Font local38 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, ((byte) 0));
+            style3.Font = local38;
+            this.totalColumn.DefaultCellStyle = style3;
+            this.totalColumn.HeaderText = "Year";
+            this.totalColumn.Name = "totalColumn";
+            this.totalColumn.ReadOnly = true;
+            this.totalColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.totalColumn.Width = 0x23;
+            this.runningTotalColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.runningTotalColumn.HeaderText = "Total";
+            this.runningTotalColumn.Name = "runningTotalColumn";
+            this.runningTotalColumn.ReadOnly = true;
+            this.runningTotalColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
+            this.runningTotalColumn.Width = 0x25;
+            this.backgroundGenerator.WorkerReportsProgress = true;
+            this.backgroundGenerator.WorkerSupportsCancellation = true;
+            this.backgroundGenerator.DoWork += new DoWorkEventHandler(this.backgroundGenerator_DoWork);
+            this.backgroundGenerator.ProgressChanged += new ProgressChangedEventHandler(this.backgroundGenerator_ProgressChanged);
+            this.backgroundGenerator.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.backgroundGenerator_RunWorkerCompleted);
+            SizeF tf = new SizeF(6f, 13f);
+            base.AutoScaleDimensions = tf;
+            base.AutoScaleMode = AutoScaleMode.Font;
+            Size local39 = new Size(0x225, 0x192);
+            base.ClientSize = local39;
+            base.Controls.Add(this.dataGridView);
+            base.Controls.Add(local3);
+            base.Controls.Add(local2);
+            base.Name = "MonthsUI";
+            this.Text = "Month and year statistics";
+            base.Load += new EventHandler(this.MonthsUI_Load);
+            local2.ResumeLayout(false);
+            local2.PerformLayout();
+            local3.ResumeLayout(false);
+            local3.PerformLayout();
+            ((ISupportInitialize) this.dataGridView).EndInit();
+            base.ResumeLayout(false);
+            base.PerformLayout();
+        }
+
+        /// <summary>
+        /// Starts a rebuild, or if one is running, asks it to stop and sets restartGenerator so the
+        /// completion handler starts a fresh run. Rows are cleared only when a new run actually
+        /// starts.
+        /// </summary>
+        protected void GenerateData()
+        {
+            if (this.backgroundGenerator.IsBusy)
+            {
+                this.restartGenerator = true;
+                this.backgroundGenerator.CancelAsync();
+                GC.KeepAlive(this);
+            }
+            else
+            {
+                if (!this.backgroundGenerator.IsBusy)
+                {
+                    this.restartGenerator = false;
+                    this.dataGridView.Rows.Clear();
+                    this.backgroundGenerator.RunWorkerAsync();
+                }
+                GC.KeepAlive(this);
+            }
+        }
+
+        protected void MonthsUI_Load(object sender, EventArgs e)
+        {
+            this.Icon = SystemDefaultIcon.DefaultSystemIcon();
+            this.GenerateData();
+            // The observer is added after the first rebuild is started, so the first table comes
+            // from the load and not from a notification.
+            this.database.AddObserver(this);
+        }
+
+        protected void settingsChanged(object sender, EventArgs e)
+        {
+            this.GenerateData();
+        }
+
+        protected unsafe void filtersBtn_Click(object sender, EventArgs e)
+        {
+            // The filters dialog edits the native filters in place; the table is rebuilt only when
+            // the dialog returns OK.
+            FiltersUI local1 = new FiltersUI(this.filters, this.database);
+            if (local1.ShowDialog(this) == DialogResult.OK)
+            {
+                this.GenerateData();
+            }
+        }
+
+        protected void backgroundGenerator_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            // Rows reported after cancellation was requested belong to a stale run and are
+            // dropped, so the grid holds only rows from the current run.
+            if (!this.backgroundGenerator.CancellationPending)
+            {
+                ToolStripProgressBar local3 = this.progressBar;
+                if (local3 != null)
+                {
+                    ToolStripProgressBar local4 = local3;
+                    local4.Value = e.ProgressPercentage;
+                    if ((e != null) && (e.UserState != null))
+                    {
+                        DataGridViewRowCollection local1 = this.dataGridView.Rows;
+                        // UserState carries one finished row per report; a report with no state
+                        // only moves the progress bar.
+                        DataGridViewRow local2 = (DataGridViewRow) e.UserState;
+                        local1.Add(local2);
+                    }
+                }
+            }
+            GC.KeepAlive(this);
+        }
+
+        protected void backgroundGenerator_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // A cancelled run that was cancelled to make way for a restart lands here; the flag is
+            // cleared by the next GenerateData call, so only one restart follows however many
+            // changes arrived.
+            if (this.restartGenerator)
+            {
+                this.progressBar.Value = 0;
+                this.GenerateData();
+            }
+            else if (!e.Cancelled)
+            {
+                this.progressBar.Value = 0;
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Native cleanup may raise corrupted-state exceptions; this attribute lets the finally
+        /// blocks still run the base dispose.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    this.ReleaseAllResources();
+                }
+                finally
+                {
+                    base.Dispose(true);
+                }
+            }
+            else
+            {
+                try
+                {
+                    this.ReleaseNativeResources();
+                }
+                finally
+                {
+                    base.Dispose(false);
+                }
+            }
+        }
+    }
+}

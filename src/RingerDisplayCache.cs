@@ -1,0 +1,292 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Duco;
+
+namespace DucoUI
+{
+    /// <summary>
+    /// Cconfigurable cache for the Ringer display
+    /// </summary>
+    public unsafe partial class RingerDisplayCache : IDisposable
+    {
+        private DatabaseManager database;
+        private PerformanceDate* nameRenderingDate;
+        private bool addBlank;
+        private bool currentRingers;
+
+        // cache configuration
+        private int yearsToCache;
+        private bool ringerSubsetDisplayEnabled;
+
+        // display configuration
+        BindingList<RingerItem> bindingList;
+
+        /// <summary>
+        /// Builds the cache and fills the ringer list at once, so the returned cache is ready to
+        /// bind to a combo box.
+        /// </summary>
+        public static RingerDisplayCache CreateDisplayCacheWithRingers(DatabaseManager database, PerformanceDate* _nameRenderingDate, bool currentRingers, bool addBlank)
+        {
+            RingerDisplayCache newCache = new RingerDisplayCache(database, _nameRenderingDate, addBlank, currentRingers);
+            newCache.GenerateRingerOptions(_nameRenderingDate);
+            return newCache;
+        }
+
+        /// <summary>
+        /// Dispose all pointers
+        /// </summary>
+        private void _Cleanup()
+        {
+            _DisposeObjects();
+        }
+
+        /// <summary>
+        /// Dispose pointers
+        /// </summary>
+        private unsafe void _DisposeObjects()
+        {
+            // The date is only set when the native allocation in the constructor succeeded, so a
+            // null pointer means there is nothing to free.
+            if (nameRenderingDate != null)
+            {
+                DateUtils.delete_PerformanceDate(nameRenderingDate);
+                // The size passed here must match the 12 bytes allocated in the constructor.
+                DuIUtilities.operator_delete(nameRenderingDate, 12);
+            }
+
+            // Keeps this instance reachable until the native frees have finished.
+            GC.KeepAlive(this);
+            return;
+        }
+
+        /// <summary>
+        /// Whether better to reload or not
+        /// </summary>
+        /// <param name="_nameRenderingDate"></param>
+        /// <returns></returns>
+        public unsafe bool NeedRegeneration(PerformanceDate* _nameRenderingDate)
+        {
+            // With filtering off or an empty list, the method drops through to the final return
+            // and always asks for a reload.
+            if (ringerSubsetDisplayEnabled && bindingList.Count() > 0)
+            {
+                // Fewer than 25 names while the cached span is still below the maximum asks for a
+                // reload, even when the date has not moved.
+                if (bindingList.Count() < 25 && yearsToCache < DucoUIConstants.MaxYearsToCache)
+                {
+                    return true;
+                }
+
+                // Moving to a later date keeps the cached list, since an earlier date gives a
+                // superset of the current ringers.
+                if (DateUtils.operator_less(nameRenderingDate, _nameRenderingDate))
+                {
+                    GC.KeepAlive(this);
+                    return false; // prior date will give a superset of current ringers so don't need to reload
+                }
+
+                uint diffInDays = DateUtils.DifferenceInDays(_nameRenderingDate, nameRenderingDate);
+
+                // Up to 90 days later keeps the cached list, for example a move of 60 days.
+                if (diffInDays < 91)
+                {
+                    GC.KeepAlive(this);
+                    return false; // three months or less into the future won't alter the list of current ringers
+                }
+
+                // A move of a year or more restores the default span before the reload that
+                // follows.
+                if (diffInDays >= 365)
+                {
+                    yearsToCache = DucoUIConstants.DefaultYearsToCache;
+                }
+            }
+
+            return true; // need to reload the cache
+        }
+
+        /// <summary>
+        /// Populate the control with ringers with the selected ringer 
+        /// </summary>
+        /// <param name="toControl"></param>
+        /// <param name="ringerId"></param>
+        public void RepopulateControl(ComboBox toControl, ObjectId* ringerId)
+        {
+            BindingSource source = new BindingSource();
+            source.DataSource = this.bindingList;
+
+            toControl.DataSource = source;
+            // The selected ringer is appended if it is missing, so the combo box can always select
+            // it unless adding fails and -1 is returned.
+            int index = FindIndexOrAdd(ringerId);
+            toControl.SelectedIndex = index;
+
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Update a ringer's name option.
+        /// </summary>
+        public unsafe bool UpdateRingerOption(ObjectId* ringerId)
+        {
+            // The lookup appends a missing ringer, so an update for an unknown id adds it first
+            // and then sets its name.
+            int index = FindIndexOrAdd(ringerId);
+
+            if (index != -1)
+            {
+                // The name is rendered for the cached date, not for today.
+                string name = database.RingerName(ringerId, nameRenderingDate);
+                RingerItem testOption = new RingerItem(name, (uint)(*(long*)ringerId));
+                bindingList[index].SetDisplayName(name);
+                GC.KeepAlive(this);
+                return true;
+            }
+
+            return false;
+        }
+
+        public unsafe bool RemoveRingerOption(ObjectId* ringerId)
+        {
+            // The lookup appends a missing ringer, so removing an unknown id adds it and then
+            // removes it again.
+            int index = FindIndexOrAdd(ringerId);
+
+            if (index != -1)
+            {
+                bindingList.RemoveAt(index);
+                GC.KeepAlive(this);
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Find index of a ringer, add missing ringers and return the index of the added ringer
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public unsafe int FindIndexOrAdd(ObjectId* id)
+        {
+            for (int index = 0; index < bindingList.Count; index++)
+            {
+                // Compares the first 8 bytes of the native id with the item's id.
+                if (bindingList[index].Id() == (ulong)(*(long*)id))
+                {
+                    return index;
+                }
+            }
+
+            if (AddRingerOption(id) != -1)
+            {
+                // A new ringer is appended at the end of the list, so its index is the last
+                // position.
+                int index = (bindingList.Count() - 1);
+
+                GC.KeepAlive(this);
+                return index;
+            }
+
+            GC.KeepAlive(this);
+            return -1;
+        }
+
+        /// <summary>
+        /// Return if this control is filtering ringers
+        /// </summary>
+        /// <returns></returns>
+        public bool RingerSubsetDisplayEnabled()
+        {
+            return ringerSubsetDisplayEnabled;
+        }
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="database"></param>
+        /// <param name="perfDate"></param>
+        /// <param name="addBlank"></param>
+        /// <param name="currentRingers"></param>
+        private unsafe RingerDisplayCache(DatabaseManager database, PerformanceDate* perfDate, bool addBlank, bool currentRingers)
+        {
+            this.database = database;
+            this.addBlank = addBlank;
+            this.currentRingers = currentRingers;
+
+            // set up the cache configuration
+            this.yearsToCache = DucoUIConstants.DefaultYearsToCache;
+            this.ringerSubsetDisplayEnabled = false;
+
+            bool __throwBlock = false;
+            PerformanceDate* _operatorNew = null;
+
+            PerformanceDate* _localNameRenderingDate;
+            try
+            {
+                // Allocates a 12-byte native date that _DisposeObjects frees using the same size.
+                _operatorNew = (PerformanceDate*)DuIUtilities.operator_new(12);
+
+                if (_operatorNew != null)
+                {
+                    // Copies the caller's date so the cache owns its own copy, separate from the
+                    // caller's pointer.
+                    _localNameRenderingDate = DateUtils.PerformanceDate(_operatorNew, (PerformanceDate*)perfDate);
+                    __throwBlock = true;
+                }
+                else
+                {
+                    _localNameRenderingDate = null;
+                    __throwBlock = true;
+                }
+            }
+            finally
+            {
+                // The flag is set only after allocation and construction both succeed, so an
+                // exception in between frees the raw block.
+                if (!__throwBlock)
+                // entered catch block
+                {
+                    DuIUtilities.operator_delete(_operatorNew, 12);
+                }
+            }
+            this.nameRenderingDate = _localNameRenderingDate;
+            // The list starts empty and is filled by GenerateRingerOptions in the factory.
+            this.bindingList = new BindingList<RingerItem>();
+        }
+
+        /// <summary>
+        /// Dispose pattern implementation
+        /// </summary>
+        /// <param name="disposing"></param>
+        [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool disposing)
+        {
+            // Both paths end up freeing the native date, because _Cleanup only calls
+            // _DisposeObjects.
+            if (disposing)
+            {
+                _Cleanup();
+            }
+            else
+            {
+                _DisposeObjects();
+            }
+        }
+
+        /// <summary>
+        /// Dispose of instance
+        /// </summary>
+        public void Dispose()
+        {
+            this.Dispose(true);
+
+            // The native date is already freed here, so finalization is suppressed.
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+            return;
+        }
+    }
+}

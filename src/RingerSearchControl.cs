@@ -1,0 +1,177 @@
+#define  DEBUG
+
+using System;
+
+
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using Duco;
+
+
+
+namespace DucoUI
+{
+	public unsafe partial class RingerSearchControl : UserControl
+	{
+		private System.Windows.Forms.CheckBox remove;
+		private System.Windows.Forms.Label ringerString;
+		private System.Windows.Forms.TextBox ringerName;
+		private System.Windows.Forms.Label bell;
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.Container components;
+
+		/// <summary>
+		/// Native search argument this row builds from; the row never frees it itself.
+		/// </summary>
+		private unsafe TSearchFieldRingerArgument *argument;
+		public void AddSearchControl(DatabaseSearch *search) {
+			// Allocation may return null; the constructor then runs only on a non-null block, and
+			// the block is freed again if construction throws.
+			var SearchableField = (TSearchFieldRingerArgument*)DebugCheckedNew((ulong)(sizeof(TSearchFieldRingerArgument)));
+			try	{
+			if (SearchableField!=null) {
+				SearchableField = TSearchFieldRingerArgument_TSearchFieldRingerArgument(SearchableField, argument);
+			} else {
+				SearchableField = null;
+			}
+			} catch { DebugCheckedDelete(SearchableField, (ulong)(sizeof(TSearchFieldRingerArgument))); throw; }
+			// The argument passes to the search; this method does not free it afterwards.
+			TDucoUIUtils_SearchFunction29(search, (TSearchArgument*)SearchableField);
+			GC.KeepAlive(this);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool ShouldBeRemoved() {
+			var result = remove.Checked;
+			GC.KeepAlive(this);
+			return result;
+		}
+
+		private void CleanUp() {
+			gnf();
+			if (components != null) {
+				components.Dispose();
+			}
+			GC.KeepAlive(this);
+		}
+
+		#region Component Designer generated code
+
+		/// <summary>
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.remove = new System.Windows.Forms.CheckBox();
+			this.ringerString = new System.Windows.Forms.Label();
+			this.ringerName = new System.Windows.Forms.TextBox();
+			this.bell = new System.Windows.Forms.Label();
+			System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1 = new System.Windows.Forms.FlowLayoutPanel();
+			flowLayoutPanel1.SuspendLayout();
+			this.SuspendLayout();
+			// 
+			// flowLayoutPanel1
+			// 
+				flowLayoutPanel1.Controls.Add(this.remove);
+			flowLayoutPanel1.Controls.Add(this.ringerString);
+			flowLayoutPanel1.Controls.Add(this.ringerName);
+			flowLayoutPanel1.Controls.Add(this.bell);
+			flowLayoutPanel1.Dock = DockStyle.Fill;
+			flowLayoutPanel1.Location = new System.Drawing.Point(0, 0);
+			flowLayoutPanel1.Margin = new System.Windows.Forms.Padding(0);
+			flowLayoutPanel1.Name = "flowLayoutPanel1";
+			flowLayoutPanel1.Size = new System.Drawing.Size(764, 24);
+			flowLayoutPanel1.TabIndex = 1;
+			// 
+			// remove
+			// 
+			this.remove.AutoSize = true;
+			this.remove.Location = new System.Drawing.Point(3, 5);
+			this.remove.Margin = new System.Windows.Forms.Padding(3, 5, 3, 5);
+			this.remove.Name = "remove";
+			this.remove.Size = new System.Drawing.Size(15, 14);
+			this.remove.TabIndex = 0;
+			this.remove.UseVisualStyleBackColor = true;
+			// 
+			// ringerString
+			// 
+			this.ringerString.AutoSize = true;
+			this.ringerString.Location = new System.Drawing.Point(24, 5);
+			this.ringerString.Margin = new System.Windows.Forms.Padding(3, 5, 3, 5);
+			this.ringerString.MaximumSize = new System.Drawing.Size(300, 13);
+			this.ringerString.MinimumSize = new System.Drawing.Size(300, 13);
+			this.ringerString.Name = "ringerString";
+			this.ringerString.Size = new System.Drawing.Size(300, 13);
+			this.ringerString.TabIndex = 1;
+			this.ringerString.Text = "label1";
+			// 
+			// ringerName
+			// 
+			this.ringerName.Location = new System.Drawing.Point(330, 1);
+			this.ringerName.Margin = new System.Windows.Forms.Padding(3, 1, 3, 1);
+			this.ringerName.MaximumSize = new System.Drawing.Size(300, 20);
+			this.ringerName.MinimumSize = new System.Drawing.Size(300, 20);
+			this.ringerName.Name = "ringerName";
+			this.ringerName.Size = new System.Drawing.Size(300, 20);
+			this.ringerName.TabIndex = 2;
+			// 
+			// bell
+			// 
+			this.bell.AutoSize = true;
+			this.bell.Location = new System.Drawing.Point(636, 5);
+			this.bell.Margin = new System.Windows.Forms.Padding(3, 5, 3, 5);
+			this.bell.Name = "bell";
+			this.bell.Size = new System.Drawing.Size(35, 13);
+			this.bell.TabIndex = 3;
+			this.bell.Text = "label1";
+
+			// 
+			// RingerSearchControl
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+			this.Controls.Add(flowLayoutPanel1);
+			this.Margin = new System.Windows.Forms.Padding(3, 2, 3, 1);
+			this.Name = "RingerSearchControl";
+			this.Size = new System.Drawing.Size(764, 24);
+			flowLayoutPanel1.ResumeLayout(false);
+			flowLayoutPanel1.PerformLayout();
+			this.ResumeLayout(false);
+
+		}
+		#endregion
+
+
+		/// <summary>
+		/// When disposing, CleanUp runs first and base disposal always follows through finally,
+		/// even if CleanUp throws.
+		/// </summary>
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose( [MarshalAs(UnmanagedType.U1)] bool A_0 )
+		{
+			if( A_0 )
+			{
+				try
+				{
+					CleanUp();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}  else  { try	{
+			// Finaliser path: gnf still runs, but the managed components are left untouched.
+			gnf();
+			} finally { 
+			base.Dispose(false);
+			} }
+		}
+	}
+}

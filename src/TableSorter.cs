@@ -1,0 +1,131 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace DucoUI {
+    public partial class TableSorterByTime : IComparer, IDisposable {
+        protected bool ascending;
+        protected int columnId;
+
+        public TableSorterByTime(bool newAscending, int newColumnId) {
+            ascending = newAscending;
+            columnId = newColumnId;
+        }
+
+        /// <summary>
+        /// Rows are cast to DataGridViewRow without a check, so this sorter only suits grids whose
+        /// rows are DataGridViewRow. Both branches pass the rows to an overload that takes rows;
+        /// neither branch uses columnId.
+        /// </summary>
+        public virtual int Compare(object A_0, object A_1) {
+            DataGridViewRow paramrow0 = (DataGridViewRow) A_0;
+            DataGridViewRow paramrow1 = (DataGridViewRow) A_1;
+            return (ascending ? Compare(paramrow1, paramrow0) : Compare(paramrow0, paramrow1));
+        }
+
+
+        protected virtual void Dispose(bool disposing) {
+        }
+
+        public void Dispose() {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+
+    public class TableSorterByString : IComparer, IDisposable {
+        private bool ascending;
+        private int columnId;
+
+        public TableSorterByString(bool newAscending, int newColumnId) {
+            ascending = newAscending;
+            columnId = newColumnId;
+        }
+
+        public virtual int Compare(object A_0, object A_1) {
+            // Same reference means equal rows; this skips the cell reads.
+            if (A_0 == A_1) {
+                return 0;
+            }
+
+            string s = ConvertValueToString((DataGridViewRow) A_0, columnId);
+            string e = ConvertValueToString((DataGridViewRow) A_1, columnId);
+            int t;
+            // Descending order swaps the arguments rather than negating the result, which would
+            // misbehave if a comparison ever returned int.MinValue.
+            if (ascending) {
+                t = string.Compare(s, e);
+                GC.KeepAlive(this);
+                return t;
+            } else {
+                int @as = string.Compare(e, s);
+                GC.KeepAlive(this);
+                return @as;
+            }
+        }
+
+        /// <summary>
+        /// A cellNumber of -1 means the row header value. A null value or any failure reading the
+        /// cell gives "", so empty and unreadable cells sort together at the ascending front.
+        /// </summary>
+        protected String ConvertValueToString(DataGridViewRow row, int cellNumber) {
+            string s = "";
+            try {
+                object e = null;
+                if (cellNumber != -1)
+                    e = row.Cells[cellNumber].Value;
+                else
+                    e = row.HeaderCell.Value;
+                if (e != null)
+                    s = Convert.ToString(e);
+            } catch (Exception) {
+                s = "";
+            }
+
+            return s;
+        }
+
+        protected virtual void Dispose(bool disposing) {
+        }
+
+        public void Dispose() {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+
+    public class TableSorterByHeaderCell : IComparer, IDisposable {
+        private bool ascending;
+
+        public TableSorterByHeaderCell(bool newAscending) {
+            ascending = newAscending;
+        }
+
+        public virtual int Compare(object A_0, object A_1) {
+            string s = Convert.ToString(((DataGridViewRow) A_0).HeaderCell.Value);
+            string e = Convert.ToString(((DataGridViewRow) A_1).HeaderCell.Value);
+            // Shorter header text sorts after longer text, whatever the sort direction. For
+            // example "9" against "10" returns 2 - 1 = 1, so "10" comes first. The ascending flag
+            // is never read here.
+            if (s.Length != e.Length) {
+                int t = e.Length - s.Length;
+                GC.KeepAlive(this);
+                return t;
+            }
+
+            // Only texts of equal length reach this, so for digit-only headers it ranks them by
+            // value, lowest first.
+            int @as = string.Compare(s, e);
+            GC.KeepAlive(this);
+            return @as;
+        }
+
+        protected virtual void Dispose(bool disposing) {
+        }
+
+        public void Dispose() {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,235 @@
+namespace DucoUI {
+
+		using System;
+		
+		
+		public partial class UploadPealUI : global::System.Windows.Forms.Form {
+			
+			protected global::System.ComponentModel.IContainer components;
+			
+			protected DatabaseManager database;
+			
+			protected unsafe global::Duco.Peal* currentPeal;
+			
+			protected bool submitted;
+			
+			protected bool rwpagesubmitted;
+			
+			protected global::CefSharp.WinForms.ChromiumWebBrowser chromeBrowser;
+			
+			protected global::System.Windows.Forms.ToolStripMenuItem populatePerformanceToolStripMenuItem;
+			
+			protected global::System.Windows.Forms.ToolStripStatusLabel statusLabel;
+			
+			protected bool firstActivation;
+			[global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+			protected override void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
+				if (disposing) {
+					try {
+						this.DisposeManagedResources();
+					}
+					finally {
+						base.Dispose(true);
+					}
+				}
+				else {
+					try {
+						this.DisposeUnmanagedResources();
+					}
+					finally {
+						base.Dispose(false);
+					}
+				}
+			}
+
+			private void DisposeManagedResources() {
+				this.DisposeUnmanagedResources();
+				if (this.components != null) {
+					global::System.ComponentModel.IContainer components = this.components;
+					if (components != null) {
+						components.Dispose();
+					}
+				}
+				global::System.GC.KeepAlive(this);
+			}
+			
+			protected void UploadPealUI_Load(object sender, global::System.EventArgs e) {
+				this.Icon = SystemDefaultIcon.DefaultSystemIcon();
+				global::CefSharp.WinForms.ChromiumWebBrowser chromiumWebBrowser = this.chromeBrowser;
+				global::System.EventHandler<global::CefSharp.LoadingStateChangedEventArgs> loadingStateChanged = BrowserLoadingStateChanged;
+				chromiumWebBrowser.LoadingStateChanged += loadingStateChanged;
+				global::System.GC.KeepAlive(this);
+			}
+			
+			protected void UploadPealUI_Activated(object sender, global::System.EventArgs e) {
+				if (firstActivation) {
+					this.GoToWebSite();
+				}
+				firstActivation = false;
+			}
+			
+			protected void populatePerformanceToolStripMenuItem_Click(object sender, global::System.EventArgs e) {
+				this.SetUploadParameters();
+			}
+
+			
+			protected void InitializeCEFSharp() {
+				this.chromeBrowser = new global::CefSharp.WinForms.ChromiumWebBrowser();
+				global::System.Windows.Forms.Control.ControlCollection controls = this.Controls;
+				global::CefSharp.WinForms.ChromiumWebBrowser val = this.chromeBrowser;
+				controls.Add(val);
+				this.chromeBrowser.Dock = global::System.Windows.Forms.DockStyle.Fill;
+				this.chromeBrowser.Location = new global::System.Drawing.Point(3, 50);
+				this.chromeBrowser.Margin = new global::System.Windows.Forms.Padding(3, 0, 3, 0);
+				this.chromeBrowser.Name = "chromeBrowser";
+				this.chromeBrowser.TabIndex = 5;
+				global::System.GC.KeepAlive(this);
+			}
+			
+			protected unsafe void GoToWebSite() {
+				Exception val = default(Exception);
+				try {
+					string url = DucoUtils.ConvertString(Module1.oss(this.database.Settings()));
+					this.chromeBrowser.Load(url);
+				}
+				catch (Exception val2) {
+					Exception ex = val2;
+					val = ex;
+					SoundUtils.PlayErrorSound();
+					string caption = "Bad download URL";
+					string text = "Please check the peal download URL in settings\n" + val.ToString();
+					global::System.Windows.Forms.MessageBox.Show(this, text, caption, global::System.Windows.Forms.MessageBoxButtons.OK, global::System.Windows.Forms.MessageBoxIcon.Exclamation);
+				}
+				global::System.GC.KeepAlive(this);
+			}
+			
+			protected void GoToSubmit() {
+				string scriptText = null;
+				scriptText = "var elements = document.getElementsByTagName('a'); for (var i = 0; i < elements.length; i++) { if (elements[i].innerText.includes('ubmit')) { elements[i].click(); } }";
+				global::CefSharp.WebBrowserExtensions.ExecuteScriptAsync(this.chromeBrowser, scriptText);
+				global::System.GC.KeepAlive(this);
+			}
+			
+			protected void RequestView() {
+				string scriptText = null;
+				scriptText = "var element = document.querySelector('#page-content a[href*=\"view\"]'); element.click()";
+				global::CefSharp.WebBrowserExtensions.ExecuteScriptAsync(this.chromeBrowser, scriptText);
+				global::System.GC.KeepAlive(this);
+			}
+			
+			protected static void BrowserLoadingStateChanged(object sender, global::CefSharp.LoadingStateChangedEventArgs e) {
+				UploadPealUI uploadPealUI = null;
+				global::CefSharp.WinForms.ChromiumWebBrowser chromiumWebBrowser = null;
+				if (!e.IsLoading) {
+					chromiumWebBrowser = (global::CefSharp.WinForms.ChromiumWebBrowser)sender;
+					string address = chromiumWebBrowser.Address;
+					DucoUILog.PrintDebug("BrowserLoadingStateChanged: " + address);
+					uploadPealUI = (UploadPealUI)chromiumWebBrowser.FindForm();
+					if (chromiumWebBrowser.Address.EndsWith(".co.uk/"))
+					{
+						if (uploadPealUI.submitted)
+						{
+							uploadPealUI.submitted = false;
+							uploadPealUI.rwpagesubmitted = false;
+						}
+						else
+						{
+							uploadPealUI.GoToSubmit();
+						}
+					}
+					else if (chromiumWebBrowser.Address.Contains("submit.php") && !uploadPealUI.submitted)
+					{
+						uploadPealUI.SetUploadParameters();
+					}
+					else if (chromiumWebBrowser.Address.Contains("submit.php") && uploadPealUI.submitted)
+					{
+						uploadPealUI.RequestView();
+					}
+					else if (chromiumWebBrowser.Address.Contains("/view.php?id="))
+					{
+						if (uploadPealUI.submitted && !uploadPealUI.rwpagesubmitted)
+						{
+							uploadPealUI.SavePealId();
+						}
+					}
+					else if (chromiumWebBrowser.Address.Contains("send-to-rw") && !uploadPealUI.rwpagesubmitted)
+					{
+						if (uploadPealUI.submitted)
+						{
+							uploadPealUI.SetRWParameters(chromiumWebBrowser.Address);
+						}
+					}
+					else if (chromiumWebBrowser.Address.Contains("send-to-rw.php") && uploadPealUI.rwpagesubmitted)
+					{
+						uploadPealUI.RequestView();
+					}
+					else
+					{
+						uploadPealUI.submitted = false;
+						uploadPealUI.rwpagesubmitted = false;
+					}
+				}
+			}
+
+			protected void InitializeComponent() {
+				global::System.Windows.Forms.MenuStrip val = null;
+				global::System.Windows.Forms.StatusStrip val2 = null;
+				global::System.Windows.Forms.ToolStripItem[] array = null;
+				global::System.Windows.Forms.ToolStripItem[] array2 = null;
+				this.populatePerformanceToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+				this.statusLabel = new global::System.Windows.Forms.ToolStripStatusLabel();
+				val = new global::System.Windows.Forms.MenuStrip();
+				val2 = new global::System.Windows.Forms.StatusStrip();
+				val.SuspendLayout();
+				val2.SuspendLayout();
+				this.SuspendLayout();
+				val.AllowMerge = false;
+				array2 = new global::System.Windows.Forms.ToolStripItem[1]
+				{
+					this.populatePerformanceToolStripMenuItem
+				};
+				val.Items.AddRange(array2);
+				val.Location = new global::System.Drawing.Point(0, 0);
+				val.Name = "menuStrip1";
+				val.ShowItemToolTips = true;
+				val.Size = new global::System.Drawing.Size(1223, 24);
+				val.TabIndex = 0;
+				val.Text = "menuStrip1";
+				this.populatePerformanceToolStripMenuItem.Name = "populatePerformanceToolStripMenuItem";
+				this.populatePerformanceToolStripMenuItem.Size = new global::System.Drawing.Size(155, 20);
+				this.populatePerformanceToolStripMenuItem.Text = "Re-populate performance";
+				this.populatePerformanceToolStripMenuItem.Click += new global::System.EventHandler(this.populatePerformanceToolStripMenuItem_Click);
+				array = new global::System.Windows.Forms.ToolStripItem[1]
+				{
+					this.statusLabel
+				};
+				val2.Items.AddRange(array);
+				val2.Location = new global::System.Drawing.Point(0, 789);
+				val2.Name = "statusStrip1";
+				val2.Size = new global::System.Drawing.Size(1223, 22);
+				val2.TabIndex = 1;
+				val2.Text = "statusStrip1";
+				this.statusLabel.Name = "statusLabel";
+				this.statusLabel.Size = new global::System.Drawing.Size(1208, 17);
+				this.statusLabel.Spring = true;
+				this.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
+				this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
+				this.ClientSize = new global::System.Drawing.Size(1223, 811);
+				this.Controls.Add(val2);
+				this.Controls.Add(val);
+				this.MainMenuStrip = val;
+				this.Name = "UploadPealUI";
+				this.StartPosition = global::System.Windows.Forms.FormStartPosition.Manual;
+				this.Text = "Upload a performance to Bellboard";
+				this.Activated += new global::System.EventHandler(this.UploadPealUI_Activated);
+				this.Load += new global::System.EventHandler(this.UploadPealUI_Load);
+				val.ResumeLayout(false);
+				val.PerformLayout();
+				val2.ResumeLayout(false);
+				val2.PerformLayout();
+				this.ResumeLayout(false);
+				this.PerformLayout();
+			}
+		}
+	
+}
