@@ -3,12 +3,169 @@ using System.Collections;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using Duco;
 
 namespace DucoUI
 {
     public partial class DatabaseManager : ImportExportProgressCallbackUI, IDisposable
     {
         private const ulong MAX_ENTRIES = 20;
+
+        /// <summary>
+        /// The program's one DatabaseManager, created by the main window, which also owns the
+        /// message boxes it shows. No database exists until one is created or loaded.
+        /// </summary>
+        public unsafe DatabaseManager(Form1 theMainForm)
+        {
+            mainForm = theMainForm;
+            owner = theMainForm;
+            observerList = new ArrayList();
+            backgroundWorker = new BackgroundWorker();
+            backgroundWorker.WorkerReportsProgress = true;
+            backgroundWorker.DoWork += ProcessData;
+            backgroundWorker.ProgressChanged += ImportExportProgressChanged;
+            backgroundWorker.RunWorkerCompleted += ImportExportCompleted;
+            editingPealNo = NewObjectId();
+            editingMethodNo = NewObjectId();
+            editingMethodSeriesNo = NewObjectId();
+            editingTowerNo = NewObjectId();
+            editingRingerNo = NewObjectId();
+            editingCompositionNo = NewObjectId();
+            editingAssociationNo = NewObjectId();
+            config = (Duco.DucoConfiguration*)DucoNative.AllocateMemory(sizeof(Duco.DucoConfiguration));
+            config->Construct(Duco.DucoConfigurationData.DefaultFileName());
+            settings = new WindowsSettings(config->Data);
+            progressWrapper = ImportExportProgressWrapper.Create(this);
+            databaseFilename = "";
+        }
+
+        private static unsafe Duco.ObjectId* NewObjectId()
+        {
+            Duco.ObjectId* id = (Duco.ObjectId*)DucoNative.AllocateMemory(sizeof(Duco.ObjectId));
+            DucoNative.ClearId(id);
+            return id;
+        }
+
+        /// <summary>
+        /// Creates an empty database, as Internalise does before a load. A new database has no
+        /// file yet, so Save must ask for one.
+        /// </summary>
+        public unsafe void CreateDatabase(bool newDatabase)
+        {
+            if (database == null)
+            {
+                database = DucoNative.ConstructRingingDatabase((Duco.RingingDatabase*)DucoNative.AllocateMemory(128));
+            }
+            if (newDatabase)
+            {
+                databaseFilename = "";
+            }
+        }
+
+        public unsafe Duco.DatabaseSettings* Settings()
+        {
+            return &Database()->settings;
+        }
+
+        public string BackupFileName()
+        {
+            return DucoNative.BackupFileName(databaseFilename);
+        }
+
+        /// <summary>Tells every observer that objects were added, changed or deleted.</summary>
+        public unsafe void CallObservers(TEventType eventId, TObjectType type, Duco.ObjectId* id, Duco.ObjectId* id2)
+        {
+            foreach (RingingDatabaseObserver observer in observerList.ToArray())
+            {
+                observer.DatabaseChanged(eventId, type, id, id2);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>Progress callback for each object loaded or saved.</summary>
+        public virtual unsafe void ObjectProcessed([MarshalAs(UnmanagedType.U1)] bool internalising, TObjectType objectType, Duco.ObjectId* objectId, ulong objectsOfThisType, int percentComplete)
+        {
+            DatabaseCallbackArgs result = new DatabaseCallbackArgs(internalising);
+            result.objectType = objectType;
+            result.objectsOfThisType = objectsOfThisType;
+            *result.currentObjectId = *objectId;
+            backgroundWorker.ReportProgress(percentComplete, result);
+            GC.KeepAlive(this);
+        }
+
+        protected unsafe void ProcessDataInternalise(BackgroundWorker worker, DoWorkEventArgs e)
+        {
+            DatabaseCallbackArgs args = (DatabaseCallbackArgs)e.Argument;
+            e.Result = args;
+            DucoNative.Internalise(database, args.fileName, (Duco.ImportExportProgressCallback*)progressWrapper);
+        }
+
+        protected unsafe void ProcessDataExternalise(BackgroundWorker worker, DoWorkEventArgs e)
+        {
+            DatabaseCallbackArgs args = (DatabaseCallbackArgs)e.Argument;
+            e.Result = args;
+            DucoNative.Externalise(database, args.fileName, (Duco.ImportExportProgressCallback*)progressWrapper);
+            HideBackupFile();
+        }
+
+        /// <summary>
+        /// Runs on the thread that started the load or save, and passes each report on to the
+        /// caller's callback: the start, each object, then completion or failure.
+        /// </summary>
+        private unsafe void ImportExportProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            DatabaseCallbackArgs args = (DatabaseCallbackArgs)e.UserState;
+            if (importExportCallback != null)
+            {
+                if (args.databaseVersion != UInt32.MaxValue)
+                    importExportCallback->InitialisingImportExport(args.Internalising(), args.databaseVersion, args.totalObjects);
+                else if (args.objectType != TObjectType.NoType)
+                    importExportCallback->ObjectProcessed(args.Internalising(), args.objectType, args.currentObjectId, args.objectsOfThisType, e.ProgressPercentage);
+                else if (args.error != 0)
+                    importExportCallback->ImportExportFailed(args.Internalising(), args.error);
+                else
+                    importExportCallback->ImportExportComplete(args.Internalising());
+            }
+            args.Dispose();
+        }
+
+        private unsafe void ImportExportCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            (e.Result as DatabaseCallbackArgs)?.Dispose();
+            CallObservers(TEventType.EComplete, TObjectType.EAllObjects, null, null);
+        }
+
+        /// <summary>Frees the database, the configuration, the progress wrapper and the edit ids; a second call does nothing.</summary>
+        private unsafe void ReleaseUnmanagedResources()
+        {
+            if (database != null)
+            {
+                DucoNative.DestroyRingingDatabase(database);
+                DucoNative.FreeMemory(database, 128);
+                database = null;
+            }
+            if (config != null)
+            {
+                config->Destruct();
+                DucoNative.FreeMemory(config, sizeof(Duco.DucoConfiguration));
+                config = null;
+            }
+            ImportExportProgressWrapper.Delete(progressWrapper);
+            progressWrapper = null;
+            FreeObjectId(ref editingPealNo);
+            FreeObjectId(ref editingMethodNo);
+            FreeObjectId(ref editingMethodSeriesNo);
+            FreeObjectId(ref editingTowerNo);
+            FreeObjectId(ref editingRingerNo);
+            FreeObjectId(ref editingCompositionNo);
+            FreeObjectId(ref editingAssociationNo);
+        }
+
+        private static unsafe void FreeObjectId(ref Duco.ObjectId* id)
+        {
+            DucoNative.FreeMemory(id, sizeof(Duco.ObjectId));
+            id = null;
+        }
 
         /// <summary>
         /// Progress callback at the start of a load or save. It is marshalled as a single byte and
@@ -39,12 +196,12 @@ namespace DucoUI
             GC.KeepAlive(this);
         }
         /// <summary>
-        /// A failure also reports 100 percent with the same arguments as success, and errorCode is
-        /// not passed on. Listeners cannot tell failure from completion through this report alone.
+        /// A failure also reports 100 percent, with the error code that tells it from completion.
         /// </summary>
         public virtual void ImportExportFailed([MarshalAs(UnmanagedType.U1)] bool internalising, Int32 errorCode)
         {
             DatabaseCallbackArgs result = new DatabaseCallbackArgs(internalising);
+            result.error = errorCode;
             backgroundWorker.ReportProgress(100, result);
             GC.KeepAlive(this);
         }
@@ -178,11 +335,10 @@ namespace DucoUI
             // save is then refused for a missing folder.
             importExportCallback = newCallback;
 
-            // The folder is taken from the text before the last backslash. A name with no
-            // backslash gives -1, and Substring then throws ArgumentOutOfRangeException rather
-            // than returning false.
-            int slashIndex = filename.LastIndexOf("\\");
-            if ((System.IO.Directory.Exists(filename.Substring(0, slashIndex))) == false)
+            // The folder of the path must exist. A name with no folder, such as the "" left by
+            // DeleteDatabase, has none and is refused.
+            string folder = filename.Length > 0 ? System.IO.Path.GetDirectoryName(filename) : "";
+            if ((System.IO.Directory.Exists(folder)) == false)
             {
                 *fileNameValid = false;
                 GC.KeepAlive(this);
@@ -206,8 +362,7 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool Externalise(Duco.ImportExportProgressCallback* newCallback, bool* fileNameValid)
         {
-            // Saves to the current file. After DeleteDatabase that name is "", which has no
-            // backslash.
+            // Saves to the current file. After DeleteDatabase that name is "", which is refused.
             return Externalise(databaseFilename, newCallback, fileNameValid);
         }
         [return: MarshalAs(UnmanagedType.U1)]

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace Duco
+{
+    /// <summary>
+    /// A method: the handle of its body, then its id, as every record starts.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public unsafe struct Method
+    {
+        private IntPtr handle;
+        public ObjectId objectId;
+
+        public Method()
+        {
+            handle = NativeHandle.New(new MethodData());
+            objectId = new ObjectId();
+        }
+
+        public MethodData Data => NativeHandle.Get<MethodData>(handle);
+
+        public static implicit operator Method*(Method value) => (Method*)RingingRecord.Allocate(&value, (ulong)sizeof(Method));
+
+        public void Destruct()
+        {
+            fixed (Method* self = &this)
+                RingingRecord.Destruct(self);
+        }
+    }
+
+    /// <summary>The body of a Method.</summary>
+    public sealed class MethodData : RingingObject
+    {
+        public string name = "";
+        public string type = "";
+        /// <summary>The stage: the number of bells the method is rung on.</summary>
+        public uint order;
+        public bool dualOrder;
+        public string placeNotation = "";
+        public string bobPlaceNotation = "";
+        public string singlePlaceNotation = "";
+        public string altBobPlaceNotation = "";
+        public string altSinglePlaceNotation = "";
+        public uint numberOfLeads;
+
+        /// <summary>True for an entry that stands for several methods rung spliced.</summary>
+        public bool Spliced() => name.IndexOf("Spliced", StringComparison.OrdinalIgnoreCase) >= 0;
+
+        public override void Write(BinaryWriter writer)
+        {
+            foreach (string text in new[] { name, type, placeNotation, bobPlaceNotation, singlePlaceNotation, altBobPlaceNotation, altSinglePlaceNotation })
+            {
+                writer.Write(text);
+            }
+            writer.Write(order);
+            writer.Write(dualOrder);
+            writer.Write(numberOfLeads);
+        }
+
+        public override void Read(BinaryReader reader)
+        {
+            name = reader.ReadString();
+            type = reader.ReadString();
+            placeNotation = reader.ReadString();
+            bobPlaceNotation = reader.ReadString();
+            singlePlaceNotation = reader.ReadString();
+            altBobPlaceNotation = reader.ReadString();
+            altSinglePlaceNotation = reader.ReadString();
+            order = reader.ReadUInt32();
+            dualOrder = reader.ReadBoolean();
+            numberOfLeads = reader.ReadUInt32();
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System.Runtime.InteropServices;
+
+namespace Duco
+{
+    /// <summary>
+    /// The id of an object in the database: 8 bytes whose first field is the id number;
+    /// uint.MaxValue is no id.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    public unsafe struct ObjectId
+    {
+        public const uint InvalidId = uint.MaxValue;
+
+        public uint objectId;
+        private uint reserved;
+
+        public ObjectId()
+        {
+            objectId = InvalidId;
+            reserved = 0;
+        }
+
+        public ObjectId(uint id)
+        {
+            objectId = id;
+            reserved = 0;
+        }
+
+        public bool isValid() => objectId != InvalidId;
+
+        public void Clear() => objectId = InvalidId;
+    }
+}

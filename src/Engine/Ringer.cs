@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+
+namespace Duco
+{
+    /// <summary>
+    /// A ringer: the handle of its body, then its id, as every record starts.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public unsafe struct Ringer
+    {
+        private IntPtr handle;
+        public ObjectId objectId;
+
+        public Ringer()
+        {
+            handle = NativeHandle.New(new RingerData());
+            objectId = new ObjectId();
+        }
+
+        public RingerData Data => NativeHandle.Get<RingerData>(handle);
+
+        public static implicit operator Ringer*(Ringer value) => (Ringer*)RingingRecord.Allocate(&value, (ulong)sizeof(Ringer));
+
+        public void Destruct()
+        {
+            fixed (Ringer* self = &this)
+                RingingRecord.Destruct(self);
+        }
+    }
+
+    public enum TGender
+    {
+        Unknown,
+        Male,
+        Female,
+    }
+
+    /// <summary>A name a ringer took from a date on.</summary>
+    public sealed class RingerName
+    {
+        public string forename = "";
+        public string surname = "";
+        public PerformanceDate fromDate;
+    }
+
+    /// <summary>The body of a Ringer.</summary>
+    public sealed class RingerData : RingingObject
+    {
+        public string forename = "";
+        public string surname = "";
+        /// <summary>Later names, each from its date on, oldest first.</summary>
+        public List<RingerName> names = new List<RingerName>();
+        public string alsoKnownAs = "";
+        public TGender gender;
+        public bool nonHuman;
+        public bool deceased;
+        public PerformanceDate deceasedDate;
+        public string pealbaseReference = "";
+        public string notes = "";
+        public List<uint> linkedRingerIds = new List<uint>();
+
+        public override void Write(BinaryWriter writer)
+        {
+            writer.Write(forename);
+            writer.Write(surname);
+            writer.Write(names.Count);
+            foreach (RingerName name in names)
+            {
+                writer.Write(name.forename);
+                writer.Write(name.surname);
+                name.fromDate.Write(writer);
+            }
+            writer.Write(alsoKnownAs);
+            writer.Write((int)gender);
+            writer.Write(nonHuman);
+            writer.Write(deceased);
+            deceasedDate.Write(writer);
+            writer.Write(pealbaseReference);
+            writer.Write(notes);
+            WriteNumbers(writer, linkedRingerIds);
+        }
+
+        public override void Read(BinaryReader reader)
+        {
+            forename = reader.ReadString();
+            surname = reader.ReadString();
+            names = new List<RingerName>();
+            for (int count = reader.ReadInt32(); count > 0; --count)
+            {
+                names.Add(new RingerName { forename = reader.ReadString(), surname = reader.ReadString(), fromDate = PerformanceDate.Read(reader) });
+            }
+            alsoKnownAs = reader.ReadString();
+            gender = (TGender)reader.ReadInt32();
+            nonHuman = reader.ReadBoolean();
+            deceased = reader.ReadBoolean();
+            deceasedDate = PerformanceDate.Read(reader);
+            pealbaseReference = reader.ReadString();
+            notes = reader.ReadString();
+            linkedRingerIds = ReadNumbers(reader);
+        }
+    }
+}

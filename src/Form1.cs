@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Duco;
+
+namespace DucoUI
+{
+    /// <summary>
+    /// The main window: an MDI parent that holds the program's one DatabaseManager, the menu
+    /// from which the screens are opened, and a status strip that follows loading and saving.
+    /// </summary>
+    public unsafe class Form1 : Form, ImportExportProgressCallbackUI
+    {
+        private const string FileFilter = "Duco databases (*.duc)|*.duc";
+
+        private readonly DatabaseManager database;
+        private ImportExportProgressWrapper* progressWrapper;
+        private readonly string startFile;
+        private bool closeAfterSave;
+
+        private MenuStrip menuStrip;
+        private ToolStripMenuItem fileMenu;
+        private ToolStripMenuItem newCmd;
+        private ToolStripMenuItem openCmd;
+        private ToolStripMenuItem saveCmd;
+        private ToolStripMenuItem saveAsCmd;
+        private ToolStripMenuItem exitCmd;
+        private StatusStrip statusStrip;
+        private ToolStripStatusLabel statusLabel;
+        private ToolStripProgressBar progressBar;
+
+        public Form1(string fileToOpen)
+        {
+            startFile = fileToOpen;
+            InitializeComponent();
+            database = new DatabaseManager(this);
+            database.CreateDatabase(true);
+            progressWrapper = ImportExportProgressWrapper.Create(this);
+            UpdateTitle();
+        }
+
+        public DatabaseManager Database => database;
+
+        private void InitializeComponent()
+        {
+            menuStrip = new MenuStrip();
+            fileMenu = new ToolStripMenuItem("&File");
+            newCmd = new ToolStripMenuItem("&New", null, NewCmd_Click, Keys.Control | Keys.N);
+            openCmd = new ToolStripMenuItem("&Open...", null, OpenCmd_Click, Keys.Control | Keys.O);
+            saveCmd = new ToolStripMenuItem("&Save", null, SaveCmd_Click, Keys.Control | Keys.S);
+            saveAsCmd = new ToolStripMenuItem("Save &As...", null, SaveAsCmd_Click);
+            exitCmd = new ToolStripMenuItem("E&xit", null, (sender, e) => Close());
+            fileMenu.DropDownItems.AddRange(new ToolStripItem[] { newCmd, openCmd, saveCmd, saveAsCmd, new ToolStripSeparator(), exitCmd });
+            menuStrip.Items.Add(fileMenu);
+            statusStrip = new StatusStrip();
+            statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+            progressBar = new ToolStripProgressBar { Visible = false };
+            statusStrip.Items.AddRange(new ToolStripItem[] { statusLabel, progressBar });
+            IsMdiContainer = true;
+            MainMenuStrip = menuStrip;
+            Controls.Add(statusStrip);
+            Controls.Add(menuStrip);
+            ClientSize = new System.Drawing.Size(900, 650);
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            Load += Form1_Load;
+            FormClosing += Form1_FormClosing;
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            if (!string.IsNullOrEmpty(startFile))
+            {
+                OpenDatabase(startFile);
+            }
+        }
+
+        private void UpdateTitle()
+        {
+            string name = database.Filename().Length > 0 ? Path.GetFileName(database.Filename()) : "New database";
+            Text = "Duco - " + name;
+        }
+
+        /// <summary>Closes every screen; false when one will not close.</summary>
+        private bool CloseChildWindows()
+        {
+            foreach (Form child in MdiChildren)
+            {
+                child.Close();
+            }
+            return MdiChildren.Length == 0;
+        }
+
+        /// <summary>
+        /// Asks whether to save unsaved changes: true to go on without saving; a save started
+        /// here can close the window when it ends.
+        /// </summary>
+        private bool ConfirmDiscard(bool closeWhenSaved)
+        {
+            if (!database.DataChanged())
+            {
+                return true;
+            }
+            DialogResult answer = MessageBox.Show(this, "Do you want to save the changes to the database?", "Unsaved changes", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            if (answer == DialogResult.Yes)
+            {
+                closeAfterSave = closeWhenSaved;
+                SaveCmd_Click(this, EventArgs.Empty);
+                return false;
+            }
+            return answer == DialogResult.No;
+        }
+
+        private void NewCmd_Click(object sender, EventArgs e)
+        {
+            if (database.InternaliseExternaliseInProgress() || !ConfirmDiscard(false) || !CloseChildWindows())
+            {
+                return;
+            }
+            database.DeleteDatabase();
+            database.CreateDatabase(true);
+            statusLabel.Text = "New database";
+            UpdateTitle();
+        }
+
+        private void OpenCmd_Click(object sender, EventArgs e)
+        {
+            if (database.InternaliseExternaliseInProgress() || !ConfirmDiscard(false) || !CloseChildWindows())
+            {
+                return;
+            }
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = FileFilter })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    OpenDatabase(dialog.FileName);
+                }
+            }
+        }
+
+        public void OpenDatabase(string fileName)
+        {
+            statusLabel.Text = "Opening " + Path.GetFileName(fileName);
+            if (!database.Internalise((ImportExportProgressCallback*)progressWrapper, Path.GetFullPath(fileName)))
+            {
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        private void SaveCmd_Click(object sender, EventArgs e)
+        {
+            if (database.Filename().Length == 0)
+            {
+                SaveAsCmd_Click(sender, e);
+                return;
+            }
+            bool fileNameValid = false;
+            StartSave(database.Externalise((ImportExportProgressCallback*)progressWrapper, &fileNameValid), fileNameValid);
+        }
+
+        private void SaveAsCmd_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = FileFilter, DefaultExt = "duc" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    bool fileNameValid = false;
+                    StartSave(database.Externalise(dialog.FileName, (ImportExportProgressCallback*)progressWrapper, &fileNameValid), fileNameValid);
+                }
+                else
+                {
+                    closeAfterSave = false;
+                }
+            }
+        }
+
+        private void StartSave(bool started, bool fileNameValid)
+        {
+            if (started)
+            {
+                statusLabel.Text = "Saving";
+            }
+            else
+            {
+                closeAfterSave = false;
+                SoundUtils.PlayErrorSound();
+                if (!fileNameValid)
+                {
+                    MessageBox.Show(this, "The folder to save the database in does not exist.", "Cannot save", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
+        }
+
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (database.InternaliseExternaliseInProgress())
+            {
+                closeAfterSave = database.ExternaliseInProgress();
+                e.Cancel = true;
+                return;
+            }
+            e.Cancel = !ConfirmDiscard(true);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                database.Dispose();
+            }
+            ImportExportProgressWrapper.Delete(progressWrapper);
+            progressWrapper = null;
+            base.Dispose(disposing);
+        }
+
+        public void InitialisingImportExport(bool internalising, uint versionNumber, ulong totalNumberOfObjects)
+        {
+            progressBar.Value = 0;
+            progressBar.Visible = true;
+        }
+
+        public void ObjectProcessed(bool internalising, TObjectType objectType, ObjectId* objectId, ulong objectsOfThisType, int percentComplete)
+        {
+            progressBar.Value = Math.Min(percentComplete, progressBar.Maximum);
+        }
+
+        public void ImportExportComplete(bool internalising)
+        {
+            progressBar.Visible = false;
+            statusLabel.Text = (internalising ? "Opened " : "Saved ") + Path.GetFileName(database.Filename());
+            UpdateTitle();
+            if (!internalising && closeAfterSave)
+            {
+                Close();
+            }
+        }
+
+        /// <summary>A file that could not be read leaves a new, empty database.</summary>
+        public void ImportExportFailed(bool internalising, int errorCode)
+        {
+            progressBar.Visible = false;
+            closeAfterSave = false;
+            string fileName = database.Filename();
+            if (internalising)
+            {
+                database.DeleteDatabase();
+                database.CreateDatabase(true);
+            }
+            statusLabel.Text = (internalising ? "Could not open " : "Could not save ") + Path.GetFileName(fileName);
+            UpdateTitle();
+            SoundUtils.PlayErrorSound();
+            MessageBox.Show(this, statusLabel.Text + (errorCode == RingingDatabaseData.ErrorNotADatabase ? ": it is not a database." : "."), "Database error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+    }
+}
