@@ -154,6 +154,94 @@ namespace DucoUI
     }
 
     //------------------------------------------------------------------------------
+    // Adds the named object at the end of the items and its id at the end of the list, once.
+    private static unsafe bool AddOption(System.Collections.IList items, ObjectId* id, List<Int16> allIds, string name)
+    {
+      Int16 key = (Int16)(uint)(*(long*)id);
+      if (allIds.Contains(key))
+        return false;
+      items.Add(name);
+      allIds.Add(key);
+      return true;
+    }
+
+    // Replaces the name of a listed object in place.
+    private static unsafe void UpdateOption(System.Collections.IList items, ObjectId* id, List<Int16> allIds, string name)
+    {
+      int index = FindIndex(allIds, id);
+      if (index != -1)
+        items[index] = name;
+    }
+
+    public static unsafe void AddTowerOption(ComboBox control, ObjectId* towerId, List<Int16> allTowerNames, DatabaseManager database)
+    {
+      AddOption(control.Items, towerId, allTowerNames, database.FullName(TObjectType.kTower, towerId));
+    }
+
+    public static unsafe void UpdateTowerOption(ComboBox control, ObjectId* towerId, List<Int16> allTowerNames, DatabaseManager database)
+    {
+      UpdateOption(control.Items, towerId, allTowerNames, database.FullName(TObjectType.kTower, towerId));
+    }
+
+    // noOfBells limits the list to methods of that stage; UInt32.MaxValue takes every stage.
+    public static unsafe void AddMethodOption(ObjectId* methodId, List<Int16> allMethodNames, uint noOfBells, DatabaseManager database, ComboBox methodEditor)
+    {
+      MethodData method = (MethodData)database.Database()->methods.Data.FindObject(methodId->objectId);
+      if (method != null && (noOfBells == UInt32.MaxValue || method.order == noOfBells))
+        AddOption(methodEditor.Items, methodId, allMethodNames, database.FullName(TObjectType.kMethod, methodId));
+    }
+
+    public static unsafe void UpdateMethodOption(ObjectId* methodId, List<Int16> allMethodNames, uint noOfBells, DatabaseManager database, ComboBox methodEditor)
+    {
+      UpdateOption(methodEditor.Items, methodId, allMethodNames, database.FullName(TObjectType.kMethod, methodId));
+    }
+
+    public static unsafe void AddMethodSeriesOption(ObjectId* seriesId, List<Int16> allSeriesNames, uint noOfBells, DatabaseManager database, ComboBox seriesEditor)
+    {
+      AddOption(seriesEditor.Items, seriesId, allSeriesNames, database.FullName(TObjectType.kMethodSeries, seriesId));
+    }
+
+    public static unsafe void UpdateMethodSeriesOption(ObjectId* seriesId, List<Int16> allSeriesNames, uint noOfBells, DatabaseManager database, ComboBox seriesEditor)
+    {
+      UpdateOption(seriesEditor.Items, seriesId, allSeriesNames, database.FullName(TObjectType.kMethodSeries, seriesId));
+    }
+
+    public static unsafe void AddCompositionOption(ObjectId* compositionId, List<Int16> allCompositionNames, uint noOfBells, DatabaseManager database, ComboBox compositionEditor)
+    {
+      AddOption(compositionEditor.Items, compositionId, allCompositionNames, database.FullName(TObjectType.kComposition, compositionId));
+    }
+
+    public static unsafe void UpdateCompositionOption(ObjectId* compositionId, List<Int16> allCompositionNames, uint noOfBells, DatabaseManager database, ComboBox compositionEditor)
+    {
+      UpdateOption(compositionEditor.Items, compositionId, allCompositionNames, database.FullName(TObjectType.kComposition, compositionId));
+    }
+
+    //------------------------------------------------------------------------------
+    // Fills the list with every tower (and a blank first, if asked), optionally only those with
+    // performances or only those not removed, and selects the given one.
+    public static unsafe void GenerateTowerOptions(ListBox control, List<Int16> allTowerIds, DatabaseManager database, ObjectId* selectedId,
+                                                   bool addBlank, bool onlyWithPerformances, bool excludeRemoved)
+    {
+      control.BeginUpdate();
+      control.Items.Clear();
+      allTowerIds.Clear();
+      if (addBlank)
+      {
+        control.Items.Add("");
+        allTowerIds.Add(-1);
+      }
+      ObjectId id = new ObjectId();
+      for (bool found = database.FirstTower(&id, false); found; found = database.NextTower(&id, true, false))
+      {
+        TowerData tower = (TowerData)database.Database()->towers.Data.FindObject(id.objectId);
+        if ((!excludeRemoved || !tower.removed) && (!onlyWithPerformances || database.NumberOfBellsRungInTower(&id) > 0))
+          AddOption(control.Items, &id, allTowerIds, tower.FullName());
+      }
+      control.EndUpdate();
+      control.SelectedIndex = selectedId == null ? -1 : FindIndex(allTowerIds, selectedId);
+    }
+
+    //------------------------------------------------------------------------------
     //Find the Combo Box Index that relates to the Id
     public static unsafe int FindIndex(List<Int16> allIds,
                                        ObjectId* id)

@@ -135,6 +135,94 @@ namespace DucoUI
             CallObservers(TEventType.EComplete, TObjectType.EAllObjects, null, null);
         }
 
+        /// <summary>The word for a performance in this database: "peal", or "quarter peal" in a database of quarters.</summary>
+        public unsafe string PerformanceString(bool capitalised)
+        {
+            string name = Settings()->Data.Get("DatabaseType", "FullPeals") == "QuarterPeals" ? "quarter peal" : "peal";
+            return capitalised ? char.ToUpper(name[0]) + name.Substring(1) : name;
+        }
+
+        /// <summary>The ringer's name as it was on the date; with no date, the name now.</summary>
+        public unsafe string RingerName(Duco.ObjectId* ringerId, PerformanceDate* date)
+        {
+            return DucoNative.RingerName(DucoNative.RingersDatabase(Database()), ringerId, date);
+        }
+
+        /// <summary>The name an object is listed under, or "" where there is no such object.</summary>
+        public unsafe string FullName(TObjectType type, Duco.ObjectId* id)
+        {
+            RingingDatabaseData data = Database()->Data;
+            switch (type)
+            {
+                case TObjectType.kTower:
+                    return (data.Towers.FindObject(id->objectId) as TowerData)?.FullName() ?? "";
+                case TObjectType.kMethod:
+                    return (data.Methods.FindObject(id->objectId) as MethodData)?.FullName(data.Settings) ?? "";
+                case TObjectType.kMethodSeries:
+                    return (data.MethodSeries.FindObject(id->objectId) as MethodSeriesData)?.name ?? "";
+                case TObjectType.kComposition:
+                    return (data.Compositions.FindObject(id->objectId) as CompositionData)?.name ?? "";
+                case TObjectType.kRinger:
+                    return RingerName(id, null);
+            }
+            return "";
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool FindTower(Duco.ObjectId* objectId, Duco.Tower* theTower, [MarshalAs(UnmanagedType.U1)] bool setIndex)
+        {
+            Duco.Tower* ptr = DucoNative.FindTower(DucoNative.TowersDatabase(database), objectId, setIndex);
+            if (ptr == null)
+            {
+                return false;
+            }
+            DucoNative.AssignTower(theTower, ptr);
+            return true;
+        }
+
+        /// <summary>Stores a new object, writes its new id into it, and tells the observers.</summary>
+        private unsafe void AddObject(TObjectType type, ObjectDatabase* store, void* record)
+        {
+            store->Data.Add((RingingRecord*)record);
+            CallObservers(TEventType.EAdded, type, &((RingingRecord*)record)->objectId, null);
+        }
+
+        private unsafe bool UpdateObject(TObjectType type, ObjectDatabase* store, void* record, bool notifyObservers)
+        {
+            bool updated = store->Data.Update((RingingRecord*)record);
+            if (updated && notifyObservers)
+            {
+                CallObservers(TEventType.EUpdated, type, &((RingingRecord*)record)->objectId, null);
+            }
+            return updated;
+        }
+
+        private unsafe bool DeleteObject(TObjectType type, ObjectDatabase* store, Duco.ObjectId* id)
+        {
+            bool deleted = store->Data.Delete(id->objectId);
+            if (deleted)
+            {
+                CallObservers(TEventType.EDeleted, type, id, null);
+            }
+            return deleted;
+        }
+
+        public unsafe void AddPeal(Duco.Peal* peal) => AddObject(TObjectType.kPeal, DucoNative.PealsDatabase(Database()), peal);
+
+        public unsafe bool UpdatePeal(Duco.Peal* peal, bool notifyObservers) => UpdateObject(TObjectType.kPeal, DucoNative.PealsDatabase(Database()), peal, notifyObservers);
+
+        public unsafe bool DeletePeal(Duco.ObjectId* pealId) => DeleteObject(TObjectType.kPeal, DucoNative.PealsDatabase(Database()), pealId);
+
+        public unsafe void AddTower(Duco.Tower* tower) => AddObject(TObjectType.kTower, DucoNative.TowersDatabase(Database()), tower);
+
+        public unsafe void AddMethod(Duco.Method* method) => AddObject(TObjectType.kMethod, DucoNative.MethodsDatabase(Database()), method);
+
+        public unsafe void AddRinger(Duco.Ringer* ringer) => AddObject(TObjectType.kRinger, DucoNative.RingersDatabase(Database()), ringer);
+
+        public unsafe void AddMethodSeries(Duco.MethodSeries* series) => AddObject(TObjectType.kMethodSeries, DucoNative.MethodSeriesDatabase(Database()), series);
+
+        public unsafe void AddComposition(Duco.Composition* composition) => AddObject(TObjectType.kComposition, DucoNative.CompositionsDatabase(Database()), composition);
+
         /// <summary>Frees the database, the configuration, the progress wrapper and the edit ids; a second call does nothing.</summary>
         private unsafe void ReleaseUnmanagedResources()
         {

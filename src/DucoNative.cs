@@ -98,6 +98,17 @@ namespace DucoUI
 
         public static void AssignRinger(Ringer* dest, Ringer* src) => RingingRecord.Assign(dest, src);
 
+        public static Tower* FindTower(ObjectDatabase* store, ObjectId* id, bool setIndex) => (Tower*)store->Data.Find(id);
+
+        public static void AssignTower(Tower* dest, Tower* src) => RingingRecord.Assign(dest, src);
+
+        /// <summary>The ringer's name on the date (null: now), or "" for no such ringer.</summary>
+        public static string RingerName(ObjectDatabase* ringers, ObjectId* id, PerformanceDate* date)
+        {
+            RingerData ringer = (RingerData)ringers->Data.FindObject(id->objectId);
+            return ringer == null ? "" : ringer.Name(date);
+        }
+
         public static Peal* FindPeal(ObjectDatabase* store, ObjectId* id, bool setIndex) => (Peal*)store->Data.Find(id);
 
         public static void AssignPeal(Peal* dest, Peal* src) => RingingRecord.Assign(dest, src);

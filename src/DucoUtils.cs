@@ -1,14 +1,28 @@
+using System.Windows.Forms;
+using Duco;
+
 namespace DucoUI
 {
     /// <summary>
-    /// Conversions between the engine's values and the screens'.
+    /// Conversions between the engine's values and the screens', and the questions every screen asks.
     /// </summary>
-    public static class DucoUtils
+    public static unsafe class DucoUtils
     {
         /// <summary>The engine hands out .NET strings; a missing one shows as empty.</summary>
         public static string ConvertString(string engineString)
         {
             return engineString ?? "";
+        }
+
+        public static string ConvertString(NativeString* engineString)
+        {
+            return engineString == null ? "" : ConvertString(engineString->Data);
+        }
+
+        /// <summary>Asks whether to lose the changes to this object: true to keep editing.</summary>
+        public static bool ConfirmLooseChanges(string objectName, Form owner)
+        {
+            return MessageBox.Show(owner, "Do you want to lose the changes to this " + objectName.ToLower() + "?", "Unsaved changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
@@ -32,6 +33,97 @@ namespace DucoUI
             RingerDisplayCache newCache = new RingerDisplayCache(database, _nameRenderingDate, addBlank, currentRingers);
             newCache.GenerateRingerOptions(_nameRenderingDate);
             return newCache;
+        }
+
+        public static RingerDisplayCache CreateDisplayCacheWithRingers(DatabaseManager database, bool currentRingers, bool addBlank)
+        {
+            return CreateDisplayCacheWithRingers(database, null, currentRingers, addBlank);
+        }
+
+        /// <summary>
+        /// Fills the list with every ringer's name as on the date, by name. With current ringers
+        /// only, a ringer is listed who has rung in the years cached before the date, or never
+        /// yet; the years grow while fewer than 25 are found.
+        /// </summary>
+        private void GenerateRingerOptions(PerformanceDate* date)
+        {
+            DateTime renderingDate = nameRenderingDate != null && nameRenderingDate->Valid() ? nameRenderingDate->ToDateTime() : DateTime.Today;
+            ringerSubsetDisplayEnabled = currentRingers;
+            Dictionary<uint, DateTime> lastRung = ringerSubsetDisplayEnabled ? LastPerformances() : null;
+            List<RingerItem> items = new List<RingerItem>();
+            while (true)
+            {
+                DateTime since = renderingDate.AddYears(-yearsToCache);
+                items.Clear();
+                ObjectId id = new ObjectId();
+                for (bool found = database.FirstRinger(&id, false); found; found = database.NextRinger(&id, true, false))
+                {
+                    DateTime last;
+                    if (!ringerSubsetDisplayEnabled || !lastRung.TryGetValue(id.objectId, out last) || (last >= since && last <= renderingDate))
+                    {
+                        items.Add(new RingerItem(database.RingerName(&id, nameRenderingDate), id.objectId));
+                    }
+                }
+                if (!ringerSubsetDisplayEnabled || items.Count >= 25 || yearsToCache >= DucoUIConstants.MaxYearsToCache)
+                {
+                    break;
+                }
+                yearsToCache += DucoUIConstants.DefaultYearsToCache;
+            }
+
+            bindingList.Clear();
+            if (addBlank)
+            {
+                bindingList.Add(new RingerItem("", ObjectId.InvalidId));
+            }
+            foreach (RingerItem item in items.OrderBy(item => item.DisplayName(), StringComparer.CurrentCultureIgnoreCase))
+            {
+                bindingList.Add(item);
+            }
+        }
+
+        /// <summary>The date each ringer last rang, as ringer or strapper, up to the rendering date.</summary>
+        private Dictionary<uint, DateTime> LastPerformances()
+        {
+            Dictionary<uint, DateTime> lastRung = new Dictionary<uint, DateTime>();
+            foreach (IntPtr record in database.Database()->peals.Data.Records)
+            {
+                PealData peal = (PealData)((RingingRecord*)record)->Body;
+                foreach (PealRinger ringer in peal.ringers)
+                {
+                    foreach (uint ringerId in new[] { ringer.ringerId, ringer.strapperId })
+                    {
+                        DateTime last;
+                        if (!lastRung.TryGetValue(ringerId, out last) || last < peal.date.ToDateTime())
+                        {
+                            lastRung[ringerId] = peal.date.ToDateTime();
+                        }
+                    }
+                }
+            }
+            return lastRung;
+        }
+
+        /// <summary>Adds the ringer to the end of the list; its index, or -1 for no such ringer.</summary>
+        public int AddRingerOption(ObjectId* ringerId)
+        {
+            if (!database.ObjectExists(TObjectType.kRinger, ringerId))
+            {
+                return -1;
+            }
+            bindingList.Add(new RingerItem(database.RingerName(ringerId, nameRenderingDate), ringerId->objectId));
+            return bindingList.Count - 1;
+        }
+
+        /// <summary>Binds the control to the list, selecting the database's default ringer or nothing.</summary>
+        public void PopulateControl(ListControl toControl, bool selectDefaultRinger)
+        {
+            BindingSource source = new BindingSource();
+            source.DataSource = this.bindingList;
+            toControl.DataSource = source;
+            ObjectId defaultRinger = new ObjectId(uint.Parse(database.Settings()->Data.Get("DefaultRinger", ObjectId.InvalidId.ToString())));
+            toControl.SelectedIndex = -1;
+            toControl.SelectedIndex = selectDefaultRinger && defaultRinger.isValid() ? FindIndexOrAdd(&defaultRinger) : -1;
         }
 
         /// <summary>

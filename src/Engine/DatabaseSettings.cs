@@ -52,6 +52,13 @@ namespace Duco
             DataChanged = false;
         }
 
+        /// <summary>The name of a stage, or its number of bells where it has none.</summary>
+        public string OrderName(uint noOfBells)
+        {
+            string name;
+            return orderNames.TryGetValue(noOfBells, out name) ? name : noOfBells == 0 ? "" : noOfBells.ToString();
+        }
+
         public string Get(string name, string defaultValue)
         {
             string value;

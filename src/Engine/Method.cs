@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Duco
@@ -45,6 +46,9 @@ namespace Duco
         public string altBobPlaceNotation = "";
         public string altSinglePlaceNotation = "";
         public uint numberOfLeads;
+
+        /// <summary>The name, type and stage, as "Cambridge Surprise Major".</summary>
+        public string FullName(DatabaseSettingsData settings) => string.Join(" ", new[] { name, type, settings.OrderName(order) }.Where(part => part.Length > 0));
 
         /// <summary>True for an entry that stands for several methods rung spliced.</summary>
         public bool Spliced() => name.IndexOf("Spliced", StringComparison.OrdinalIgnoreCase) >= 0;

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using DucoUI;
 
 namespace Duco
 {
@@ -25,6 +26,16 @@ namespace Duco
             objectId = id;
             reserved = 0;
         }
+
+        /// <summary>A new block holding no id.</summary>
+        public static ObjectId* New()
+        {
+            ObjectId* id = (ObjectId*)Module1.@new((ulong)sizeof(ObjectId));
+            id->objectId = InvalidId;
+            return id;
+        }
+
+        public static void Delete(ObjectId* id) => Module1.delete(id, (ulong)sizeof(ObjectId));
 
         public bool isValid() => objectId != InvalidId;
 

@@ -62,6 +62,24 @@ namespace Duco
         public string notes = "";
         public List<uint> linkedRingerIds = new List<uint>();
 
+        /// <summary>
+        /// The name in use on the date: the latest later name taken by then, else the first
+        /// name. With no date, the name in use now.
+        /// </summary>
+        public unsafe string Name(PerformanceDate* date)
+        {
+            string first = forename, last = surname;
+            foreach (RingerName name in names)
+            {
+                if (date == null || !date->Valid() || name.fromDate.ToDateTime() <= date->ToDateTime())
+                {
+                    first = name.forename;
+                    last = name.surname;
+                }
+            }
+            return (first + " " + last).Trim();
+        }
+
         public override void Write(BinaryWriter writer)
         {
             writer.Write(forename);

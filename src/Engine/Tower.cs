@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 
 namespace Duco
@@ -67,6 +68,11 @@ namespace Duco
         /// <summary>Per tower bell: 0 normal, else a flat, sharp or extra treble (TRenameBellType).</summary>
         public List<uint> bellNames = new List<uint>();
         public List<Ring> rings = new List<Ring>();
+
+        /// <summary>The name, town and county, as a tower is listed.</summary>
+        public string FullName() => string.Join(", ", new[] { name, city, county }.Where(part => part.Length > 0));
+
+        public Ring FindRing(uint ringId) => rings.FirstOrDefault(ring => ring.id == ringId);
 
         public override void Write(BinaryWriter writer)
         {
