@@ -215,6 +215,10 @@ namespace DucoUI
 
         public unsafe void AddTower(Duco.Tower* tower) => AddObject(TObjectType.kTower, DucoNative.TowersDatabase(Database()), tower);
 
+        public unsafe bool UpdateTower(Duco.Tower* tower, bool notifyObservers) => UpdateObject(TObjectType.kTower, DucoNative.TowersDatabase(Database()), tower, notifyObservers);
+
+        public unsafe void AddPicture(Duco.Picture* picture) => AddObject(TObjectType.EPictureObject, DucoNative.PicturesDatabase(Database()), picture);
+
         public unsafe void AddMethod(Duco.Method* method) => AddObject(TObjectType.kMethod, DucoNative.MethodsDatabase(Database()), method);
 
         public unsafe void AddRinger(Duco.Ringer* ringer) => AddObject(TObjectType.kRinger, DucoNative.RingersDatabase(Database()), ringer);

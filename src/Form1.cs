@@ -25,6 +25,7 @@ namespace DucoUI
         private ToolStripMenuItem saveCmd;
         private ToolStripMenuItem saveAsCmd;
         private ToolStripMenuItem exitCmd;
+        private ToolStripMenuItem pealsMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -51,7 +52,10 @@ namespace DucoUI
             saveAsCmd = new ToolStripMenuItem("Save &As...", null, SaveAsCmd_Click);
             exitCmd = new ToolStripMenuItem("E&xit", null, (sender, e) => Close());
             fileMenu.DropDownItems.AddRange(new ToolStripItem[] { newCmd, openCmd, saveCmd, saveAsCmd, new ToolStripSeparator(), exitCmd });
-            menuStrip.Items.Add(fileMenu);
+            pealsMenu = new ToolStripMenuItem("&Peals");
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.VIEW)), Keys.Control | Keys.P));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.NEW))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -72,6 +76,13 @@ namespace DucoUI
             {
                 OpenDatabase(startFile);
             }
+        }
+
+        /// <summary>Shows a screen inside the main window.</summary>
+        public void ShowChild(Form child)
+        {
+            child.MdiParent = this;
+            child.Show();
         }
 
         private void UpdateTitle()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -720,6 +721,812 @@ namespace DucoUI
                     nonNumberEntered = false;
                 }
             }
+        }
+
+        /// <summary>Opens a window on the performance with this id.</summary>
+        unsafe public static void ShowPeal(DatabaseManager theDatabase, Form parent, Duco.ObjectId* pealId)
+        {
+            PealUI pealUI = new PealUI(theDatabase, pealId);
+            pealUI.MdiParent = parent;
+            pealUI.Show();
+        }
+
+        private bool Editing()
+        {
+            return state == DucoWindowState.EDIT || state == DucoWindowState.NEW || state == DucoWindowState.FROMDOWNLOAD;
+        }
+
+        /// <summary>
+        /// Fills the lists, then shows the performance: the one found at construction, the first
+        /// one when browsing, or a new, empty one.
+        /// </summary>
+        unsafe protected void PealUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            // Mono sizes the auto-sized button row from its buttons that are not anchored, which
+            // in the editing states are none, so the row keeps the buttons' height.
+            saveBtn.Parent.MinimumSize = new Size(0, saveBtn.Bottom + 3);
+            Closing += ClosingEvent;
+            database.AddObserver(this);
+            GenerateOptions();
+            if (currentPeal == null)
+            {
+                currentPeal = new Duco.Peal();
+            }
+            switch (state)
+            {
+                case DucoWindowState.VIEW:
+                    if (!currentPeal->pealIdValue()->isValid())
+                    {
+                        database.FirstPeal(currentPeal->pealIdValue(), false);
+                    }
+                    SetViewState();
+                    PopulateViewWithPeal(currentPeal->pealIdValue());
+                    break;
+                case DucoWindowState.NEW:
+                    currentPeal->Data.date = new PerformanceDate(DateTime.Today);
+                    SetEditState();
+                    ShowPealValues();
+                    break;
+                default:
+                    SetEditState();
+                    ShowPealValues();
+                    break;
+            }
+        }
+
+        /// <summary>Fills the tower, method, association, composer, series and composition lists.</summary>
+        unsafe private void GenerateOptions()
+        {
+            foreach (ComboBox box in new[] { towerEditor, methodEditor, associationEditor, composerEditor, seriesEditor, compositionEditor })
+            {
+                box.Items.Clear();
+            }
+            foreach (List<Int16> ids in new[] { allTowerNames, allMethodNames, allAssociationNames, allSeriesNames, allCompositionNames })
+            {
+                ids.Clear();
+            }
+            ObjectId id = new ObjectId();
+            for (bool found = database.FirstTower(&id, false); found; found = database.NextTower(&id, true, false))
+                DatabaseGenUtils.AddTowerOption(towerEditor, &id, allTowerNames, database);
+            for (bool found = database.FirstMethod(&id, false); found; found = database.NextMethod(&id, true, false))
+                DatabaseGenUtils.AddMethodOption(&id, allMethodNames, UInt32.MaxValue, database, methodEditor);
+            for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
+                DatabaseGenUtils.AddAssociationOption(&id, allAssociationNames, database, associationEditor);
+            for (bool found = database.FirstMethodSeries(&id, false); found; found = database.NextMethodSeries(&id, true, false))
+                DatabaseGenUtils.AddMethodSeriesOption(&id, allSeriesNames, UInt32.MaxValue, database, seriesEditor);
+            for (bool found = database.FirstComposition(&id, false); found; found = database.NextComposition(&id, true, false))
+                DatabaseGenUtils.AddCompositionOption(&id, allCompositionNames, UInt32.MaxValue, database, compositionEditor);
+            SortedSet<string> composers = new SortedSet<string>(StringComparer.CurrentCultureIgnoreCase);
+            foreach (IntPtr record in database.Database()->peals.Data.Records)
+            {
+                string composer = ((PealData)((RingingRecord*)record)->Body).composer;
+                if (composer.Length > 0)
+                    composers.Add(composer);
+            }
+            composerEditor.Items.AddRange(new List<string>(composers).ToArray());
+        }
+
+        /// <summary>Fills the ring list with the rings of the current tower.</summary>
+        unsafe private void GenerateRingOptions()
+        {
+            ringSelector.Items.Clear();
+            allRingNames.Clear();
+            foreach (Ring ring in currentTower->Data.rings)
+            {
+                ringSelector.Items.Add(ring.name);
+                allRingNames.Add((Int16)ring.id);
+            }
+        }
+
+        /// <summary>Loads the performance and its tower and shows them.</summary>
+        unsafe protected void PopulateViewWithPeal(Duco.ObjectId* pealId)
+        {
+            if (!database.FindPeal(pealId, currentPeal, false))
+            {
+                SoundUtils.PlayErrorSound();
+            }
+            ShowPealValues();
+        }
+
+        /// <summary>True while ShowPealValues fills the controls, whose change handlers then do nothing.</summary>
+        private bool showingPeal;
+
+        /// <summary>Shows currentPeal in every control; nothing is then changed.</summary>
+        unsafe private void ShowPealValues()
+        {
+            showingPeal = true;
+            PealData peal = currentPeal->Data;
+            LoadTower(peal.towerId);
+            SelectOption(towerEditor, allTowerNames, peal.towerId);
+            GenerateRingOptions();
+            SelectOption(ringSelector, allRingNames, peal.ringId);
+            Ring ring = currentTower->Data.FindRing(peal.ringId);
+            ringTenorLbl.Text = ring == null ? "" : (ring.tenorWeight + " " + ring.tenorKey).Trim();
+            ringerList.SetPeal(currentPeal, ring == null ? uint.MaxValue : ring.noOfBells);
+            if (peal.date.Valid())
+                dateEditor.Value = peal.date.ToDateTime();
+            changesEditor.Text = peal.changes == 0 ? "" : peal.changes.ToString();
+            timeEditor.Text = peal.time == 0 ? "" : (peal.time / 60) + ":" + (peal.time % 60).ToString("00");
+            SelectOption(methodEditor, allMethodNames, peal.methodId);
+            SelectOption(associationEditor, allAssociationNames, peal.associationId);
+            composerEditor.Text = peal.composer;
+            SelectOption(seriesEditor, allSeriesNames, peal.methodSeriesId);
+            SelectOption(compositionEditor, allCompositionNames, peal.compositionId);
+            footnotesEditor.Text = peal.footnotes;
+            multiMethodEditor.Text = peal.multiMethods;
+            notesEditor.Text = peal.notes;
+            rwReference.Text = peal.ringingWorldReference;
+            bellBoardReference.Text = peal.bellBoardId;
+            handbellSelector.Checked = peal.handbell;
+            wrongStagesSelector.Checked = peal.anyStage;
+            doubleHanded.Checked = peal.doubleHanded;
+            withdrawnEditor.Checked = peal.withdrawn;
+            notable.Checked = peal.notable;
+            simulatedSound.Checked = peal.simulatedSound;
+            singleConductor.Checked = peal.conductedType == TConductorType.NORMAL;
+            silentConductor.Checked = peal.conductedType == TConductorType.SILENT;
+            jointConductor.Checked = peal.conductedType == TConductorType.JOINT;
+            pictureCtrl.SetPicture(peal.pictureId, false);
+            ringerList.SetState(state);
+            pealIdLbl.Text = currentPeal->pealIdValue()->isValid() ? "Id: " + currentPeal->pealIdValue()->objectId : "New " + database.PerformanceString(false);
+            showingPeal = false;
+            dataChanged = false;
+            UpdateValidationLabel();
+        }
+
+        private static void SelectOption(ComboBox box, List<Int16> allIds, uint id)
+        {
+            int index = allIds.IndexOf((Int16)id);
+            box.SelectedIndex = id == ObjectId.InvalidId ? -1 : index;
+            if (box.SelectedIndex == -1)
+                box.Text = "";
+        }
+
+        /// <summary>The id of the item whose name is in the box, or InvalidId where none is.</summary>
+        private static uint SelectedId(ComboBox box, List<Int16> allIds)
+        {
+            int index = box.FindStringExact(box.Text.Trim());
+            return index < 0 || box.Text.Trim().Length == 0 ? ObjectId.InvalidId : (uint)allIds[index];
+        }
+
+        /// <summary>Loads the tower into currentTower; an unknown tower leaves it empty.</summary>
+        unsafe private void LoadTower(uint towerId)
+        {
+            ObjectId id = new ObjectId(towerId);
+            if (!database.FindTower(&id, currentTower, false))
+            {
+                currentTower->Data.CopyFrom(new TowerData());
+                currentTower->objectId = new ObjectId();
+            }
+        }
+
+        unsafe protected void ReleaseNativeObjects()
+        {
+            if (currentPeal != null)
+            {
+                currentPeal->Destruct();
+                Module1.delete(currentPeal, (ulong)sizeof(Duco.Peal));
+                currentPeal = null;
+            }
+            if (currentTower != null)
+            {
+                currentTower->Destruct();
+                Module1.delete(currentTower, (ulong)sizeof(Tower));
+                currentTower = null;
+            }
+        }
+
+        /// <summary>
+        /// Shows the first thing the performance lacks. A tower, ring or method typed in counts
+        /// as given, since saving creates it.
+        /// </summary>
+        unsafe protected void UpdateValidationLabel()
+        {
+            if (populatingFromDownload)
+            {
+                return;
+            }
+            List<string> errors = ValidationErrors();
+            validationLabel.Text = errors.Count > 0 ? errors[0] : "";
+        }
+
+        unsafe private List<string> ValidationErrors()
+        {
+            List<string> errors = currentPeal->Data.ValidationErrors(database.Database()->Data);
+            if (towerEditor.Text.Trim().Length > 0)
+                errors.Remove(PealData.NoTower);
+            if (ringSelector.Text.Trim().Length > 0)
+                errors.Remove(PealData.NoRing);
+            if (methodEditor.Text.Trim().Length > 0)
+                errors.Remove(PealData.NoMethod);
+            return errors;
+        }
+
+        /// <summary>The mirror of SetViewState: the editors take input and navigation is hidden.</summary>
+        protected void SetEditState()
+        {
+            if (state == DucoWindowState.VIEW)
+            {
+                state = DucoWindowState.EDIT;
+            }
+            printCmd.Visible = false;
+            previousBtn.Visible = false;
+            back10Btn.Visible = false;
+            forward10Btn.Visible = false;
+            startBtn.Visible = false;
+            endBtn.Visible = false;
+            nextBtn.Visible = false;
+            editBtn.Visible = false;
+            pictureCtrl.SetEditMode();
+            saveBtn.Visible = true;
+            closeBtn.Visible = false;
+            cancelBtn.Visible = true;
+            findMethodBtn.Visible = true;
+            findMethodBtn.Enabled = true;
+            findTowerBtn.Visible = true;
+            createMissingRingersBtn.Visible = true;
+            deleteBtn.Visible = state == DucoWindowState.EDIT;
+            pealSpeedBtn.Visible = false;
+            bandStatsBtn.Visible = false;
+            pealFeesBtn.Visible = false;
+            notable.Enabled = true;
+            simulatedSound.Enabled = true;
+
+            closeBtn.Text = "Cancel";
+
+            ringerList.SetState(state);
+
+            towerEditor.Enabled = true;
+            associationEditor.Enabled = true;
+            changesEditor.ReadOnly = false;
+            timeEditor.ReadOnly = false;
+            methodEditor.Enabled = true;
+            dateEditor.Enabled = true;
+            composerEditor.Enabled = true;
+            seriesEditor.Enabled = true;
+            compositionEditor.Enabled = true;
+            footnotesEditor.ReadOnly = false;
+            handbellSelector.Enabled = true;
+            wrongStagesSelector.Enabled = true;
+            doubleHanded.Enabled = true;
+            ringSelector.Enabled = true;
+            multiMethodEditor.ReadOnly = false;
+            jointConductor.Enabled = true;
+            silentConductor.Enabled = true;
+            singleConductor.Enabled = true;
+            rwReference.ReadOnly = false;
+            bellBoardReference.ReadOnly = false;
+            openBellboardBtn.Visible = false;
+            openRingingWorldBtn.Visible = false;
+            notesEditor.ReadOnly = false;
+            withdrawnEditor.Enabled = true;
+        }
+
+        /// <summary>Keeps the lists in step with the database, and shows the performance again when it changes.</summary>
+        unsafe public void DatabaseChanged(TEventType eventId, TObjectType type, ObjectId* id, ObjectId* id2)
+        {
+            switch (type)
+            {
+                case TObjectType.kTower:
+                    if (eventId == TEventType.EAdded)
+                        DatabaseGenUtils.AddTowerOption(towerEditor, id, allTowerNames, database);
+                    else if (eventId == TEventType.EUpdated)
+                        DatabaseGenUtils.UpdateTowerOption(towerEditor, id, allTowerNames, database);
+                    else
+                        DatabaseGenUtils.RemoveTowerOption(towerEditor, id, allTowerNames);
+                    break;
+                case TObjectType.kMethod:
+                    if (eventId == TEventType.EAdded)
+                        DatabaseGenUtils.AddMethodOption(id, allMethodNames, UInt32.MaxValue, database, methodEditor);
+                    else if (eventId == TEventType.EUpdated)
+                        DatabaseGenUtils.UpdateMethodOption(id, allMethodNames, UInt32.MaxValue, database, methodEditor);
+                    else
+                        DatabaseGenUtils.RemoveMethodOption(id, allMethodNames, UInt32.MaxValue, methodEditor);
+                    break;
+                case TObjectType.kMethodSeries:
+                    if (eventId == TEventType.EAdded)
+                        DatabaseGenUtils.AddMethodSeriesOption(id, allSeriesNames, UInt32.MaxValue, database, seriesEditor);
+                    else if (eventId == TEventType.EUpdated)
+                        DatabaseGenUtils.UpdateMethodSeriesOption(id, allSeriesNames, UInt32.MaxValue, database, seriesEditor);
+                    else
+                        DatabaseGenUtils.RemoveMethodSeriesOption(id, allSeriesNames, UInt32.MaxValue, seriesEditor);
+                    break;
+                case TObjectType.kComposition:
+                    if (eventId == TEventType.EAdded)
+                        DatabaseGenUtils.AddCompositionOption(id, allCompositionNames, UInt32.MaxValue, database, compositionEditor);
+                    else if (eventId == TEventType.EUpdated)
+                        DatabaseGenUtils.UpdateCompositionOption(id, allCompositionNames, UInt32.MaxValue, database, compositionEditor);
+                    else
+                        DatabaseGenUtils.RemoveCompositionOption(id, allCompositionNames, UInt32.MaxValue, compositionEditor);
+                    break;
+                case TObjectType.kAssociation:
+                    if (eventId == TEventType.EAdded)
+                        DatabaseGenUtils.AddAssociationOption(id, allAssociationNames, database, associationEditor);
+                    else if (eventId == TEventType.EUpdated)
+                        DatabaseGenUtils.UpdateAssociationOption(id, allAssociationNames, database, associationEditor);
+                    else
+                        DatabaseGenUtils.RemoveAssociationOption(id, allAssociationNames, associationEditor);
+                    break;
+                case TObjectType.EAllObjects:
+                    if (state == DucoWindowState.VIEW)
+                    {
+                        GenerateOptions();
+                        PopulateViewWithPeal(currentPeal->pealIdValue());
+                    }
+                    return;
+            }
+            if (state == DucoWindowState.VIEW && (type != TObjectType.kPeal || DucoNative.IdsEqual(id, currentPeal->pealIdValue())))
+            {
+                if (type == TObjectType.kPeal && eventId == TEventType.EDeleted && !database.NextPeal(currentPeal->pealIdValue(), true, false))
+                    database.LastPeal(currentPeal->pealIdValue());
+                PopulateViewWithPeal(currentPeal->pealIdValue());
+            }
+        }
+
+        unsafe protected void PictureEvent(object sender, EventArgs e)
+        {
+            if (Editing())
+            {
+                currentPeal->Data.pictureId = pictureCtrl.PictureId();
+                dataChanged = true;
+            }
+        }
+
+        // Navigation: each moves a copy of the current id, and shows the performance it reaches.
+        unsafe private void ShowPealAt(Func<IntPtr, bool> move)
+        {
+            ObjectId id = *currentPeal->pealIdValue();
+            if (move((IntPtr)(&id)))
+                PopulateViewWithPeal(&id);
+            else
+                SoundUtils.PlayErrorSound();
+        }
+
+        unsafe protected void StartBtn_Click(object sender, EventArgs e) => ShowPealAt(id => database.FirstPeal((ObjectId*)id, true));
+
+        unsafe protected void PreviousPeal(object sender, EventArgs e) => ShowPealAt(id => database.NextPeal((ObjectId*)id, false, true));
+
+        unsafe protected void NextPeal(object sender, EventArgs e) => ShowPealAt(id => database.NextPeal((ObjectId*)id, true, true));
+
+        unsafe protected void Back10Btn_Click(object sender, EventArgs e) => ShowPealAt(id => database.ForwardMultiplePeals((ObjectId*)id, false));
+
+        unsafe protected void Forward10Btn_Click(object sender, EventArgs e) => ShowPealAt(id => database.ForwardMultiplePeals((ObjectId*)id, true));
+
+        unsafe protected void EndBtn_Click(object sender, EventArgs e) => ShowPealAt(id => database.LastPeal((ObjectId*)id));
+
+        /// <summary>
+        /// Creates what was typed in that the database lacks, then stores the performance,
+        /// unless it is incomplete and the database does not allow errors.
+        /// </summary>
+        unsafe protected void SaveBtn_Click(object sender, EventArgs e)
+        {
+            CreateMissingTower(sender, e);
+            CreateMissingMethod(sender, e);
+            if (seriesEditor.Text.Trim().Length > 0)
+                FindSeriesBtn_Click(sender, e);
+            if (compositionEditor.Text.Trim().Length > 0)
+                FindCompositionBtn_Click(sender, e);
+            List<string> errors = ValidationErrors();
+            if (errors.Count > 0 && database.Settings()->Data.Get("AllowErrors", "False") != "True")
+            {
+                validationLabel.Text = errors[0];
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            if (state == DucoWindowState.EDIT)
+            {
+                database.UpdatePeal(currentPeal, true);
+                database.CancelEdit(TObjectType.PEALTYPE, currentPeal->pealIdValue());
+            }
+            else
+            {
+                database.AddPeal(currentPeal);
+            }
+            dataChanged = false;
+            SetViewState();
+            PopulateViewWithPeal(currentPeal->pealIdValue());
+        }
+
+        unsafe protected void DeleteBtn_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show(this, "Do you want to delete this " + database.PerformanceString(false) + "?", "Delete " + database.PerformanceString(false), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                return;
+            }
+            ObjectId deletedId = *currentPeal->pealIdValue();
+            database.CancelEdit(TObjectType.PEALTYPE, &deletedId);
+            dataChanged = false;
+            SetViewState();
+            database.DeletePeal(&deletedId);
+        }
+
+        /// <summary>The number of bells in a ring's name, such as "8" or "Back 8"; 0 where it has none.</summary>
+        private static uint BellsInName(string ringName)
+        {
+            uint bells;
+            string digits = new string(ringName.SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).ToArray());
+            return uint.TryParse(digits, out bells) ? bells : 0;
+        }
+
+        /// <summary>
+        /// Creates the tower typed in, with the ring typed in, where the database lacks it; a
+        /// ring typed in for a known tower is added to that tower.
+        /// </summary>
+        unsafe protected void CreateMissingTower(object sender, EventArgs e)
+        {
+            string towerName = towerEditor.Text.Trim();
+            string ringName = ringSelector.Text.Trim();
+            uint noOfBells = BellsInName(ringName);
+            bool newTower = SelectedId(towerEditor, allTowerNames) == ObjectId.InvalidId;
+            if (towerName.Length == 0 || (!newTower && (ringName.Length == 0 || SelectedId(ringSelector, allRingNames) != ObjectId.InvalidId)))
+            {
+                return;
+            }
+            Ring ring = noOfBells == 0 ? null : new Ring { id = 0, name = ringName, noOfBells = noOfBells, tenorWeight = downloadTenorWeight ?? "", tenorKey = downloadTenorKey ?? "" };
+            for (uint bell = 1; ring != null && bell <= noOfBells; ++bell)
+                ring.bells.Add(bell);
+            if (newTower)
+            {
+                generatingNewTower = true;
+                Tower tower = new Tower();
+                string[] parts = towerName.Split(',');
+                tower.Data.name = parts[0].Trim();
+                tower.Data.city = parts.Length > 1 ? parts[1].Trim() : "";
+                tower.Data.county = parts.Length > 2 ? string.Join(",", parts, 2, parts.Length - 2).Trim() : "";
+                tower.Data.noOfBells = noOfBells;
+                tower.Data.handbell = currentPeal->Data.handbell;
+                tower.Data.towerbaseId = downloadTowerbaseId ?? "";
+                tower.Data.doveReference = downloadDoveId ?? "";
+                if (ring != null)
+                    tower.Data.rings.Add(ring);
+                database.AddTower(&tower);
+                currentPeal->Data.towerId = tower.objectId.objectId;
+                tower.Destruct();
+                generatingNewTower = false;
+            }
+            else if (ring != null)
+            {
+                updatingExistingTower = true;
+                ring.id = currentTower->Data.rings.Select(r => r.id + 1).DefaultIfEmpty(0u).Max();
+                currentTower->Data.rings.Add(ring);
+                currentTower->Data.noOfBells = Math.Max(currentTower->Data.noOfBells, noOfBells);
+                database.UpdateTower(currentTower, true);
+                updatingExistingTower = false;
+            }
+            if (ring != null)
+                currentPeal->Data.ringId = ring.id;
+            LoadTower(currentPeal->Data.towerId);
+            SelectOption(towerEditor, allTowerNames, currentPeal->Data.towerId);
+            GenerateRingOptions();
+            SelectOption(ringSelector, allRingNames, currentPeal->Data.ringId);
+        }
+
+        /// <summary>
+        /// Creates the method typed in where the database lacks it: its last word names the
+        /// stage, and a word such as Surprise before that its type.
+        /// </summary>
+        unsafe protected void CreateMissingMethod(object sender, EventArgs e)
+        {
+            string methodName = methodEditor.Text.Trim();
+            if (methodName.Length == 0 || SelectedId(methodEditor, allMethodNames) != ObjectId.InvalidId)
+            {
+                return;
+            }
+            generatingNewMethod = true;
+            Method method = new Method();
+            List<string> words = new List<string>(methodName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            foreach (KeyValuePair<uint, string> order in database.Settings()->Data.orderNames)
+            {
+                if (words.Count > 1 && string.Equals(words[words.Count - 1], order.Value, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    method.Data.order = order.Key;
+                    words.RemoveAt(words.Count - 1);
+                    break;
+                }
+            }
+            string[] types = { "Surprise", "Delight", "Bob", "Place", "Alliance", "Hybrid", "Differential" };
+            if (words.Count > 1 && types.Contains(words[words.Count - 1], StringComparer.CurrentCultureIgnoreCase))
+            {
+                method.Data.type = words[words.Count - 1];
+                words.RemoveAt(words.Count - 1);
+            }
+            method.Data.name = string.Join(" ", words);
+            database.AddMethod(&method);
+            currentPeal->Data.methodId = method.objectId.objectId;
+            method.Destruct();
+            generatingNewMethod = false;
+            SelectOption(methodEditor, allMethodNames, currentPeal->Data.methodId);
+        }
+
+        /// <summary>Creates the method series typed in where the database lacks it.</summary>
+        unsafe protected void FindSeriesBtn_Click(object sender, EventArgs e)
+        {
+            string seriesName = seriesEditor.Text.Trim();
+            if (seriesName.Length == 0 || SelectedId(seriesEditor, allSeriesNames) != ObjectId.InvalidId)
+            {
+                return;
+            }
+            generatingNewSeries = true;
+            MethodSeries series = new MethodSeries();
+            series.Data.name = seriesName;
+            database.AddMethodSeries(&series);
+            currentPeal->Data.methodSeriesId = series.objectId.objectId;
+            series.Destruct();
+            generatingNewSeries = false;
+            SelectOption(seriesEditor, allSeriesNames, currentPeal->Data.methodSeriesId);
+        }
+
+        /// <summary>Creates the composition typed in where the database lacks it, of this performance's method.</summary>
+        unsafe protected void FindCompositionBtn_Click(object sender, EventArgs e)
+        {
+            string compositionName = compositionEditor.Text.Trim();
+            if (compositionName.Length == 0 || SelectedId(compositionEditor, allCompositionNames) != ObjectId.InvalidId)
+            {
+                return;
+            }
+            generatingNewComposition = true;
+            Composition composition = new Composition();
+            composition.Data.name = compositionName;
+            composition.Data.methodId = currentPeal->Data.methodId;
+            composition.Data.length = currentPeal->Data.changes;
+            database.AddComposition(&composition);
+            currentPeal->Data.compositionId = composition.objectId.objectId;
+            composition.Destruct();
+            generatingNewComposition = false;
+            SelectOption(compositionEditor, allCompositionNames, currentPeal->Data.compositionId);
+        }
+
+        /// <summary>In an editing state: marks the change, clears the pink of a downloaded value and checks the performance again.</summary>
+        private bool ValueChanged(Control control)
+        {
+            if (!Editing() || showingPeal)
+            {
+                return false;
+            }
+            control.BackColor = SystemColors.Window;
+            dataChanged = true;
+            return true;
+        }
+
+        private void Validate(Control control, Action change)
+        {
+            if (ValueChanged(control))
+            {
+                change();
+                UpdateValidationLabel();
+            }
+        }
+
+        unsafe protected void TowerChanged(object sender, EventArgs e)
+        {
+            uint towerId = SelectedId(towerEditor, allTowerNames);
+            if (!ValueChanged(towerEditor) || towerId == currentPeal->Data.towerId)
+            {
+                return;
+            }
+            currentPeal->Data.towerId = towerId;
+            LoadTower(towerId);
+            GenerateRingOptions();
+            if (currentTower->Data.rings.Count == 1)
+                ringSelector.SelectedIndex = 0;
+            RingChanged(sender, e);
+        }
+
+        protected void TowerTextChanged(object sender, EventArgs e) => TowerChanged(sender, e);
+
+        unsafe protected void RingChanged(object sender, EventArgs e)
+        {
+            Validate(ringSelector, () =>
+            {
+                currentPeal->Data.ringId = SelectedId(ringSelector, allRingNames);
+                Ring ring = currentTower->Data.FindRing(currentPeal->Data.ringId);
+                ringTenorLbl.Text = ring == null ? "" : (ring.tenorWeight + " " + ring.tenorKey).Trim();
+                uint noOfBells = ring == null ? BellsInName(ringSelector.Text) : ring.noOfBells;
+                if (noOfBells > 0)
+                    ringerList.UpdateNoOfBells(noOfBells);
+            });
+        }
+
+        protected void RingTextChanged(object sender, EventArgs e) => RingChanged(sender, e);
+
+        unsafe protected void MethodEditor_SelectedIndexChanged(object sender, EventArgs e) => Validate(methodEditor, () => currentPeal->Data.methodId = SelectedId(methodEditor, allMethodNames));
+
+        protected void MethodEditor_TextChanged(object sender, EventArgs e) => MethodEditor_SelectedIndexChanged(sender, e);
+
+        unsafe protected void AssociationEditor_SelectedIndexChanged(object sender, EventArgs e) => Validate(associationEditor, () => currentPeal->Data.associationId = SelectedId(associationEditor, allAssociationNames));
+
+        protected void AssociationEditor_ValueChanged(object sender, EventArgs e) => AssociationEditor_SelectedIndexChanged(sender, e);
+
+        unsafe protected void ComposerEditor_ValueChanged(object sender, EventArgs e) => Validate(composerEditor, () => currentPeal->Data.composer = composerEditor.Text.Trim());
+
+        unsafe protected void SeriesEditor_SelectedIndexChanged(object sender, EventArgs e) => Validate(seriesEditor, () => currentPeal->Data.methodSeriesId = SelectedId(seriesEditor, allSeriesNames));
+
+        protected void SeriesEditor_TextChanged(object sender, EventArgs e) => SeriesEditor_SelectedIndexChanged(sender, e);
+
+        unsafe protected void CompositionEditor_SelectedIndexChanged(object sender, EventArgs e) => Validate(compositionEditor, () => currentPeal->Data.compositionId = SelectedId(compositionEditor, allCompositionNames));
+
+        protected void CompositionEditor_TextChanged(object sender, EventArgs e) => CompositionEditor_SelectedIndexChanged(sender, e);
+
+        unsafe protected void ChangesEditor_TextChanged(object sender, EventArgs e)
+        {
+            uint changes;
+            Validate(changesEditor, () => currentPeal->Data.changes = uint.TryParse(changesEditor.Text, out changes) ? changes : 0);
+        }
+
+        /// <summary>The time is typed as hours and minutes ("3:02") or as minutes.</summary>
+        unsafe protected void TimeEditor_TextChanged(object sender, EventArgs e)
+        {
+            string[] parts = timeEditor.Text.Split(':');
+            uint hours = 0, minutes = 0;
+            bool valid = parts.Length <= 2 && uint.TryParse(parts[parts.Length - 1], out minutes) && (parts.Length == 1 || uint.TryParse(parts[0], out hours));
+            Validate(timeEditor, () => currentPeal->Data.time = valid ? hours * 60 + minutes : 0);
+        }
+
+        unsafe protected void DateEditor_ValueChanged(object sender, EventArgs e)
+        {
+            Validate(dateEditor, () =>
+            {
+                currentPeal->Data.date = new PerformanceDate(dateEditor.Value);
+                ringerList.DateChanged();
+            });
+        }
+
+        unsafe protected void FootnotesEditor_TextChanged(object sender, EventArgs e) => Validate(footnotesEditor, () => currentPeal->Data.footnotes = footnotesEditor.Text);
+
+        unsafe protected void MultiMethodEditor_TextChanged(object sender, EventArgs e) => Validate(multiMethodEditor, () => currentPeal->Data.multiMethods = multiMethodEditor.Text);
+
+        unsafe protected void NotesEditor_TextChanged(object sender, EventArgs e) => Validate(notesEditor, () => currentPeal->Data.notes = notesEditor.Text);
+
+        unsafe protected void RwReference_TextChanged(object sender, EventArgs e) => Validate(rwReference, () => currentPeal->Data.ringingWorldReference = rwReference.Text.Trim());
+
+        unsafe protected void BellBoardReference_TextChanged(object sender, EventArgs e) => Validate(bellBoardReference, () => currentPeal->Data.bellBoardId = bellBoardReference.Text.Trim());
+
+        /// <summary>A handbell peal has a ringer to each pair of bells, and no strappers.</summary>
+        unsafe protected void HandbellSelector_CheckedChanged(object sender, EventArgs e)
+        {
+            Validate(handbellSelector, () =>
+            {
+                currentPeal->Data.handbell = handbellSelector.Checked;
+                ringerList.SetHandbell(handbellSelector.Checked);
+            });
+        }
+
+        unsafe protected void WrongStagesSelector_CheckedChanged(object sender, EventArgs e) => Validate(wrongStagesSelector, () => currentPeal->Data.anyStage = wrongStagesSelector.Checked);
+
+        unsafe protected void DoubleHanded_CheckedChanged(object sender, EventArgs e) => Validate(doubleHanded, () => currentPeal->Data.doubleHanded = doubleHanded.Checked);
+
+        unsafe protected void WithdrawnEditor_CheckedChanged(object sender, EventArgs e) => Validate(withdrawnEditor, () => currentPeal->Data.withdrawn = withdrawnEditor.Checked);
+
+        unsafe protected void notable_CheckedChanged(object sender, EventArgs e) => Validate(notable, () => currentPeal->Data.notable = notable.Checked);
+
+        unsafe protected void SimulatedSound_CheckedChanged(object sender, EventArgs e) => Validate(simulatedSound, () => currentPeal->Data.simulatedSound = simulatedSound.Checked);
+
+        unsafe protected void BandStatsBtn_Click(object sender, EventArgs e)
+        {
+            ObjectId towerId = new ObjectId(currentPeal->Data.towerId);
+            BandStats bandStats = new BandStats(database, &towerId);
+            bandStats.MdiParent = MdiParent;
+            bandStats.Show();
+        }
+
+        unsafe protected void PealFeesBtn_Click(object sender, EventArgs e)
+        {
+            PealFeesUI feesUI = new PealFeesUI(database, currentPeal);
+            feesUI.MdiParent = MdiParent;
+            feesUI.Show();
+        }
+
+        /// <summary>The performance as text, as it is copied: association, place, date, title, band and footnotes.</summary>
+        unsafe protected string PealText()
+        {
+            PealData peal = currentPeal->Data;
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
+            foreach (string line in new[] { associationEditor.Text, towerEditor.Text, peal.date.Valid() ? peal.date.ToDateTime().ToString("dddd, d MMMM yyyy") : "", (changesEditor.Text + " " + methodEditor.Text).Trim(), timeEditor.Text.Length > 0 ? "in " + timeEditor.Text : "", composerEditor.Text.Length > 0 ? "Composed by " + composerEditor.Text : "" })
+            {
+                if (line.Length > 0)
+                    text.AppendLine(line);
+            }
+            foreach (PealRinger ringer in peal.ringers)
+            {
+                PerformanceDate date = peal.date;
+                ObjectId ringerId = new ObjectId(ringer.ringerId), strapperId = new ObjectId(ringer.strapperId);
+                text.Append(ringer.bell).Append(' ').Append(database.RingerName(&ringerId, &date)).Append(ringer.conductor ? " (C)" : "");
+                if (strapperId.isValid())
+                    text.Append(", ").Append(database.RingerName(&strapperId, &date)).Append(ringer.strapperConductor ? " (C)" : "");
+                text.AppendLine();
+            }
+            if (peal.footnotes.Length > 0)
+                text.AppendLine(peal.footnotes);
+            return text.ToString();
+        }
+
+        protected void CopyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Clipboard.SetText(PealText());
+        }
+
+        /// <summary>
+        /// Prints the performance, followed by the summary of its band at its tower: previewed
+        /// where the database settings ask for a preview.
+        /// </summary>
+        unsafe protected void PrintCmd_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = PrintDocument();
+            if (database.Settings()->Data.Get("PrintPreview", "True") == "True")
+            {
+                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = document })
+                {
+                    preview.ShowDialog(this);
+                }
+            }
+            else
+            {
+                using (PrintDialog dialog = new PrintDialog { Document = document })
+                {
+                    if (dialog.ShowDialog(this) == DialogResult.OK)
+                        document.Print();
+                }
+            }
+        }
+
+        protected PrintDocument PrintDocument()
+        {
+            PrintDocument document = new PrintDocument();
+            bool pealPrinted = false;
+            document.BeginPrint += (sender, e) => pealPrinted = false;
+            document.PrintPage += (sender, e) =>
+            {
+                if (pealPrinted)
+                {
+                    PrintBandStatsInTower(sender, e);
+                }
+                else
+                {
+                    PrintPeal(sender, e);
+                    pealPrinted = true;
+                    e.HasMorePages = true;
+                }
+            };
+            return document;
+        }
+
+        /// <summary>Opens a page of the web site the database settings name, for this reference.</summary>
+        unsafe private void OpenWebPage(string setting, string defaultAddress, string reference)
+        {
+            if (reference.Trim().Length == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            try
+            {
+                System.Diagnostics.Process.Start(database.Settings()->Data.Get(setting, defaultAddress) + Uri.EscapeDataString(reference.Trim()));
+            }
+            catch (Exception ex)
+            {
+                DucoUILog.PrintError(ex.Message);
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        unsafe protected void ViewOnlineToolStripMenuItem_Click(object sender, EventArgs e) => OpenWebPage("BellBoardURL", "https://bb.ringingworld.co.uk/view.php?id=", database.BellboardId(currentPeal->pealIdValue()));
+
+        protected void openBellboardBtn_Click(object sender, EventArgs e) => OpenWebPage("BellBoardURL", "https://bb.ringingworld.co.uk/view.php?id=", bellBoardReference.Text);
+
+        protected void openRingingWorldBtn_Click(object sender, EventArgs e) => OpenWebPage("RingingWorldURL", "https://bb.ringingworld.co.uk/search.php?rwref=", rwReference.Text);
+
+        /// <summary>Copies the performance's id.</summary>
+        unsafe protected void PealIdLabel_Click(object sender, EventArgs e)
+        {
+            if (currentPeal->pealIdValue()->isValid())
+                Clipboard.SetText(currentPeal->pealIdValue()->objectId.ToString());
+        }
+
+        /// <summary>A click beside the editors ends the editing of the one in use.</summary>
+        protected void TabPage1_MouseDown(object sender, MouseEventArgs e)
+        {
+            ((Control)sender).Focus();
         }
 
         #region Windows Form Designer generated code

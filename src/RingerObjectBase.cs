@@ -242,6 +242,53 @@ namespace DucoUI
 			return true;
 		}
 
+		/// <summary>
+		/// Shows the ringer at this index of the list (-1: none) on this row, and whether they
+		/// conducted. A handbell row is labelled with the pair of bells its ringer rang.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public virtual unsafe bool SetRinger(Peal* newPeal, int index, [MarshalAs(UnmanagedType.U1)] bool ringerIsConductor, int strapperIndex, [MarshalAs(UnmanagedType.U1)] bool strapperIsConductor, uint noOfBellsInPeal) {
+			if (!isStrapper) {
+				ringerLbl.Text = newPeal->Data.handbell && bellNumber * 2 <= noOfBellsInPeal ? (bellNumber * 2 - 1) + "-" + (bellNumber * 2) : bellNumber.ToString();
+			}
+			ringerEditor.Text = "";
+			bool found = SetIndex(false, index);
+			CheckControlColour();
+			conductor.Checked = ringerIsConductor;
+			GC.KeepAlive(this);
+			return found && index != -1;
+		}
+
+		/// <summary>
+		/// The pair of BeginUpdate: binds the box to the cache's list again and restores the
+		/// ringer or the typed text kept by BeginUpdate.
+		/// </summary>
+		public unsafe void EndUpdate(RingerDisplayCache cache) {
+			cache.PopulateControl(ringerEditor, false);
+			if (oldItem != null) {
+				ObjectId id = new ObjectId((uint)oldItem.Id());
+				SetIndex(false, cache.FindIndexOrAdd(&id));
+			} else if (oldString != null) {
+				ringerEditor.Text = oldString;
+			}
+			oldItem = null;
+			oldString = null;
+			ringerEditor.EndUpdate();
+			CheckControlColour();
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>True when the typed text is the name of a ringer in the list.</summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		protected bool KnownRinger() {
+			foreach (object item in ringerEditor.Items) {
+				if (string.Equals(item.ToString(), ringerEditor.Text.Trim(), StringComparison.CurrentCultureIgnoreCase)) {
+					return true;
+				}
+			}
+			return false;
+		}
+
 		public string RingerText() {
 			var result = ringerEditor.Text;
 			GC.KeepAlive(this);

@@ -88,6 +88,48 @@ namespace Duco
         public List<PealRinger> ringers = new List<PealRinger>();
         public List<PealFee> fees = new List<PealFee>();
 
+        public const string NoTower = "No tower";
+        public const string NoRing = "No ring";
+        public const string NoMethod = "No method";
+
+        /// <summary>
+        /// What makes the performance incomplete, most important first: its date, tower, ring,
+        /// method, changes and time, a ringer on every bell, and a conductor unless it was
+        /// silent and non-conducted.
+        /// </summary>
+        public List<string> ValidationErrors(RingingDatabaseData database)
+        {
+            List<string> errors = new List<string>();
+            TowerData tower = (TowerData)database.Towers.FindObject(towerId);
+            Ring ring = tower?.FindRing(ringId);
+            if (!date.Valid())
+                errors.Add("No date");
+            if (tower == null)
+                errors.Add(NoTower);
+            else if (ring == null && tower.rings.Count > 0)
+                errors.Add(NoRing);
+            if (database.Methods.FindObject(methodId) == null)
+                errors.Add(NoMethod);
+            if (changes == 0)
+                errors.Add("No changes");
+            if (time == 0 && database.Settings.Get("IgnoreMissingTime", "False") != "True")
+                errors.Add("No time");
+            uint noOfRingers = ring == null ? (uint)ringers.Count : handbell ? (ring.noOfBells + 1) / 2 : ring.noOfBells;
+            if (!ringers.Exists(ringer => database.Ringers.FindObject(ringer.ringerId) != null))
+                errors.Add("No ringers");
+            else
+            {
+                for (uint bell = 1; bell <= noOfRingers; ++bell)
+                {
+                    if (!ringers.Exists(ringer => ringer.bell == bell && database.Ringers.FindObject(ringer.ringerId) != null))
+                        errors.Add("No ringer on bell " + bell);
+                }
+            }
+            if (conductedType != TConductorType.SILENT && !ringers.Exists(ringer => ringer.conductor || ringer.strapperConductor))
+                errors.Add("No conductor");
+            return errors;
+        }
+
         public override void Write(BinaryWriter writer)
         {
             date.Write(writer);

@@ -34,8 +34,14 @@ namespace DucoUI.Tests
             recorder = recorder ?? new ProgressRecorder();
             ImportExportProgressWrapper* wrapper = ImportExportProgressWrapper.Create(recorder);
             Assert.True(start((IntPtr)wrapper));
-            Assert.True(recorder.Done.Wait(20000));
-            SpinWait.SpinUntil(() => !database.InternaliseExternaliseInProgress(), 20000);
+            // Where a window has been made on this thread, progress arrives through its message loop.
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while ((!recorder.Done.IsSet || database.InternaliseExternaliseInProgress()) && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                Thread.Sleep(5);
+            }
+            Assert.True(recorder.Done.IsSet);
             ImportExportProgressWrapper.Delete(wrapper);
             return recorder.Error;
         }
