@@ -81,16 +81,58 @@ namespace DucoUI {
         }
 
         /// <summary>
+        /// Copies the selected tower into towerId and the selected ringers into ringerIds; the
+        /// list's blank entry is no ringer.
+        /// </summary>
+        private unsafe void SetRingers () {
+            if (towerCtrl.SelectedIndex != -1) {
+                towerId->objectId = (uint)allTowerIds[towerCtrl.SelectedIndex];
+            }
+            ringerIds->Data.Clear();
+            foreach (RingerItem ringer in ringersCtrl.SelectedItems) {
+                if (ringer.Id() != ObjectId.InvalidId) {
+                    ringerIds->Data.Add((uint)ringer.Id());
+                }
+            }
+        }
+
+        private void printBtn_Click (object sender, EventArgs e) {
+            PrintDialog printDialog = new PrintDialog();
+            printDialog.UseEXDialog = true;
+            printDialog.Document = NewDocument();
+            if (printDialog.ShowDialog() == DialogResult.OK) {
+                printDialog.Document.Print();
+            }
+        }
+
+        private void previewBtn_Click (object sender, EventArgs e) {
+            PrintPreviewDialog previewDialog = new PrintPreviewDialog();
+            previewDialog.Icon = this.Icon;
+            previewDialog.Document = NewDocument();
+            previewDialog.ShowDialog();
+        }
+
+        /// <summary>
+        /// A document that prints the summary for the tower and ringers selected now.
+        /// </summary>
+        private PrintDocument NewDocument () {
+            SetRingers();
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += PrintBandStatsInTower;
+            return document;
+        }
+
+        /// <summary>
         /// The print document raises this once per page. The first call builds the summary and lays
-        /// out the whole job, and later calls reuse that state while pages remain.
+        /// out the whole job; every call prints the next page from that state while pages remain.
         /// </summary>
         private unsafe void PrintBandStatsInTower (object sender, PrintPageEventArgs args)
         {
             if (printBandStatsUtil == null)
             {
                 printBandStatsUtil = new PrintBandSummaryUtil(database, args, towerId, ringerIds);
-                printBandStatsUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
             }
+            printBandStatsUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
 
             if (printBandStatsUtil.morePages)
             {

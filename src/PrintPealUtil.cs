@@ -1,4 +1,7 @@
 using Duco;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
 
 namespace DucoUI
 {
@@ -19,6 +22,84 @@ namespace DucoUI
         {
             currentPeal = thePeal;
             currentTower = theTower;
+        }
+
+        /// <summary>
+        /// Prints the peal on one page: the heading lines centred, then the band, the composer and
+        /// the footnotes.
+        /// </summary>
+        public override unsafe void printObject(PrintPageEventArgs args, PrinterSettings printSettings)
+        {
+            PealData peal = currentPeal->Data;
+            PerformanceDate date = peal.date;
+            StringFormat stringFormat = new StringFormat();
+            addDucoFooter(smallFont, stringFormat, args);
+
+            ObjectId associationId = new ObjectId(peal.associationId);
+            if (associationId.isValid())
+            {
+                PrintCentredLine(database.FindAssociationName(&associationId), largeFont, args);
+            }
+            PrintCentredLine(currentTower->Data.FullName(), boldFont, args);
+            if (date.Valid())
+            {
+                PrintCentredLine(date.ToDateTime().ToLongDateString(), normalFont, args);
+            }
+            ObjectId methodId = new ObjectId(peal.methodId);
+            PrintCentredLine((peal.changes + " " + database.FullName(TObjectType.kMethod, &methodId)).Trim(), boldFont, args);
+            if (peal.time > 0)
+            {
+                PrintCentredLine("in " + TimeString(peal.time), normalFont, args);
+            }
+            if (peal.composer.Length > 0)
+            {
+                PrintCentredLine("Composed by: " + peal.composer, normalFont, args);
+            }
+            yPos += lineHeight;
+
+            // The bell number, then the ringer and any strapper, each as named on the peal's date.
+            stringFormat.SetTabStops(0, new float[] { args.Graphics.MeasureString("00 ", boldFont).Width });
+            foreach (PealRinger ringer in peal.ringers.OrderBy(ringer => ringer.bell))
+            {
+                string band = RingerString(ringer.ringerId, ringer.conductor, &date);
+                if (ringer.strapperId != ObjectId.InvalidId)
+                {
+                    band += " and " + RingerString(ringer.strapperId, ringer.strapperConductor, &date);
+                }
+                if (printThisPage)
+                {
+                    args.Graphics.DrawString(ringer.bell + "\t" + band, normalFont, Brushes.Black, leftMargin, yPos, stringFormat);
+                }
+                yPos += lineHeight;
+                --noOfLines;
+            }
+
+            if (peal.footnotes.Length > 0)
+            {
+                yPos += lineHeight;
+                PrintLongString(peal.footnotes, normalFont, args);
+            }
+        }
+
+        private void PrintCentredLine(string text, Font font, PrintPageEventArgs args)
+        {
+            PrintStringCentrally(text, font, args);
+            yPos += lineHeight;
+            --noOfLines;
+        }
+
+        private unsafe string RingerString(uint ringerId, bool conductor, PerformanceDate* date)
+        {
+            ObjectId id = new ObjectId(ringerId);
+            return database.RingerName(&id, date) + (conductor ? " (C)" : "");
+        }
+
+        /// <summary>The time in minutes as "3 hrs 2 mins".</summary>
+        private static string TimeString(uint minutes)
+        {
+            string hours = minutes >= 60 ? (minutes / 60) + (minutes >= 120 ? " hrs" : " hr") : "";
+            string rest = minutes % 60 > 0 ? (minutes % 60) + (minutes % 60 == 1 ? " min" : " mins") : "";
+            return (hours + " " + rest).Trim();
         }
     }
 }

@@ -1,3 +1,4 @@
+using Duco;
 using System;
 using System.Drawing;
 using System.Drawing.Printing;

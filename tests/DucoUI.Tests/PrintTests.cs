@@ -1,0 +1,105 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Reflection;
+using System.Windows.Forms;
+using Duco;
+using Xunit;
+
+namespace DucoUI.Tests
+{
+    /// <summary>Prints through a preview controller, as Print preview does, on the PDF printer the README sets up.</summary>
+    public unsafe class PrintTests
+    {
+        private static void Add(ObjectDatabase* store, RingingObject body)
+        {
+            RingingRecord* record = RingingRecord.New(body);
+            store->Data.Add(record);
+            RingingRecord.Destruct(record);
+            Module1.delete(record, (ulong)sizeof(RingingRecord));
+        }
+
+        /// <summary>Tower 1 with the given number of peals by ringers 1 to 3 (3 straps bell 2), and one other peal.</summary>
+        private static DatabaseManager Database(int peals)
+        {
+            DatabaseManager database = new DatabaseManager(null);
+            RingingDatabase* db = database.Database();
+            Add(&db->associations, new AssociationData { name = "Guild" });
+            Add(&db->towers, new TowerData { name = "St Mary", city = "Town" });
+            Add(&db->towers, new TowerData { name = "All Saints" });
+            Add(&db->methods, new MethodData { name = "Cambridge", type = "Surprise", order = 8 });
+            foreach (string name in new[] { "Ann", "Bob", "Cat" })
+                Add(&db->ringers, new RingerData { forename = name, surname = "Smith" });
+            for (int i = 0; i <= peals; ++i)
+                Add(&db->peals, new PealData { date = new PerformanceDate(new DateTime(2000, 1, 1).AddDays(i)), associationId = 1, towerId = i < peals ? 1u : 2u, methodId = 1, changes = 5056, time = 182, composer = "A Composer", footnotes = "Rung for a test.",
+                    ringers = { new PealRinger { bell = 1, ringerId = 1, conductor = true }, new PealRinger { bell = 2, ringerId = 2, strapperId = 3 } } });
+            return database;
+        }
+
+        /// <summary>Runs the document through a preview; a guard stops a job that never ends at 20 pages.</summary>
+        private static PreviewPageInfo[] Preview(PrintDocument document)
+        {
+            PreviewPrintController controller = new PreviewPrintController();
+            document.PrintController = controller;
+            int pages = 0;
+            document.PrintPage += (sender, args) => args.Cancel = args.HasMorePages && ++pages >= 20;
+            document.Print();
+            return controller.GetPreviewPageInfo();
+        }
+
+        private static bool HasInk(Image page)
+        {
+            using (Bitmap bitmap = new Bitmap(page))
+                for (int y = 0; y < bitmap.Height; y += 2)
+                    for (int x = 0; x < bitmap.Width; ++x)
+                        if (bitmap.GetPixel(x, y).A > 0 && bitmap.GetPixel(x, y).R < 64)
+                            return true;
+            return false;
+        }
+
+        [Fact]
+        public void PealPrintsOnOnePage()
+        {
+            using (DatabaseManager database = Database(1))
+            {
+                Peal* peal = new Peal();
+                Tower* tower = new Tower();
+                ObjectId id = new ObjectId(1);
+                Assert.True(database.FindPeal(&id, peal, false));
+                Assert.True(database.FindTower(&id, tower, false));
+                PrintDocument document = new PrintDocument();
+                document.PrintPage += (sender, args) =>
+                {
+                    PrintPealUtil printUtil = new PrintPealUtil(database, args);
+                    printUtil.SetObjects(peal, tower);
+                    printUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
+                };
+                PreviewPageInfo[] pages = Preview(document);
+                Assert.Single(pages);
+                Assert.True(HasInk(pages[0].Image));
+                peal->Destruct();
+                tower->Destruct();
+            }
+        }
+
+        [Fact]
+        public void BandSummaryRunsOverSeveralPagesAndEnds()
+        {
+            using (DatabaseManager database = Database(150))
+            {
+                ObjectId towerId = new ObjectId(1);
+                using (BandStats form = new BandStats(database, &towerId))
+                {
+                    form.Show();
+                    ListBox ringers = (ListBox)typeof(BandStats).GetField("ringersCtrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    for (int i = 0; i < ringers.Items.Count; ++i)
+                        ringers.SetSelected(i, true);
+                    PrintDocument document = (PrintDocument)typeof(BandStats).GetMethod("NewDocument", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                    PreviewPageInfo[] pages = Preview(document);
+                    Assert.InRange(pages.Length, 2, 19);
+                    Assert.True(HasInk(pages[pages.Length - 1].Image));
+                }
+            }
+        }
+    }
+}
