@@ -575,18 +575,17 @@ namespace DucoUI
         }
 
         /// <summary>
-        /// This is called once per printed page. The util is created on the first page and reused
-        /// while more pages remain. It is cleared after the last page so that the next print job
-        /// starts again from page one.
+        /// This is called once per printed page. The util is created on the first page and prints
+        /// every page while more remain. It is cleared after the last page so that the next print
+        /// job starts again from page one.
         /// </summary>
         unsafe protected void PrintBandStatsInTower(object sender, System.Drawing.Printing.PrintPageEventArgs args)
         {
             if (printBandStatsUtil == null)
             {
                 printBandStatsUtil = new DucoUI.PrintBandSummaryUtil(database, args, currentPeal->pealIdValue());
-
-                printBandStatsUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
             }
+            printBandStatsUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
 
             if (printBandStatsUtil.morePages)
             {
@@ -1447,7 +1446,7 @@ namespace DucoUI
         }
 
         /// <summary>
-        /// Prints the performance, followed by the summary of its band at its tower: previewed
+        /// Prints the performance, followed, once it is stored, by the summary of its band at its tower: previewed
         /// where the database settings ask for a preview.
         /// </summary>
         unsafe protected void PrintCmd_Click(object sender, EventArgs e)
@@ -1470,7 +1469,7 @@ namespace DucoUI
             }
         }
 
-        protected PrintDocument PrintDocument()
+        unsafe protected PrintDocument PrintDocument()
         {
             PrintDocument document = new PrintDocument();
             bool pealPrinted = false;
@@ -1485,7 +1484,7 @@ namespace DucoUI
                 {
                     PrintPeal(sender, e);
                     pealPrinted = true;
-                    e.HasMorePages = true;
+                    e.HasMorePages = database.ObjectExists(TObjectType.kPeal, currentPeal->pealIdValue());
                 }
             };
             return document;

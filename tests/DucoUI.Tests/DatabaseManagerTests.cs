@@ -4,6 +4,9 @@ using System.Threading;
 using Duco;
 using Xunit;
 
+// Mono's Windows Forms runs one window thread at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DucoUI.Tests
 {
     /// <summary>Receives load and save progress as a caller of DatabaseManager does.</summary>
@@ -32,9 +35,11 @@ namespace DucoUI.Tests
         internal static int Run(DatabaseManager database, Func<IntPtr, bool> start, ProgressRecorder recorder = null)
         {
             recorder = recorder ?? new ProgressRecorder();
+            // As in the program, progress comes in order through this thread's message loop.
+            if (!(SynchronizationContext.Current is System.Windows.Forms.WindowsFormsSynchronizationContext))
+                SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             ImportExportProgressWrapper* wrapper = ImportExportProgressWrapper.Create(recorder);
             Assert.True(start((IntPtr)wrapper));
-            // Where a window has been made on this thread, progress arrives through its message loop.
             DateTime end = DateTime.Now.AddSeconds(20);
             while ((!recorder.Done.IsSet || database.InternaliseExternaliseInProgress()) && DateTime.Now < end)
             {

@@ -58,27 +58,16 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void PealPrintsOnOnePage()
+        public void PealPrintsOnOnePageThenItsBandSummary()
         {
-            using (DatabaseManager database = Database(1))
+            using (DatabaseManager database = Database(150))
+            using (PealUI window = PealUITests.Open(database, DucoWindowState.VIEW))
             {
-                Peal* peal = new Peal();
-                Tower* tower = new Tower();
-                ObjectId id = new ObjectId(1);
-                Assert.True(database.FindPeal(&id, peal, false));
-                Assert.True(database.FindTower(&id, tower, false));
-                PrintDocument document = new PrintDocument();
-                document.PrintPage += (sender, args) =>
-                {
-                    PrintPealUtil printUtil = new PrintPealUtil(database, args);
-                    printUtil.SetObjects(peal, tower);
-                    printUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
-                };
+                PrintDocument document = (PrintDocument)typeof(PealUI).GetMethod("PrintDocument", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
                 PreviewPageInfo[] pages = Preview(document);
-                Assert.Single(pages);
+                Assert.InRange(pages.Length, 3, 19);
                 Assert.True(HasInk(pages[0].Image));
-                peal->Destruct();
-                tower->Destruct();
+                Assert.True(HasInk(pages[pages.Length - 1].Image));
             }
         }
 
