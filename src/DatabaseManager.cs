@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -220,6 +221,24 @@ namespace DucoUI
         public unsafe void AddPicture(Duco.Picture* picture) => AddObject(TObjectType.EPictureObject, DucoNative.PicturesDatabase(Database()), picture);
 
         public unsafe void AddMethod(Duco.Method* method) => AddObject(TObjectType.kMethod, DucoNative.MethodsDatabase(Database()), method);
+
+        public unsafe bool UpdateRinger(Duco.Ringer* ringer, bool notifyObservers) => UpdateObject(TObjectType.kRinger, DucoNative.RingersDatabase(Database()), ringer, notifyObservers);
+
+        /// <summary>How many performances the ringer rang in, and the dates of the first and the last (no date where none).</summary>
+        public unsafe ulong RingerPerformances(Duco.ObjectId* ringerId, out PerformanceDate first, out PerformanceDate last)
+        {
+            List<PealData> rung = Database()->Data.PerformancesOf(ringerId->objectId);
+            first = rung.Count > 0 ? rung[0].date : new PerformanceDate();
+            last = rung.Count > 0 ? rung[rung.Count - 1].date : new PerformanceDate();
+            return (ulong)rung.Count;
+        }
+
+        /// <summary>Puts the new ringer in the old one's place in every performance, deleting the old one if asked.</summary>
+        public unsafe void ReplaceRinger(Duco.ObjectId* oldRingerId, Duco.ObjectId* newRingerId, bool deleteOldRinger)
+        {
+            Database()->Data.ReplaceRinger(oldRingerId->objectId, newRingerId->objectId, deleteOldRinger);
+            CallObservers(TEventType.EComplete, TObjectType.EAllObjects, null, null);
+        }
 
         public unsafe void AddRinger(Duco.Ringer* ringer) => AddObject(TObjectType.kRinger, DucoNative.RingersDatabase(Database()), ringer);
 

@@ -29,6 +29,17 @@ namespace Duco
             fixed (Ringer* self = &this)
                 RingingRecord.Destruct(self);
         }
+
+        /// <summary>The number of names the ringer took after the first.</summary>
+        public uint NumNames() => (uint)Data.names.Count;
+
+        public void SetMale() => Data.gender = TGender.Male;
+
+        public void SetFemale() => Data.gender = TGender.Female;
+
+        public void SetNonHuman(bool nonHuman) => Data.nonHuman = nonHuman;
+
+        public void SetDeceased(bool deceased) => Data.deceased = deceased;
     }
 
     public enum TGender

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using DucoUI;
 
@@ -136,6 +138,55 @@ namespace Duco
                 Settings.Reset();
             }
             Settings.DataChanged |= markChanged;
+        }
+
+        /// <summary>The performances the ringer rang in, as ringer or strapper, in date order.</summary>
+        public List<PealData> PerformancesOf(uint ringerId)
+        {
+            List<PealData> rung = new List<PealData>();
+            foreach (IntPtr record in Peals.Records)
+            {
+                PealData peal = (PealData)((RingingRecord*)record)->Body;
+                if (peal.ringers.Exists(ringer => ringer.ringerId == ringerId || ringer.strapperId == ringerId))
+                    rung.Add(peal);
+            }
+            rung.Sort((first, second) => first.date.ToDateTime().CompareTo(second.date.ToDateTime()));
+            return rung;
+        }
+
+        /// <summary>
+        /// Puts the new ringer wherever the old one stands: on a bell or strapping it, paying a
+        /// fee, as a composer, linked to another ringer or as the default ringer; then deletes the old one if asked.
+        /// </summary>
+        public void ReplaceRinger(uint oldId, uint newId, bool deleteOld)
+        {
+            Func<uint, uint> replace = id => id == oldId ? newId : id;
+            foreach (IntPtr record in Peals.Records)
+            {
+                PealData peal = (PealData)((RingingRecord*)record)->Body;
+                foreach (PealRinger ringer in peal.ringers)
+                {
+                    ringer.ringerId = replace(ringer.ringerId);
+                    ringer.strapperId = replace(ringer.strapperId);
+                }
+                foreach (PealFee fee in peal.fees)
+                    fee.feePayerId = replace(fee.feePayerId);
+            }
+            foreach (IntPtr record in Compositions.Records)
+            {
+                CompositionData composition = (CompositionData)((RingingRecord*)record)->Body;
+                composition.composerId = replace(composition.composerId);
+            }
+            foreach (IntPtr record in Ringers.Records)
+            {
+                RingerData ringer = (RingerData)((RingingRecord*)record)->Body;
+                ringer.linkedRingerIds = ringer.linkedRingerIds.Select(replace).Where(id => id != ((RingingRecord*)record)->objectId.objectId).Distinct().ToList();
+            }
+            if (Settings.Get("DefaultRinger", "") == oldId.ToString())
+                Settings.Set("DefaultRinger", newId.ToString());
+            Peals.DataChanged = Compositions.DataChanged = Ringers.DataChanged = true;
+            if (deleteOld)
+                Ringers.Delete(oldId);
         }
 
         /// <summary>The hidden copy of a database file, kept beside it.</summary>
