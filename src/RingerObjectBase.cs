@@ -248,6 +248,8 @@ namespace DucoUI
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		public virtual unsafe bool SetRinger(Peal* newPeal, int index, [MarshalAs(UnmanagedType.U1)] bool ringerIsConductor, int strapperIndex, [MarshalAs(UnmanagedType.U1)] bool strapperIsConductor, uint noOfBellsInPeal) {
+			// Mono draws no text in a label shorter than a line, so the label takes the row's height.
+			ringerLbl.Height = ringerEditor.Height;
 			if (!isStrapper) {
 				ringerLbl.Text = newPeal->Data.handbell && bellNumber * 2 <= noOfBellsInPeal ? (bellNumber * 2 - 1) + "-" + (bellNumber * 2) : bellNumber.ToString();
 			}
