@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -24,6 +25,29 @@ namespace DucoUI
 		public void SetPeal()
 		{
 			UpdateNoOfBells(0xFFFFFFFF);
+		}
+
+		/// <summary>
+		/// Adds or removes rows until there is one per bell. 0xFFFFFFFF takes the number of bells
+		/// from the peal: its highest bell with a ringer.
+		/// </summary>
+		public void UpdateNoOfBells(uint noOfBells)
+		{
+			if (noOfBells == 0xFFFFFFFF)
+			{
+				noOfBells = currentPeal->Data.ringers.Select(ringer => ringer.bell).DefaultIfEmpty(0u).Max();
+			}
+			SuspendLayout();
+			while (components.Components.Count > noOfBells)
+			{
+				// Disposing the row takes it out of both components and Controls.
+				components.Components[components.Components.Count - 1].Dispose();
+			}
+			for (uint bell = (uint)components.Components.Count + 1; bell <= noOfBells; ++bell)
+			{
+				CreateRingerControl(bell);
+			}
+			ResumeLayout();
 		}
 
 		public event System.EventHandler dataChangedEventHandler;

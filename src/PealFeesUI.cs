@@ -21,6 +21,16 @@ namespace DucoUI
 		private bool dataChanged;
 
 		/// <summary>
+		/// Edits the fees of the caller's own peal, which must outlive this form.
+		/// </summary>
+		public unsafe PealFeesUI(DatabaseManager theDatabase, Peal* thePeal)
+		{
+			database = theDatabase;
+			currentPeal = thePeal;
+			InitializeComponent();
+		}
+
+		/// <summary>
 		/// Takes the edit lock only for a peal that has an id. If there is no id, or the lock is
 		/// refused, the form closes before any ringer list is built.
 		/// </summary>
@@ -48,9 +58,12 @@ namespace DucoUI
 					e.Cancel = true;
 				}
 			}
-			// Releases the edit taken in Load. This runs on every close, including the close that
-			// follows a save.
-			database.CancelEdit(TObjectType.EPeal, currentPeal->GetId());
+			// Releases the edit taken in Load on every close that goes ahead, including the close
+			// that follows a save.
+			if (!e.Cancel)
+			{
+				database.CancelEdit(TObjectType.EPeal, currentPeal->GetId());
+			}
 		}
 
 		protected unsafe void CreateRingersList()

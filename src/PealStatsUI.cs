@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -10,8 +12,8 @@ namespace DucoUI
         private System.ComponentModel.Container components;
         private DatabaseManager database;
         /// <summary>
-        /// This is a raw pointer that the form keeps, so the peal it points to must outlive the
-        /// form.
+        /// The form's own copy of the peal, made in the constructor and freed by
+        /// UnManagedResources.
         /// </summary>
         unsafe private Duco.Peal* currentPeal;
 		private System.Windows.Forms.TextBox changesPerMinute;
@@ -25,6 +27,60 @@ namespace DucoUI
 		private System.Windows.Forms.Label thisTowerSlowestLbl;
 		private System.Windows.Forms.Label thisTowerFastestLbl;
         private System.Windows.Forms.TextBox totalPeals;
+
+        public unsafe PealStatsUI(DatabaseManager theDatabase, Duco.ObjectId* pealId)
+        {
+            database = theDatabase;
+            currentPeal = new Duco.Peal();
+            database.FindPeal(pealId, currentPeal, false);
+            InitializeComponent();
+        }
+
+        private unsafe void UnManagedResources()
+        {
+            if (currentPeal != null)
+            {
+                currentPeal->Destruct();
+                Module1.delete(currentPeal, (ulong)sizeof(Duco.Peal));
+                currentPeal = null;
+            }
+        }
+
+        /// <summary>
+        /// Shows this peal's changes per minute, and places it between the slowest and fastest
+        /// peals of the database and of its tower. Peals with no changes or time have no speed.
+        /// </summary>
+        unsafe protected void PealStatsUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            Duco.PealData peal = currentPeal->Data;
+            List<Duco.PealData> allPeals = new List<Duco.PealData>();
+            foreach (IntPtr record in database.Database()->peals.Data.Records)
+            {
+                allPeals.Add((Duco.PealData)((Duco.RingingRecord*)record)->Body);
+            }
+            List<Duco.PealData> towerPeals = allPeals.Where(other => other.towerId == peal.towerId).ToList();
+            double speed = ChangesPerMinute(peal);
+            changesPerMinute.Text = speed.ToString("0.00");
+            totalPeals.Text = towerPeals.Count.ToString();
+            ShowComparison(allPeals, speed, allPealsComparision, allPealsSlowestLbl, allPealsFastestLbl);
+            ShowComparison(towerPeals, speed, towerComparision, thisTowerSlowestLbl, thisTowerFastestLbl);
+        }
+
+        private static double ChangesPerMinute(Duco.PealData peal)
+        {
+            return peal.time == 0 ? 0 : (double)peal.changes / peal.time;
+        }
+
+        /// <summary>The track bar counts in hundredths of a change per minute.</summary>
+        private static void ShowComparison(List<Duco.PealData> peals, double speed, TrackBar comparison, Label slowestLbl, Label fastestLbl)
+        {
+            List<double> speeds = peals.Select(ChangesPerMinute).Where(other => other > 0).DefaultIfEmpty(speed).ToList();
+            slowestLbl.Text = speeds.Min().ToString("0.00");
+            fastestLbl.Text = speeds.Max().ToString("0.00");
+            comparison.SetRange((int)Math.Round(speeds.Min() * 100), (int)Math.Round(speeds.Max() * 100));
+            comparison.Value = Math.Max(comparison.Minimum, Math.Min(comparison.Maximum, (int)Math.Round(speed * 100)));
+        }
 
         /// <summary>
         /// Clean up any resources being used.

@@ -36,6 +36,8 @@ namespace Duco
                 return id;
         }
 
+        public ObjectId* GetId() => pealIdValue();
+
         public void setConductedType(TConductorType type) => Data.conductedType = type;
     }
 
