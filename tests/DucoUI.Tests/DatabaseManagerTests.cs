@@ -63,7 +63,7 @@ namespace DucoUI.Tests
             return Run(database, w => database.Internalise((ImportExportProgressCallback*)w, file), recorder);
         }
 
-        private static void Add(ObjectDatabase* store, RingingObject body)
+        internal static void Add(ObjectDatabase* store, RingingObject body)
         {
             RingingRecord* record = RingingRecord.New(body);
             store->Data.Add(record);

@@ -11,27 +11,19 @@ namespace DucoUI.Tests
     /// <summary>Prints through a preview controller, as Print preview does, on the PDF printer the README sets up.</summary>
     public unsafe class PrintTests
     {
-        private static void Add(ObjectDatabase* store, RingingObject body)
-        {
-            RingingRecord* record = RingingRecord.New(body);
-            store->Data.Add(record);
-            RingingRecord.Destruct(record);
-            Module1.delete(record, (ulong)sizeof(RingingRecord));
-        }
-
         /// <summary>Tower 1 with the given number of peals by ringers 1 to 3 (3 straps bell 2), and one other peal.</summary>
         private static DatabaseManager Database(int peals)
         {
             DatabaseManager database = new DatabaseManager(null);
             RingingDatabase* db = database.Database();
-            Add(&db->associations, new AssociationData { name = "Guild" });
-            Add(&db->towers, new TowerData { name = "St Mary", city = "Town" });
-            Add(&db->towers, new TowerData { name = "All Saints" });
-            Add(&db->methods, new MethodData { name = "Cambridge", type = "Surprise", order = 8 });
+            DatabaseManagerTests.Add(&db->associations, new AssociationData { name = "Guild" });
+            DatabaseManagerTests.Add(&db->towers, new TowerData { name = "St Mary", city = "Town" });
+            DatabaseManagerTests.Add(&db->towers, new TowerData { name = "All Saints" });
+            DatabaseManagerTests.Add(&db->methods, new MethodData { name = "Cambridge", type = "Surprise", order = 8 });
             foreach (string name in new[] { "Ann", "Bob", "Cat" })
-                Add(&db->ringers, new RingerData { forename = name, surname = "Smith" });
+                DatabaseManagerTests.Add(&db->ringers, new RingerData { forename = name, surname = "Smith" });
             for (int i = 0; i <= peals; ++i)
-                Add(&db->peals, new PealData { date = new PerformanceDate(new DateTime(2000, 1, 1).AddDays(i)), associationId = 1, towerId = i < peals ? 1u : 2u, methodId = 1, changes = 5056, time = 182, composer = "A Composer", footnotes = "Rung for a test.",
+                DatabaseManagerTests.Add(&db->peals, new PealData { date = new PerformanceDate(new DateTime(2000, 1, 1).AddDays(i)), associationId = 1, towerId = i < peals ? 1u : 2u, methodId = 1, changes = 5056, time = 182, composer = "A Composer", footnotes = "Rung for a test.",
                     ringers = { new PealRinger { bell = 1, ringerId = 1, conductor = true }, new PealRinger { bell = 2, ringerId = 2, strapperId = 3 } } });
             return database;
         }
