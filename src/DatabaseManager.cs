@@ -237,6 +237,8 @@ namespace DucoUI
         public unsafe void ReplaceRinger(Duco.ObjectId* oldRingerId, Duco.ObjectId* newRingerId, bool deleteOldRinger)
         {
             Database()->Data.ReplaceRinger(oldRingerId->objectId, newRingerId->objectId, deleteOldRinger);
+            if (deleteOldRinger)
+                CallObservers(TEventType.EDeleted, TObjectType.kRinger, oldRingerId, null);
             CallObservers(TEventType.EComplete, TObjectType.EAllObjects, null, null);
         }
 

@@ -24,5 +24,11 @@ namespace DucoUI
         {
             return MessageBox.Show(owner, "Do you want to lose the changes to this " + objectName.ToLower() + "?", "Unsaved changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No;
         }
+
+        /// <summary>Asks whether to make changes to the database that cannot be undone: true to go on.</summary>
+        public static bool ConfirmChanges(Form owner)
+        {
+            return MessageBox.Show(owner, "These changes cannot be undone. Do you want to continue?", "Confirm changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+        }
     }
 }

@@ -26,6 +26,7 @@ namespace DucoUI
         private ToolStripMenuItem saveAsCmd;
         private ToolStripMenuItem exitCmd;
         private ToolStripMenuItem pealsMenu;
+        private ToolStripMenuItem ringersMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -55,7 +56,11 @@ namespace DucoUI
             pealsMenu = new ToolStripMenuItem("&Peals");
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.VIEW)), Keys.Control | Keys.P));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.NEW))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu });
+            ringersMenu = new ToolStripMenuItem("&Ringers");
+            ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowRinger(true)));
+            ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowRinger(false)));
+            ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -83,6 +88,16 @@ namespace DucoUI
         {
             child.MdiParent = this;
             child.Show();
+        }
+
+        /// <summary>Shows the first ringer, or a window for a new one.</summary>
+        private void ShowRinger(bool browse)
+        {
+            ObjectId id = new ObjectId();
+            if (!browse)
+                ShowChild(new RingerUI(database, &id));
+            else if (database.FirstRinger(&id, false))
+                RingerUI.ShowRinger(database, this, &id);
         }
 
         private void UpdateTitle()

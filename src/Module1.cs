@@ -27,5 +27,7 @@ namespace DucoUI
                 Marshal.FreeHGlobal((IntPtr)p);
             }
         }
+
+        public static bool IsValidId(Duco.ObjectId* id) => DucoNative.ValidId(id);
     }
 }

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Duco;
 
 namespace DucoUI
 {
@@ -269,6 +270,55 @@ namespace DucoUI
                 }
             }
             GC.KeepAlive(this);
+        }
+
+        /// <summary>Puts the new ringer in the old one's place in every performance, once the user confirms.</summary>
+        protected unsafe void ReplaceBtn_Click(object sender, System.EventArgs e)
+        {
+            RingerItem oldRingerItem = (RingerItem)oldRinger.SelectedItem;
+            RingerItem newRingerItem = (RingerItem)newRinger.SelectedItem;
+            ObjectId oldId = new ObjectId((uint)oldRingerItem.Id());
+            ObjectId newId = new ObjectId((uint)newRingerItem.Id());
+            if (database.InternaliseExternaliseInProgress() || !oldId.isValid() || !newId.isValid())
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            if (DucoUtils.ConfirmChanges(this))
+            {
+                database.ReplaceRinger(&oldId, &newId, deleteRinger.Checked);
+                // A deleted ringer leaves the lists, which can clear both selections.
+                if (!deleteRinger.Checked)
+                    oldRinger.SelectedIndex = ringerCache.FindIndexOrAdd(&oldId);
+                newRinger.SelectedIndex = ringerCache.FindIndexOrAdd(&newId);
+                OldRinger_SelectedIndexChanged(sender, e);
+                NewRinger_SelectedIndexChanged(sender, e);
+                statusLabel.Text = "Ringer '" + oldRingerItem.DisplayName() + "' replaced with '" + newRingerItem.DisplayName() + "'" + (deleteRinger.Checked ? " and deleted" : "");
+            }
+        }
+
+        protected void OldRinger_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            ShowPerformances(oldRinger, oldRingerPerfCountLbl, oldRingerFirstLbl, oldRingerLastLbl);
+            EnableButtons();
+        }
+
+        protected void NewRinger_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            ShowPerformances(newRinger, newRingerPerfCountLbl, newRingerFirstLbl, newRingerLastLbl);
+            EnableButtons();
+        }
+
+        /// <summary>Shows how many performances the selected ringer rang in, and the dates of the first and the last.</summary>
+        private unsafe void ShowPerformances(ComboBox ringer, Label countLbl, Label firstLbl, Label lastLbl)
+        {
+            RingerItem item = ringer.SelectedItem as RingerItem;
+            ObjectId id = new ObjectId(item == null ? ObjectId.InvalidId : (uint)item.Id());
+            PerformanceDate first = new PerformanceDate(), last = new PerformanceDate();
+            ulong count = id.isValid() ? database.RingerPerformances(&id, out first, out last) : 0;
+            countLbl.Text = id.isValid() ? count.ToString() : "";
+            firstLbl.Text = first.Valid() ? first.ToDateTime().ToShortDateString() : "";
+            lastLbl.Text = last.Valid() ? last.ToDateTime().ToShortDateString() : "";
         }
 
         /// <summary>

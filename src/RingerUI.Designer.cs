@@ -1,3 +1,5 @@
+using Duco;
+
 namespace DucoUI
 {
     public partial class RingerUI : System.Windows.Forms.Form, RingingDatabaseObserver
@@ -784,10 +786,10 @@ namespace DucoUI
             }
             else
             {
-                // Reset range
-                ringerNameChanges.Maximum = ringerNameChanges.Maximum - 1;
                 // Force a data changed event to update the view
                 ringerNameChanges.Value = ringerNameChanges.Value - 1;
+                // Reset range
+                ringerNameChanges.Maximum = ringerNameChanges.Maximum - 1;
                 SetActiveName((uint)ringerNameChanges.Value);
             }
             // DONE CHANGING NAME

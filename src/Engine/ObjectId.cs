@@ -39,6 +39,8 @@ namespace Duco
 
         public bool isValid() => objectId != InvalidId;
 
+        public bool IsNotBlank() => isValid();
+
         public void Clear() => objectId = InvalidId;
     }
 }
