@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Duco;
 using DucoUI;
-using DucoUI.Properties;
 using unsignedLong = System.UInt64;
 
 namespace DucoUI
@@ -417,6 +416,252 @@ protected override unsafe void Dispose(bool disposing)
             // Error search and similarity search are not combined; the similar-ringer box is
             // disabled while the error box is ticked.
             similarRinger.Enabled = !invalid.Checked;
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// The cleanup both disposal paths share: lets go of the progress wrapper and frees its
+        /// block and, when disposing, the ringer cache.
+        /// </summary>
+        private unsafe void Disposer(bool disposing)
+        {
+            if (progressWrapper != null)
+            {
+                progressWrapper->Dispose();
+                Marshal.FreeHGlobal((IntPtr)progressWrapper);
+                progressWrapper = null;
+            }
+            if (disposing && ringerCache != null)
+            {
+                ringerCache.Dispose();
+                ringerCache = null;
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Adds to the search an argument for each filter set, and says whether any is: with none
+        /// there is nothing to search for. Show all stands in for the filters it turns off.
+        /// </summary>
+        protected unsafe bool CreateSearchParameters(DatabaseSearch* search)
+        {
+            DatabaseSearchData arguments = search->Data;
+            bool valid = showAll.Checked;
+            Action<Func<RingerData, bool>> add = matches =>
+            {
+                arguments.AddArgument(matches);
+                valid = true;
+            };
+            if (!showAll.Checked)
+            {
+                string forename = forenameEditor.Text.Trim(), surname = surnameEditor.Text.Trim(), reference = referencesEditor.Text.Trim(), notes = notesEditor.Text.Trim();
+                bool akas = withAkas.Checked, males = male.Checked, females = female.Checked;
+                if (forename.Length > 0 || surname.Length > 0)
+                    add(ringer => DatabaseSearchData.RingerNameContains(ringer, forename, surname, akas));
+                if (reference.Length > 0)
+                    add(ringer => DatabaseSearchData.Contains(ringer.pealbaseReference, reference));
+                if (allReferencesBlank.Checked)
+                    add(ringer => ringer.pealbaseReference.Trim().Length == 0);
+                if (nonBlankReferences.Checked)
+                    add(ringer => ringer.pealbaseReference.Trim().Length > 0);
+                if (notes.Length > 0)
+                    add(ringer => DatabaseSearchData.Contains(ringer.notes, notes));
+                if (nonBlankNotes.Checked)
+                    add(ringer => ringer.notes.Trim().Length > 0);
+                if (males || females)
+                    add(ringer => (males && ringer.gender == TGender.Male) || (females && ringer.gender == TGender.Female));
+                if (invalid.Checked)
+                    add(ringer => ringer.ErrorString().Length > 0);
+            }
+            if (links.Checked)
+                add(ringer => ringer.linkedRingerIds.Count > 0);
+            if (nonHuman.Checked)
+                add(ringer => ringer.nonHuman);
+            RingerItem similar = similarRinger.Enabled ? similarRinger.SelectedItem as RingerItem : null;
+            RingerData chosen = similar == null ? null : (RingerData)database.Database()->ringers.Data.FindObject((uint)similar.Id());
+            if (chosen != null)
+                add(ringer => DatabaseSearchData.SimilarRingers(ringer, chosen));
+            GC.KeepAlive(this);
+            return valid;
+        }
+
+        /// <summary>
+        /// Runs on the worker thread. It owns the search handed over by searchBtn_Click, and
+        /// disposes and frees it once the ringers found are in foundRingerIds.
+        /// </summary>
+        protected unsafe void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            DatabaseSearch* search = ((SearchUIArgs)e.Argument).search;
+            AssociationIdList* found = AssociationIdList.Create();
+            try
+            {
+                search->Data.Search((ProgressCallback*)progressWrapper, found, TObjectType.kRinger);
+                foreach (uint id in found->Data)
+                {
+                    foundRingerIds.Add(id);
+                }
+            }
+            finally
+            {
+                AssociationIdList.Delete(found);
+                search->Dispose();
+                Marshal.FreeHGlobal((IntPtr)search);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>The text of a cell of the virtual grid, from the ringer found for its row.</summary>
+        protected unsafe void ringersData_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+            ObjectId id = new ObjectId((uint)foundRingerIds[e.RowIndex]);
+            RingerData ringer = (RingerData)database.Database()->ringers.Data.FindObject(id.objectId);
+            PerformanceDate first, last;
+            if (ringer == null)
+            {
+                return;
+            }
+            switch (e.ColumnIndex)
+            {
+                case 0:
+                    e.Value = ringer.forename;
+                    break;
+                case 1:
+                    e.Value = ringer.surname;
+                    break;
+                case 2:
+                    e.Value = database.RingerName(&id, null);
+                    break;
+                case 3:
+                case 4:
+                    database.RingerPerformances(&id, out first, out last);
+                    PerformanceDate date = e.ColumnIndex == 3 ? first : last;
+                    e.Value = date.Valid() ? date.ToDateTime().ToShortDateString() : "";
+                    break;
+                case 5:
+                    e.Value = database.RingerPerformances(&id, out first, out last);
+                    break;
+                case 6:
+                    e.Value = ringer.gender == TGender.Unknown ? "" : ringer.gender.ToString();
+                    break;
+                case 7:
+                    e.Value = ringer.ErrorString();
+                    break;
+            }
+            GC.KeepAlive(this);
+        }
+
+        protected unsafe void ringersData_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId((uint)foundRingerIds[e.RowIndex]);
+                // Waits for RingerUI, written on branch ringer: RingerUI.ShowRinger(database, MdiParent, &id);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>Error search and similarity search are not combined: choosing a ringer clears the error box.</summary>
+        protected void similarRinger_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (similarRinger.SelectedIndex > 0)
+            {
+                invalid.Checked = false;
+            }
+            GC.KeepAlive(this);
+        }
+
+        protected void SetSelectionMale(object sender, EventArgs e)
+        {
+            SetSelectionGender(TGender.Male);
+        }
+
+        protected void SetSelectionFemale(object sender, EventArgs e)
+        {
+            SetSelectionGender(TGender.Female);
+        }
+
+        private void SetSelectionGender(TGender gender)
+        {
+            foreach (uint id in SelectedRingerIds())
+            {
+                UpdateRinger(id, ringer => ringer.gender = gender);
+            }
+            ringersData.Invalidate();
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>Links the two ringers selected to each other, as records of one ringer.</summary>
+        protected void LinkRingers(object sender, EventArgs e)
+        {
+            List<uint> ids = SelectedRingerIds();
+            for (int i = 0; i < 2; ++i)
+            {
+                uint other = ids[1 - i];
+                UpdateRinger(ids[i], ringer =>
+                {
+                    if (!ringer.linkedRingerIds.Contains(other))
+                        ringer.linkedRingerIds.Add(other);
+                });
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>Opens the replacing of one of the two ringers selected by the other, which can swap them first.</summary>
+        protected unsafe void SwapRingers(object sender, EventArgs e)
+        {
+            List<uint> ids = SelectedRingerIds();
+            ObjectId first = new ObjectId(ids[0]), second = new ObjectId(ids[1]);
+            // Waits for ReplaceRingerUI, written on branch ringer:
+            // ReplaceRingerUI replaceUI = new ReplaceRingerUI(database, &first, &second);
+            // replaceUI.MdiParent = MdiParent;
+            // replaceUI.Show();
+            GC.KeepAlive(this);
+        }
+
+        private List<uint> SelectedRingerIds()
+        {
+            List<uint> ids = new List<uint>();
+            foreach (DataGridViewRow row in ringersData.SelectedRows)
+            {
+                ids.Add((uint)foundRingerIds[row.Index]);
+            }
+            ids.Sort();
+            return ids;
+        }
+
+        /// <summary>Changes a stored ringer through a copy, as the ringer editor does, so the other windows are told.</summary>
+        private unsafe void UpdateRinger(uint ringerId, Action<RingerData> change)
+        {
+            ObjectId id = new ObjectId(ringerId);
+            Ringer ringer = new Ringer();
+            if (database.FindRinger(&id, &ringer, false))
+            {
+                change(ringer.Data);
+                database.UpdateRinger(&ringer, true);
+            }
+            ringer.Destruct();
+        }
+
+        /// <summary>Prints the results, previewed where the database settings ask for a preview.</summary>
+        protected unsafe void printBtn_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += printTowers;
+            if (database.Settings()->Data.Get("PrintPreview", "True") == "True")
+            {
+                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = document })
+                {
+                    preview.ShowDialog(this);
+                }
+            }
+            else
+            {
+                using (PrintDialog dialog = new PrintDialog { Document = document })
+                {
+                    if (dialog.ShowDialog(this) == DialogResult.OK)
+                        document.Print();
+                }
+            }
             GC.KeepAlive(this);
         }
 

@@ -91,6 +91,19 @@ namespace Duco
             return (first + " " + last).Trim();
         }
 
+        /// <summary>What is missing from the ringer's record: its names, and the gender of a person; "" for nothing.</summary>
+        public string ErrorString()
+        {
+            List<string> errors = new List<string>();
+            if (forename.Trim().Length == 0)
+                errors.Add("No forename");
+            if (surname.Trim().Length == 0)
+                errors.Add("No surname");
+            if (gender == TGender.Unknown && !nonHuman)
+                errors.Add("No gender");
+            return string.Join(", ", errors);
+        }
+
         public override void Write(BinaryWriter writer)
         {
             writer.Write(forename);

@@ -37,7 +37,7 @@ namespace DucoUI.Tests
         }
 
         /// <summary>Runs the document through a preview; a guard stops a job that never ends at 20 pages.</summary>
-        private static PreviewPageInfo[] Preview(PrintDocument document)
+        internal static PreviewPageInfo[] Preview(PrintDocument document)
         {
             PreviewPrintController controller = new PreviewPrintController();
             document.PrintController = controller;
@@ -47,7 +47,7 @@ namespace DucoUI.Tests
             return controller.GetPreviewPageInfo();
         }
 
-        private static bool HasInk(Image page)
+        internal static bool HasInk(Image page)
         {
             using (Bitmap bitmap = new Bitmap(page))
                 for (int y = 0; y < bitmap.Height; y += 2)
