@@ -59,6 +59,8 @@ namespace DucoUI
             ringersMenu = new ToolStripMenuItem("&Ringers");
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowRinger(true)));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowRinger(false)));
+            ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new RingerSearchUI(database, false))));
+            ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
             menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
             statusStrip = new StatusStrip();
