@@ -100,6 +100,9 @@ namespace DucoUI
             {
                 RingerObject row = new RingerObject(this, (uint)rows.Count + 1);
                 cache.PopulateControl(row.Editor(), false);
+                row.DoubleClick += OpenRinger;
+                foreach (Control part in row.Controls)
+                    part.DoubleClick += OpenRinger;
                 rows.Add(row);
                 Controls.Add(row);
             }
@@ -125,6 +128,20 @@ namespace DucoUI
             }
             row.SetState(RowState());
             row.CheckConductor(ringer.conductor, peal->Data.conductedType == TConductorType.SILENT, ringer.strapperConductor);
+        }
+
+        /// <summary>Outside editing, a double click on a bell's row opens the ringer who rang it.</summary>
+        private void OpenRinger(object sender, EventArgs e)
+        {
+            if (Editing())
+            {
+                return;
+            }
+            Control row = (Control)sender;
+            while (!(row is RingerObject))
+                row = row.Parent;
+            ObjectId id = new ObjectId((Find(((RingerObject)row).BellNumber(), false) ?? new PealRinger()).ringerId);
+            RingerUI.ShowRinger(database, FindForm().MdiParent, &id);
         }
 
         private int IndexOf(uint ringerId)

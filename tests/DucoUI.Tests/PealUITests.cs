@@ -116,6 +116,11 @@ namespace DucoUI.Tests
                 Assert.Equal("5041", Find<TextBox>(window, "changesEditor").Text);
                 Find<Button>(window, "startBtn").PerformClick();
                 Assert.Equal("5040", Find<TextBox>(window, "changesEditor").Text);
+                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rows[2].Editor(), new object[] { EventArgs.Empty });
+                RingerUI ringer = Application.OpenForms.OfType<RingerUI>().Single();
+                Assert.Equal("Number3", Find<TextBox>(ringer, "surnameEditor").Text);
+                ringer.Close();
+
                 Find<Button>(window, "forward10Btn").PerformClick();
                 Assert.Equal("5042", Find<TextBox>(window, "changesEditor").Text);
                 Find<Button>(window, "back10Btn").PerformClick();
