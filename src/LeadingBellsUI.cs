@@ -45,7 +45,7 @@ namespace DucoUI
             SortedDictionary<uint, int> counts = new SortedDictionary<uint, int>();
             foreach (PealData peal in database.Database()->Data.PerformancesOf(ringerId))
             {
-                foreach (uint bell in new SortedSet<uint>(peal.ringers.FindAll(ringer => ringer.ringerId == ringerId || ringer.strapperId == ringerId).ConvertAll(ringer => ringer.bell)))
+                foreach (uint bell in new SortedSet<uint>(peal.ringers.FindAll(ringer => ringer.Rang(ringerId)).ConvertAll(ringer => ringer.bell)))
                 {
                     int count;
                     counts.TryGetValue(bell, out count);

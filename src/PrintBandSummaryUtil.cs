@@ -56,7 +56,7 @@ namespace DucoUI
             foreach (uint ringerId in ringerIds.Distinct())
             {
                 ObjectId id = new ObjectId(ringerId);
-                List<PealData> rung = peals.Where(peal => Rang(peal, ringerId)).ToList();
+                List<PealData> rung = peals.Where(peal => peal.Rang(ringerId)).ToList();
                 string line = database.RingerName(&id, null) + "\t" + rung.Count + " " + database.PerformanceString(false) + (rung.Count == 1 ? "" : "s");
                 if (rung.Count > 0)
                 {
@@ -65,7 +65,7 @@ namespace DucoUI
                 lines.Add(line);
             }
 
-            List<PealData> together = peals.Where(peal => ringerIds.All(ringerId => Rang(peal, ringerId))).ToList();
+            List<PealData> together = peals.Where(peal => ringerIds.All(ringerId => peal.Rang(ringerId))).ToList();
             lines.Add("");
             lines.Add(database.PerformanceString(true) + "s rung together: " + together.Count);
             foreach (PealData peal in together)
@@ -73,11 +73,6 @@ namespace DucoUI
                 ObjectId methodId = new ObjectId(peal.methodId);
                 lines.Add(peal.date.ToDateTime().ToShortDateString() + "\t" + peal.changes + "\t" + database.FullName(TObjectType.kMethod, &methodId));
             }
-        }
-
-        private static bool Rang(PealData peal, uint ringerId)
-        {
-            return peal.ringers.Any(ringer => ringer.ringerId == ringerId || ringer.strapperId == ringerId);
         }
 
         /// <summary>Prints the next page, and sets morePages while lines remain.</summary>

@@ -253,15 +253,8 @@ namespace DucoUI
         /// <summary>The index of the ringer with this name in the rows' list, or int.MaxValue for none.</summary>
         public int RingerChangedToUnknown(string typedName, bool conductor, uint bellNumber, bool strapper)
         {
-            ComboBox.ObjectCollection items = rows[0].Editor().Items;
-            for (int index = 0; index < items.Count; ++index)
-            {
-                if (string.Equals(items[index].ToString(), typedName.Trim(), StringComparison.CurrentCultureIgnoreCase))
-                {
-                    return index;
-                }
-            }
-            return int.MaxValue;
+            int index = rows[0].Editor().FindStringExact(typedName.Trim());
+            return index < 0 ? int.MaxValue : index;
         }
 
         public void ConductorChanged(bool conductor, uint bellNumber, bool strapper)

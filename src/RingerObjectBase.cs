@@ -283,12 +283,7 @@ namespace DucoUI
 		/// <summary>True when the typed text is the name of a ringer in the list.</summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		protected bool KnownRinger() {
-			foreach (object item in ringerEditor.Items) {
-				if (string.Equals(item.ToString(), ringerEditor.Text.Trim(), StringComparison.CurrentCultureIgnoreCase)) {
-					return true;
-				}
-			}
-			return false;
+			return ringerEditor.FindStringExact(ringerEditor.Text.Trim()) >= 0;
 		}
 
 		public string RingerText() {

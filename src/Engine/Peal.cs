@@ -50,6 +50,9 @@ namespace Duco
         /// <summary>A second ringer on a heavy bell; InvalidId for none.</summary>
         public uint strapperId = ObjectId.InvalidId;
         public bool strapperConductor;
+
+        /// <summary>Whether the ringer rang this bell, or strapped it.</summary>
+        public bool Rang(uint id) => ringerId == id || strapperId == id;
     }
 
     /// <summary>The fee paid for one bell of a performance, in pence.</summary>
@@ -89,6 +92,9 @@ namespace Duco
         public TConductorType conductedType;
         public List<PealRinger> ringers = new List<PealRinger>();
         public List<PealFee> fees = new List<PealFee>();
+
+        /// <summary>Whether the ringer rang in this performance, as ringer or strapper.</summary>
+        public bool Rang(uint ringerId) => ringers.Exists(ringer => ringer.Rang(ringerId));
 
         public const string NoTower = "No tower";
         public const string NoRing = "No ring";

@@ -147,7 +147,7 @@ namespace Duco
             foreach (IntPtr record in Peals.Records)
             {
                 PealData peal = (PealData)((RingingRecord*)record)->Body;
-                if (peal.ringers.Exists(ringer => ringer.ringerId == ringerId || ringer.strapperId == ringerId))
+                if (peal.Rang(ringerId))
                     rung.Add(peal);
             }
             rung.Sort((first, second) => first.date.ToDateTime().CompareTo(second.date.ToDateTime()));
