@@ -193,7 +193,7 @@ namespace DucoUI
             rows[bellNumber - 1].SetNameAndConductor(name, conductor, strapper, -1);
         }
 
-        /// <summary>Creates a ringer for each name typed that matches none, and puts them in the band.</summary>
+        /// <summary>Puts each ringer typed in into the band, creating those the database lacks.</summary>
         public void CreateNewRingers(TabControl owner)
         {
             foreach (KeyValuePair<KeyValuePair<uint, bool>, string> typed in new List<KeyValuePair<KeyValuePair<uint, bool>, string>>(typedNames))
@@ -203,12 +203,19 @@ namespace DucoUI
                 {
                     continue;
                 }
+                typedNames.Remove(typed.Key);
+                int known = RingerChangedToUnknown(name, false, typed.Key.Key, typed.Key.Value);
+                if (known != int.MaxValue)
+                {
+                    SetRingerId(typed.Key.Key, typed.Key.Value, (uint)((RingerItem)rows[0].Editor().Items[known]).Id());
+                    continue;
+                }
                 Ringer ringer = new Ringer();
                 int space = name.LastIndexOf(' ');
                 ringer.Data.forename = space > 0 ? name.Substring(0, space).Trim() : "";
                 ringer.Data.surname = name.Substring(space + 1);
                 database.AddRinger(&ringer);
-                typedNames.Remove(typed.Key);
+                cache.FindIndexOrAdd(&ringer.objectId);
                 SetRingerId(typed.Key.Key, typed.Key.Value, ringer.objectId.objectId);
                 ringer.Destruct();
             }

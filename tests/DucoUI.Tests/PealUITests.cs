@@ -142,7 +142,7 @@ namespace DucoUI.Tests
                 RingerObject[] rows = Rows(window);
                 Assert.Equal(6, rows.Length);
                 for (int bell = 0; bell < 6; ++bell)
-                    rows[bell].Editor().Text = "New Ringer" + (bell + 1);
+                    rows[bell].Editor().Text = "New Ringer" + (bell % 5 + 1);
                 Find<CheckBox>(rows[5], "conductor").Checked = true;
                 Find<TabControl>(window, "tabControl1").SelectedIndex = 1;
                 Find<Button>(window, "createMissingRingersBtn").PerformClick();
@@ -151,7 +151,7 @@ namespace DucoUI.Tests
                 Assert.True(Find<Button>(window, "editBtn").Visible);
             }
             Assert.Equal(1UL, database.NumberOfObjects(TObjectType.kPeal));
-            Assert.Equal(6UL, database.NumberOfObjects(TObjectType.kRinger));
+            Assert.Equal(5UL, database.NumberOfObjects(TObjectType.kRinger));
             ObjectId id = new ObjectId(1);
             Assert.Equal("All Saints, Newtown, Kent", database.FullName(TObjectType.kTower, &id));
             Assert.Equal("Plain Bob Minor", database.FullName(TObjectType.kMethod, &id));
@@ -165,7 +165,7 @@ namespace DucoUI.Tests
                 {
                     Assert.Equal("All Saints, Newtown, Kent", Find<ComboBox>(window, "towerEditor").Text);
                     Assert.Equal("175", (Find<TextBox>(window, "timeEditor").Text.Split(':').Select(int.Parse).Aggregate((h, m) => h * 60 + m)).ToString());
-                    Assert.Equal("New Ringer6", Rows(window)[5].RingerText());
+                    Assert.Equal("New Ringer1", Rows(window)[5].RingerText());
                     Assert.True(Rows(window)[5].IsConductor());
                 }
             }
