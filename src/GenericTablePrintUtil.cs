@@ -42,12 +42,7 @@ namespace DucoUI
             {
                 MeasureColumns(args);
             }
-            ResetPosition(args);
-            StringFormat stringFormat = new StringFormat();
-            addDucoFooter(smallFont, stringFormat, args, ++pageNo);
-            PrintStringCentrally(title, largeFont, args);
-            yPos += lineHeight * 2;
-            noOfLines -= Math.Min(noOfLines, 2);
+            StartPage(title, args, ++pageNo);
             PrintHeader(args);
             for (; printingResultNumber < dataGridView.Rows.Count && noOfLines > 0; ++printingResultNumber, --noOfLines)
             {

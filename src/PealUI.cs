@@ -1451,22 +1451,7 @@ namespace DucoUI
         /// </summary>
         unsafe protected void PrintCmd_Click(object sender, EventArgs e)
         {
-            PrintDocument document = PrintDocument();
-            if (database.Settings()->Data.Get("PrintPreview", "True") == "True")
-            {
-                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = document })
-                {
-                    preview.ShowDialog(this);
-                }
-            }
-            else
-            {
-                using (PrintDialog dialog = new PrintDialog { Document = document })
-                {
-                    if (dialog.ShowDialog(this) == DialogResult.OK)
-                        document.Print();
-                }
-            }
+            DucoUIUtils.PrintOrPreview(database, PrintDocument(), this);
         }
 
         unsafe protected PrintDocument PrintDocument()

@@ -78,13 +78,8 @@ namespace DucoUI
         /// <summary>Prints the next page, and sets morePages while lines remain.</summary>
         public override void printObject(PrintPageEventArgs args, PrinterSettings printSettings)
         {
-            ResetPosition(args);
+            StartPage(title, args, ++pageNo);
             StringFormat stringFormat = new StringFormat();
-            addDucoFooter(smallFont, stringFormat, args, ++pageNo);
-
-            PrintStringCentrally(title, largeFont, args);
-            yPos += lineHeight * 2;
-            noOfLines -= Math.Min(noOfLines, 2);
 
             float tab = args.MarginBounds.Width / 4f;
             stringFormat.SetTabStops(0, new float[] { tab * 1.5f, tab, tab });

@@ -115,6 +115,19 @@ namespace DucoUI
 
 
         /// <summary>
+        /// Starts a page: the footer with the page number, then the title centred at the top,
+        /// with a line's space below it.
+        /// </summary>
+        protected void StartPage(string title, PrintPageEventArgs newArgs, short pageNo)
+        {
+            ResetPosition(newArgs);
+            addDucoFooter(smallFont, new StringFormat(), newArgs, pageNo);
+            PrintStringCentrally(title, largeFont, newArgs);
+            yPos += lineHeight * 2;
+            noOfLines -= Math.Min(noOfLines, 2);
+        }
+
+        /// <summary>
         /// Print a line
         /// </summary>
         /// <param name="left">Start of line</param>

@@ -646,21 +646,7 @@ protected override unsafe void Dispose(bool disposing)
         {
             PrintDocument document = new PrintDocument();
             document.PrintPage += printTowers;
-            if (database.Settings()->Data.Get("PrintPreview", "True") == "True")
-            {
-                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = document })
-                {
-                    preview.ShowDialog(this);
-                }
-            }
-            else
-            {
-                using (PrintDialog dialog = new PrintDialog { Document = document })
-                {
-                    if (dialog.ShowDialog(this) == DialogResult.OK)
-                        document.Print();
-                }
-            }
+            DucoUIUtils.PrintOrPreview(database, document, this);
             GC.KeepAlive(this);
         }
 
