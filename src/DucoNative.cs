@@ -36,7 +36,7 @@ namespace DucoUI
         public static bool RebuildRecommended(RingingDatabase* database)
         {
             PerformanceDate previous = new PerformanceDate();
-            foreach (PealData peal in Bodies<PealData>(&database->peals))
+            foreach (PealData peal in database->peals.Data.Bodies<PealData>())
             {
                 if (peal.date.ToDateTime() < previous.ToDateTime())
                     return true;
@@ -86,11 +86,6 @@ namespace DucoUI
         public static ulong NumberOfObjects(ObjectDatabase* store) => store->Data.Count;
 
         public static bool ObjectExists(ObjectDatabase* store, ObjectId* id) => store->Data.Exists(id);
-
-        private static IEnumerable<T> Bodies<T>(ObjectDatabase* store) where T : RingingObject
-        {
-            return store->Data.Records.Select(record => (T)((RingingRecord*)record)->Body);
-        }
 
         private static T Body<T>(ObjectDatabase* store, uint id) where T : RingingObject => (T)store->Data.FindObject(id);
 
@@ -153,17 +148,17 @@ namespace DucoUI
         }
 
         /// <summary>The number of methods that are themselves several methods spliced.</summary>
-        public static ulong NumberOfTouches(ObjectDatabase* methods) => (ulong)Bodies<MethodData>(methods).Count(method => method.Spliced());
+        public static ulong NumberOfTouches(ObjectDatabase* methods) => (ulong)methods->Data.Bodies<MethodData>().Count(method => method.Spliced());
 
-        public static uint HighestValidOrderNumber(ObjectDatabase* methods) => Bodies<MethodData>(methods).Select(method => method.order).DefaultIfEmpty(0u).Max();
+        public static uint HighestValidOrderNumber(ObjectDatabase* methods) => methods->Data.Bodies<MethodData>().Select(method => method.order).DefaultIfEmpty(0u).Max();
 
-        public static uint LowestValidOrderNumber(ObjectDatabase* methods) => Bodies<MethodData>(methods).Select(method => method.order).DefaultIfEmpty(0u).Min();
+        public static uint LowestValidOrderNumber(ObjectDatabase* methods) => methods->Data.Bodies<MethodData>().Select(method => method.order).DefaultIfEmpty(0u).Min();
 
         /// <summary>The lowest stage rung in the peals at this tower, and on this ring where one is given.</summary>
         public static uint LowestValidOrderNumber(ObjectDatabase* peals, ObjectId* towerId, ObjectId* ringId)
         {
             RingingDatabaseData database = peals->Data.Database;
-            return Bodies<PealData>(peals)
+            return peals->Data.Bodies<PealData>()
                 .Where(peal => peal.towerId == towerId->objectId && (!ringId->isValid() || peal.ringId == ringId->objectId))
                 .Select(peal => ((MethodData)database.Methods.FindObject(peal.methodId))?.order ?? 0u)
                 .Where(order => order > 0).DefaultIfEmpty(0u).Min();
@@ -172,7 +167,7 @@ namespace DucoUI
         public static void GetAllMethodOrders(ObjectDatabase* methods, MethodOrderList* methodOrders)
         {
             methodOrders->Data.Clear();
-            methodOrders->Data.AddRange(Bodies<MethodData>(methods).Select(method => method.order).Distinct().OrderBy(order => order));
+            methodOrders->Data.AddRange(methods->Data.Bodies<MethodData>().Select(method => method.order).Distinct().OrderBy(order => order));
         }
 
         /// <summary>Every stage the database has a name for.</summary>
@@ -188,7 +183,7 @@ namespace DucoUI
             TowerData tower = (TowerData)peals->Data.Database.Towers.FindObject(towerId->objectId);
             if (tower == null)
                 return 0;
-            return Bodies<PealData>(peals).Where(peal => peal.towerId == towerId->objectId)
+            return peals->Data.Bodies<PealData>().Where(peal => peal.towerId == towerId->objectId)
                 .Select(peal => tower.rings.FirstOrDefault(ring => ring.id == peal.ringId)?.noOfBells ?? 0u)
                 .DefaultIfEmpty(0u).Max();
         }
@@ -215,7 +210,7 @@ namespace DucoUI
         public static void GetAllComposersByPealCount(ObjectDatabase* peals, StatisticFilters* filters, bool ignoreBracketed, ComposerCountList* sortedComposerCounts)
         {
             sortedComposerCounts->Data.Clear();
-            sortedComposerCounts->Data.AddRange(Bodies<PealData>(peals)
+            sortedComposerCounts->Data.AddRange(peals->Data.Bodies<PealData>()
                 .Where(peal => filters->Data.Includes(peal) && peal.composer.Length > 0 && !(ignoreBracketed && peal.composer.StartsWith("(")))
                 .GroupBy(peal => peal.composer)
                 .Select(group => new KeyValuePair<string, uint>(group.Key, (uint)group.Count()))

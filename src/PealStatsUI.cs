@@ -54,11 +54,7 @@ namespace DucoUI
         {
             Icon = SystemDefaultIcon.DefaultSystemIcon();
             Duco.PealData peal = currentPeal->Data;
-            List<Duco.PealData> allPeals = new List<Duco.PealData>();
-            foreach (IntPtr record in database.Database()->peals.Data.Records)
-            {
-                allPeals.Add((Duco.PealData)((Duco.RingingRecord*)record)->Body);
-            }
+            List<Duco.PealData> allPeals = database.Database()->peals.Data.Bodies<Duco.PealData>().ToList();
             List<Duco.PealData> towerPeals = allPeals.Where(other => other.towerId == peal.towerId).ToList();
             double speed = ChangesPerMinute(peal);
             changesPerMinute.Text = speed.ToString("0.00");

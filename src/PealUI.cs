@@ -797,11 +797,10 @@ namespace DucoUI
             for (bool found = database.FirstComposition(&id, false); found; found = database.NextComposition(&id, true, false))
                 DatabaseGenUtils.AddCompositionOption(&id, allCompositionNames, UInt32.MaxValue, database, compositionEditor);
             SortedSet<string> composers = new SortedSet<string>(StringComparer.CurrentCultureIgnoreCase);
-            foreach (IntPtr record in database.Database()->peals.Data.Records)
+            foreach (PealData peal in database.Database()->peals.Data.Bodies<PealData>())
             {
-                string composer = ((PealData)((RingingRecord*)record)->Body).composer;
-                if (composer.Length > 0)
-                    composers.Add(composer);
+                if (peal.composer.Length > 0)
+                    composers.Add(peal.composer);
             }
             composerEditor.Items.AddRange(new List<string>(composers).ToArray());
         }

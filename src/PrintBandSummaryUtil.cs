@@ -50,7 +50,7 @@ namespace DucoUI
             ObjectId tower = new ObjectId(towerId);
             title = database.FullName(TObjectType.kTower, &tower);
             RingingDatabaseData data = database.Database()->Data;
-            List<PealData> peals = data.Peals.Records.Select(record => (PealData)((RingingRecord*)record)->Body)
+            List<PealData> peals = data.Peals.Bodies<PealData>()
                 .Where(peal => peal.towerId == towerId).OrderBy(peal => peal.date.ToDateTime()).ToList();
 
             foreach (uint ringerId in ringerIds.Distinct())

@@ -86,9 +86,8 @@ namespace DucoUI
         private Dictionary<uint, DateTime> LastPerformances()
         {
             Dictionary<uint, DateTime> lastRung = new Dictionary<uint, DateTime>();
-            foreach (IntPtr record in database.Database()->peals.Data.Records)
+            foreach (PealData peal in database.Database()->peals.Data.Bodies<PealData>())
             {
-                PealData peal = (PealData)((RingingRecord*)record)->Body;
                 foreach (PealRinger ringer in peal.ringers)
                 {
                     foreach (uint ringerId in new[] { ringer.ringerId, ringer.strapperId })

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using DucoUI;
 
 namespace Duco
@@ -51,6 +52,9 @@ namespace Duco
 
         /// <summary>The stored records in id order.</summary>
         public IEnumerable<IntPtr> Records => objects.Values;
+
+        /// <summary>The bodies of the stored records in id order.</summary>
+        public IEnumerable<T> Bodies<T>() where T : RingingObject => objects.Values.Select(record => (T)((RingingRecord*)record)->Body);
 
         /// <summary>The stored record with this id, or null.</summary>
         public RingingRecord* Find(uint id)

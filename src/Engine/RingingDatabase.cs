@@ -143,13 +143,7 @@ namespace Duco
         /// <summary>The performances the ringer rang in, as ringer or strapper, in date order.</summary>
         public List<PealData> PerformancesOf(uint ringerId)
         {
-            List<PealData> rung = new List<PealData>();
-            foreach (IntPtr record in Peals.Records)
-            {
-                PealData peal = (PealData)((RingingRecord*)record)->Body;
-                if (peal.Rang(ringerId))
-                    rung.Add(peal);
-            }
+            List<PealData> rung = Peals.Bodies<PealData>().Where(peal => peal.Rang(ringerId)).ToList();
             rung.Sort((first, second) => first.date.ToDateTime().CompareTo(second.date.ToDateTime()));
             return rung;
         }
@@ -161,9 +155,8 @@ namespace Duco
         public void ReplaceRinger(uint oldId, uint newId, bool deleteOld)
         {
             Func<uint, uint> replace = id => id == oldId ? newId : id;
-            foreach (IntPtr record in Peals.Records)
+            foreach (PealData peal in Peals.Bodies<PealData>())
             {
-                PealData peal = (PealData)((RingingRecord*)record)->Body;
                 foreach (PealRinger ringer in peal.ringers)
                 {
                     ringer.ringerId = replace(ringer.ringerId);
@@ -172,9 +165,8 @@ namespace Duco
                 foreach (PealFee fee in peal.fees)
                     fee.feePayerId = replace(fee.feePayerId);
             }
-            foreach (IntPtr record in Compositions.Records)
+            foreach (CompositionData composition in Compositions.Bodies<CompositionData>())
             {
-                CompositionData composition = (CompositionData)((RingingRecord*)record)->Body;
                 composition.composerId = replace(composition.composerId);
             }
             foreach (IntPtr record in Ringers.Records)
