@@ -46,10 +46,12 @@ namespace DucoUI {
                     // allocated them.
                     if (this.towerId != null) {
                         ObjectId.Delete(this.towerId);
+                        this.towerId = null;
                     }
 
                     if (this.ringerIds != null) {
                         StlVector.ReleaseAndDelete(this.ringerIds);
+                        this.ringerIds = null;
                     }
 
                     if (components != null) {
