@@ -1410,9 +1410,9 @@ namespace DucoUI
 
         unsafe protected void PealFeesBtn_Click(object sender, EventArgs e)
         {
-            PealFeesUI feesUI = new PealFeesUI(database, currentPeal);
-            feesUI.MdiParent = MdiParent;
-            feesUI.Show();
+            // The fees screen edits this window's peal, which must outlive it.
+            using (PealFeesUI feesUI = new PealFeesUI(database, currentPeal))
+                feesUI.ShowDialog(this);
         }
 
         /// <summary>The performance as text, as it is copied: association, place, date, title, band and footnotes.</summary>
