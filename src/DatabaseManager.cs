@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -221,6 +222,79 @@ namespace DucoUI
         public unsafe void AddPicture(Duco.Picture* picture) => AddObject(TObjectType.EPictureObject, DucoNative.PicturesDatabase(Database()), picture);
 
         public unsafe void AddMethod(Duco.Method* method) => AddObject(TObjectType.kMethod, DucoNative.MethodsDatabase(Database()), method);
+
+        public unsafe bool UpdateMethod(Duco.Method* method, bool notifyObservers) => UpdateObject(TObjectType.kMethod, DucoNative.MethodsDatabase(Database()), method, notifyObservers);
+
+        /// <summary>The name of the stage of this number of bells; false where it has none.</summary>
+        public unsafe bool FindOrderName(uint noOfBells, ref string name)
+        {
+            string found;
+            bool exists = Settings()->Data.orderNames.TryGetValue(noOfBells, out found);
+            name = exists ? found : name;
+            return exists;
+        }
+
+        /// <summary>Names a stage that has no name yet; false where it has one.</summary>
+        public unsafe bool AddOrderName(uint noOfBells, ref string name)
+        {
+            string existing = null;
+            if (FindOrderName(noOfBells, ref existing))
+                return false;
+            return UpdateOrderName(noOfBells, name, true);
+        }
+
+        public unsafe bool UpdateOrderName(uint noOfBells, string name, bool notifyObservers)
+        {
+            bool added = !Settings()->Data.orderNames.ContainsKey(noOfBells);
+            Settings()->Data.orderNames[noOfBells] = name;
+            Settings()->Data.DataChanged = true;
+            if (notifyObservers)
+                CallObservers(added ? TEventType.EAdded : TEventType.EUpdated, TObjectType.EOrderName, null, null);
+            return true;
+        }
+
+        /// <summary>Removes a stage's name unless a method of that stage uses it.</summary>
+        public unsafe bool DeleteOrderName(uint noOfBells)
+        {
+            if (Database()->methods.Data.Bodies<MethodData>().Any(method => method.order == noOfBells) || !Settings()->Data.orderNames.Remove(noOfBells))
+                return false;
+            Settings()->Data.DataChanged = true;
+            CallObservers(TEventType.EDeleted, TObjectType.EOrderName, null, null);
+            return true;
+        }
+
+        public unsafe void SetXmlMethodCollectionFile(string fileName) => config->Data.Set("XmlMethodCollectionFile", fileName);
+
+        /// <summary>
+        /// Sets the place notation of each of these methods that the collection file holds (same
+        /// name, type and stage); returns how many were set, 0 where the file cannot be read.
+        /// </summary>
+        public unsafe uint ImportMethodPlaceNotations(ProgressCallbackWrapper progressWrapper, string fileName, List<uint> methodIds)
+        {
+            MethodCollectionData collection;
+            try
+            {
+                collection = MethodCollectionData.Read(fileName, (Duco.ProgressCallback*)&progressWrapper);
+            }
+            catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException || ex is ArgumentException || ex is System.Xml.XmlException)
+            {
+                DucoUILog.PrintError(ex.Message);
+                return 0;
+            }
+            uint updated = 0;
+            foreach (uint id in methodIds)
+            {
+                MethodData method = (MethodData)Database()->methods.Data.FindObject(id);
+                ExternalMethodData found = method == null ? null : collection.Find(method.name, method.type, method.order);
+                if (found != null)
+                {
+                    method.placeNotation = found.notation;
+                    Database()->methods.Data.DataChanged = true;
+                    ++updated;
+                }
+            }
+            return updated;
+        }
 
         public unsafe bool UpdateRinger(Duco.Ringer* ringer, bool notifyObservers) => UpdateObject(TObjectType.kRinger, DucoNative.RingersDatabase(Database()), ringer, notifyObservers);
 
@@ -1203,6 +1277,8 @@ namespace DucoUI
                         GC.KeepAlive(this);
                         return ret;
                     }
+                case Duco.TObjectType.EOrderName:
+                    return (UInt64)Settings()->Data.orderNames.Count;
             }
             return UInt64.MaxValue;
         }

@@ -27,6 +27,7 @@ namespace DucoUI
         private ToolStripMenuItem exitCmd;
         private ToolStripMenuItem pealsMenu;
         private ToolStripMenuItem ringersMenu;
+        private ToolStripMenuItem methodsMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -62,7 +63,13 @@ namespace DucoUI
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new RingerSearchUI(database, false))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
+            methodsMenu = new ToolStripMenuItem("&Methods");
+            methodsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowFirstMethod()));
+            methodsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new MethodUI(database, DucoWindowState.create))));
+            methodsMenu.DropDownItems.Add(new ToolStripMenuItem("Import place &notations...", null, (sender, e) => ShowChild(new ImportNotationUI(database))));
+            methodsMenu.DropDownItems.Add(new ToolStripMenuItem("&Import a method...", null, (sender, e) => ShowChild(new ImportSingleMethod(database))));
+            methodsMenu.DropDownItems.Add(new ToolStripMenuItem("&Stage names...", null, (sender, e) => ShowChild(new StagesUI(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -100,6 +107,13 @@ namespace DucoUI
                 ShowChild(new RingerUI(database, &id));
             else if (database.FirstRinger(&id, false))
                 RingerUI.ShowRinger(database, this, &id);
+        }
+
+        private void ShowFirstMethod()
+        {
+            ObjectId id = new ObjectId();
+            if (database.FirstMethod(&id, false))
+                MethodUI.ShowMethod(database, this, &id);
         }
 
         private void UpdateTitle()

@@ -60,6 +60,45 @@ namespace DucoUI
             }
         }
 
+        /// <summary>The address of the collection zip, from the database settings.</summary>
+        private unsafe string CollectionAddress()
+        {
+            return database.Settings()->Data.Get("MethodCollectionURL", "https://www.methods.org.uk/method-collections/xml-zip-files/allmeths-xml.zip");
+        }
+
+        /// <summary>Imports in the background, for every method listed or the chosen one; Close waits for it.</summary>
+        protected void importBtn_Click(System.Object sender, EventArgs e)
+        {
+            closeBtn.Enabled = false;
+            importBtn.Enabled = false;
+            downloadFileBtn.Enabled = false;
+            ImportNotationUIArgs args = new ImportNotationUIArgs();
+            args.fileName = fileNameEditor.Text;
+            args.methods = allMethods.Checked ? new List<uint>(methods) : new List<uint> { methods[methodList.SelectedIndex] };
+            importMethodsWorker.RunWorkerAsync(args);
+        }
+
+        /// <summary>Lists the methods without place notation; methods holds their ids in the same order.</summary>
+        protected unsafe void GenerateMethodOptions()
+        {
+            methodList.Items.Clear();
+            methods.Clear();
+            ObjectId id = new ObjectId();
+            for (bool found = database.FirstMethod(&id, false); found; found = database.NextMethod(&id, true, false))
+            {
+                if (((MethodData)database.Database()->methods.Data.FindObject(id.objectId)).placeNotation.Length == 0)
+                {
+                    methodList.Items.Add(database.FullName(TObjectType.kMethod, &id));
+                    methods.Add(id.objectId);
+                }
+            }
+        }
+
+        private void ReleaseNativeData()
+        {
+            progressWrapper.Dispose();
+        }
+
         #region Windows Form Designer generated code
 		protected void InitializeComponent()
 		{
@@ -216,8 +255,6 @@ namespace DucoUI
             //
             // downloadClient
             //
-            this.downloadClient.AllowReadStreamBuffering = false;
-            this.downloadClient.AllowWriteStreamBuffering = false;
             this.downloadClient.BaseAddress = "";
             this.downloadClient.CachePolicy = null;
             this.downloadClient.Credentials = null;
@@ -323,15 +360,15 @@ namespace DucoUI
             string tmpDirectory = Path.GetTempPath();
             tmpDirectory = tmpDirectory + tempPath;
 
-            Uri uri = new Uri("https://www.methods.org.uk/method-collections/xml-zip-files/allmeths-xml.zip");
+            Uri uri = new Uri(CollectionAddress());
             // The target path is also passed as the user state, so the completion handler knows
             // which file to open.
             downloadClient.DownloadFileAsync(uri, tmpDirectory, tmpDirectory);
         }
 
-        protected void websiteBtn_Click(System.Object sender, EventArgs e)
+        protected unsafe void websiteBtn_Click(System.Object sender, EventArgs e)
         {
-            string site = "http://www.methods.org.uk/method-collections/xml-zip-files/index.htm";
+            string site = database.Settings()->Data.Get("MethodCollectionsWebsiteURL", "http://www.methods.org.uk/method-collections/xml-zip-files/index.htm");
             try
             {
                 System.Diagnostics.Process.Start(site);
@@ -369,7 +406,7 @@ namespace DucoUI
             Icon = SystemDefaultIcon.DefaultSystemIcon();
 
             string tip = "Download the default file from the Central Council so you can extract it somewhere to use: ";
-            tip += "https://www.methods.org.uk/method-collections/xml-zip-files/allmeths-xml.zip";
+            tip += CollectionAddress();
             toolTip.SetToolTip(downloadFileBtn, tip);
 
             // Import is enabled only when a collection file is already stored. With no stored
@@ -443,6 +480,10 @@ namespace DucoUI
             progressBar.Value = 0;
             closeBtn.Enabled = true;
             downloadFileBtn.Enabled = true;
+            // The methods still without notation are listed again, and counted.
+            GenerateMethodOptions();
+            importBtn.Enabled = allMethods.Checked;
+            noOfMethodsUpdated.Text += ", " + methods.Count + " without notation";
         }
 
         protected void downloadClient_DownloadFileCompleted(System.Object sender, System.ComponentModel.AsyncCompletedEventArgs e)

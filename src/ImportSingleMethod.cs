@@ -48,6 +48,101 @@ public partial class ImportSingleMethod : System.Windows.Forms.Form, ProgressCal
 
 	private System.Windows.Forms.ToolTip toolTip1;
 
+	/// <summary>The number of bells of each stage in stageSelector, in the same order.</summary>
+	private System.Collections.Generic.List<uint> stages = new System.Collections.Generic.List<uint>();
+
+	public unsafe ImportSingleMethod(DatabaseManager theDatabase)
+	{
+		database = theDatabase;
+		InitializeComponent();
+		progressWrapper = (ProgressCallbackWrapper*)Module1.@new((ulong)sizeof(ProgressCallbackWrapper));
+		*progressWrapper = new ProgressCallbackWrapper(this);
+		databaseFilename = database.XmlMethodCollectionFile();
+		foreach (System.Collections.Generic.KeyValuePair<uint, string> stage in database.Settings()->Data.orderNames)
+		{
+			stageSelector.Items.Add(stage.Value);
+			stages.Add(stage.Key);
+		}
+	}
+
+	/// <summary>Lists the collection's methods of the chosen stage and filter again, once the listing running now has stopped.</summary>
+	private void Restart()
+	{
+		if (backgroundWorker.IsBusy)
+		{
+			restart = true;
+			StopProcessing();
+			return;
+		}
+		methodDisplay.Rows.Clear();
+		if (stageSelector.SelectedIndex == -1 || string.IsNullOrEmpty(databaseFilename))
+			return;
+		Cursor = System.Windows.Forms.Cursors.WaitCursor;
+		backgroundWorker.RunWorkerAsync(new ImportSingleMethodUIArgs { stage = stages[stageSelector.SelectedIndex], methodDatabaseFilename = databaseFilename, filterText = filter.Text });
+	}
+
+	private void StopProcessing()
+	{
+		backgroundWorker.CancelAsync();
+	}
+
+	/// <summary>Reads the collection file where it is not the one read already, then lists its methods that match.</summary>
+	private unsafe void backgroundWorker_DoWork(System.Object sender, System.ComponentModel.DoWorkEventArgs e)
+	{
+		ImportSingleMethodUIArgs args = (ImportSingleMethodUIArgs)e.Argument;
+		if (methodCollectionDatabase == null || methodCollectionDatabase->Data.FileName != args.methodDatabaseFilename)
+		{
+			FreeNativeMethodCollectionDatabase();
+			methodCollectionDatabase = MethodNotationDatabaseSingleImporter.Create(args.methodDatabaseFilename, (ProgressCallback*)progressWrapper);
+		}
+		System.Collections.Generic.List<ExternalMethodData> found = methodCollectionDatabase->Data.Find(args.stage, args.filterText);
+		for (int i = 0; i < found.Count && !backgroundWorker.CancellationPending; ++i)
+		{
+			ExternalMethod method = new ExternalMethod(found[i]);
+			AddMethod(&method, i + 1, found.Count);
+			method.Dispose();
+		}
+		e.Cancel = backgroundWorker.CancellationPending;
+	}
+
+	/// <summary>Adds each highlighted method of the collection to the database.</summary>
+	private unsafe void importBtn_Click(System.Object sender, System.EventArgs e)
+	{
+		System.Collections.Generic.HashSet<int> rows = new System.Collections.Generic.HashSet<int>();
+		foreach (System.Windows.Forms.DataGridViewCell cell in methodDisplay.SelectedCells)
+			rows.Add(cell.RowIndex);
+		if (methodCollectionDatabase == null || backgroundWorker.IsBusy || rows.Count == 0)
+		{
+			SoundUtils.PlayErrorSound();
+			return;
+		}
+		foreach (int row in rows)
+		{
+			Method method = new Method();
+			methodCollectionDatabase->Data.FindById((string)methodDisplay.Rows[row].Cells[0].Value).CopyTo(method.Data);
+			database.AddMethod(&method);
+			method.Destruct();
+		}
+		progressLbl.Text = rows.Count + (rows.Count == 1 ? " method" : " methods") + " imported";
+		SoundUtils.PlayFinishedSound();
+	}
+
+	private unsafe void FreeNativeMethodCollectionDatabase()
+	{
+		MethodNotationDatabaseSingleImporter.Delete(methodCollectionDatabase);
+		methodCollectionDatabase = null;
+	}
+
+	private unsafe void ReleaseNativeWrapper()
+	{
+		if (progressWrapper != null)
+		{
+			progressWrapper->Dispose();
+			Module1.delete(progressWrapper, (ulong)sizeof(ProgressCallbackWrapper));
+			progressWrapper = null;
+		}
+	}
+
 	public virtual void Initialised()
 	{
 		// Initialised and Complete both reset the bar to 0 without adding a row.
@@ -180,6 +275,7 @@ public partial class ImportSingleMethod : System.Windows.Forms.Form, ProgressCal
 		{
 			methodDisplay.RowHeadersWidthSizeMode=System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
 			this.Cursor=System.Windows.Forms.Cursors.Arrow;
+			progressLbl.Text = e.Error != null ? e.Error.Message : methodDisplay.Rows.Count + " methods";
 		}
 		System.GC.KeepAlive(this);
 	}
@@ -367,6 +463,8 @@ public partial class ImportSingleMethod : System.Windows.Forms.Form, ProgressCal
 			try
 			{
 				FreeNativeMethodCollectionDatabase();
+				ReleaseNativeWrapper();
+				components?.Dispose();
 			}
 			finally
 			{

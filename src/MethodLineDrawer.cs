@@ -131,6 +131,45 @@ namespace DucoUI
             line.Add(nextPoint);
             GC.KeepAlive(this);
         }
+        /// <summary>Space above each lead for the number of the place its line starts in.</summary>
+        protected const float TopMargin = 10.0f;
+
+        /// <summary>The width of one lead's column: 6 a place, with the margins AddPointToLine leaves.</summary>
+        public static float LeadWidth(uint order) => order * 6.0f + 9.0f;
+
+        /// <summary>The size, before any scaling, of the plain course that DrawLine draws.</summary>
+        public static SizeF DrawingSize(PlaceNotationData notation) => new SizeF(notation.NumberOfLeads() * LeadWidth(notation.Order) + 7.5f, notation.LeadLength * 3.0f + 2 * TopMargin);
+
+        /// <summary>
+        /// Draws the plain course from this bell: true when it was drawn; false for a notation that
+        /// is not valid, a bell the method does not have, or a cancelled worker.
+        /// </summary>
+        public bool Draw(uint startingFromBell)
+        {
+            drawingBell = startingFromBell;
+            return DrawLine();
+        }
+
+        /// <summary>The points of the bell's line through the rows of singleLead.</summary>
+        protected unsafe List<PointF> LinePoints(uint bell)
+        {
+            List<PointF> line = new List<PointF>();
+            List<uint[]> rows = singleLead->Data;
+            for (int change = 0; change < rows.Count; ++change)
+                AddPointToLine(ref line, (uint)Array.IndexOf(rows[change], bell), bell, (uint)change, TopMargin);
+            return line;
+        }
+
+        /// <summary>Frees the notation and lead this drawer made; it makes no music.</summary>
+        private unsafe void ReleaseNativeResources()
+        {
+            PlaceNotation.Delete(notation);
+            notation = null;
+            Lead.Delete(singleLead);
+            singleLead = null;
+            music = null;
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose(bool disposing)
         {
@@ -177,6 +216,64 @@ namespace DucoUI
 
             leadNumber++;
         }
+        /// <summary>
+        /// Draws each lead of the plain course in a column of its own, left to right: the grid,
+        /// the bell's line with the place it starts the lead in, then the treble's path.
+        /// </summary>
+        protected override unsafe bool DrawLine()
+        {
+            MethodData method = currentMethod->Data;
+            notation = PlaceNotation.Create(method.placeNotation, method.order);
+            PlaceNotationData places = notation->Data;
+            if (!places.Valid || drawingBell < 1 || drawingBell > places.Order)
+                return false;
+            singleLead = Lead.Create();
+            perLeadXOffsetValue = LeadWidth(places.Order);
+            leadStartFont = leadStartFont ?? new Font("Tahoma", 4.5f);
+            Pen linePen = lineDrawingPen;
+            Pen treblePen = linesDrawingBrush == null ? trebleDrawingPen : gridTrebleDrawingPen;
+            uint[] leadHead = places.Rounds();
+            for (uint lead = places.NumberOfLeads(); lead > 0; --lead)
+            {
+                if (worker != null && worker.CancellationPending)
+                    return false;
+                places.GenerateLead(leadHead, singleLead->Data);
+                if (leadNumber == 0)
+                    treblePath.AddLines(LinePoints(1).ToArray());
+                DrawGridLines();
+                leadLine = LinePoints(drawingBell);
+                DrawLead(ref linePen);
+                MoveTrebleLineAndDraw(ref treblePen);
+                leadHead = singleLead->Data[singleLead->Data.Count - 1];
+                ShiftLineRight(perLeadXOffsetValue);
+            }
+            return true;
+        }
+
+        /// <summary>A line down each place and one under the lead end, where the grid pens were made.</summary>
+        protected override unsafe void DrawGridLines()
+        {
+            if (linesDrawingBrush == null)
+                return;
+            uint order = notation->Data.Order;
+            float bottom = TopMargin + notation->Data.LeadLength * 3.0f;
+            using (Pen placePen = new Pen(linesDrawingBrush, 0.3f))
+            {
+                for (uint place = 0; place < order; ++place)
+                    lineDrawer.DrawLine(placePen, xPosWrapOffset + place * 6.0f + 7.5f, TopMargin, xPosWrapOffset + place * 6.0f + 7.5f, bottom);
+            }
+            lineDrawer.DrawLine(gridDrawingPen, xPosWrapOffset + 7.5f, bottom, xPosWrapOffset + (order - 1) * 6.0f + 7.5f, bottom);
+        }
+
+        protected override unsafe void DrawLead(ref Pen penToUse)
+        {
+            int place = Array.IndexOf(singleLead->Data[0], drawingBell);
+            lineDrawer.DrawString(PlaceNotationData.BellSymbols[place].ToString(), leadStartFont, leadStartBrush, leadLine[0].X - 2.0f, 1.0f);
+            lineDrawer.DrawLines(penToUse, leadLine.ToArray());
+            foreach (PointF point in leadLine)
+                CheckHighestPosition(point);
+        }
+
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose(bool disposing)
         {

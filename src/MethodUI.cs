@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Collections.Generic;
+using System.Linq;
 using Duco;
 
 namespace DucoUI
@@ -39,13 +40,13 @@ namespace DucoUI
         }
 
         /// <summary>
-        /// This constructor leaves currentMethod unset, so code that reads the current method has
-        /// to set it up before using it.
+        /// A window for a new method; the method record is allocated here as in the other constructor.
         /// </summary>
         public MethodUI (DatabaseManager theDatabase, DucoWindowState state)
         {
             this.database = theDatabase;
             this.windowState = state;
+            currentMethod = pointerHelper.allocateMethod();
 
             populatingView = false;
             triedToStartDrawing = false;
@@ -380,6 +381,251 @@ namespace DucoUI
             methodPicture.Visible = false;
             methodPicture.Image = null;
             printCmd.Enabled = false;
+        }
+        #endregion
+
+        #region Loading, editing and navigation
+        protected void MethodUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            database.AddObserver(this);
+            Closing += ClosingEvent;
+            lineGenerator.DoWork += LineGenerator_DoWork;
+            lineGenerator.RunWorkerCompleted += DrawLineCompleted;
+            drawFrom.ValueChanged += (changed, args) => StartLineDrawing((uint)drawFrom.Value);
+            RingingDatabaseData data = database.Database()->Data;
+            List<MethodData> methods = data.Methods.Bodies<MethodData>().ToList();
+            nameEditor.Items.AddRange(methods.Select(method => method.name).Where(name => name.Length > 0).Distinct().OrderBy(name => name).ToArray<object>());
+            typeEditor.Items.AddRange(methods.Select(method => method.type).Where(type => type.Length > 0).Distinct().OrderBy(type => type).ToArray<object>());
+            orderEditor.Items.AddRange(data.Settings.orderNames.Values.ToArray<object>());
+            // The drawing waits for the window's device context: the metafile is recorded against
+            // it. Mono's GDI+ plays no metafile back, so the worker draws into a bitmap.
+            using (Graphics reference = CreateGraphics())
+            {
+                IntPtr deviceContext = reference.GetHdc();
+                methodDrawing = new System.Drawing.Imaging.Metafile(deviceContext, System.Drawing.Imaging.EmfType.EmfPlusDual);
+                reference.ReleaseHdc(deviceContext);
+            }
+            if (windowState == DucoWindowState.create)
+                SetNewState();
+            else
+                SetViewState();
+            PopulateView();
+        }
+
+        /// <summary>Draws the plain course of a copy of the method, so closing the window cannot free what is being drawn.</summary>
+        protected void LineGenerator_DoWork(object sender, DoWorkEventArgs e)
+        {
+            const float scale = 3.0f;
+            LineDrawingResultArgs result = new LineDrawingResultArgs();
+            e.Result = result;
+            Method* method = pointerHelper.allocateMethod();
+            DucoNative.AssignMethod(method, currentMethod);
+            PlaceNotationData notation = new PlaceNotationData(method->Data.placeNotation, method->Data.order);
+            if (notation.Valid && (uint)e.Argument <= notation.Order)
+            {
+                SizeF size = MethodLineDrawer.DrawingSize(notation);
+                Bitmap image = new Bitmap((int)(size.Width * scale), (int)(size.Height * scale));
+                using (Graphics graphics = Graphics.FromImage(image))
+                using (NormalMethodLineDrawer drawer = new NormalMethodLineDrawer(graphics, method, database, lineGenerator))
+                {
+                    graphics.Clear(Color.White);
+                    graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                    graphics.ScaleTransform(scale, scale);
+                    result.completed = drawer.Draw((uint)e.Argument);
+                }
+                result.image = image;
+            }
+            method->Destruct();
+            Module1.delete(method, (ulong)sizeof(Method));
+        }
+
+        /// <summary>Editing: the editors open, as for a new method, on the stored one.</summary>
+        protected void SetEditState()
+        {
+            SetNewState();
+            windowState = DucoWindowState.edit;
+            drawFrom.Enabled = true;
+        }
+
+        /// <summary>Fills every editor from the current method, then draws it.</summary>
+        protected void PopulateView()
+        {
+            MethodData method = currentMethod->Data;
+            populatingView = true;
+            nameEditor.Text = method.name;
+            typeEditor.Text = method.type;
+            orderEditor.Text = database.Settings()->Data.OrderName(method.order);
+            dualOrder.Checked = method.dualOrder;
+            placeNotationEditor.Text = method.placeNotation;
+            bobNotationEditor.Text = method.bobPlaceNotation;
+            singleNotationEditor.Text = method.singlePlaceNotation;
+            altBobNotationEditor.Text = method.altBobPlaceNotation;
+            altSingleNotationEditor.Text = method.altSinglePlaceNotation;
+            populatingView = false;
+            UpdateIdLabel();
+            dataChanged = false;
+            StartLineDrawing((uint)drawFrom.Value);
+        }
+
+        protected void UpdateIdLabel()
+        {
+            if (currentMethod->getId()->isValid())
+                methodIdLabel.Text = "Id: " + currentMethod->getId()->objectId + " (" + database.NumberOfObjects(TObjectType.kMethod) + " methods)";
+            else
+                methodIdLabel.Text = "New method";
+            isSplicedLbl.Text = currentMethod->Data.Spliced() ? "Spliced" : "";
+        }
+
+        private void ReleaseNativeResources()
+        {
+            if (currentMethod != null)
+            {
+                currentMethod->Destruct();
+                Module1.delete(currentMethod, (ulong)sizeof(Method));
+                currentMethod = null;
+            }
+        }
+
+        /// <summary>The stage that the text names, or its number of bells; 0 for neither.</summary>
+        private uint OrderNumber(string text)
+        {
+            uint order;
+            foreach (KeyValuePair<uint, string> name in database.Settings()->Data.orderNames)
+            {
+                if (string.Equals(name.Value, text.Trim(), StringComparison.CurrentCultureIgnoreCase))
+                    return name.Key;
+            }
+            return uint.TryParse(text.Trim(), out order) ? order : 0;
+        }
+
+        /// <summary>Copies the editors into the current method; where its line may change, draws it again.</summary>
+        private void EditorChanged(bool redraw)
+        {
+            if (populatingView)
+                return;
+            dataChanged = true;
+            MethodData method = currentMethod->Data;
+            method.name = nameEditor.Text.Trim();
+            method.type = typeEditor.Text.Trim();
+            method.order = OrderNumber(orderEditor.Text);
+            method.dualOrder = dualOrder.Checked;
+            method.placeNotation = placeNotationEditor.Text.Trim();
+            method.bobPlaceNotation = bobNotationEditor.Text.Trim();
+            method.singlePlaceNotation = singleNotationEditor.Text.Trim();
+            method.altBobPlaceNotation = altBobNotationEditor.Text.Trim();
+            method.altSinglePlaceNotation = altSingleNotationEditor.Text.Trim();
+            if (redraw)
+                StartLineDrawing((uint)drawFrom.Value);
+        }
+
+        protected void DualOrder_CheckedChanged(object sender, EventArgs e) => EditorChanged(false);
+
+        protected void MethodDataChanged(object sender, EventArgs e) => EditorChanged(true);
+
+        protected void PlaceNotationChanged(object sender, EventArgs e) => EditorChanged(true);
+
+        protected void SinglePlaceNotationChanged(object sender, EventArgs e) => EditorChanged(false);
+
+        protected void BobPlaceNotationChanged(object sender, EventArgs e) => EditorChanged(false);
+
+        protected void AltSingleNotationEditor_TextChanged(object sender, EventArgs e) => EditorChanged(false);
+
+        protected void AltBobNotationEditor_TextChanged(object sender, EventArgs e) => EditorChanged(false);
+
+        /// <summary>Only bell symbols, x, -, dots and commas are typed into a notation, besides the keys that edit.</summary>
+        protected void NotationEditor_KeyDown(object sender, KeyEventArgs e)
+        {
+            bool symbol = e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z && (PlaceNotationData.BellSymbols + "X").IndexOf((char)e.KeyCode) >= 0;
+            bool separator = e.KeyCode == Keys.OemMinus || e.KeyCode == Keys.Subtract || e.KeyCode == Keys.OemPeriod || e.KeyCode == Keys.Decimal || e.KeyCode == Keys.Oemcomma;
+            invalidCharEntered = !(symbol || separator || e.Control || e.KeyCode == Keys.ShiftKey || DucoUIUtils.NumericKey(ref e, e.Modifiers));
+        }
+
+        /// <summary>Stores the method, unless it has no name or stage or its notation is not valid for its stage.</summary>
+        protected void SaveBtn_Click(object sender, EventArgs e)
+        {
+            EditorChanged(false);
+            MethodData method = currentMethod->Data;
+            if (method.name.Length == 0 || method.order == 0 || (method.placeNotation.Length > 0 && !new PlaceNotationData(method.placeNotation, method.order).Valid))
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            if (windowState == DucoWindowState.edit)
+            {
+                database.UpdateMethod(currentMethod, true);
+                database.CancelEdit(TObjectType.tMethod, currentMethod->getId());
+            }
+            else
+                database.AddMethod(currentMethod);
+            dataChanged = false;
+            SetViewState();
+            PopulateViewWithId(currentMethod->getId());
+        }
+
+        // Navigation: each moves a copy of the current id, and shows the method it reaches.
+        private void ShowMethodAt(Func<IntPtr, bool> move)
+        {
+            ObjectId id = *currentMethod->getId();
+            if (move((IntPtr)(&id)))
+                PopulateViewWithId(&id);
+            else
+                SoundUtils.PlayErrorSound();
+        }
+
+        protected void StartBtn_Click(object sender, EventArgs e) => ShowMethodAt(id => database.FirstMethod((ObjectId*)id, true));
+
+        protected void Back10Btn_Click(object sender, EventArgs e) => ShowMethodAt(id => database.ForwardMultipleMethods((ObjectId*)id, false));
+
+        protected void PreviousBtn_Click(object sender, EventArgs e) => ShowMethodAt(id => database.NextMethod((ObjectId*)id, false, true));
+
+        protected void NextBtn_Click(object sender, EventArgs e) => ShowMethodAt(id => database.NextMethod((ObjectId*)id, true, true));
+
+        protected void Forward10Btn_Click(object sender, EventArgs e) => ShowMethodAt(id => database.ForwardMultipleMethods((ObjectId*)id, true));
+
+        protected void EndBtn_Click(object sender, EventArgs e) => ShowMethodAt(id => database.LastMethod((ObjectId*)id));
+
+        protected void OnlineBtn_Click(object sender, EventArgs e) => compLibToolStripMenuItem_Click(sender, e);
+
+        /// <summary>Looks the method up on the composition library site the database settings name.</summary>
+        protected void compLibToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(database.Settings()->Data.Get("CompLibURL", "https://complib.org/search?q=") + Uri.EscapeDataString(database.FullName(TObjectType.kMethod, currentMethod->getId())));
+            }
+            catch (Exception ex)
+            {
+                DucoUILog.PrintError(ex.Message);
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        /// <summary>Copies the method's id.</summary>
+        protected void MethodIdLabel_Click(object sender, EventArgs e)
+        {
+            if (currentMethod->getId()->isValid())
+                Clipboard.SetText(currentMethod->getId()->objectId.ToString());
+        }
+
+        protected void PrintCmd_Click(object sender, EventArgs e) => DucoUIUtils.PrintOrPreview(database, NewDocument(), this);
+
+        private PrintDocument NewDocument()
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += PrintMethod;
+            return document;
+        }
+
+        /// <summary>Tells how many performances were rung in the method, and the first and the last.</summary>
+        protected void StatsCmd_Click(object sender, EventArgs e)
+        {
+            uint id = currentMethod->getId()->objectId;
+            List<PealData> rung = database.Database()->Data.Peals.Bodies<PealData>().Where(peal => peal.methodId == id).OrderBy(peal => peal.date.ToDateTime()).ToList();
+            string text = database.FullName(TObjectType.kMethod, currentMethod->getId()) + ": " + rung.Count + " " + database.PerformanceString(false) + (rung.Count == 1 ? "" : "s");
+            if (rung.Count > 0)
+                text += ", from " + rung[0].date.ToDateTime().ToShortDateString() + " to " + rung[rung.Count - 1].date.ToDateTime().ToShortDateString();
+            MessageBox.Show(this, text, "Method statistics", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
         #endregion
 

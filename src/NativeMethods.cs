@@ -7,5 +7,10 @@ namespace DucoUI
     /// </summary>
     public static unsafe class NativeMethods
     {
+        /// <summary>The treble's path is drawn where the settings ask for it and the treble is a hunt bell, home at each lead end.</summary>
+        public static bool MethodShowTreble(Method* method, DatabaseSettings* settings)
+        {
+            return settings->Data.Get("ShowTreble", "True") == "True" && new PlaceNotationData(method->Data.placeNotation, method->Data.order).LeadEnd().StartsWith("1");
+        }
     }
 }

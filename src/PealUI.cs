@@ -1202,11 +1202,27 @@ namespace DucoUI
 
         /// <summary>
         /// Creates the method typed in where the database lacks it: its last word names the
-        /// stage, and a word such as Surprise before that its type.
+        /// stage, and a word such as Surprise before that its type. The method button opens a
+        /// known method, and with none typed in while editing, lets one be picked.
         /// </summary>
         unsafe protected void CreateMissingMethod(object sender, EventArgs e)
         {
             string methodName = methodEditor.Text.Trim();
+            ObjectId methodId = new ObjectId(SelectedId(methodEditor, allMethodNames));
+            if (sender == findMethodBtn && methodId.isValid())
+            {
+                MethodUI.ShowMethod(database, MdiParent, &methodId);
+                return;
+            }
+            if (sender == findMethodBtn && methodName.Length == 0 && state != DucoWindowState.VIEW)
+            {
+                using (SelectMethodUI selector = new SelectMethodUI(database, &methodId, null))
+                {
+                    if (selector.ShowDialog(this) == DialogResult.OK && methodId.isValid())
+                        SelectOption(methodEditor, allMethodNames, methodId.objectId);
+                }
+                return;
+            }
             if (methodName.Length == 0 || SelectedId(methodEditor, allMethodNames) != ObjectId.InvalidId)
             {
                 return;

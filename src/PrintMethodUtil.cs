@@ -30,5 +30,28 @@ namespace DucoUI
 			currentMethod = theMethod;
 			methodImage = theImage;
 		}
+
+		/// <summary>
+		/// Prints the method on one page: its name and notation centred, then its drawing as
+		/// large as fits the rest of the margins.
+		/// </summary>
+		public override unsafe void printObject(PrintPageEventArgs args, PrinterSettings printSettings)
+		{
+			Duco.MethodData method = currentMethod->Data;
+			addDucoFooter(smallFont, new StringFormat(), args);
+			PrintStringCentrally(method.FullName(database.Settings()->Data), largeFont, args);
+			yPos += lineHeight * 2;
+			if (method.placeNotation.Length > 0)
+			{
+				PrintStringCentrally(method.placeNotation, normalFont, args);
+				yPos += lineHeight * 2;
+			}
+			float scale = System.Math.Min(args.MarginBounds.Width / (float)methodImage.Width, (args.MarginBounds.Bottom - yPos) / methodImage.Height);
+			if (printThisPage && scale > 0)
+			{
+				args.Graphics.DrawImage(methodImage, args.MarginBounds.Left, yPos, methodImage.Width * scale, methodImage.Height * scale);
+			}
+			args.HasMorePages = false;
+		}
 	}
 }

@@ -161,6 +161,33 @@ namespace DucoUI
 		
 		protected void acceptBtn_Click(object sender, EventArgs e)
 		{
+			DialogResult = DialogResult.OK;
+			Close();
+		}
+
+		/// <summary>Lists every method, but those the series already holds.</summary>
+		unsafe protected void SelectMethodUI_Load(object sender, EventArgs e)
+		{
+			Icon = SystemDefaultIcon.DefaultSystemIcon();
+			ObjectId id = new ObjectId();
+			for (bool found = database.FirstMethod(&id, false); found; found = database.NextMethod(&id, true, false))
+			{
+				if (currentMethodSeries == null || !currentMethodSeries->Data.methodIds.Contains(id.objectId))
+					DatabaseGenUtils.AddMethodOption(&id, allMethodNames, UInt32.MaxValue, database, methodSelector);
+			}
+			acceptBtn.Enabled = false;
+		}
+
+		unsafe protected void methodSelector_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			acceptBtn.Enabled = methodSelector.SelectedIndex != -1;
+			if (acceptBtn.Enabled)
+				*selectedMethodId = new ObjectId((uint)allMethodNames[methodSelector.SelectedIndex]);
+		}
+
+		unsafe protected void cancelBtn_Click(object sender, EventArgs e)
+		{
+			selectedMethodId->Clear();
 			Close();
 		}
 	}

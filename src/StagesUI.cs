@@ -119,6 +119,16 @@ namespace DucoUI {
             GC.KeepAlive(this);
         }
 
+        /// <summary>
+        /// Deletes the selected stage's name when no method is of that stage; otherwise, or while
+        /// a load or save runs, plays the error sound. The observer rebuilds the grid.
+        /// </summary>
+        protected void deleteBtn_Click(object sender, EventArgs e) {
+            if (database.InternaliseExternaliseInProgress() || ordersDisplay.SelectedCells.Count != 1 ||
+                !database.DeleteOrderName(Convert.ToUInt32(ordersDisplay.Rows[ordersDisplay.SelectedCells[0].RowIndex].HeaderCell.Value)))
+                SoundUtils.PlayErrorSound();
+        }
+
         protected void ordersDisplay_SelectionChanged(object sender, EventArgs e) {
             deleteBtn.Enabled = ordersDisplay.SelectedCells.Count == 1;
             GC.KeepAlive(this);

@@ -30,6 +30,12 @@ namespace Duco
             fixed (Method* self = &this)
                 RingingRecord.Destruct(self);
         }
+
+        public ObjectId* getId()
+        {
+            fixed (ObjectId* id = &objectId)
+                return id;
+        }
     }
 
     /// <summary>The body of a Method.</summary>

@@ -42,5 +42,7 @@ namespace Duco
         public bool IsNotBlank() => isValid();
 
         public void Clear() => objectId = InvalidId;
+
+        public bool equals(ObjectId* other) => other != null && objectId == other->objectId;
     }
 }
