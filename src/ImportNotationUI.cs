@@ -66,9 +66,14 @@ namespace DucoUI
             return database.Settings()->Data.Get("MethodCollectionURL", "https://www.methods.org.uk/method-collections/xml-zip-files/allmeths-xml.zip");
         }
 
-        /// <summary>Imports in the background, for every method listed or the chosen one; Close waits for it.</summary>
+        /// <summary>Imports in the background, for every method listed or the chosen one (none chosen: the error sound); Close waits for it.</summary>
         protected void importBtn_Click(System.Object sender, EventArgs e)
         {
+            if (oneMethod.Checked && methodList.SelectedIndex == -1)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
             closeBtn.Enabled = false;
             importBtn.Enabled = false;
             downloadFileBtn.Enabled = false;

@@ -223,6 +223,7 @@ namespace DucoUI
             altBobNotationEditor.ReadOnly = true;
             altSingleNotationEditor.ReadOnly = true;
             dualOrder.Enabled = false;
+            drawFrom.Enabled = true;
 
             startBtn.Visible = true;
             back10Btn.Visible = true;
@@ -243,7 +244,7 @@ namespace DucoUI
         /// </summary>        
         protected void SetNewState()
         {
-            // drawFrom is disabled here, and SetViewState never enables it again.
+            // drawFrom is disabled here until the method is stored and shown again.
             lineGenerator.CancelAsync();
             windowState = DucoWindowState.create;
 

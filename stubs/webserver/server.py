@@ -1,4 +1,5 @@
-"""Stand-in for the web sites the program downloads from, on 127.0.0.1; Python 3 standard library only.
+"""Stand-in for the web sites the program downloads from (here the methods library: its method
+collection zip and the page that offers it), on 127.0.0.1; Python 3 standard library only.
 
 Start: python3 stubs/webserver/server.py [port]   (port 8080 if none is given)
 ROUTES maps a URL path to a handler: handler(request) -> (content type, body bytes), where request
