@@ -449,9 +449,11 @@ namespace DucoUI
             drawFrom.Enabled = true;
         }
 
-        /// <summary>Fills every editor from the current method, then draws it.</summary>
+        /// <summary>Fills every editor from the current method as stored (a new one as it stands), then draws it.</summary>
         protected void PopulateView()
         {
+            if (currentMethod->getId()->isValid())
+                database.FindMethod(currentMethod->getId(), currentMethod, false);
             MethodData method = currentMethod->Data;
             populatingView = true;
             nameEditor.Text = method.name;
