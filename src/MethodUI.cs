@@ -544,12 +544,12 @@ namespace DucoUI
             invalidCharEntered = !(symbol || separator || e.Control || e.KeyCode == Keys.ShiftKey || DucoUIUtils.NumericKey(ref e, e.Modifiers));
         }
 
-        /// <summary>Stores the method, unless it has no name or stage or its notation is not valid for its stage.</summary>
+        /// <summary>Stores the method, unless it has no name or stage.</summary>
         protected void SaveBtn_Click(object sender, EventArgs e)
         {
             EditorChanged(false);
             MethodData method = currentMethod->Data;
-            if (method.name.Length == 0 || method.order == 0 || (method.placeNotation.Length > 0 && !new PlaceNotationData(method.placeNotation, method.order).Valid))
+            if (method.name.Length == 0 || method.order == 0)
             {
                 SoundUtils.PlayErrorSound();
                 return;

@@ -146,7 +146,7 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void InvalidNotationIsNeitherTypedNorSaved()
+        public void InvalidNotationCannotBeTyped()
         {
             uint id = AddMethod(database, "Plain", "Bob", 6, "x16x16x16,12");
             using (MethodUI window = Open(id))
@@ -161,11 +161,6 @@ namespace DucoUI.Tests
                     keyPress.Invoke(window, new object[] { null, press });
                     Assert.Equal(key.refused, press.Handled);
                 }
-                Find<TextBox>(window, "placeNotationEditor").Text = "x17x16,12";
-                Find<Button>(window, "saveBtn").PerformClick();
-                Assert.Equal("x16x16x16,12", Stored(database, id).placeNotation);
-                Assert.True(Find<Button>(window, "saveBtn").Visible);
-                PealUITests.Answer("Yes");
                 Find<Button>(window, "cancelBtn").PerformClick();
             }
         }
