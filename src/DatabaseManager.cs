@@ -248,6 +248,25 @@ namespace DucoUI
 
         public unsafe void AddComposition(Duco.Composition* composition) => AddObject(TObjectType.kComposition, DucoNative.CompositionsDatabase(Database()), composition);
 
+        /// <summary>Renumbers every store (the performances by date) and rewrites every reference; runs on the caller's thread.</summary>
+        public unsafe void RebuildDatabase(RenumberProgressCallback* callback) => DatabaseRebuilder.Rebuild(Database()->Data, callback);
+
+        /// <summary>Finds the first performance rung on the date; false where there is none.</summary>
+        public unsafe bool FindPealOnDate(DateTime date, Duco.ObjectId* pealId)
+        {
+            ObjectDatabaseData peals = Database()->peals.Data;
+            foreach (uint id in peals.Ids)
+            {
+                if (((PealData)peals.FindObject(id)).date.ToDateTime() == date.Date)
+                {
+                    pealId->objectId = id;
+                    return true;
+                }
+            }
+            pealId->Clear();
+            return false;
+        }
+
         /// <summary>Frees the database, the configuration, the progress wrapper and the edit ids; a second call does nothing.</summary>
         private unsafe void ReleaseUnmanagedResources()
         {

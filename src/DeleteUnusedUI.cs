@@ -281,16 +281,19 @@ namespace DucoUI
 			{
 				NativeModule.DestroyIdList((NativeIdList*)unusedMethods);
 				NativeModule.delete(unusedMethods, 16ul);
+				unusedMethods = null;
 			}
 			if (unusedRingers != null)
 			{
 				NativeModule.DestroyIdList((NativeIdList*)unusedRingers);
 				NativeModule.delete(unusedRingers, 16ul);
+				unusedRingers = null;
 			}
 			if (unusedTowers != null)
 			{
 				NativeModule.DestroyIdList((NativeIdList*)unusedTowers);
 				NativeModule.delete(unusedTowers, 16ul);
+				unusedTowers = null;
 			}
 			if (unusedRings != null)
 			{
@@ -298,21 +301,25 @@ namespace DucoUI
 				// constructed.
 				NativeModule.DestroyRingList((NativeRingBase*)unusedRings);
 				NativeModule.delete(unusedRings, 16ul);
+				unusedRings = null;
 			}
 			if (unusedMethodSeries != null)
 			{
 				NativeModule.DestroyIdList((NativeIdList*)unusedMethodSeries);
 				NativeModule.delete(unusedMethodSeries, 16ul);
+				unusedMethodSeries = null;
 			}
 			if (unusedCompositions != null)
 			{
 				NativeModule.DestroyIdList((NativeIdList*)unusedCompositions);
 				NativeModule.delete(unusedCompositions, 16ul);
+				unusedCompositions = null;
 			}
 			if (unusedAssociations != null)
 			{
 				NativeModule.DestroyIdList((NativeIdList*)unusedAssociations);
 				NativeModule.delete(unusedAssociations, 16ul);
+				unusedAssociations = null;
 			}
 		}
 		
@@ -421,6 +428,85 @@ namespace DucoUI
 			}
 		}
 		
+		/// <summary>
+		/// Lists the records of each kind, and the rings, that no performance uses, with their
+		/// numbers; nothing is ticked.
+		/// </summary>
+		protected unsafe void Find()
+		{
+			FindUnused(TObjectType.kRinger, ringerList, ringersEditor, unusedRingers);
+			FindUnused(TObjectType.kTower, towerList, towersEditor, unusedTowers);
+			FindUnused(TObjectType.kMethod, methodList, methodsEditor, unusedMethods);
+			FindUnused(TObjectType.kMethodSeries, seriesList, seriesEditor, unusedMethodSeries);
+			FindUnused(TObjectType.kComposition, compositionsList, compositionsEditor, unusedCompositions);
+			FindUnused(TObjectType.kAssociation, associationsList, associationsEditor, unusedAssociations);
+			RingingDatabaseData data = database.Database()->Data;
+			ringsList.Items.Clear();
+			unusedRings->Data.Clear();
+			foreach (System.Collections.Generic.KeyValuePair<uint, uint> ring in ObjectReferences.UnusedRings(data))
+			{
+				TowerData tower = (TowerData)data.Towers.FindObject(ring.Key);
+				unusedRings->Data.Add(ring);
+				ringsList.Items.Add(tower.FullName() + ": " + tower.FindRing(ring.Value).name);
+			}
+			ringsEditor.Text = unusedRings->Data.Count.ToString();
+			EnableDeleteButton(false);
+		}
+
+		private unsafe void FindUnused(TObjectType type, CheckedListBox list, TextBox countEditor, AssociationIdList* ids)
+		{
+			list.Items.Clear();
+			ids->Data.Clear();
+			foreach (uint unused in ObjectReferences.Unused(database.Database()->Data, type))
+			{
+				ObjectId id = new ObjectId(unused);
+				ids->Data.Add(unused);
+				list.Items.Add(type == TObjectType.kAssociation ? database.FindAssociationName(&id) : database.FullName(type, &id));
+			}
+			countEditor.Text = ids->Data.Count.ToString();
+		}
+
+		/// <summary>Deletes the ticked records and rings, once confirmed, then lists what is left unused.</summary>
+		protected unsafe void Delete_Click(System.Object sender, System.EventArgs e)
+		{
+			if (!DucoUtils.ConfirmChanges(this))
+				return;
+			renumberInProgress = true;
+			DeleteChecked(TObjectType.kRinger, ringerList, unusedRingers);
+			DeleteChecked(TObjectType.kTower, towerList, unusedTowers);
+			DeleteChecked(TObjectType.kMethod, methodList, unusedMethods);
+			DeleteChecked(TObjectType.kMethodSeries, seriesList, unusedMethodSeries);
+			DeleteChecked(TObjectType.kComposition, compositionsList, unusedCompositions);
+			DeleteChecked(TObjectType.kAssociation, associationsList, unusedAssociations);
+			foreach (int index in ringsList.CheckedIndices)
+			{
+				System.Collections.Generic.KeyValuePair<uint, uint> ring = unusedRings->Data[index];
+				if (database.Database()->towers.Data.FindObject(ring.Key) != null)
+				{
+					ObjectReferences.DeleteRing(database.Database()->Data, ring.Key, ring.Value);
+					ObjectId towerId = new ObjectId(ring.Key);
+					database.CallObservers(TEventType.EUpdated, TObjectType.kTower, &towerId, null);
+				}
+			}
+			*changesMade = true;
+			renumberInProgress = false;
+			SetLabels();
+			Find();
+		}
+
+		private unsafe void DeleteChecked(TObjectType type, CheckedListBox list, AssociationIdList* ids)
+		{
+			System.Collections.Generic.List<uint> chosen = new System.Collections.Generic.List<uint>();
+			foreach (int index in list.CheckedIndices)
+				chosen.Add(ids->Data[index]);
+			ObjectReferences.Delete(database.Database()->Data, type, chosen);
+			foreach (uint deleted in chosen)
+			{
+				ObjectId id = new ObjectId(deleted);
+				database.CallObservers(TEventType.EDeleted, type, &id, null);
+			}
+		}
+
 		protected void InitializeComponent()
 		{
 			associationsList = new System.Windows.Forms.CheckedListBox();

@@ -27,6 +27,7 @@ namespace DucoUI
         private ToolStripMenuItem exitCmd;
         private ToolStripMenuItem pealsMenu;
         private ToolStripMenuItem ringersMenu;
+        private ToolStripMenuItem toolsMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -56,13 +57,21 @@ namespace DucoUI
             pealsMenu = new ToolStripMenuItem("&Peals");
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.VIEW)), Keys.Control | Keys.P));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.NEW))));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&All peals", null, (sender, e) => PealTableUI.ShowAllPeals(database, this)));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("Find by &date...", null, (sender, e) => FindPealByDate()));
             ringersMenu = new ToolStripMenuItem("&Ringers");
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowRinger(true)));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowRinger(false)));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new RingerSearchUI(database, false))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
+            toolsMenu = new ToolStripMenuItem("&Tools");
+            toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Picture manager", null, (sender, e) => ShowChild(new PictureManagerUI(database))));
+            toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Settings...", null, (sender, e) => ShowChild(new SettingsUI(database))));
+            toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Renumber...", null, (sender, e) => Renumber()));
+            toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Delete unused...", null, (sender, e) => DeleteUnused()));
+            toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Merge database...", null, (sender, e) => ShowChild(new MergeUI(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -100,6 +109,36 @@ namespace DucoUI
                 ShowChild(new RingerUI(database, &id));
             else if (database.FirstRinger(&id, false))
                 RingerUI.ShowRinger(database, this, &id);
+        }
+
+        /// <summary>Asks for a date and opens the performance rung that day.</summary>
+        private void FindPealByDate()
+        {
+            ObjectId id = new ObjectId();
+            using (InputDateQueryUI dialog = new InputDateQueryUI(database, &id, DateTime.MinValue))
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    PealUI.ShowPeal(database, this, &id);
+            }
+        }
+
+        /// <summary>Renumbers the database once every screen is closed, as their ids change; the list of peals follows.</summary>
+        private void Renumber()
+        {
+            if (database.InternaliseExternaliseInProgress() || !CloseChildWindows())
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            using (RenumberUI renumber = new RenumberUI(database, this))
+                renumber.ShowDialog(this);
+        }
+
+        private void DeleteUnused()
+        {
+            bool changesMade = false;
+            using (DeleteUnusedUI dialog = new DeleteUnusedUI(database, &changesMade))
+                dialog.ShowDialog(this);
         }
 
         private void UpdateTitle()

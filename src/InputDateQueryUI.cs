@@ -174,6 +174,23 @@ namespace DucoUI
       this.Close();
     }
     
+    /// <summary>
+    /// Writes the id of the performance rung on the date and closes with OK; a date with none is
+    /// refused with the error sound.
+    /// </summary>
+    protected unsafe void okBtn_Click(object sender, System.EventArgs e)
+    {
+      if (database.FindPealOnDate(dateTimePicker1.Value, id))
+      {
+        DialogResult = System.Windows.Forms.DialogResult.OK;
+        Close();
+      }
+      else
+      {
+        SoundUtils.PlayErrorSound();
+      }
+    }
+
     protected void InputDateQueryUI_Load(object sender, System.EventArgs e)
     {
       this.Icon = SystemDefaultIcon.DefaultSystemIcon();

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -423,6 +424,124 @@ namespace DucoUI
             base.ResumeLayout(false);
         }
         
+        /// <summary>The merge has ended: the open database's windows are told, and this list is read again.</summary>
+        public virtual unsafe void Complete()
+        {
+            this.mergeStarted = false;
+            this.progressBar.Value = this.progressBar.Maximum;
+            SoundUtils.PlayFinishedSound();
+            this.database.CallObservers(TEventType.EComplete, TObjectType.EAllObjects, null, null);
+        }
+
+        /// <summary>Frees the merge database, the id list and the wrapper; a second call finds nothing to free.</summary>
+        private unsafe void FreeNativeResources()
+        {
+            this.database.RemoveObserver(this);
+            if (this.externalDatabase != null)
+            {
+                this.externalDatabase->Destroy();
+                NativeModule.delete((void*)this.externalDatabase, (ulong)352);
+                this.externalDatabase = null;
+            }
+            if (this.pealIdsToImport != null)
+            {
+                NativeModule.DestroyIdList((NativeIdList*)this.pealIdsToImport);
+                NativeModule.delete((void*)this.pealIdsToImport, (ulong)16);
+                this.pealIdsToImport = null;
+            }
+            if (this.progressWrapper != null)
+            {
+                this.progressWrapper->Dispose();
+                NativeModule.delete((void*)this.progressWrapper, (ulong)16);
+                this.progressWrapper = null;
+            }
+        }
+
+        /// <summary>Asks for the database to merge from; with none chosen the window closes once shown.</summary>
+        protected void MergeUI_Load(object sender, EventArgs e)
+        {
+            this.Icon = SystemDefaultIcon.DefaultSystemIcon();
+            this.database.AddObserver(this);
+            this.asyncCancel = !this.OpenFileSelectionDlg();
+        }
+
+        /// <summary>
+        /// Reads the chosen file and lists its performances that pass the filters (rung by the
+        /// ringer matching this database's default ringer; at the tower with the towerbase id)
+        /// and that this database does not hold yet.
+        /// </summary>
+        protected unsafe void readBtn_Click(object sender, EventArgs e)
+        {
+            this.dataGridView1.Rows.Clear();
+            NativeModule.ClearIdList((NativeIdList*)this.pealIdsToImport);
+            this.defaultRingerLbl.Text = "";
+            this.towerLbl.Text = "";
+            MergeDatabaseData merge = this.externalDatabase->Data;
+            if (this.fileNameEditor.Text.Length == 0 || !merge.Read(this.fileNameEditor.Text))
+            {
+                SoundUtils.PlayErrorSound();
+                this.warningLbl.Text = "Could not read the database";
+                return;
+            }
+            uint otherRingerId = ObjectId.InvalidId;
+            if (this.defaultRinger.Checked)
+            {
+                uint ringerId;
+                if (!uint.TryParse(this.database.Settings()->Data.Get("DefaultRinger", ""), out ringerId) || merge.Target.Ringers.FindObject(ringerId) == null)
+                {
+                    this.database.NoDefaultRinger();
+                    return;
+                }
+                otherRingerId = MergeDatabaseData.FindMatch(merge.Target, merge.Other, TObjectType.kRinger, ringerId);
+                string name = ((RingerData)merge.Target.Ringers.FindObject(ringerId)).Name(null);
+                this.defaultRingerLbl.Text = otherRingerId == ObjectId.InvalidId ? name + " is not in the other database" : name + " is ringer " + otherRingerId + " in the other database";
+                if (otherRingerId == ObjectId.InvalidId)
+                {
+                    SoundUtils.PlayErrorSound();
+                    return;
+                }
+            }
+            string towerbase = this.towerbaseId.Text.Trim();
+            if (towerbase.Length > 0)
+            {
+                TowerData tower = merge.Other.Towers.Bodies<TowerData>().FirstOrDefault(other => other.towerbaseId == towerbase);
+                this.towerLbl.Text = tower == null ? "No tower has this towerbase id" : tower.FullName();
+            }
+            int alreadyHeld;
+            foreach (uint id in merge.Candidates(otherRingerId, towerbase, out alreadyHeld))
+            {
+                PealData peal = (PealData)merge.Other.Peals.FindObject(id);
+                int row = this.dataGridView1.Rows.Add(true, (merge.Other.Associations.FindObject(peal.associationId) as AssociationData)?.name,
+                    peal.date.Valid() ? peal.date.ToDateTime().ToShortDateString() : "", peal.changes,
+                    (merge.Other.Methods.FindObject(peal.methodId) as MethodData)?.FullName(merge.Other.Settings), (merge.Other.Towers.FindObject(peal.towerId) as TowerData)?.FullName());
+                this.dataGridView1.Rows[row].Tag = id;
+            }
+            this.dataGridView1.AutoResizeColumns();
+            this.warningLbl.Text = alreadyHeld > 0 ? alreadyHeld + " performances of the other database are in this one already" : "";
+            this.readBtn.Enabled = false;
+            this.mergeBtn.Enabled = this.dataGridView1.Rows.Count > 0;
+        }
+
+        /// <summary>Merges the ticked performances into this database.</summary>
+        protected unsafe void mergeBtn_Click(object sender, EventArgs e)
+        {
+            this.dataGridView1.EndEdit();
+            NativeModule.ClearIdList((NativeIdList*)this.pealIdsToImport);
+            foreach (DataGridViewRow row in this.dataGridView1.Rows)
+            {
+                if (Equals(row.Cells[this.importColumn.Index].Value, true))
+                    this.pealIdsToImport->Data.Add((uint)row.Tag);
+            }
+            if (this.pealIdsToImport->Data.Count == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            this.mergeStarted = true;
+            this.mergeBtn.Enabled = false;
+            this.externalDatabase->Data.Merge(this.pealIdsToImport->Data);
+        }
+
         protected void MergeUI_Shown(object sender, EventArgs e)
         {
             // The form closes itself as soon as it is shown when a cancel was flagged before

@@ -16,6 +16,7 @@ namespace DucoUI
         private uint pictureId = ObjectId.InvalidId;
         private readonly PictureBox pictureBox;
         private readonly FlowLayoutPanel buttons;
+        private bool selected;
 
         public event EventHandler pictureEventHandler;
 
@@ -44,6 +45,30 @@ namespace DucoUI
         public void SetEditMode() => buttons.Visible = true;
 
         public uint PictureId() => pictureId;
+
+        /// <summary>Writes the picture's id into the id given and returns it.</summary>
+        public ObjectId PictureId(ObjectId id)
+        {
+            id.objectId = pictureId;
+            return id;
+        }
+
+        public bool Selected() => selected;
+
+        public void Unselect() => SetSelected(false);
+
+        /// <summary>In a picture list: a click on the picture selects or unselects it, then raises Click.</summary>
+        public void SetSelectable()
+        {
+            Padding = new Padding(4);
+            pictureBox.Click += (sender, e) => { SetSelected(!selected); OnClick(e); };
+        }
+
+        private void SetSelected(bool value)
+        {
+            selected = value;
+            BackColor = value ? SystemColors.Highlight : SystemColors.Control;
+        }
 
         /// <summary>Shows the picture with this id (none: InvalidId); raises the event when asked.</summary>
         public void SetPicture(uint newPictureId, bool raiseEvent)

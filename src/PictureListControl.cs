@@ -150,7 +150,7 @@ namespace DucoUI
         /// Only method, performance and picture changes refresh the list. Other object types are
         /// ignored.
         /// </summary>
-        public virtual void DatabaseChanged(TEventType eventId, Duco.TObjectType type, Duco.ObjectId id, Duco.ObjectId id2)
+        public virtual void DatabaseChanged(TEventType eventId, Duco.TObjectType type, Duco.ObjectId* id, Duco.ObjectId* id2)
         {
             switch (type)
             {
@@ -176,11 +176,11 @@ namespace DucoUI
 
         private void startBtn_Click(object sender, System.EventArgs e)
         {
-            IntPtr pictureDatabase = database.Database();
+            IntPtr pictureDatabase = (IntPtr)database.Database();
             PictureDatabase ptr0 = new PictureDatabase(ref pictureDatabase);
             // The list refreshes only when a first picture is found. Otherwise the current page
             // stays as it is.
-            if (new PictureAccessor(ref ptr0).findFirstPicture(pictureIdToShow, false))
+            if (new PictureAccessor(ref ptr0).findFirstPicture(ref pictureIdToShow, false))
             {
                 RefreshList(false, false, false);
             };
@@ -199,10 +199,10 @@ namespace DucoUI
 
         private void endBtn_Click(object sender, System.EventArgs e)
         {
-            IntPtr pictureDatabase = database.Database();
+            IntPtr pictureDatabase = (IntPtr)database.Database();
             PictureDatabase ptr0 = new PictureDatabase(ref pictureDatabase);
             // The list refreshes only when a last picture is found.
-            if (new PictureAccessor(ref ptr0).findLastPicture(pictureIdToShow, false))
+            if (new PictureAccessor(ref ptr0).findLastPicture(ref pictureIdToShow, false))
             {
                 RefreshList(false, false, false);
             }
@@ -267,6 +267,136 @@ namespace DucoUI
             return null;
         }
        
+        private const int PictureSize = 150;
+
+        /// <summary>
+        /// Shows a page of pictures, as many as fit the panel: from the first picture
+        /// (resetToStart), one page on or back (changePage), else from the picture to show.
+        /// </summary>
+        public void RefreshList(bool resetToStart, bool changePage, bool forwards)
+        {
+            if (updateInProgress)
+                return;
+            updateInProgress = true;
+            picturesToShowPerPage = (UInt16)Math.Max(1, (flowLayoutPanel1.ClientSize.Width / PictureSize) * Math.Max(1, flowLayoutPanel1.ClientSize.Height / PictureSize));
+            ObjectId start = changePage ? (forwards ? lastShownPictureId : firstShowPictureOnCurrentPage) : pictureIdToShow;
+            if (resetToStart)
+            {
+                database.FirstPicture(&start, false);
+            }
+            else if (changePage && !forwards)
+            {
+                for (int i = 0; i < picturesToShowPerPage && database.NextPicture(&start, false, false); ++i)
+                {
+                }
+            }
+            else if (changePage)
+            {
+                if (!database.NextPicture(&start, true, false))
+                    start = firstShowPictureOnCurrentPage;
+            }
+            else if (!database.ObjectExists(TObjectType.kFile, &start) && !database.NextPicture(&start, true, false))
+            {
+                database.FirstPicture(&start, false);
+            }
+
+            flowLayoutPanel1.SuspendLayout();
+            while (flowLayoutPanel1.Controls.Count > 0)
+                flowLayoutPanel1.Controls[0].Dispose();
+            ObjectId id = start;
+            bool found = database.ObjectExists(TObjectType.kFile, &id);
+            for (int shown = 0; found && shown < picturesToShowPerPage; ++shown)
+            {
+                PictureControl picture = new PictureControl(database) { Size = new Size(PictureSize - 6, PictureSize - 6) };
+                picture.SetPicture(id.objectId, false);
+                picture.SetSelectable();
+                picture.Click += (sender, e) => PictureSelected((UserControl)sender);
+                flowLayoutPanel1.Controls.Add(picture);
+                lastShownPictureId = id;
+                found = database.NextPicture(&id, true, false);
+            }
+            flowLayoutPanel1.ResumeLayout();
+            pictureIdToShow = firstShowPictureOnCurrentPage = start;
+
+            int first = 0;
+            foreach (uint pictureId in database.Database()->pictures.Data.Ids)
+            {
+                if (pictureId < start.objectId)
+                    ++first;
+            }
+            int count = flowLayoutPanel1.Controls.Count;
+            locationLbl.Text = count == 0 ? "No pictures" : (first + 1) + " - " + (first + count) + " of " + database.NumberOfObjects(TObjectType.kFile);
+            updateInProgress = false;
+        }
+
+        /// <summary>The ids of the pictures selected on this page.</summary>
+        private System.Collections.Generic.List<uint> SelectedPictureIds()
+        {
+            System.Collections.Generic.List<uint> ids = new System.Collections.Generic.List<uint>();
+            foreach (PictureControl picture in flowLayoutPanel1.Controls)
+            {
+                if (picture.Selected())
+                    ids.Add(picture.PictureId());
+            }
+            return ids;
+        }
+
+        private PictureAccessor Pictures()
+        {
+            IntPtr pictureDatabase = (IntPtr)database.Database();
+            PictureDatabase pictures = new PictureDatabase(ref pictureDatabase);
+            return new PictureAccessor(ref pictures);
+        }
+
+        /// <summary>Deletes the pictures, with their links from performances and towers, and tells the windows.</summary>
+        private void DeletePictures(System.Collections.Generic.List<uint> ids)
+        {
+            if (ids.Count == 0 || !DucoUtils.ConfirmChanges(FindForm()))
+            {
+                if (ids.Count == 0)
+                    SoundUtils.PlayErrorSound();
+                return;
+            }
+            Pictures().DeletePictures(ids);
+            foreach (uint pictureId in ids)
+            {
+                ObjectId id = new ObjectId(pictureId);
+                database.CallObservers(TEventType.EDeleted, TObjectType.EPictureObject, &id, null);
+            }
+        }
+
+        /// <summary>Opens the performances that show the selected pictures.</summary>
+        private void findBtn_Click(object sender, EventArgs e)
+        {
+            bool found = false;
+            foreach (uint pictureId in SelectedPictureIds())
+            {
+                foreach (uint pealId in Pictures().PerformancesUsing(pictureId))
+                {
+                    ObjectId id = new ObjectId(pealId);
+                    callback.OpenObject(TObjectType.kPeal, &id);
+                    found = true;
+                }
+            }
+            if (!found)
+                SoundUtils.PlayErrorSound();
+        }
+
+        private void deleteBtn_Click(object sender, EventArgs e)
+        {
+            DeletePictures(SelectedPictureIds());
+        }
+
+        private void deleteUnusedBtn_Click(object sender, EventArgs e)
+        {
+            DeletePictures(Pictures().UnusedPictures());
+        }
+
+        private void locationLbl_Click(object sender, EventArgs e)
+        {
+            RefreshList(false, false, false);
+        }
+
         #region Windows Form Designer generated code
         private void InitializeComponent()
         {
@@ -527,6 +657,6 @@ namespace DucoUI
         private Button endBtn;
         private Button findBtn;
         private Button pasteBtn;
-        private System.Windows.Forms.IContainer components;
+        private System.ComponentModel.IContainer components;
     }
 }

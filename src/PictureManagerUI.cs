@@ -48,6 +48,13 @@ namespace DucoUI {
             }
         }
 
+        /// <summary>Opens a performance the picture list found, beside this window.</summary>
+        public unsafe void OpenObject(Duco.TObjectType type, Duco.ObjectId* id) {
+            if (type == Duco.TObjectType.kPeal) {
+                PealUI.ShowPeal(database, MdiParent, id);
+            }
+        }
+
         private void closeBtn_Click(object sender, EventArgs e) {
             Close();
         }
@@ -65,7 +72,8 @@ namespace DucoUI {
         }
 
         private void PictureManagerUI_Resize(object sender, EventArgs e) {
-            pictureList.RefreshList(false, false, false);
+            // Mono scales the form, which resizes it, before the list is made.
+            pictureList?.RefreshList(false, false, false);
             GC.KeepAlive(this);
         }
         private void InitializeComponent() {

@@ -137,6 +137,17 @@ namespace DucoUI
             GC.KeepAlive(this);
         }
 
+        /// <summary>Frees the progress wrapper; a second call (Mono disposes twice) finds nothing to free.</summary>
+        private void InnerFinalise()
+        {
+            if (progressWrapper != null)
+            {
+                progressWrapper->Dispose();
+                Marshal.FreeHGlobal((IntPtr)progressWrapper);
+                progressWrapper = null;
+            }
+        }
+
         protected void RenumberUI_Load(Object sender, EventArgs e)
         {
             this.Icon = SystemDefaultIcon.DefaultSystemIcon(); 

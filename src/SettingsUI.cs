@@ -223,6 +223,105 @@ namespace DucoUI
             GC.KeepAlive(this);
         }
 
+        private const string DefaultDoveURL = "https://dove.cccbr.org.uk/tower/";
+
+        /// <summary>Each check box of the database settings, with the setting it shows and its default.</summary>
+        private Tuple<CheckBox, string, bool>[] DatabaseFlags()
+        {
+            return new[]
+            {
+                Tuple.Create(surnamesFirst, "SurnameFirst", false), Tuple.Create(showTreble, "ShowTreble", true),
+                Tuple.Create(showGrid, "ShowGridLines", false), Tuple.Create(methodGrid, "ShowMethodGrid", false),
+                Tuple.Create(showCallings, "ShowCallings", true), Tuple.Create(printPreview, "PrintPreview", true),
+                Tuple.Create(printSurnameFirst, "PrintSurnameFirst", false), Tuple.Create(allowErrors, "AllowErrors", false),
+                Tuple.Create(keepTowersWithDate, "KeepTowersWithFirstRungDate", false), Tuple.Create(missingAssociationsWarning, "WarnMissingAssociations", true),
+                Tuple.Create(seriesMissingWarning, "WarnMissingSeries", true), Tuple.Create(missingCallingNotation, "WarnMissingCallingNotation", true),
+                Tuple.Create(ignoreMissingTime, "IgnoreMissingTime", false),
+            };
+        }
+
+        /// <summary>Checks the button, or (for false) the other button of its pair.</summary>
+        private static void SetChoice(RadioButton button, bool on)
+        {
+            button.Checked = on;
+            foreach (Control other in button.Parent.Controls)
+            {
+                if (!on && other is RadioButton && other != button)
+                    ((RadioButton)other).Checked = true;
+            }
+        }
+
+        /// <summary>Shows the options: the database settings through stored(name, default), the window settings as given.</summary>
+        private void ShowSettings(Func<string, string, string> stored, bool importMissingMethods, bool exportIds, bool slowComputer)
+        {
+            foreach (Tuple<CheckBox, string, bool> flag in DatabaseFlags())
+                flag.Item1.Checked = stored(flag.Item2, flag.Item3.ToString()) == "True";
+            doveURLEditor.Text = stored("DoveURL", DefaultDoveURL);
+            SetChoice(alphabeticRenumber, stored("RenumberAlphabetically", "False") == "True");
+            SetChoice(visMethSelector, stored("VisualMethodArchive", "False") == "True");
+            string lineType = stored("MethodLineType", "Normal");
+            (lineType == "Long" ? longLine : lineType == "AllBells" ? allBells : normalLine).Checked = true;
+            SetChoice(rwFormat, stored("PrintFormat", "RingingWorld") == "RingingWorld");
+            SetChoice(quarterPeals, stored("DatabaseType", "FullPeals") == "QuarterPeals");
+            SetChoice(importNewMethod, importMissingMethods);
+            exportToXmlIncludesIds.Checked = exportIds;
+            disablePerformance.Checked = slowComputer;
+        }
+
+        protected unsafe void PopulateSettingsFrom(Duco.DatabaseSettings* dbSettings, WindowsSettings winSettings)
+        {
+            Duco.DatabaseSettingsData settings = dbSettings->Data;
+            uint ringerId;
+            Duco.ObjectId defaultRinger = new Duco.ObjectId(uint.TryParse(settings.Get("DefaultRinger", ""), out ringerId) ? ringerId : Duco.ObjectId.InvalidId);
+            defaultRingerSelector.SelectedIndex = defaultRinger.isValid() ? ringerCache.FindIndexOrAdd(&defaultRinger) : -1;
+            ShowSettings(settings.Get, winSettings.ImportMissingMethods, winSettings.ExportXmlIncludesIds, winSettings.DisablePerformanceFeatures);
+            mapBoxKey.Text = winSettings.MapBoxKey;
+        }
+
+        /// <summary>Writes back whichever group of settings was changed; the database ones are saved with the database.</summary>
+        protected unsafe void SaveSettings()
+        {
+            if (databaseSettingsChanged)
+            {
+                Duco.DatabaseSettingsData settings = database.Settings()->Data;
+                RingerItem ringer = defaultRingerSelector.SelectedItem as RingerItem;
+                settings.Set("DefaultRinger", (ringer == null ? Duco.ObjectId.InvalidId : (uint)ringer.Id()).ToString());
+                foreach (Tuple<CheckBox, string, bool> flag in DatabaseFlags())
+                    settings.Set(flag.Item2, flag.Item1.Checked.ToString());
+                settings.Set("DoveURL", doveURLEditor.Text);
+                settings.Set("RenumberAlphabetically", alphabeticRenumber.Checked.ToString());
+                settings.Set("VisualMethodArchive", visMethSelector.Checked.ToString());
+                settings.Set("MethodLineType", longLine.Checked ? "Long" : allBells.Checked ? "AllBells" : "Normal");
+                settings.Set("PrintFormat", pealBoardFormat.Checked ? "PealBoard" : "RingingWorld");
+                settings.Set("DatabaseType", quarterPeals.Checked ? "QuarterPeals" : "FullPeals");
+            }
+            if (windowsSettingsChanged)
+            {
+                WindowsSettings winSettings = database.WindowsSettings();
+                winSettings.ImportMissingMethods = importNewMethod.Checked;
+                winSettings.ExportXmlIncludesIds = exportToXmlIncludesIds.Checked;
+                winSettings.DisablePerformanceFeatures = disablePerformance.Checked;
+                winSettings.MapBoxKey = mapBoxKey.Text;
+            }
+            windowsSettingsChanged = false;
+            databaseSettingsChanged = false;
+            saveBtn.Enabled = false;
+        }
+
+        /// <summary>Puts every option back to its default (the default ringer and map key stay); Save keeps them.</summary>
+        protected void resetBtn_Click(object sender, EventArgs e)
+        {
+            ShowSettings((name, defaultValue) => defaultValue, false, false, false);
+            SetDataChanged(true, true);
+        }
+
+        private void DisposeComponents()
+        {
+            components?.Dispose();
+            ringerCache?.Dispose();
+            ringerCache = null;
+        }
+
 #region Windows Form Designer generated code
 
         private System.ComponentModel.IContainer components;

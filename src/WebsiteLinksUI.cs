@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 namespace DucoUI {
-  public partial class WebsiteLinksUI : Form {
+  public unsafe partial class WebsiteLinksUI : Form {
     DatabaseManager database;
     private Button saveBtn;
     private TextBox bellBoardSuffixEditor;
@@ -73,6 +73,42 @@ namespace DucoUI {
       }
       // Save stays disabled until a real edit, so Enter via AcceptButton does nothing before then.
       saveBtn.Enabled = settingsChanged;
+    }
+
+    /// <summary>The setting each box edits, in the boxes' order, with its default address.</summary>
+    private static readonly string[,] Links = {
+      { "BellBoardDownloadURL", "https://bb.ringingworld.co.uk/" }, { "BellBoardViewSuffix", "view.php?id=" },
+      { "FelsteadURL", "https://felstead.cccbr.org.uk/tbid.php?tid=" }, { "PealbaseAssociationURL", "https://www.pealbase.co.uk/pealbase/association.php?id=" },
+      { "PealbaseTowerURL", "https://www.pealbase.co.uk/pealbase/tower.php?id=" }, { "CompLibURL", "https://complib.org/composition/" },
+      { "GoogleMapsURL", "https://www.google.com/maps/search/?api=1&query=" } };
+
+    private TextBox[] Editors() => new[] { bellBoardEditor, bellBoardSuffixEditor, felsteadUrlEditor, pealBaseAssociationUrl, pealBaseTowersUrl, compLibUrl, googleMapsUrl };
+
+    protected void Populate(Duco.DatabaseSettings* settings) {
+      populatingData = true;
+      for (int i = 0; i < Editors().Length; ++i) {
+        Editors()[i].Text = settings->Data.Get(Links[i, 0], Links[i, 1]);
+      }
+      populatingData = false;
+      settingsChanged = false;
+      saveBtn.Enabled = false;
+    }
+
+    /// <summary>Writes the addresses to the database settings; the peal page is BellBoard's address and its suffix.</summary>
+    protected void SaveSettings() {
+      Duco.DatabaseSettingsData settings = database.Settings()->Data;
+      for (int i = 0; i < Editors().Length; ++i) {
+        settings.Set(Links[i, 0], Editors()[i].Text);
+      }
+      settings.Set("BellBoardURL", bellBoardEditor.Text + bellBoardSuffixEditor.Text);
+      settingsChanged = false;
+      saveBtn.Enabled = false;
+    }
+
+    protected void resetBtn_Click(object sender, EventArgs e) {
+      for (int i = 0; i < Editors().Length; ++i) {
+        Editors()[i].Text = Links[i, 1];
+      }
     }
 
     private void InitializeComponent() {

@@ -15,9 +15,12 @@ namespace Duco
         public static AssociationIdList* Create()
         {
             AssociationIdList* list = (AssociationIdList*)Module1.@new((ulong)sizeof(AssociationIdList));
-            list->handle = NativeHandle.New(new List<uint>());
+            list->Construct();
             return list;
         }
+
+        /// <summary>Makes an empty list in this block.</summary>
+        public void Construct() => handle = NativeHandle.New(new List<uint>());
 
         public static void Delete(AssociationIdList* list)
         {

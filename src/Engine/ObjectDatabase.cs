@@ -53,6 +53,23 @@ namespace Duco
         /// <summary>The stored records in id order.</summary>
         public IEnumerable<IntPtr> Records => objects.Values;
 
+        /// <summary>The ids of the stored records in order.</summary>
+        public IEnumerable<uint> Ids => objects.Keys;
+
+        /// <summary>Gives every stored record the new id the map holds for its old one.</summary>
+        public void Renumber(Dictionary<uint, uint> newIds)
+        {
+            List<IntPtr> records = objects.Values.ToList();
+            objects.Clear();
+            foreach (IntPtr block in records)
+            {
+                RingingRecord* record = (RingingRecord*)block;
+                DataChanged |= record->objectId.objectId != newIds[record->objectId.objectId];
+                record->objectId.objectId = newIds[record->objectId.objectId];
+                objects.Add(record->objectId.objectId, block);
+            }
+        }
+
         /// <summary>The bodies of the stored records in id order.</summary>
         public IEnumerable<T> Bodies<T>() where T : RingingObject => objects.Values.Select(record => (T)((RingingRecord*)record)->Body);
 

@@ -42,5 +42,8 @@ namespace Duco
         public bool IsNotBlank() => isValid();
 
         public void Clear() => objectId = InvalidId;
+
+        /// <summary>Where a screen keeps an id as a value it disposes, the id is cleared.</summary>
+        public void Dispose() => Clear();
     }
 }
