@@ -64,7 +64,7 @@ namespace Duco
 
         public void ImportExportFailed(bool internalising, int errorCode) => readError = errorCode;
 
-        /// <summary>What a record is matched by, in lower case; null for no such record.</summary>
+        /// <summary>What a record is matched by, in lower case with single spaces; null for no such record.</summary>
         private static string MatchKey(RingingDatabaseData database, TObjectType type, uint id)
         {
             string key = null;
@@ -78,7 +78,7 @@ namespace Duco
                 case AssociationData association: key = association.name; break;
                 case PictureData picture: key = Convert.ToBase64String(picture.imageData); break;
             }
-            return key?.Trim().ToLowerInvariant();
+            return key == null ? null : string.Join(" ", key.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToLowerInvariant();
         }
 
         /// <summary>The id in one database of the record that matches a record of the other; InvalidId for none.</summary>
