@@ -372,6 +372,10 @@ namespace DucoUI
             GC.KeepAlive(this);
             return ret;
         }
+        public unsafe void SetDoveDataFile(string fileName)
+        {
+            config->Data.DoveDataFile = fileName;
+        }
         public unsafe string XmlMethodCollectionFile()
         {
             string ret = DucoUtils.ConvertString(DucoNative.XmlMethodCollectionFile(config));

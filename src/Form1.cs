@@ -27,6 +27,7 @@ namespace DucoUI
         private ToolStripMenuItem exitCmd;
         private ToolStripMenuItem pealsMenu;
         private ToolStripMenuItem ringersMenu;
+        private ToolStripMenuItem towersMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -62,7 +63,13 @@ namespace DucoUI
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new RingerSearchUI(database, false))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
+            towersMenu = new ToolStripMenuItem("&Towers");
+            // Wait for TowerSearchUI.cs to join the build (its Statistics button opens SingleObjectStatsUI, which the peal search's issue joins):
+            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new TowerSearchUI(database, false))));
+            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Towers with &errors...", null, (sender, e) => ShowChild(new TowerSearchUI(database, true))));
+            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
+            towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Tenors from the tower data file...", null, (sender, e) => ShowChild(new ImportDoveTowerTenorUI(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, towersMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
+using Duco;
 
 namespace DucoUI
 {
@@ -132,6 +133,7 @@ namespace DucoUI
                 if (doveDatabase != null)
                 {
                     Duco.ObjectModel.Method.DestroyDoveDatabase((Duco.DoveDatabase*)doveDatabase);
+                    doveDatabase = null;
                 }
 
                 database.SetDoveDataFile(openFileDialog1.FileName);
@@ -208,6 +210,7 @@ namespace DucoUI
                 if (doveDatabase != null)
                 {
                     Duco.ObjectModel.Method.DestroyDoveDatabase((Duco.DoveDatabase*)doveDatabase);
+                    doveDatabase = null;
                 }
             }
             else
@@ -229,6 +232,75 @@ namespace DucoUI
             // The count is refreshed after every run, so it reads 0 after a cancel or an import.
             statusLbl.Text = "Found " + Convert.ToString(dataGridView.Rows.Count) + " towers";
             GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Runs on the worker: loads the tower data file unless it is loaded already, then lists
+        /// each tower whose tenor differs from the file's tower of the same reference or, when
+        /// importing, gives those towers the file's tenor weight and key.
+        /// </summary>
+        protected unsafe void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        {
+            DoveUpdateTenorUiArgs args = (DoveUpdateTenorUiArgs)e.Argument;
+            if (doveDatabase == null)
+            {
+                doveDatabase = Duco.DoveDatabase.Load(args.doveFile, (ProgressCallback*)callback);
+            }
+            List<IntPtr> towers = database.Database()->towers.Data.Records.ToList();
+            for (int i = 0; i < towers.Count; ++i)
+            {
+                if (backgroundWorker1.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                Tower* tower = (Tower*)towers[i];
+                DoveTower dove = doveDatabase->Data.Find(tower->Data.doveReference);
+                Ring tenor = tower->Data.TenorRing();
+                string weight = dove == null || dove.TenorWeight().Length == 0 ? tenor?.tenorWeight : dove.TenorWeight();
+                string key = dove == null || dove.tenorKey.Length == 0 ? tenor?.tenorKey : dove.tenorKey;
+                DataGridViewRow row = null;
+                if (tenor != null && (weight != tenor.tenorWeight || !string.Equals(key, tenor.tenorKey, StringComparison.OrdinalIgnoreCase)))
+                {
+                    if (args.importTenors)
+                    {
+                        Tower changed = new Tower();
+                        DucoNative.AssignTower(&changed, tower);
+                        changed.Data.TenorRing().tenorWeight = weight;
+                        changed.Data.TenorRing().tenorKey = key;
+                        database.UpdateTower(&changed, false);
+                        changed.Destruct();
+                    }
+                    else
+                    {
+                        row = new DataGridViewRow();
+                        row.Cells.Add(new DataGridViewTextBoxCell { Value = tower->objectId.objectId });
+                        row.Cells.Add(new DataGridViewTextBoxCell { Value = tower->Data.FullName() + ": " + tenor.tenorWeight + " " + tenor.tenorKey + " to " + weight + " " + key });
+                    }
+                }
+                backgroundWorker1.ReportProgress((i + 1) * 100 / towers.Count, row);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>There is no tower window: a tower listed opens the renaming of its bells.</summary>
+        protected void dataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                RenameBellsUI.RenameTowerBells(database, Convert.ToUInt32(dataGridView.Rows[e.RowIndex].Cells[towerId.Index].Value), this);
+            }
+        }
+
+        private unsafe void ReleaseUnmanagedResources()
+        {
+            if (doveDatabase != null)
+            {
+                Duco.ObjectModel.Method.DestroyDoveDatabase(doveDatabase);
+                doveDatabase = null;
+            }
+            ProgressCallbackWrapper.__Delete(callback);
+            callback = null;
         }
 
         private class DoveUpdateTenorUiArgs

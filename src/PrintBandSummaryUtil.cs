@@ -50,8 +50,7 @@ namespace DucoUI
             ObjectId tower = new ObjectId(towerId);
             title = database.FullName(TObjectType.kTower, &tower);
             RingingDatabaseData data = database.Database()->Data;
-            List<PealData> peals = data.Peals.Bodies<PealData>()
-                .Where(peal => peal.towerId == towerId).OrderBy(peal => peal.date.ToDateTime()).ToList();
+            List<PealData> peals = data.PerformancesIn(towerId);
 
             foreach (uint ringerId in ringerIds.Distinct())
             {

@@ -1,7 +1,9 @@
 using Duco;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -52,6 +54,54 @@ namespace DucoUI
             this.towerId = towerId;
         }
 
+        /// <summary>
+        /// Prints the summary on one page: the tower's details, each ring with its bells' names
+        /// and its tenor, and the performances rung there. A tower not found prints nothing.
+        /// </summary>
+        public override unsafe void printObject(PrintPageEventArgs newArgs, PrinterSettings printSettings)
+        {
+            newArgs.HasMorePages = false;
+            TowerData tower = towerId == null ? null : database.Database()->towers.Data.FindObject(towerId->objectId) as TowerData;
+            if (tower == null)
+            {
+                return;
+            }
+            StartPage(tower.FullName(), newArgs, 1);
+            ObjectId linkedTower = new ObjectId(tower.linkedTowerId);
+            List<PealData> performances = database.Database()->Data.PerformancesIn(towerId->objectId);
+            List<KeyValuePair<string, string>> lines = new List<KeyValuePair<string, string>>
+            {
+                new KeyValuePair<string, string>("Also known as", tower.alsoKnownAs),
+                new KeyValuePair<string, string>("Bells", tower.noOfBells + (tower.handbell ? " hand bells" : "") + (tower.antiClockwise ? ", anti clockwise" : "")),
+                new KeyValuePair<string, string>("Dove reference", tower.doveReference),
+                new KeyValuePair<string, string>("Towerbase reference", tower.towerbaseId),
+                new KeyValuePair<string, string>("Position", tower.HasPosition() ? tower.latitude.ToString("0.0000") + ", " + tower.longitude.ToString("0.0000") : ""),
+                new KeyValuePair<string, string>("Linked tower", database.FullName(TObjectType.kTower, &linkedTower)),
+                new KeyValuePair<string, string>("Removed", tower.removed ? "Yes" : "")
+            };
+            foreach (Ring ring in tower.rings)
+            {
+                lines.Add(new KeyValuePair<string, string>("Ring " + ring.name, ring.noOfBells + " bells: " + string.Join(" ", ring.bells.Select(tower.BellName)) + "; tenor " + ring.tenorWeight + " " + ring.tenorKey));
+            }
+            string count = performances.Count.ToString();
+            if (performances.Count > 0)
+            {
+                count += ", first " + performances.First().date.ToDateTime().ToShortDateString() + ", last " + performances.Last().date.ToDateTime().ToShortDateString();
+            }
+            lines.Add(new KeyValuePair<string, string>(database.PerformanceString(true) + "s", count));
+            lines.Add(new KeyValuePair<string, string>("Notes", tower.notes));
+            float valueLeft = leftMargin + newArgs.MarginBounds.Width / 4f;
+            foreach (KeyValuePair<string, string> line in lines.Where(line => line.Value.Trim().Length > 0))
+            {
+                if (printThisPage)
+                {
+                    newArgs.Graphics.DrawString(line.Key, smallBoldFont, Brushes.Black, leftMargin, yPos);
+                }
+                PrintLongString(line.Value, new StringFormat(), normalFont, valueLeft, newArgs.MarginBounds.Right - valueLeft, newArgs);
+            }
+            GC.KeepAlive(this);
+        }
+
         private unsafe void ReleaseTowerId()
         {
             ObjectId* ptr = towerId;
@@ -59,6 +109,7 @@ namespace DucoUI
             {
                 *(long*)ptr = 4294967295L;
                 Module1.delete(ptr, 8uL);
+                towerId = null;
             }
             // Keeps this object reachable until the block has been freed.
             GC.KeepAlive(this);

@@ -22,5 +22,23 @@ namespace DucoUI
             NativeHandle.Free(handle);
             handle = IntPtr.Zero;
         }
+
+        /// <summary>The raw block for a wrapper.</summary>
+        public static IntPtr __New() => (IntPtr)Module1.@new((ulong)sizeof(ProgressCallbackWrapper));
+
+        public static ProgressCallbackWrapper* __CreateInstance(IntPtr native) => (ProgressCallbackWrapper*)native;
+
+        /// <summary>Makes the wrapper in this block call the window.</summary>
+        public void __Construct(ProgressCallbackUI ui) => this = new ProgressCallbackWrapper(ui);
+
+        /// <summary>Lets the window go and frees the block; null is let be.</summary>
+        public static void __Delete(ProgressCallbackWrapper* wrapper)
+        {
+            if (wrapper != null)
+            {
+                wrapper->Dispose();
+                Module1.delete(wrapper, (ulong)sizeof(ProgressCallbackWrapper));
+            }
+        }
     }
 }

@@ -78,6 +78,7 @@ namespace DucoUI
 				{
 					DestructBellNameList((BellNameList*)renamedBells);
 					operator_delete(renamedBells);
+					renamedBells = null;
 				}
 			}
 			base.Dispose(disposing);
@@ -153,6 +154,64 @@ namespace DucoUI
 			{
 				SetBellNameType((uint)(bellList.SelectedIndex + 1), TRenameBellType.ERenameNormal);
 				dataChanged = true;
+			}
+		}
+
+		/// <summary>
+		/// Opens the renaming of the tower's bells over the owner, as a tower listed is opened,
+		/// and saves the tower when names were changed.
+		/// </summary>
+		public static unsafe void RenameTowerBells(DatabaseManager database, uint towerId, IWin32Window owner)
+		{
+			ObjectId id = new ObjectId(towerId);
+			Tower tower = new Tower();
+			bool changed = false;
+			if (database.FindTower(&id, &tower, false))
+			{
+				using (RenameBellsUI form = new RenameBellsUI(database, &tower, &changed))
+				{
+					form.ShowDialog(owner);
+				}
+				if (changed)
+				{
+					database.UpdateTower(&tower, true);
+				}
+			}
+			tower.Destruct();
+		}
+
+		/// <summary>Lists the tower's bells from bell 1, and takes what each is named as now.</summary>
+		unsafe protected void RenameBellsUI_Load(object sender, EventArgs e)
+		{
+			Icon = SystemDefaultIcon.DefaultSystemIcon();
+			renamedBells->Data.Clear();
+			for (uint bell = 1; bell <= currentTower->Data.noOfBells; ++bell)
+			{
+				bellList.Items.Add(bell.ToString());
+				renamedBells->Data.Add((uint)currentTower->Data.BellType(bell));
+			}
+			if (bellList.Items.Count > 0)
+			{
+				bellList.SelectedIndex = 0;
+			}
+		}
+
+		unsafe protected void bellList_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			switchingBell = true;
+			TRenameBellType type = (TRenameBellType)renamedBells->Data[bellList.SelectedIndex];
+			normalBtn.Checked = type == TRenameBellType.ERenameNormal;
+			flatBtn.Checked = type == TRenameBellType.ERenameFlat;
+			sharpBtn.Checked = type == TRenameBellType.ERenameSharp;
+			extraTrebleBtn.Checked = type == TRenameBellType.ERenameExtraTreble;
+			switchingBell = false;
+		}
+
+		unsafe private void SetBellNameType(uint bellNumber, TRenameBellType type)
+		{
+			if (bellNumber >= 1 && bellNumber <= renamedBells->Data.Count)
+			{
+				renamedBells->Data[(int)bellNumber - 1] = (uint)type;
 			}
 		}
 

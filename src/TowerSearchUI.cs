@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -105,6 +106,7 @@ namespace DucoUI
 					unsafe
 					{
 						ProgressCallbackWrapper.__Delete(this.progressWrapper);
+						this.progressWrapper = null;
 					}
 					throw;
 				}
@@ -392,6 +394,234 @@ namespace DucoUI
 		{
 			this.cityEditor.Enabled = !this.nameOrCity.Checked;
 			this.cityIncludesAka.Enabled = !this.nameOrCity.Checked;
+		}
+
+		/// <summary>The tower the towers found are measured from and sorted by, when one is chosen; else null.</summary>
+		private TowerData distanceFrom;
+
+		private unsafe void ReleaseUnmanagedResources()
+		{
+			ProgressCallbackWrapper.__Delete(this.progressWrapper);
+			this.progressWrapper = null;
+		}
+
+		private unsafe TowerData FindTower(ulong towerId) => (TowerData)database.Database()->towers.Data.FindObject((uint)towerId);
+
+		/// <summary>
+		/// Offers the names, towns and counties the towers have, and the towers to measure from or
+		/// to be linked to; opened for towers with errors, it searches for them at once.
+		/// </summary>
+		private unsafe void TowerSearchUI_Load(object sender, EventArgs e)
+		{
+			base.Icon = SystemDefaultIcon.DefaultSystemIcon();
+			List<TowerData> towers = database.Database()->towers.Data.Bodies<TowerData>().ToList();
+			Func<Func<TowerData, string>, object[]> texts = field => towers.Select(field).Where(text => text.Trim().Length > 0).Distinct().OrderBy(text => text).ToArray<object>();
+			this.nameEditor.Items.AddRange(texts(tower => tower.name));
+			this.cityEditor.Items.AddRange(texts(tower => tower.city));
+			this.countyEditor.Items.AddRange(texts(tower => tower.county));
+			ObjectId id = new ObjectId();
+			for (bool found = database.FirstTower(&id, false); found; found = database.NextTower(&id, true, false))
+			{
+				DatabaseGenUtils.AddTowerOption(this.towerSelector, &id, this.allTowerIds, database);
+			}
+			this.linkedTowerSelector.Items.AddRange(this.towerSelector.Items.Cast<object>().ToArray());
+			this.towersData.ContextMenuStrip.Items.Add(new ToolStripMenuItem("Print summary", null, this.printSummaryCmd_Click) { Name = "printSummaryCmd" });
+			if (this.startSearchInvalid)
+			{
+				this.invalid.Checked = true;
+				this.searchBtn_Click(sender, e);
+			}
+		}
+
+		/// <summary>Only one search at a time: the worker owns the search handed to it, and frees it.</summary>
+		private unsafe void searchBtn_Click(object sender, EventArgs e)
+		{
+			if (this.backgroundWorker.IsBusy)
+			{
+				return;
+			}
+			this.searchBtn.Enabled = false;
+			this.foundTowerIds = new List<ulong>();
+			this.towersData.RowCount = 0;
+			this.results.Text = "";
+			DatabaseSearch* search = (DatabaseSearch*)Module1.@new((ulong)sizeof(DatabaseSearch));
+			*search = new DatabaseSearch(database.Database());
+			this.CreateSearchParameters(search);
+			this.distanceColumn.Visible = this.distanceFrom != null;
+			this.errorColumn.Visible = this.invalid.Checked;
+			this.backgroundWorker.RunWorkerAsync(new SearchUIArgs { search = search });
+		}
+
+		/// <summary>Adds to the search an argument for each field filled in and each box ticked; with none, every tower is found.</summary>
+		private unsafe void CreateSearchParameters(DatabaseSearch* search)
+		{
+			DatabaseSearchData arguments = search->Data;
+			ObjectDatabaseData towers = database.Database()->towers.Data;
+			Action<Func<TowerData, bool>> add = arguments.AddArgument;
+			Func<string, string, bool> contains = DatabaseSearchData.Contains;
+			string name = nameEditor.Text.Trim(), city = cityEditor.Text.Trim(), county = countyEditor.Text.Trim(), ringName = ringNameEditor.Text.Trim(), weight = tenorWeight.Text.Trim(), key = tenorKey.Text.Trim(), notesText = notes.Text.Trim(), dove = doveRef.Text.Trim(), towerbase = towerbaseReference.Text.Trim();
+			bool nameAka = nameIncludesAka.Checked, cityAka = cityIncludesAka.Checked, countyAka = countyIncludesAka.Checked, andCity = nameOrCity.Checked;
+			uint bells;
+			if (name.Length > 0)
+				add(tower => contains(tower.name, name) || (nameAka && contains(tower.alsoKnownAs, name)) || (andCity && contains(tower.city, name)));
+			if (city.Length > 0 && !andCity)
+				add(tower => contains(tower.city, city) || (cityAka && contains(tower.alsoKnownAs, city)));
+			if (county.Length > 0)
+				add(tower => contains(tower.county, county) || (countyAka && contains(tower.alsoKnownAs, county)));
+			if (uint.TryParse(bellsEditor.Text.Trim(), out bells))
+			{
+				int sign = bellsLessThan.Checked ? -1 : bellsMoreThan.Checked ? 1 : 0;
+				add(tower => Math.Sign(tower.noOfBells.CompareTo(bells)) == sign);
+			}
+			if (ringName.Length > 0)
+				add(tower => tower.rings.Any(ring => contains(ring.name, ringName)));
+			if (multipleRings.Checked)
+				add(tower => tower.rings.Count > 1);
+			if (specialBells.Checked)
+				add(tower => tower.bellNames.Any(type => type != (uint)TRenameBellType.ERenameNormal));
+			if (weight.Length > 0)
+				add(tower => tower.TenorRing() != null && contains(tower.TenorRing().tenorWeight, weight));
+			if (key.Length > 0)
+				add(tower => tower.TenorRing() != null && contains(tower.TenorRing().tenorKey, key));
+			if (towerBells.Checked || handbells.Checked)
+			{
+				bool hand = handbells.Checked;
+				add(tower => tower.handbell == hand);
+			}
+			if (antiClockwise.Checked)
+				add(tower => tower.antiClockwise);
+			if (linkedTowerSelector.SelectedIndex >= 0)
+				add(arguments.LinkedTowers((uint)allTowerIds[linkedTowerSelector.SelectedIndex], immediateLinkedTowersOnly.Checked).Contains);
+			if (linkedTowersOnly.Checked)
+			{
+				HashSet<RingingObject> linkedTo = new HashSet<RingingObject>(towers.Bodies<TowerData>().Select(tower => towers.FindObject(tower.linkedTowerId)).Where(tower => tower != null));
+				add(tower => tower.linkedTowerId != ObjectId.InvalidId || linkedTo.Contains(tower));
+			}
+			if (dove.Length > 0)
+				add(tower => contains(tower.doveReference, dove));
+			if (blankDoveRef.Checked)
+				add(tower => tower.doveReference.Trim().Length == 0);
+			if (towerbase.Length > 0)
+				add(tower => contains(tower.towerbaseId, towerbase));
+			if (blankTowerbaseReference.Checked)
+				add(tower => tower.towerbaseId.Trim().Length == 0);
+			if (hasPicture.Checked || doesNotHavePicture.Checked)
+			{
+				bool picture = hasPicture.Checked;
+				add(tower => (tower.pictureId != ObjectId.InvalidId) == picture);
+			}
+			if (notesText.Length > 0)
+				add(tower => contains(tower.notes, notesText));
+			if (removed.Checked)
+				add(tower => tower.removed);
+			if (invalid.Checked)
+				add(tower => tower.ErrorString().Length > 0);
+			if (invalidPosition.Checked)
+				add(tower => !tower.HasPosition());
+			TowerData from = distanceFrom = towerSelector.SelectedIndex >= 0 ? FindTower((ulong)allTowerIds[towerSelector.SelectedIndex]) : null;
+			if (from != null)
+				add(tower => !double.IsNaN(from.DistanceTo(tower)));
+		}
+
+		/// <summary>
+		/// Runs the search handed over, nearest first when measuring from a tower, and frees it.
+		/// Started by ShowTowers, it has no search: the towers are given.
+		/// </summary>
+		private unsafe void backgroundWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		{
+			SearchUIArgs args = e.Argument as SearchUIArgs;
+			if (args == null)
+			{
+				return;
+			}
+			AssociationIdList* found = AssociationIdList.Create();
+			try
+			{
+				args.search->Data.Search((ProgressCallback*)progressWrapper, found, TObjectType.kTower);
+				IEnumerable<uint> ids = found->Data;
+				if (distanceFrom != null)
+					ids = ids.OrderBy(id => distanceFrom.DistanceTo(FindTower(id)));
+				foundTowerIds.AddRange(ids.Select(id => (ulong)id));
+			}
+			finally
+			{
+				AssociationIdList.Delete(found);
+				args.search->Dispose();
+				Module1.delete(args.search, (ulong)sizeof(DatabaseSearch));
+			}
+		}
+
+		/// <summary>The text of a cell of the virtual grid, from the tower found for its row; a removed tower is greyed.</summary>
+		private unsafe void towersData_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+		{
+			TowerData tower = e.RowIndex < foundTowerIds.Count ? FindTower(foundTowerIds[e.RowIndex]) : null;
+			if (tower == null)
+			{
+				return;
+			}
+			Ring tenor = tower.TenorRing();
+			List<PealData> performances = database.Database()->Data.PerformancesIn((uint)foundTowerIds[e.RowIndex]);
+			object[] values = { tower.name, tower.city, tower.county, tower.handbell ? "H" : "T", tower.noOfBells, tenor?.tenorWeight, tenor?.tenorKey, tower.doveReference,
+				performances.Count > 0 ? performances.First().date.ToDateTime().ToShortDateString() : "", performances.Count > 0 ? performances.Last().date.ToDateTime().ToShortDateString() : "",
+				distanceFrom == null ? "" : distanceFrom.DistanceTo(tower).ToString("0.0"), tower.ErrorString() };
+			e.Value = values[e.ColumnIndex];
+			if (tower.removed && towersData.Rows[e.RowIndex].DefaultCellStyle != removedTowerStyle)
+			{
+				towersData.Rows[e.RowIndex].DefaultCellStyle = removedTowerStyle;
+			}
+		}
+
+		/// <summary>There is no tower window: a tower found opens the renaming of its bells, which saves the tower.</summary>
+		private void towersData_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.RowIndex >= 0 && e.RowIndex < foundTowerIds.Count)
+			{
+				RenameBellsUI.RenameTowerBells(database, (uint)foundTowerIds[e.RowIndex], this);
+				this.towersData.InvalidateRow(e.RowIndex);
+			}
+		}
+
+		/// <summary>Renames the bells of the tower in the current row, as a double click does; false where no row is current.</summary>
+		public bool RenameBells()
+		{
+			int row = this.towersData.CurrentCell == null ? -1 : this.towersData.CurrentCell.RowIndex;
+			this.towersData_CellDoubleClick(this, new DataGridViewCellEventArgs(0, row));
+			return row >= 0;
+		}
+
+		/// <summary>Changing the towers found waits for SearchAndReplaceUI's constructor for given ids, which the peal search's issue writes.</summary>
+		private void updateBtn_Click(object sender, EventArgs e)
+		{
+			SoundUtils.PlayErrorSound();
+		}
+
+		private void printBtn_Click(object sender, EventArgs e)
+		{
+			PrintDocument document = new PrintDocument();
+			document.PrintPage += this.printTowers;
+			DucoUIUtils.PrintOrPreview(database, document, this);
+		}
+
+		/// <summary>Prints the summary of the tower in the current row.</summary>
+		private void printSummaryCmd_Click(object sender, EventArgs e)
+		{
+			if (this.towersData.CurrentCell == null)
+			{
+				return;
+			}
+			uint towerId = (uint)foundTowerIds[this.towersData.CurrentCell.RowIndex];
+			PrintDocument document = new PrintDocument();
+			document.PrintPage += (printer, args) => this.PrintSummaryPage(towerId, args, ((PrintDocument)printer).PrinterSettings);
+			DucoUIUtils.PrintOrPreview(database, document, this);
+		}
+
+		private unsafe void PrintSummaryPage(uint towerId, PrintPageEventArgs args, PrinterSettings settings)
+		{
+			ObjectId id = new ObjectId(towerId);
+			using (PrintTowerSummaryUtil printUtil = new PrintTowerSummaryUtil(database, args, &id))
+			{
+				printUtil.printObject(args, settings);
+			}
 		}
 
 		private void InitializeComponent()

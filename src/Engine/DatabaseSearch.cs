@@ -103,5 +103,32 @@ namespace Duco
             }
             return previous[other.Length];
         }
+
+        /// <summary>
+        /// The towers linked to a tower: those it links to and those that link to it, and, unless
+        /// only immediate links are asked for, all linked to those in turn. Not the tower itself.
+        /// </summary>
+        public HashSet<TowerData> LinkedTowers(uint towerId, bool immediateOnly)
+        {
+            List<RingingRecord> links = database.Towers.Records.Select(block => *(RingingRecord*)block).Where(record => ((TowerData)record.Body).linkedTowerId != ObjectId.InvalidId).ToList();
+            HashSet<uint> found = new HashSet<uint> { towerId };
+            int before;
+            do
+            {
+                before = found.Count;
+                uint[] reached = immediateOnly ? new[] { towerId } : found.ToArray();
+                foreach (RingingRecord record in links)
+                {
+                    uint from = record.objectId.objectId, to = ((TowerData)record.Body).linkedTowerId;
+                    if (reached.Contains(from) || reached.Contains(to))
+                    {
+                        found.Add(from);
+                        found.Add(to);
+                    }
+                }
+            } while (!immediateOnly && found.Count != before);
+            found.Remove(towerId);
+            return new HashSet<TowerData>(found.Select(id => database.Towers.FindObject(id)).OfType<TowerData>());
+        }
     }
 }

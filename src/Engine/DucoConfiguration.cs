@@ -74,6 +74,7 @@ namespace Duco
         public string DoveDataFile
         {
             get { return Get(nameof(DoveDataFile), ""); }
+            set { Set(nameof(DoveDataFile), value); }
         }
 
         public string XmlMethodCollectionFile

@@ -148,6 +148,9 @@ namespace Duco
             return rung;
         }
 
+        /// <summary>The performances rung in the tower, in date order.</summary>
+        public List<PealData> PerformancesIn(uint towerId) => Peals.Bodies<PealData>().Where(peal => peal.towerId == towerId).OrderBy(peal => peal.date.ToDateTime()).ToList();
+
         /// <summary>
         /// Puts the new ringer wherever the old one stands: on a bell or strapping it, paying a
         /// fee, as a composer, linked to another ringer or as the default ringer; then deletes the old one if asked.

@@ -74,6 +74,59 @@ namespace Duco
 
         public Ring FindRing(uint ringId) => rings.FirstOrDefault(ring => ring.id == ringId);
 
+        /// <summary>The ring whose tenor is the tower's: the one with its heaviest bell, else the one of most bells; null where it has none.</summary>
+        public Ring TenorRing() => rings.FirstOrDefault(ring => ring.bells.Contains(noOfBells)) ?? rings.OrderByDescending(ring => ring.noOfBells).FirstOrDefault();
+
+        public TRenameBellType BellType(uint bell) => bell >= 1 && bell <= bellNames.Count ? (TRenameBellType)bellNames[(int)bell - 1] : TRenameBellType.ERenameNormal;
+
+        /// <summary>
+        /// The name of a tower bell (1 = its lightest): the ordinary bells are numbered in turn, a
+        /// sharp takes the number of the bell above it in weight, a flat that of the bell below.
+        /// </summary>
+        public string BellName(uint bell)
+        {
+            uint numbered = (uint)Enumerable.Range(1, (int)bell).Count(lighter => BellType((uint)lighter) == TRenameBellType.ERenameNormal);
+            switch (BellType(bell))
+            {
+                case TRenameBellType.ERenameExtraTreble:
+                    return "ET";
+                case TRenameBellType.ERenameSharp:
+                    return (numbered + 1) + "#";
+                case TRenameBellType.ERenameFlat:
+                    return numbered + "b";
+                default:
+                    return numbered.ToString();
+            }
+        }
+
+        public bool HasPosition() => !double.IsNaN(latitude) && !double.IsNaN(longitude);
+
+        /// <summary>The distance in miles over the earth's surface; NaN where either position is not known.</summary>
+        public double DistanceTo(TowerData other)
+        {
+            const double radians = Math.PI / 180, earthRadiusInMiles = 3958.8;
+            double a = Math.Pow(Math.Sin((other.latitude - latitude) * radians / 2), 2)
+                + Math.Cos(latitude * radians) * Math.Cos(other.latitude * radians) * Math.Pow(Math.Sin((other.longitude - longitude) * radians / 2), 2);
+            return 2 * earthRadiusInMiles * Math.Asin(Math.Min(1, Math.Sqrt(a)));
+        }
+
+        /// <summary>What is wrong with the tower, or "" where nothing is.</summary>
+        public string ErrorString()
+        {
+            List<string> errors = new List<string>();
+            if (name.Trim().Length == 0)
+                errors.Add("No name");
+            if (city.Trim().Length == 0)
+                errors.Add("No town");
+            if (noOfBells == 0)
+                errors.Add("No bells");
+            if (rings.Count == 0)
+                errors.Add("No rings");
+            foreach (Ring ring in rings.Where(ring => ring.bells.Count != ring.noOfBells || ring.bells.Any(bell => bell < 1 || bell > noOfBells)))
+                errors.Add("Ring " + ring.name + " does not match its bells");
+            return string.Join(", ", errors);
+        }
+
         public override void Write(BinaryWriter writer)
         {
             foreach (string text in new[] { name, city, county, alsoKnownAs, notes, doveReference, towerbaseId })

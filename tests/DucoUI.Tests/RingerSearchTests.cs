@@ -41,10 +41,10 @@ namespace DucoUI.Tests
             return window;
         }
 
-        private static DataGridView Grid(Form window) => PealUITests.Find<DataGridView>(window, "ringersData");
+        private static DataGridView Grid(Form window, string grid = "ringersData") => PealUITests.Find<DataGridView>(window, grid);
 
         /// <summary>Clicks Search, waits for the search to end, and gives the column of each row found.</summary>
-        private static string[] Search(Form window, int column = 2)
+        internal static string[] Search(Form window, int column = 2, string grid = "ringersData")
         {
             Button search = PealUITests.Find<Button>(window, "searchBtn");
             search.PerformClick();
@@ -55,7 +55,7 @@ namespace DucoUI.Tests
                 Thread.Sleep(5);
             }
             Assert.True(search.Enabled);
-            return Grid(window).Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[column].Value)).ToArray();
+            return Grid(window, grid).Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[column].Value)).ToArray();
         }
 
         /// <summary>Selects the rows, then clicks the item of the grid's context menu.</summary>
@@ -181,8 +181,8 @@ namespace DucoUI.Tests
             }
         }
 
-        /// <summary>Clicks Print, takes the document from the preview window and closes it, and previews the document again.</summary>
-        private static PreviewPageInfo[] Print(Form window)
+        /// <summary>Clicks Print (or what is given), takes the document from the preview window and closes it, and previews the document again.</summary>
+        internal static PreviewPageInfo[] Print(Form window, Action click = null)
         {
             PrintDocument document = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
@@ -197,7 +197,7 @@ namespace DucoUI.Tests
                 }
             };
             timer.Start();
-            PealUITests.Find<Button>(window, "printBtn").PerformClick();
+            (click ?? (Action)PealUITests.Find<Button>(window, "printBtn").PerformClick)();
             Assert.NotNull(document);
             return PrintTests.Preview(document);
         }

@@ -1,0 +1,85 @@
+using System;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using Duco;
+using Xunit;
+
+namespace DucoUI.Tests
+{
+    /// <summary>The tower search, driven through its controls as a user drives it.</summary>
+    [Collection("Forms")]
+    public unsafe class TowerSearchTests : IDisposable
+    {
+        private readonly Form1 main = new Form1(null);
+
+        public TowerSearchTests()
+        {
+            main.Show();
+            foreach (var tower in new[] { Tuple.Create("St Mary", "Oxford", "Oxfordshire", 8u, 51.752), Tuple.Create("St Mary", "Cambridge", "Cambridgeshire", 10u, 52.205), Tuple.Create("All Saints", "Marybourne", "Kent", 6u, double.NaN), Tuple.Create("St Peter", "Abingdon", "Oxfordshire", 6u, 51.671) })
+                TowerTests.AddTower(main.Database, tower.Item1, tower.Item4, set: data => { data.city = tower.Item2; data.county = tower.Item3; data.latitude = tower.Item5; data.longitude = -1.25; });
+        }
+
+        public void Dispose() => main.Dispose();
+
+        private TowerSearchUI Open(bool errors = false)
+        {
+            TowerSearchUI window = new TowerSearchUI(main.Database, errors);
+            main.ShowChild(window);
+            Application.DoEvents();
+            return window;
+        }
+
+        private static string[] Search(TowerSearchUI window, int column = 1) => RingerSearchTests.Search(window, column, "towersData");
+
+        [Fact]
+        public void NameCountyAndBellsFindExactlyTheMatchingTowers()
+        {
+            TowerSearchUI window = Open();
+            PealUITests.Find<ComboBox>(window, "nameEditor").Text = "mary";
+            Assert.Equal(new[] { "Oxford", "Cambridge", "Marybourne" }, Search(window));
+            PealUITests.Find<CheckBox>(window, "nameOrCity").Checked = false;
+            Assert.Equal(new[] { "Oxford", "Cambridge" }, Search(window));
+            PealUITests.Find<ComboBox>(window, "nameEditor").Text = "";
+            PealUITests.Find<ComboBox>(window, "countyEditor").Text = "oxford";
+            Assert.Equal(new[] { "Oxford", "Abingdon" }, Search(window));
+            PealUITests.Find<TextBox>(window, "bellsEditor").Text = "6";
+            Assert.Equal(new[] { "Abingdon" }, Search(window));
+            PealUITests.Find<RadioButton>(window, "bellsMoreThan").Checked = true;
+            Assert.Equal(new[] { "Oxford" }, Search(window));
+            window.Close();
+            Application.DoEvents();
+            Assert.True(window.IsDisposed);
+        }
+
+        [Fact]
+        public void DistanceFromATowerFindsThePositionedTowersNearestFirst()
+        {
+            TowerSearchUI window = Open();
+            ComboBox from = PealUITests.Find<ComboBox>(window, "towerSelector");
+            from.SelectedIndex = from.FindStringExact("St Mary, Cambridge, Cambridgeshire");
+            Assert.Equal(new[] { "Cambridge", "Oxford", "Abingdon" }, Search(window));
+            Assert.Equal(new[] { "0.0", "31.3", "36.9" }, Search(window, 10));
+        }
+
+        [Fact]
+        public void TowersWithErrorsAreFoundWhenTheSearchIsOpenedForThem()
+        {
+            TowerTests.AddTower(main.Database, "", 0, set: tower => tower.rings.Clear());
+            TowerSearchUI window = Open(true);
+            Assert.Equal(new[] { "No name, No bells, No rings" }, Search(window, 11));
+        }
+
+        [Fact]
+        public void ResultsAndATowerSummaryPrintAndEnd()
+        {
+            TowerSearchUI window = Open();
+            Search(window);
+            Assert.Single(RingerSearchTests.Print(window));
+            DataGridView grid = PealUITests.Find<DataGridView>(window, "towersData");
+            grid.CurrentCell = grid.Rows[1].Cells[0];
+            PreviewPageInfo[] pages = RingerSearchTests.Print(window, () => grid.ContextMenuStrip.Items["printSummaryCmd"].PerformClick());
+            Assert.True(PrintTests.HasInk(Assert.Single(pages).Image));
+        }
+    }
+}
