@@ -29,6 +29,7 @@ namespace DucoUI
         private ToolStripMenuItem ringersMenu;
         private ToolStripMenuItem methodsMenu;
         private ToolStripMenuItem toolsMenu;
+        private ToolStripMenuItem towersMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -78,7 +79,13 @@ namespace DucoUI
             toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Renumber...", null, (sender, e) => Renumber()));
             toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Delete unused...", null, (sender, e) => DeleteUnused()));
             toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Merge database...", null, (sender, e) => ShowChild(new MergeUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, toolsMenu });
+            towersMenu = new ToolStripMenuItem("&Towers");
+            // Wait for TowerSearchUI.cs to join the build (its Statistics button opens SingleObjectStatsUI, which the peal search's issue joins):
+            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new TowerSearchUI(database, false))));
+            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Towers with &errors...", null, (sender, e) => ShowChild(new TowerSearchUI(database, true))));
+            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
+            towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Tenors from the tower data file...", null, (sender, e) => ShowChild(new ImportDoveTowerTenorUI(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
