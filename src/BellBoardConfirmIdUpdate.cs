@@ -67,6 +67,34 @@ namespace DucoUI {
         }
 
         /// <summary>
+        /// Shows the downloaded peal in row 0 and the existing one in row 1: date, tower, method,
+        /// changes, time and, as a link to its page, the site id.
+        /// </summary>
+        public unsafe void SetPeals(Duco.Peal* downloaded, Duco.Peal* existing) {
+            Duco.Peal*[] peals = { downloaded, existing };
+            for (int row = 0; row < 2; ++row) {
+                Duco.PealData peal = peals[row]->Data;
+                Duco.ObjectId towerId = new Duco.ObjectId(peal.towerId), methodId = new Duco.ObjectId(peal.methodId);
+                AddLabel(peal.date.ToDateTime().ToShortDateString(), 1, row);
+                AddLabel(database.FullName(Duco.TObjectType.kTower, &towerId), 2, row);
+                AddLabel(database.FullName(Duco.TObjectType.kMethod, &methodId), 3, row);
+                AddLabel(peal.changes.ToString(), 4, row);
+                AddLabel((peal.time / 60) + ":" + (peal.time % 60).ToString("00"), 5, row);
+                AddClickableLabel(peal.bellBoardId, 9, row);
+            }
+        }
+
+        /// <summary>Opens the performance's page on the site.</summary>
+        protected unsafe void linkLabel_LinkClicked (object sender, LinkLabelLinkClickedEventArgs e) {
+            try {
+                System.Diagnostics.Process.Start(database.Settings()->Data.Get("BellBoardURL", "https://bb.ringingworld.co.uk/view.php?id=") + Uri.EscapeDataString(((LinkLabel)sender).Text));
+            } catch (Exception ex) {
+                DucoUILog.PrintError(ex.Message);
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        /// <summary>
         /// Closing a modal dialog this way returns DialogResult.Cancel. That result is what
         /// separates Stop from Accept (Yes) and Decline (No).
         /// </summary>

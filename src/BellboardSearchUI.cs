@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using System.Runtime.ConstrainedExecution;
 using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
+using System.Xml.Linq;
+using Duco;
 
 namespace DucoUI
 {
@@ -97,6 +99,187 @@ namespace DucoUI
             }
             else if (nextText.Length > 0)
                 statusLbl.Text = nextText.Trim();
+        }
+
+        public BellboardSearchUI(DatabaseManager theDatabase)
+        {
+            database = theDatabase;
+            InitializeComponent();
+            callbackWrapper = new BellboardParserWrapper(this);
+            ringerCallbackWrapper = new BellboardRingerParserWrapper(this);
+            database.AddObserver(this);
+        }
+
+        private void BellboardSearchUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            bothBellsType.Checked = true;
+            allLengths.Checked = true;
+            fromDate.Value = DateTime.Today.AddYears(-1);
+            toDate.Value = DateTime.Today;
+        }
+
+        /// <summary>Copies the criteria from the controls into the search, on the window's thread.</summary>
+        private void SetSearchCriteria()
+        {
+            BellboardSearchData criteria = search.Data;
+            criteria.association = association.Text;
+            criteria.ringer = ringerName.Text;
+            criteria.place = placename.Text;
+            criteria.dedication = placeDedication.Text;
+            criteria.county = county.Text;
+            criteria.method = method.Text;
+            criteria.from = fromDate.Value.Date;
+            criteria.to = toDate.Value.Date;
+            criteria.handbells = handBellsType.Checked ? true : towerBellsType.Checked ? false : (bool?)null;
+            criteria.peals = peals.Checked ? true : quarterPeals.Checked ? false : (bool?)null;
+        }
+
+        private unsafe void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        {
+            Invoke(new Action(SetSearchCriteria));
+            e.Result = search.Data.Search(BellboardSearchData.SiteAddress(database.Settings()->Data));
+            e.Cancel = backgroundWorker1.CancellationPending;
+        }
+
+        /// <summary>Lists the performances found; one already in the database shows its id.</summary>
+        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            searchBtn.Enabled = true;
+            statusLbl.Text = "";
+            if (e.Error != null || e.Cancelled)
+            {
+                SoundUtils.PlayErrorSound();
+                AppendStatusLabelText(e.Cancelled ? "Search stopped" : "Search failed: " + e.Error.Message);
+                return;
+            }
+            List<XElement> found = (List<XElement>)e.Result;
+            foreach (XElement performance in found)
+            {
+                string bellboardId = (string)performance.Attribute("id") ?? "";
+                int row = results.Rows.Add(PealWithId(bellboardId), CheckState.Unchecked, BellboardPerformanceParserData.Date(performance).ToDateTime().ToShortDateString(), BellboardPerformanceParserData.Place(performance), BellboardPerformanceParserData.Title(performance));
+                results.Rows[row].Tag = bellboardId;
+            }
+            AppendStatusLabelText(found.Count + " performances found");
+            tabControl.SelectedTab = resultsPage;
+        }
+
+        /// <summary>The id of the peal with this site id, or null where none has it.</summary>
+        private unsafe object PealWithId(string bellboardId)
+        {
+            foreach (IntPtr record in database.Database()->peals.Data.Records)
+            {
+                if (bellboardId.Length > 0 && ((PealData)((RingingRecord*)record)->Body).bellBoardId == bellboardId)
+                    return ((RingingRecord*)record)->objectId.objectId;
+            }
+            return null;
+        }
+
+        /// <summary>A click on the import box ticks it; on a performance already in the database, opens its peal.</summary>
+        private unsafe void results_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0)
+                return;
+            if (e.ColumnIndex == importColumn.Index)
+                results.CommitEdit(DataGridViewDataErrorContexts.Commit);
+            else if (results.Rows[e.RowIndex].Cells[DucoId.Index].Value is uint pealId)
+            {
+                ObjectId id = new ObjectId(pealId);
+                PealUI.ShowPeal(database, MdiParent, &id);
+            }
+        }
+
+        /// <summary>Downloads each ticked performance and imports it, until one is stopped.</summary>
+        private unsafe void importBtn_Click(object sender, EventArgs e)
+        {
+            stopHere = false;
+            numberDownloaded = 0;
+            statusLbl.Text = "";
+            foreach (DataGridViewRow row in results.Rows)
+            {
+                if (stopHere || !Equals(row.Cells[importColumn.Index].Value, CheckState.Checked))
+                    continue;
+                row.Cells[importColumn.Index].Value = CheckState.Unchecked;
+                if (parser.Data.Parse(BellboardSearchData.SiteAddress(database.Settings()->Data), (string)row.Tag, database.Database()->Data, callbackWrapper, ringerCallbackWrapper))
+                    ImportPerformance((string)row.Tag);
+            }
+            AppendStatusLabelText(numberDownloaded + " imported");
+        }
+
+        /// <summary>
+        /// Opens the peal editor on the performance, with what the database lacks marked; where
+        /// the database may hold it already, asks first whether to give that peal the site id.
+        /// </summary>
+        private unsafe void ImportPerformance(string bellboardId)
+        {
+            BellboardPerformanceParserData download = parser.Data;
+            RingingRecord* existing = download.PossibleDuplicate(database.Database()->Data);
+            if (existing != null && ((PealData)existing->Body).bellBoardId == bellboardId)
+            {
+                AppendStatusLabelText("Performance " + bellboardId + " is already in the database");
+                return;
+            }
+            if (existing != null)
+            {
+                using (BellBoardConfirmIdUpdate confirm = new BellBoardConfirmIdUpdate(database))
+                {
+                    confirm.SetPeals((Peal*)download.Performance(), (Peal*)existing);
+                    DialogResult answer = confirm.ShowDialog(this);
+                    stopHere = answer == DialogResult.Cancel;
+                    if (answer == DialogResult.Yes)
+                    {
+                        Peal peal = new Peal();
+                        DucoNative.AssignPeal(&peal, (Peal*)existing);
+                        peal.Data.bellBoardId = bellboardId;
+                        database.UpdatePeal(&peal, true);
+                        peal.Destruct();
+                        ++numberDownloaded;
+                    }
+                    if (answer != DialogResult.No)
+                        return;
+                }
+            }
+            PealUI editor = PealUI.PreparePealUI(database, MdiParent, download.Performance());
+            editor.Show();
+            if (download.missingAssociation.Length > 0)
+                editor.SetMissingAssociationFromDownload(download.missingAssociation);
+            if (download.missingTower.Length > 0)
+                editor.SetMissingTowerFromDownload(download.missingTower, download.tenorWeight, download.tenorKey, download.towerbaseId, download.doveId);
+            if (download.missingRing.Length > 0)
+                editor.SetMissingRingFromDownload(download.missingRing);
+            if (download.missingMethod.Length > 0)
+                editor.SetMissingMethodFromDownload(download.missingMethod);
+            foreach (DownloadedRinger ringer in download.missingRingers)
+                editor.SetMissingRingerFromDownload((int)ringer.bell, ringer.name, ringer.strapper, ringer.conductor);
+            editor.DownloadComplete();
+            ++numberDownloaded;
+        }
+
+        public bool ConfirmRinger(string downloadedName, string databaseName)
+        {
+            return MessageBox.Show(this, "Is " + downloadedName + " in the downloaded performance the ringer " + databaseName + "?", "Confirm ringer", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+        }
+
+        /// <summary>A peal given a site id shows its id on that performance's row.</summary>
+        public unsafe void DatabaseChanged(TEventType eventId, TObjectType type, ObjectId* id, ObjectId* id2)
+        {
+            if (type != TObjectType.kPeal || id == null || eventId == TEventType.EDeleted)
+                return;
+            string bellboardId = database.BellboardId(id);
+            foreach (DataGridViewRow row in results.Rows)
+            {
+                if (bellboardId.Length > 0 && Equals(row.Tag, bellboardId))
+                    row.Cells[DucoId.Index].Value = id->objectId;
+            }
+        }
+
+        private void DeleteObjects()
+        {
+            database?.RemoveObserver(this);
+            search.Destruct();
+            parser.Destruct();
+            callbackWrapper.Dispose();
+            ringerCallbackWrapper.Dispose();
         }
 
         #region Windows Form Designer generated code
@@ -655,6 +838,7 @@ namespace DucoUI
             // 
             // backgroundWorker1
             // 
+            this.backgroundWorker1.WorkerSupportsCancellation = true;
             this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker1_DoWork);
             this.backgroundWorker1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker1_RunWorkerCompleted);
             // 

@@ -17,6 +17,37 @@ namespace DucoUI
         private CheckBox rwPagesOnly;
         private unsafe ProgressCallbackWrapper* progressWrapper;
 
+        public unsafe BellboardUpdate(DatabaseManager theDatabase)
+        {
+            this.database = theDatabase;
+            this.cancellationFlag = (bool*)Module1.@new(sizeof(bool));
+            this.progressWrapper = (ProgressCallbackWrapper*)Module1.@new(16);
+            *this.progressWrapper = new ProgressCallbackWrapper(this);
+            this.InitializeComponent();
+        }
+
+        protected unsafe void startBtn_Click(object sender, EventArgs e)
+        {
+            *this.cancellationFlag = false;
+            this.closeBtn.Enabled = false;
+            this.startBtn.Enabled = false;
+            this.stopBtn.Visible = true;
+            this.resultLbl.Text = "";
+            this.backgroundWorker.RunWorkerAsync();
+        }
+
+        private unsafe void ReleaseUnmanagedResources()
+        {
+            if (this.progressWrapper != null)
+            {
+                this.progressWrapper->Dispose();
+                Module1.delete(this.progressWrapper, 16);
+                this.progressWrapper = null;
+            }
+            Module1.delete(this.cancellationFlag, sizeof(bool));
+            this.cancellationFlag = null;
+        }
+
         public unsafe virtual void Initialised()
         {
             this.backgroundWorker.ReportProgress(0);

@@ -34,7 +34,7 @@ namespace DucoUI
                 this.downloadingVersion = true;
                 container.Add(this);
                 this.InitializeComponent();
-                string hostNameAndPath = "www.duco-updates.example";
+                string hostNameAndPath = this.UpdatesHostNameAndPath();
                 string path = "latestversion.txt";
                 Uri address = new Uri("http://" + hostNameAndPath + "/" + path);
                 string tempFileName = Path.GetTempFileName();
@@ -64,7 +64,7 @@ namespace DucoUI
                 this.InitializeComponent();
                 this.downloadingInstaller = false;
                 this.downloadingVersion = true;
-                string hostNameAndPath = "www.duco-updates.example";
+                string hostNameAndPath = this.UpdatesHostNameAndPath();
                 string path = "latestversion.txt";
                 Uri address = new Uri("http://" + hostNameAndPath + "/" + path);
                 string tempFileName = Path.GetTempFileName();
@@ -86,6 +86,45 @@ namespace DucoUI
         public bool ShowingUpgradeDialog()
         {
             return this.showingUpgradeDialog;
+        }
+
+        /// <summary>The host and path of the version file and the installer, from the program's configuration.</summary>
+        private unsafe string UpdatesHostNameAndPath()
+        {
+            return this.database.Config()->Data.Get("UpdatesHostNameAndPath", "www.duco-updates.example");
+        }
+
+        /// <summary>
+        /// Reads the version file (the latest version, then the installer's file name beside it)
+        /// and, where that version is newer and not ignored, offers to download it. A check the
+        /// user asked for also says when there is nothing newer or no version could be read.
+        /// </summary>
+        protected unsafe void downloadedVersion(AsyncCompletedEventArgs e)
+        {
+            string[] lines = !e.Cancelled && e.Error == null && File.Exists(this.versionTemporaryfile) ? File.ReadAllLines(this.versionTemporaryfile) : new string[0];
+            File.Delete(this.versionTemporaryfile);
+            this.showingUpgradeDialog = false;
+            DucoVersionNumber latest;
+            if (lines.Length < 2 || !DucoVersionNumber.TryParse(lines[0], out latest))
+            {
+                if (this.userForced)
+                    MessageBox.Show(this.owner, "Could not find the latest version of Duco" + (e.Error != null ? ": " + e.Error.Message : "."), "Check for a new version", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            if (!latest.NewerThan(DucoVersionNumber.Current()) || (!this.userForced && IgnoreVersionUpgrade.Ignored(this.database.Config())))
+            {
+                if (this.userForced)
+                    MessageBox.Show(this.owner, "This is the latest version of Duco.", "Check for a new version", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            this.showingUpgradeDialog = true;
+            this.downloadedFilePath = Path.Combine(Path.GetTempPath(), Path.GetFileName(lines[1].Trim()));
+            if (DownloadNewVersionUI.Show(this.owner, this.client, &latest, this.downloadedFilePath, this.database.Config()))
+            {
+                this.downloadingInstaller = true;
+                this.client.DownloadFileAsync(new Uri("http://" + this.UpdatesHostNameAndPath() + "/" + lines[1].Trim()), this.downloadedFilePath);
+            }
+            this.showingUpgradeDialog = false;
         }
 
         protected unsafe void downloadedInstaller(AsyncCompletedEventArgs e)
@@ -112,7 +151,7 @@ namespace DucoUI
                     {
                         string message = e.Error.Message;
                         string str3 = ".\nPlease visit the website:";
-                        string hostNameAndPath = "www.duco-updates.example";
+                        string hostNameAndPath = this.UpdatesHostNameAndPath();
                         string str5 = ", to download file manually";
                         string text4 = "Error downloading update!";
                         string text2 = "Could not download the update.\n" + message + str3 + " http://" + hostNameAndPath + str5;
@@ -180,16 +219,10 @@ namespace DucoUI
 
         private void InitializeComponent()
         {
-            ComponentResourceManager res = new ComponentResourceManager(typeof(CheckLatestVersion));
             this.client = new WebClient();
-            this.client.AllowReadStreamBuffering = false;
-            this.client.AllowWriteStreamBuffering = false;
             this.client.BaseAddress = "";
             this.client.CachePolicy = null;
             this.client.Credentials = null;
-            this.client.Encoding = (System.Text.Encoding) res.GetObject("client.Encoding");
-            this.client.Headers = (WebHeaderCollection) res.GetObject("client.Headers");
-            this.client.QueryString = (System.Collections.Specialized.NameValueCollection) res.GetObject("client.QueryString");
             this.client.UseDefaultCredentials = false;
             this.client.DownloadFileCompleted += new AsyncCompletedEventHandler(this.client_DownloadFileCompleted);
             GC.KeepAlive(this);

@@ -277,5 +277,19 @@ namespace DucoUI
 
       return indexes;
     }
+
+    //------------------------------------------------------------------------------
+    //Fill the Combo Box with every county of the towers, in order
+    public static unsafe void GetAlCountyOptions(ComboBox control, DatabaseManager database)
+    {
+      SortedSet<string> counties = new SortedSet<string>(StringComparer.CurrentCultureIgnoreCase);
+      foreach (TowerData tower in database.Database()->towers.Data.Bodies<TowerData>())
+      {
+        if (tower.county.Trim().Length > 0)
+          counties.Add(tower.county.Trim());
+      }
+      control.Items.Clear();
+      control.Items.AddRange(new List<string>(counties).ToArray());
+    }
   }
 }

@@ -960,6 +960,28 @@ namespace DucoUI
             return "";
         }
 
+        /// <summary>Fills site ids and Ringing World references from the performance site; returns how many peals changed.</summary>
+        public unsafe ulong CheckBellBoardForUpdatedReferences(Duco.ProgressCallback* callback, bool rwPagesOnly, bool* cancellationFlag)
+        {
+            return BellboardSearchData.UpdateReferences(Database()->Data, callback, rwPagesOnly, cancellationFlag);
+        }
+
+        /// <summary>The dates (DateTime) of the first and the last performance; today where there are none.</summary>
+        public unsafe void GetDateRange(ref ValueType firstDate, ref ValueType lastDate)
+        {
+            DateTime first = DateTime.MaxValue, last = DateTime.MinValue;
+            foreach (PealData peal in Database()->peals.Data.Bodies<PealData>())
+            {
+                if (peal.date.Valid())
+                {
+                    first = peal.date.ToDateTime() < first ? peal.date.ToDateTime() : first;
+                    last = peal.date.ToDateTime() > last ? peal.date.ToDateTime() : last;
+                }
+            }
+            firstDate = first == DateTime.MaxValue ? DateTime.Today : first;
+            lastDate = last == DateTime.MinValue ? DateTime.Today : last;
+        }
+
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FirstMethodSeries(Duco.ObjectId* objectId, [MarshalAs(UnmanagedType.U1)] bool setIndex)
         {

@@ -69,6 +69,17 @@ namespace DucoUI
             }
         }
 
+        private void yesButton_Click(object sender, EventArgs e)
+        {
+            this.DialogResult = DialogResult.Yes;
+        }
+
+        private unsafe void DownloadNewVersionUI_Load(object sender, EventArgs e)
+        {
+            this.Icon = SystemDefaultIcon.DefaultSystemIcon();
+            this.newDownloadLabel.Text = "Version " + this.newVersionNumber->ToString() + " of Duco is available, do you wish to download it now?";
+        }
+
         private void noButton_Click(object sender, EventArgs e)
         {
         }

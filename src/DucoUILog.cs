@@ -11,5 +11,10 @@ namespace DucoUI
         {
             Console.Error.WriteLine("Error: " + message);
         }
+
+        public static void PrintDebug(string message)
+        {
+            System.Diagnostics.Debug.WriteLine(message);
+        }
     }
 }

@@ -27,6 +27,8 @@ namespace DucoUI
         private ToolStripMenuItem exitCmd;
         private ToolStripMenuItem pealsMenu;
         private ToolStripMenuItem ringersMenu;
+        private ToolStripMenuItem webMenu;
+        private readonly System.ComponentModel.Container components = new System.ComponentModel.Container();
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -62,7 +64,13 @@ namespace DucoUI
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new RingerSearchUI(database, false))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
+            webMenu = new ToolStripMenuItem("&Web");
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("&Search performance site...", null, (sender, e) => ShowChild(new BellboardSearchUI(database))));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("&Update references...", null, (sender, e) => ShowChild(new BellboardUpdate(database))));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("U&pload current peal...", null, (sender, e) => UploadCurrentPeal()));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("Peal &map...", null, (sender, e) => ShowChild(new PealMapUI(database))));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("&Check for a new version", null, (sender, e) => components.Add(new CheckLatestVersion(this, database, true))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, webMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -79,6 +87,7 @@ namespace DucoUI
 
         private void Form1_Load(object sender, EventArgs e)
         {
+            new CheckLatestVersion(components, this, database);
             if (!string.IsNullOrEmpty(startFile))
             {
                 OpenDatabase(startFile);
@@ -90,6 +99,16 @@ namespace DucoUI
         {
             child.MdiParent = this;
             child.Show();
+        }
+
+        /// <summary>Opens the upload of the peal shown in the active peal window.</summary>
+        private void UploadCurrentPeal()
+        {
+            PealUI pealWindow = ActiveMdiChild as PealUI;
+            if (pealWindow == null)
+                SoundUtils.PlayErrorSound();
+            else
+                ShowChild(new UploadPealUI(database, pealWindow.CurrentPeal()));
         }
 
         /// <summary>Shows the first ringer, or a window for a new one.</summary>
@@ -233,6 +252,7 @@ namespace DucoUI
         {
             if (disposing)
             {
+                components.Dispose();
                 database.Dispose();
             }
             ImportExportProgressWrapper.Delete(progressWrapper);

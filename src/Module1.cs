@@ -29,5 +29,8 @@ namespace DucoUI
         }
 
         public static bool IsValidId(Duco.ObjectId* id) => DucoNative.ValidId(id);
+
+        /// <summary>The performance site's address for submitting a performance, from the database settings.</summary>
+        public static string oss(Duco.DatabaseSettings* settings) => Duco.BellboardSearchData.SiteAddress(settings->Data) + "submit.php";
     }
 }

@@ -328,6 +328,9 @@ namespace DucoUI
             UpdateValidationLabel();
         }
 
+        /// <summary>The performance the window shows; the window owns it.</summary>
+        unsafe public Duco.Peal* CurrentPeal() => currentPeal;
+
         /// <summary>
         /// The list goes into row 0 of ringerTabLayoutPanel, the only percent-sized row, so it
         /// takes the space left above the buttons and conductor group. Its change event marks the

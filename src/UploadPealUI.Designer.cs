@@ -171,6 +171,81 @@ namespace DucoUI {
 				}
 			}
 
+			public unsafe UploadPealUI(DatabaseManager theDatabase, global::Duco.Peal* thePeal) {
+				this.database = theDatabase;
+				this.currentPeal = new global::Duco.Peal();
+				DucoNative.AssignPeal(this.currentPeal, thePeal);
+				this.firstActivation = true;
+				this.submitted = false;
+				this.rwpagesubmitted = false;
+				this.InitializeComponent();
+				this.InitializeCEFSharp();
+			}
+
+			protected unsafe void DisposeUnmanagedResources() {
+				if (this.currentPeal != null) {
+					this.currentPeal->Destruct();
+					Module1.delete(this.currentPeal, (ulong)sizeof(global::Duco.Peal));
+					this.currentPeal = null;
+				}
+			}
+
+			private static string ScriptString(string text) => "'" + text.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "").Replace("\n", "\\n") + "'";
+
+			/// <summary>
+			/// Fills the site's submission form from the peal, field by field name, for the user
+			/// to check and submit.
+			/// </summary>
+			protected unsafe void SetUploadParameters() {
+				global::Duco.PealData peal = this.currentPeal->Data;
+				global::Duco.RingingDatabaseData data = this.database.Database()->Data;
+				global::Duco.TowerData tower = data.Towers.FindObject(peal.towerId) as global::Duco.TowerData ?? new global::Duco.TowerData();
+				global::Duco.ObjectId methodId = new global::Duco.ObjectId(peal.methodId);
+				global::Duco.PerformanceDate date = peal.date;
+				global::System.Text.StringBuilder script = new global::System.Text.StringBuilder("function setField(name, value) { var field = document.getElementsByName(name)[0]; if (field) { if (field.type == 'checkbox') { field.checked = value; } else { field.value = value; } } }\n");
+				global::System.Action<string, string> setField = (name, value) => script.Append("setField('" + name + "', " + value + ");\n");
+				setField("association", ScriptString((data.Associations.FindObject(peal.associationId) as global::Duco.AssociationData)?.name ?? ""));
+				setField("place", ScriptString(tower.city));
+				setField("dedication", ScriptString(tower.name));
+				setField("county", ScriptString(tower.county));
+				setField("date", ScriptString(peal.date.Valid() ? peal.date.ToDateTime().ToString("yyyy-MM-dd") : ""));
+				setField("changes", ScriptString(peal.changes.ToString()));
+				setField("method", ScriptString(this.database.FullName(global::Duco.TObjectType.kMethod, &methodId)));
+				setField("duration", ScriptString(peal.time / 60 + "h " + (peal.time % 60).ToString("00") + "m"));
+				setField("composer", ScriptString(peal.composer));
+				setField("footnotes", ScriptString(peal.footnotes));
+				setField("handbells", peal.handbell ? "true" : "false");
+				foreach (global::Duco.PealRinger ringer in peal.ringers) {
+					global::Duco.ObjectId ringerId = new global::Duco.ObjectId(ringer.ringerId), strapperId = new global::Duco.ObjectId(ringer.strapperId);
+					string name = this.database.RingerName(&ringerId, &date);
+					string strapper = ringer.strapperId == global::Duco.ObjectId.InvalidId ? "" : " & " + this.database.RingerName(&strapperId, &date);
+					setField("ringer" + ringer.bell, ScriptString(name + strapper));
+					setField("conductor" + ringer.bell, ringer.conductor || ringer.strapperConductor ? "true" : "false");
+				}
+				global::CefSharp.WebBrowserExtensions.ExecuteScriptAsync(this.chromeBrowser, script.ToString());
+				this.submitted = true;
+				this.statusLabel.Text = "Check the performance, then submit it";
+			}
+
+			/// <summary>Stores the id in the performance's address (view.php?id=) on the peal.</summary>
+			protected unsafe void SavePealId() {
+				string address = this.chromeBrowser.Address;
+				string id = address.Substring(address.IndexOf("/view.php?id=") + "/view.php?id=".Length).Split('&', '#')[0];
+				this.currentPeal->Data.bellBoardId = id;
+				if (this.database.UpdatePeal(this.currentPeal, true)) {
+					this.statusLabel.Text = "Performance id " + id + " saved";
+				}
+				else {
+					SoundUtils.PlayErrorSound();
+					this.statusLabel.Text = "Performance id " + id + " could not be saved";
+				}
+			}
+
+			protected void SetRWParameters(string address) {
+				this.rwpagesubmitted = true;
+				this.statusLabel.Text = "Check the details for the Ringing World, then send them";
+			}
+
 			protected void InitializeComponent() {
 				global::System.Windows.Forms.MenuStrip val = null;
 				global::System.Windows.Forms.StatusStrip val2 = null;

@@ -13,6 +13,9 @@ namespace Duco
 
         public DatabaseSettingsData Data => NativeHandle.Get<DatabaseSettingsData>(handle);
 
+        /// <summary>Whether towers linked to others are shown as such.</summary>
+        public bool ShowLinked() => Data.Get("ShowLinked", "True") == "True";
+
         internal void Construct(DatabaseSettingsData data) => handle = NativeHandle.New(data);
 
         internal void Destruct()

@@ -13,6 +13,11 @@ namespace Duco
 
         public DucoConfigurationData Data => NativeHandle.Get<DucoConfigurationData>(handle);
 
+        /// <summary>Whether the configuration holds a filter set: a flag ('1' or '0') for each filter.</summary>
+        public bool FilterSet() => Data.Get("FilterSet", "").Length > 0;
+
+        public bool FilterSet(int filter) => Data.Get("FilterSet", "").Length > filter && Data.Get("FilterSet", "")[filter] == '1';
+
         public void Construct(string fileName) => handle = NativeHandle.New(new DucoConfigurationData(fileName));
 
         public void Destruct()

@@ -16,6 +16,8 @@ namespace Duco
 
         public ObjectDatabaseData Data => NativeHandle.Get<ObjectDatabaseData>(handle);
 
+        public ulong NumberOfObjects() => Data.Count;
+
         internal void Construct(ObjectDatabaseData data) => handle = NativeHandle.New(data);
 
         internal void Destruct()

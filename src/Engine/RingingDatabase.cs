@@ -27,6 +27,12 @@ namespace Duco
 
         public RingingDatabaseData Data => NativeHandle.Get<RingingDatabaseData>(handle);
 
+        public ObjectDatabase* TowersDatabase()
+        {
+            fixed (ObjectDatabase* store = &towers)
+                return store;
+        }
+
         /// <summary>Constructs an empty database in this block.</summary>
         public void Construct()
         {
