@@ -162,6 +162,7 @@ namespace DucoUI
             }
             AppendStatusLabelText(found.Count + " performances found");
             tabControl.SelectedTab = resultsPage;
+            results.AutoResizeColumns();
         }
 
         /// <summary>The id of the peal with this site id, or null where none has it.</summary>

@@ -78,6 +78,8 @@ namespace DucoUI {
 				global::System.Windows.Forms.Control.ControlCollection controls = this.Controls;
 				global::CefSharp.WinForms.ChromiumWebBrowser val = this.chromeBrowser;
 				controls.Add(val);
+				// Added last, the browser would be docked first and lie under the menu and status strips.
+				this.chromeBrowser.BringToFront();
 				this.chromeBrowser.Dock = global::System.Windows.Forms.DockStyle.Fill;
 				this.chromeBrowser.Location = new global::System.Drawing.Point(3, 50);
 				this.chromeBrowser.Margin = new global::System.Windows.Forms.Padding(3, 0, 3, 0);

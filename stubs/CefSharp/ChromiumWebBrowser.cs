@@ -34,15 +34,17 @@ namespace CefSharp
 
 namespace CefSharp.WinForms
 {
-    public class ChromiumWebBrowser : Control
+    /// <summary>Shows the address, the page's text and the scripts it was given.</summary>
+    public class ChromiumWebBrowser : TextBox
     {
-        private readonly TextBox page = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
         private string pageText = "";
         private int loads;
 
         public ChromiumWebBrowser()
         {
-            Controls.Add(page);
+            Multiline = true;
+            ReadOnly = true;
+            ScrollBars = ScrollBars.Both;
         }
 
         public string Address { get; private set; } = "";
@@ -73,7 +75,7 @@ namespace CefSharp.WinForms
                 try
                 {
                     using (WebClient client = new WebClient())
-                        text = Regex.Replace(client.DownloadString(url), "<[^>]*>", " ");
+                        text = Regex.Replace(Regex.Replace(client.DownloadString(url), "<[^>]*>", " "), @"[ \t]+", " ");
                 }
                 catch (Exception ex)
                 {
@@ -97,7 +99,7 @@ namespace CefSharp.WinForms
 
         internal void ShowPage()
         {
-            page.Text = Address + Environment.NewLine + Environment.NewLine + pageText.Trim() + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, Scripts);
+            Text = Address + Environment.NewLine + Environment.NewLine + pageText.Trim() + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, Scripts);
         }
     }
 }
