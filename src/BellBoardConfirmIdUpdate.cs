@@ -87,7 +87,7 @@ namespace DucoUI {
         /// <summary>Opens the performance's page on the site.</summary>
         protected unsafe void linkLabel_LinkClicked (object sender, LinkLabelLinkClickedEventArgs e) {
             try {
-                System.Diagnostics.Process.Start(database.Settings()->Data.Get("BellBoardURL", "https://bb.ringingworld.co.uk/view.php?id=") + Uri.EscapeDataString(((LinkLabel)sender).Text));
+                System.Diagnostics.Process.Start(Duco.BellboardSearchData.ViewAddress(database.Settings()->Data) + Uri.EscapeDataString(((LinkLabel)sender).Text));
             } catch (Exception ex) {
                 DucoUILog.PrintError(ex.Message);
                 SoundUtils.PlayErrorSound();

@@ -49,13 +49,13 @@ namespace Duco
         /// <summary>True for peals only, false for quarter peals only, null for every length.</summary>
         public bool? peals;
 
-        /// <summary>
-        /// The site's address, from the setting that the peal editor opens a performance with
-        /// (the site's address followed by "view.php?id=").
-        /// </summary>
+        /// <summary>The address a performance is shown at, less its id: the setting the peal editor opens it with.</summary>
+        public static string ViewAddress(DatabaseSettingsData settings) => settings.Get("BellBoardURL", "https://bb.ringingworld.co.uk/view.php?id=");
+
+        /// <summary>The site's address: the view address less its "view.php?id=".</summary>
         public static string SiteAddress(DatabaseSettingsData settings)
         {
-            string view = settings.Get("BellBoardURL", "https://bb.ringingworld.co.uk/view.php?id=");
+            string view = ViewAddress(settings);
             int end = view.IndexOf("view.php", StringComparison.OrdinalIgnoreCase);
             string site = end >= 0 ? view.Substring(0, end) : view;
             return site.EndsWith("/") ? site : site + "/";
@@ -125,14 +125,14 @@ namespace Duco
             return updated;
         }
 
-        /// <summary>The site's performance on the peal's date at its tower: the only one there, or the one in its method.</summary>
+        /// <summary>The site's performance on the peal's date at its tower: the only one, or the one in its method.</summary>
         private static XElement FindOnSite(string site, PealData peal, RingingDatabaseData database)
         {
             TowerData tower = database.Towers.FindObject(peal.towerId) as TowerData;
             if (tower == null || !peal.date.Valid())
                 return null;
             BellboardSearchData search = new BellboardSearchData { place = tower.city, dedication = tower.name, from = peal.date.ToDateTime(), to = peal.date.ToDateTime(), handbells = peal.handbell };
-            List<XElement> found = search.Search(site);
+            List<XElement> found = search.Search(site).Where(performance => BellboardPerformanceParserData.Date(performance).ToDateTime() == peal.date.ToDateTime()).ToList();
             string methodName = (database.Methods.FindObject(peal.methodId) as MethodData)?.FullName(database.Settings) ?? "";
             return found.Count == 1 ? found[0] : found.FirstOrDefault(performance => string.Equals(BellboardPerformanceParserData.Title(performance), methodName, StringComparison.CurrentCultureIgnoreCase));
         }
