@@ -30,6 +30,8 @@ namespace DucoUI
         private ToolStripMenuItem methodsMenu;
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem towersMenu;
+        private ToolStripMenuItem webMenu;
+        private readonly System.ComponentModel.Container components = new System.ComponentModel.Container();
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -85,7 +87,13 @@ namespace DucoUI
             // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Towers with &errors...", null, (sender, e) => ShowChild(new TowerSearchUI(database, true))));
             // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
             towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Tenors from the tower data file...", null, (sender, e) => ShowChild(new ImportDoveTowerTenorUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, toolsMenu });
+            webMenu = new ToolStripMenuItem("&Web");
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("&Search performance site...", null, (sender, e) => ShowChild(new BellboardSearchUI(database))));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("&Update references...", null, (sender, e) => ShowChild(new BellboardUpdate(database))));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("U&pload current peal...", null, (sender, e) => UploadCurrentPeal()));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("Peal &map...", null, (sender, e) => ShowChild(new PealMapUI(database))));
+            webMenu.DropDownItems.Add(new ToolStripMenuItem("&Check for a new version", null, (sender, e) => components.Add(new CheckLatestVersion(this, database, true))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, webMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -102,6 +110,7 @@ namespace DucoUI
 
         private void Form1_Load(object sender, EventArgs e)
         {
+            new CheckLatestVersion(components, this, database);
             if (!string.IsNullOrEmpty(startFile))
             {
                 OpenDatabase(startFile);
@@ -113,6 +122,16 @@ namespace DucoUI
         {
             child.MdiParent = this;
             child.Show();
+        }
+
+        /// <summary>Opens the upload of the peal shown in the active peal window.</summary>
+        private void UploadCurrentPeal()
+        {
+            PealUI pealWindow = ActiveMdiChild as PealUI;
+            if (pealWindow == null)
+                SoundUtils.PlayErrorSound();
+            else
+                ShowChild(new UploadPealUI(database, pealWindow.CurrentPeal()));
         }
 
         /// <summary>Shows the first ringer, or a window for a new one.</summary>
@@ -293,6 +312,7 @@ namespace DucoUI
         {
             if (disposing)
             {
+                components.Dispose();
                 database.Dispose();
             }
             ImportExportProgressWrapper.Delete(progressWrapper);
