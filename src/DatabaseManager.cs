@@ -233,6 +233,23 @@ namespace DucoUI
             return (ulong)rung.Count;
         }
 
+        /// <summary>Fills the list with the performances rung on today's day and month in earlier years, oldest first.</summary>
+        public unsafe void OnThisDay(List<uint> pealIds)
+        {
+            DateTime today = DateTime.Today;
+            // Each performance as its year above its id, so that sorting puts them in year order.
+            List<ulong> found = new List<ulong>();
+            foreach (IntPtr block in Database()->peals.Data.Records)
+            {
+                PerformanceDate date = ((PealData)((RingingRecord*)block)->Body).date;
+                if (date.day == today.Day && date.month == today.Month && date.year < today.Year)
+                    found.Add(((ulong)date.year << 32) | ((RingingRecord*)block)->objectId.objectId);
+            }
+            found.Sort();
+            pealIds.Clear();
+            pealIds.AddRange(found.ConvertAll(key => (uint)key));
+        }
+
         /// <summary>Puts the new ringer in the old one's place in every performance, deleting the old one if asked.</summary>
         public unsafe void ReplaceRinger(Duco.ObjectId* oldRingerId, Duco.ObjectId* newRingerId, bool deleteOldRinger)
         {

@@ -29,5 +29,12 @@ namespace DucoUI
         }
 
         public static bool IsValidId(Duco.ObjectId* id) => DucoNative.ValidId(id);
+
+        /// <summary>Frees an id list's list; the block belongs to whoever allocated it.</summary>
+        public static void bvo(Duco.NativeIdList* list) => list->Destroy();
+
+        /// <summary>The heights of a performance's row in On this day, with its details hidden and shown.</summary>
+        public const int collapsedHeight = 30;
+        public const int expandedHeight = 250;
     }
 }

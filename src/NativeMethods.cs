@@ -7,5 +7,50 @@ namespace DucoUI
     /// </summary>
     public static unsafe class NativeMethods
     {
+        public static void createImportExportProgressWrapper(ImportExportProgressCallbackUI ui, out ImportExportProgressWrapper* wrapper) => wrapper = ImportExportProgressWrapper.Create(ui);
+
+        public static void createManagedProgressCallback(ProgressCallbackUI ui, out ProgressCallbackWrapper* wrapper)
+        {
+            wrapper = (ProgressCallbackWrapper*)Module1.@new((ulong)sizeof(ProgressCallbackWrapper));
+            *wrapper = new ProgressCallbackWrapper(ui);
+        }
+
+        public static void deleteManagedProgressCallback(ProgressCallbackWrapper* wrapper)
+        {
+            if (wrapper != null)
+            {
+                wrapper->Dispose();
+                Module1.delete(wrapper, (ulong)sizeof(ProgressCallbackWrapper));
+            }
+        }
+
+        public static void createDatabaseSearch(RingingDatabase* database, out DatabaseSearch* search)
+        {
+            search = (DatabaseSearch*)Module1.@new((ulong)sizeof(DatabaseSearch));
+            *search = new DatabaseSearch(database);
+        }
+
+        public static void deallocateDatabaseSearch(DatabaseSearch* search)
+        {
+            search->Dispose();
+            Module1.delete(search, (ulong)sizeof(DatabaseSearch));
+        }
+
+        /// <summary>Whether the performance search shows a column, by its setting's name ("Associations", "Ring", ...); shown unless turned off.</summary>
+        public static bool showsInSearch(DatabaseSettings* settings, string column) => settings->Data.Get("Shows" + column + "InSearch", "True") == "True";
+
+        private static void setShowsInSearch(DatabaseSettings* settings, string column, bool show) => settings->Data.Set("Shows" + column + "InSearch", show.ToString());
+
+        public static void setShowsAssociationsInSearch(DatabaseSettings* settings, bool show) => setShowsInSearch(settings, "Associations", show);
+
+        public static void setShowsComposerInSearch(DatabaseSettings* settings, bool show) => setShowsInSearch(settings, "Composer", show);
+
+        public static void setShowsConductorInSearch(DatabaseSettings* settings, bool show) => setShowsInSearch(settings, "Conductor", show);
+
+        public static void setShowsRingInSearch(DatabaseSettings* settings, bool show) => setShowsInSearch(settings, "Ring", show);
+
+        public static void setShowsBellRungAsInSearch(DatabaseSettings* settings, bool show) => setShowsInSearch(settings, "BellRungAs", show);
+
+        public static void setShowsReferencesInSearch(DatabaseSettings* settings, bool show) => setShowsInSearch(settings, "References", show);
     }
 }

@@ -40,6 +40,23 @@ namespace DucoUI
             return CreateDisplayCacheWithRingers(database, null, currentRingers, addBlank);
         }
 
+        /// <summary>The ringers who pay a fee for a bell of some performance, by name, after a blank if asked.</summary>
+        public static RingerDisplayCache CreateDisplayCacheWithFeePayers(DatabaseManager database, bool addBlank)
+        {
+            RingerDisplayCache newCache = new RingerDisplayCache(database, null, addBlank, false);
+            if (addBlank)
+            {
+                newCache.bindingList.Add(new RingerItem("", ObjectId.InvalidId));
+            }
+            IEnumerable<uint> payers = database.Database()->peals.Data.Bodies<PealData>().SelectMany(peal => peal.fees).Select(fee => fee.feePayerId).Distinct();
+            foreach (uint payer in payers.OrderBy(id => { ObjectId ringerId = new ObjectId(id); return database.RingerName(&ringerId, null); }, StringComparer.CurrentCultureIgnoreCase))
+            {
+                ObjectId payerId = new ObjectId(payer);
+                newCache.AddRingerOption(&payerId);
+            }
+            return newCache;
+        }
+
         /// <summary>
         /// Fills the list with every ringer's name as on the date, by name. With current ringers
         /// only, a ringer is listed who has rung in the years cached before the date, or never

@@ -11,5 +11,7 @@ namespace DucoUI
         {
             return SystemIcons.Application;
         }
+
+        public static Icon DefaultSystemIcon(WindowsSettings settings) => DefaultSystemIcon();
     }
 }

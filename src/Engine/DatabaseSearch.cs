@@ -42,6 +42,18 @@ namespace Duco
             arguments.Add(found => found is T typed && matches(typed));
         }
 
+        /// <summary>The database searched.</summary>
+        public RingingDatabaseData Database => database;
+
+        /// <summary>Takes over an argument a screen built: the search keeps its test and frees the argument's block.</summary>
+        public void AddArgument(TSearchArgument* argument)
+        {
+            SearchArgument test = argument->Data;
+            arguments.Add(found => test.Matches(found, database));
+            NativeHandle.Free(argument->handle);
+            DucoUI.Module1.delete(argument, (ulong)sizeof(TSearchArgument));
+        }
+
         /// <summary>
         /// Fills the list with the id of each object of the type that matches every argument, in
         /// id order, telling the callback how far it has got.

@@ -181,6 +181,30 @@ namespace Duco
                 Ringers.Delete(oldId);
         }
 
+        /// <summary>
+        /// A copy of the database with its settings and every store, but of the performances only
+        /// those with the ids. Clear frees its records.
+        /// </summary>
+        public RingingDatabaseData CopyWithPeals(ICollection<uint> pealIds)
+        {
+            RingingDatabaseData copy = new RingingDatabaseData();
+            using (MemoryStream stream = new MemoryStream())
+            {
+                BinaryWriter writer = new BinaryWriter(stream);
+                Settings.Write(writer);
+                foreach (ObjectDatabaseData store in Stores)
+                    store.Write(writer, (record, done) => { });
+                stream.Position = 0;
+                BinaryReader reader = new BinaryReader(stream);
+                copy.Settings.Read(reader);
+                foreach (ObjectDatabaseData store in copy.Stores)
+                    store.Read(reader, (record, done) => { });
+            }
+            foreach (uint id in copy.Peals.Records.Select(record => ((RingingRecord*)record)->objectId.objectId).Where(id => !pealIds.Contains(id)).ToList())
+                copy.Peals.Delete(id);
+            return copy;
+        }
+
         /// <summary>The hidden copy of a database file, kept beside it.</summary>
         public static string BackupFileName(string fileName)
         {
