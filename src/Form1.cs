@@ -56,6 +56,9 @@ namespace DucoUI
             pealsMenu = new ToolStripMenuItem("&Peals");
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.VIEW)), Keys.Control | Keys.P));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.NEW))));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (sender, e) => { using (PrintPealsUI dialog = new PrintPealsUI(database)) dialog.ShowDialog(this); }));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("On this &day", null, (sender, e) => ShowChild(new OnThisDay(database))));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("Search and &replace...", null, (sender, e) => ShowChild(new SearchAndReplaceUI(database))));
             ringersMenu = new ToolStripMenuItem("&Ringers");
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowRinger(true)));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowRinger(false)));

@@ -12,6 +12,8 @@ namespace DucoUI
 			this.database = theDatabase;
 
 			InitializeComponent();
+			// Watched from the start, so that the rows take the panel's width when the first list sizes the window.
+			pealsPanel.Resize += new System.EventHandler(this.OnThisDay_Resize);
 		}
 
 		private void closeBtn_Click(object sender, System.EventArgs e)
@@ -68,7 +70,6 @@ namespace DucoUI
 				// No peals leaves iLast at 0, giving a height of 29.
 				this.ClientSize = new System.Drawing.Size(689, iLast * 34 + 29);
 			}
-			pealsPanel.Resize += new System.EventHandler(this.OnThisDay_Resize);
 		}
 
 		/// <summary> 

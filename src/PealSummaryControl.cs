@@ -44,6 +44,43 @@ namespace DucoUI
 			this.FindForm().Size = lbsize;
 		}
 
+		/// <summary>
+		/// Shows the performance: its year, length, method and place in the row, and the whole
+		/// performance in the details below, which start shown where asked (for the only row).
+		/// </summary>
+		public unsafe void SetPealDetails(uint newPealId, bool expanded)
+		{
+			pealId = newPealId;
+			Duco.ObjectId id = new Duco.ObjectId(pealId);
+			Duco.Peal peal = new Duco.Peal();
+			if (database.FindPeal(&id, &peal, false))
+			{
+				Duco.PealData data = peal.Data;
+				Duco.PerformanceDate date = data.date;
+				Duco.ObjectId towerId = new Duco.ObjectId(data.towerId), methodId = new Duco.ObjectId(data.methodId), associationId = new Duco.ObjectId(data.associationId);
+				string title = (data.changes + " " + database.FullName(Duco.TObjectType.kMethod, &methodId)).Trim(), tower = database.FullName(Duco.TObjectType.kTower, &towerId);
+				pealSummary.Text = date.year + ": " + title + ", " + tower;
+				System.Text.StringBuilder text = new System.Text.StringBuilder();
+				foreach (string line in new[] { associationId.isValid() ? database.FindAssociationName(&associationId) : "", tower, date.ToDateTime().ToString("dddd, d MMMM yyyy"), title, data.time > 0 ? "in " + (data.time / 60) + ":" + (data.time % 60).ToString("00") : "", data.composer.Length > 0 ? "Composed by " + data.composer : "" })
+				{
+					if (line.Length > 0)
+						text.AppendLine(line);
+				}
+				text.Append(PealUI.BandText(database, data));
+				pealDetails.Text = text.ToString();
+			}
+			peal.Destruct();
+			pealDetails.Visible = expanded;
+			expandBtn.Text = expanded ? "é" : "ê";
+			Height = expanded ? Module1.expandedHeight : Module1.collapsedHeight;
+		}
+
+		protected unsafe void openBtn_Click(object sender, System.EventArgs e)
+		{
+			Duco.ObjectId id = new Duco.ObjectId(pealId);
+			PealUI.ShowPeal(database, FindForm().MdiParent, &id);
+		}
+
 		/// <summary> 
 		/// Clean up any resources being used.
 		/// </summary>

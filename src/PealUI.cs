@@ -1425,6 +1425,13 @@ namespace DucoUI
                 if (line.Length > 0)
                     text.AppendLine(line);
             }
+            return text.Append(BandText(database, peal)).ToString();
+        }
+
+        /// <summary>The band, a line for each bell with the ringer and any strapper as named on the day, then the footnotes.</summary>
+        unsafe internal static string BandText(DatabaseManager database, PealData peal)
+        {
+            System.Text.StringBuilder text = new System.Text.StringBuilder();
             foreach (PealRinger ringer in peal.ringers)
             {
                 PerformanceDate date = peal.date;

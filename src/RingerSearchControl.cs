@@ -26,9 +26,38 @@ namespace DucoUI
 		private System.ComponentModel.Container components;
 
 		/// <summary>
-		/// Native search argument this row builds from; the row never frees it itself.
+		/// Native search argument this row builds from; the row frees it when it is disposed (gnf).
 		/// </summary>
 		private unsafe TSearchFieldRingerArgument *argument;
+
+		/// <summary>A row for the argument, which it then owns: what it looks for, the ringer or text, and the bell.</summary>
+		public RingerSearchControl(TSearchFieldRingerArgument* newArgument, string description, string ringer, string bellText) {
+			InitializeComponent();
+			argument = newArgument;
+			// Mono draws no text in a label shorter than a line, so the label takes the name box's height.
+			ringerString.MinimumSize = ringerString.MaximumSize = new Size(300, ringerName.Height);
+			ringerString.Text = description;
+			ringerName.Text = ringer;
+			bell.Text = bellText;
+		}
+
+		private static void* DebugCheckedNew(ulong size) => Module1.@new(size);
+
+		private static void DebugCheckedDelete(void* block, ulong size) => Module1.delete(block, size);
+
+		private static TSearchFieldRingerArgument* TSearchFieldRingerArgument_TSearchFieldRingerArgument(TSearchFieldRingerArgument* place, TSearchFieldRingerArgument* source) => TSearchFieldRingerArgument.Copy(place, source);
+
+		/// <summary>Hands the copy to the search, which then owns it.</summary>
+		private static void TDucoUIUtils_SearchFunction29(DatabaseSearch* search, TSearchArgument* searchArgument) => search->Data.AddArgument(searchArgument);
+
+		/// <summary>Frees the row's argument; a second call finds none.</summary>
+		private void gnf() {
+			if (argument != null) {
+				argument->Destruct();
+				DebugCheckedDelete(argument, (ulong)sizeof(TSearchFieldRingerArgument));
+				argument = null;
+			}
+		}
 		public void AddSearchControl(DatabaseSearch *search) {
 			// Allocation may return null; the constructor then runs only on a non-null block, and
 			// the block is freed again if construction throws.

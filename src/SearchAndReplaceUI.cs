@@ -23,6 +23,48 @@ namespace DucoUI
     private CheckBox exactMatch;
     private TObjectType objectIdTypesSupplied;
 
+    /// <summary>Changes a field in every record of its kind.</summary>
+    public unsafe SearchAndReplaceUI(DatabaseManager theDatabase) : this(theDatabase, null, null, TObjectType.ENoObject)
+    {
+    }
+
+    /// <summary>
+    /// Changes a field in the records of the kind given with the ids given, reporting progress to
+    /// the callback (null for none), which stays the caller's.
+    /// </summary>
+    public unsafe SearchAndReplaceUI(DatabaseManager theDatabase, ProgressCallbackWrapper* progressCallback, List<ulong> objectIds, TObjectType objectType)
+    {
+      database = theDatabase;
+      callBack = progressCallback;
+      objectIdTypesSupplied = objectType;
+      InitializeComponent();
+      objectIdsToUpdate = AssociationIdList.Create();
+      foreach (ulong id in objectIds ?? new List<ulong>())
+        objectIdsToUpdate->Data.Add((uint)id);
+      CreateOptions();
+    }
+
+    /// <summary>
+    /// Asks before changing anything, then changes the chosen field and says in how many records.
+    /// The search text is needed unless only capitalising.
+    /// </summary>
+    protected unsafe void updateBtn_Click(object sender, System.EventArgs e)
+    {
+      if (fieldChooser.SelectedIndex == -1 || (!capitalise.Checked && searchString.Text.Length == 0))
+      {
+        SoundUtils.PlayErrorSound();
+        return;
+      }
+      if (!DucoUtils.ConfirmChanges(this))
+        return;
+      ChangeType field = (ChangeType)Enum.Parse(typeof(ChangeType), fieldChooser.Text.Replace(": ", ""));
+      List<uint> ids = objectIdTypesSupplied == TObjectType.ENoObject ? null : objectIdsToUpdate->Data;
+      ulong changed = SearchAndReplace.Run(database.Database()->Data, field, ids, searchString.Text, replaceWith.Text, exactMatch.Checked, capitalise.Checked, (ProgressCallback*)callBack);
+      database.CallObservers(TEventType.EComplete, TObjectType.EAllObjects, null, null);
+      SoundUtils.PlayFinishedSound();
+      MessageBox.Show(this, "Records changed: " + changed, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+    }
+
     [HandleProcessCorruptedStateExceptions]
     protected override void Dispose(bool disposing)
     {
@@ -87,13 +129,14 @@ namespace DucoUI
     }
 
     /// <summary>
-    /// Offered fields follow the supplied id type. ENoObject gets all seven, EMethod only the two
-    /// method fields and ETower only the two tower fields; any other type leaves the list empty.
+    /// Offered fields follow the supplied id type. ENoObject gets all seven, EPeal only the three
+    /// performance fields, EMethod only the two method fields and ETower only the two tower
+    /// fields; any other type leaves the list empty.
     /// Items are appended without clearing, so a second call duplicates them.
     /// </summary>
     protected void CreateOptions()
     {
-      if (objectIdTypesSupplied == TObjectType.ENoObject)
+      if (objectIdTypesSupplied == TObjectType.ENoObject || objectIdTypesSupplied == TObjectType.EPeal)
       {
         fieldChooser.Items.AddRange(new object[] {
           "Peal: Association",

@@ -49,7 +49,7 @@ namespace DucoUI.Tests
             timer.Start();
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        internal static System.Collections.Generic.IEnumerable<Control> AllControls(Control root) => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
 
         /// <summary>A tower with an 8-bell ring, a method, eight ringers and a peal on each of the dates.</summary>
         internal static void AddPeals(DatabaseManager database, params DateTime[] dates)
