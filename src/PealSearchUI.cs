@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 using Duco;
 
@@ -892,6 +893,407 @@ namespace DucoUI
             {
                 SoundUtils.PlayErrorSound();
             }
+        }
+
+        /// <summary>The ringer whose bell the "Bell rung" column shows: the one ringer ticked in the last search, if any.</summary>
+        private uint searchedRingerId = ObjectId.InvalidId;
+
+        /// <summary>
+        /// Fills the lists to choose from, shows the columns the database settings ask for and
+        /// starts watching the database. Opened on a tower, it chooses the tower; opened for
+        /// errors, it searches for them at once.
+        /// </summary>
+        protected unsafe void PealSearchUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            ObjectId id = new ObjectId();
+            for (bool found = database.FirstTower(&id, false); found; found = database.NextTower(&id, true, false))
+                DatabaseGenUtils.AddTowerOption(towerSelector, &id, allTowerNames, database);
+            for (bool found = database.FirstMethod(&id, false); found; found = database.NextMethod(&id, true, false))
+                DatabaseGenUtils.AddMethodOption(&id, allMethodNames, UInt32.MaxValue, database, methodSelector);
+            for (bool found = database.FirstMethodSeries(&id, false); found; found = database.NextMethodSeries(&id, true, false))
+                DatabaseGenUtils.AddMethodSeriesOption(&id, allMethodSeriesNames, UInt32.MaxValue, database, methodSeriesSelector);
+            for (bool found = database.FirstComposition(&id, false); found; found = database.NextComposition(&id, true, false))
+                DatabaseGenUtils.AddCompositionOption(&id, allCompositionNames, UInt32.MaxValue, database, compositionSelector);
+            for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
+                DatabaseGenUtils.AddAssociationOption(&id, allAssociationNames, database, associationEditor);
+            ringerCache.PopulateControl(ringerSelector, false);
+            ringerCache.PopulateControl(advRingerName, false);
+            conductorCache.PopulateControl(conductorSelector, false);
+            populating = true;
+            showAssociationColumn.Checked = NativeMethods.showsInSearch(database.Settings(), "Associations");
+            showComposerColumn.Checked = NativeMethods.showsInSearch(database.Settings(), "Composer");
+            showConductorColumn.Checked = NativeMethods.showsInSearch(database.Settings(), "Conductor");
+            showRingColumn.Checked = NativeMethods.showsInSearch(database.Settings(), "Ring");
+            showBellRungColumn.Checked = NativeMethods.showsInSearch(database.Settings(), "BellRungAs");
+            showReferencesColumns.Checked = NativeMethods.showsInSearch(database.Settings(), "References");
+            populating = false;
+            database.AddObserver(this);
+            ObjectId towerId = new ObjectId((uint)startTowerId);
+            towerSelector.SelectedIndex = towerId.isValid() ? DatabaseGenUtils.FindIndex(allTowerNames, &towerId) : -1;
+            invalid.Checked = startInvalidSearch;
+            ShowColumns();
+            if (startInvalidSearch)
+                searchBtn.PerformClick();
+        }
+
+        /// <summary>Shows the columns the display boxes ask for, and the error column in a search for errors.</summary>
+        private void ShowColumns()
+        {
+            associationColumn.Visible = showAssociationColumn.Checked;
+            composerColumn.Visible = showComposerColumn.Checked;
+            conductorColumn.Visible = showConductorColumn.Checked;
+            ringColumn.Visible = showRingColumn.Checked;
+            bellRungColumn.Visible = showBellRungColumn.Checked;
+            ringingWorldColumn.Visible = bellboardColumn.Visible = showReferencesColumns.Checked;
+            errorColumn.Visible = invalid.Checked;
+        }
+
+        private static int Comparison(RadioButton lessThan, RadioButton moreThan) => lessThan.Checked ? -1 : moreThan.Checked ? 1 : 0;
+
+        /// <summary>
+        /// Adds to the search an argument for each criterion given; with none, every performance
+        /// matches. The arguments run on the search's thread, so they hold the values, not the
+        /// controls. False where a number typed cannot be read.
+        /// </summary>
+        protected unsafe bool CreateSearchParameters(DatabaseSearch* search)
+        {
+            DatabaseSearchData arguments = search->Data;
+            RingingDatabaseData data = arguments.Database;
+            Action<Func<PealData, bool>> add = matches => arguments.AddArgument(matches);
+            Action<bool, Func<PealData, bool>> flag = (on, matches) => { if (on) add(matches); };
+            Action<Control, CheckBox, CheckBox, Func<PealData, string>> text = (editor, blank, nonBlank, field) =>
+            {
+                string typed = editor.Text.Trim();
+                if (blank != null && blank.Checked)
+                    add(peal => field(peal).Trim().Length == 0);
+                else if (nonBlank != null && nonBlank.Checked)
+                    add(peal => field(peal).Trim().Length > 0);
+                else if (typed.Length > 0)
+                    add(peal => DatabaseSearchData.Contains(field(peal), typed));
+            };
+            Func<ComboBox, List<Int16>, uint> chosen = (selector, ids) => selector.SelectedIndex == -1 ? ObjectId.InvalidId : (uint)ids[selector.SelectedIndex];
+            Func<TObjectType, uint, string> name = (type, objectId) => { ObjectId id = new ObjectId(objectId); return database.FullName(type, &id); };
+            Func<PealData, Ring> ring = peal => (data.Towers.FindObject(peal.towerId) as TowerData)?.FindRing(peal.ringId);
+            ShowColumns();
+
+            uint changes = 0, time = 0, bells = 0;
+            if ((changesEditor.Text.Trim().Length > 0 && !uint.TryParse(changesEditor.Text.Trim(), out changes))
+                || (pealTimeEditor.Text.Trim().Length > 0 && !PealArguments.ParseTime(pealTimeEditor.Text, out time))
+                || (bellsEditor.Text.Trim().Length > 0 && !uint.TryParse(bellsEditor.Text.Trim(), out bells)))
+            {
+                errorFound = true;
+                return false;
+            }
+            int changesComparison = Comparison(changesLessThan, changesMoreThan), timeComparison = Comparison(timeLessThan, timeMoreThan), bellsComparison = Comparison(bellsLessThan, bellsMoreThan);
+            flag(changesEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(peal.changes, changes, changesComparison));
+            flag(pealTimeEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(peal.time, time, timeComparison));
+            flag(bellsEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(PealArguments.NumberOfBells(peal, data), bells, bellsComparison));
+            if (!dateOff.Checked)
+            {
+                DateTime first = pealDate1.Value.Date, second = dateBetween.Checked ? pealDate2.Value.Date : first;
+                DateTime from = first < second ? first : second, to = first < second ? second : first;
+                int dateComparison = dateBefore.Checked ? -1 : dateAfter.Checked ? 1 : 0;
+                add(peal => peal.date.Valid() && (dateComparison == 0 ? peal.date.ToDateTime() >= from && peal.date.ToDateTime() <= to : peal.date.ToDateTime().CompareTo(first) == dateComparison));
+            }
+
+            uint associationId = chosen(associationEditor, allAssociationNames);
+            flag(blankAssociation.Checked, peal => data.Associations.FindObject(peal.associationId) == null);
+            flag(!blankAssociation.Checked && associationId != ObjectId.InvalidId, peal => peal.associationId == associationId);
+            if (!blankAssociation.Checked && associationId == ObjectId.InvalidId)
+                text(associationEditor, null, null, peal => (data.Associations.FindObject(peal.associationId) as AssociationData)?.name ?? "");
+            if (inconsistantPealFees.Enabled && inconsistantPealFees.Checked && associationId != ObjectId.InvalidId)
+                add(PealArguments.InconsistentFees(data, associationId));
+            text(footnotesEditor, emptyFootnotes, nonEmptyFootnotes, peal => peal.footnotes);
+            flag(hasPicture.Checked, peal => peal.pictureId != ObjectId.InvalidId);
+            flag(doesNotHavePicture.Checked, peal => peal.pictureId == ObjectId.InvalidId);
+
+            flag(handbellSelector.Checked, peal => peal.handbell);
+            flag(towerBellSelector.Checked, peal => !peal.handbell);
+            uint towerId = chosen(towerSelector, allTowerNames), ringId = linkedTowers.Checked ? ObjectId.InvalidId : chosen(ringSelector, allRingNames);
+            bool linked = linkedTowers.Checked;
+            flag(towerId != ObjectId.InvalidId, peal => PealArguments.InTower(peal, towerId, linked, data));
+            flag(towerId != ObjectId.InvalidId && ringId != ObjectId.InvalidId, peal => peal.ringId == ringId);
+            if (towerId == ObjectId.InvalidId)
+                text(towerSelector, null, null, peal => name(TObjectType.kTower, peal.towerId));
+            flag(antiClockwise.Checked, peal => (data.Towers.FindObject(peal.towerId) as TowerData)?.antiClockwise ?? false);
+            flag(simulatedSound.Checked, peal => peal.simulatedSound);
+            text(tenorWeightEditor, null, null, peal => ring(peal)?.tenorWeight ?? "");
+            text(tenorKeyEditor, null, null, peal => ring(peal)?.tenorKey ?? "");
+
+            uint methodId = chosen(methodSelector, allMethodNames), seriesId = chosen(methodSeriesSelector, allMethodSeriesNames), compositionId = chosen(compositionSelector, allCompositionNames);
+            bool alsoSpliced = splicedMethods.Checked;
+            flag(methodId != ObjectId.InvalidId, peal => PealArguments.OfMethod(peal, methodId, alsoSpliced, data));
+            if (methodId == ObjectId.InvalidId)
+                text(methodSelector, null, null, peal => name(TObjectType.kMethod, peal.methodId) + (alsoSpliced ? " " + peal.multiMethods : ""));
+            flag(splicedMethod.Checked, peal => PealArguments.Spliced(peal, data));
+            flag(dualOrder.Checked, peal => (data.Methods.FindObject(peal.methodId) as MethodData)?.dualOrder ?? false);
+            flag(seriesId != ObjectId.InvalidId, peal => peal.methodSeriesId == seriesId);
+            if (seriesId == ObjectId.InvalidId)
+                text(methodSeriesSelector, null, null, peal => name(TObjectType.kMethodSeries, peal.methodSeriesId));
+            flag(containsMethodSeries.Checked, peal => data.MethodSeries.FindObject(peal.methodSeriesId) != null);
+            uint methodsInSeries = (uint)noOfMethodsInSeries.Value;
+            flag(methodsInSeries > 0, peal => (data.MethodSeries.FindObject(peal.methodSeriesId) as MethodSeriesData)?.noOfMethods == methodsInSeries);
+            flag(compositionId != ObjectId.InvalidId, peal => peal.compositionId == compositionId);
+            if (compositionId == ObjectId.InvalidId)
+                text(compositionSelector, null, null, peal => name(TObjectType.kComposition, peal.compositionId));
+
+            List<uint> ringerIds = ringerSelector.CheckedItems.OfType<RingerItem>().Select(item => (uint)item.Id()).Where(id => id != ObjectId.InvalidId).ToList();
+            string ringerText = ringerEditor.Text.Trim();
+            bool asStrapperOnly = asStrapper.Checked, excluding = excludingRinger.Checked;
+            foreach (uint ringerId in ringerIds)
+                add(peal => PealArguments.Rang(peal, id => id == ringerId, asStrapperOnly) != excluding);
+            flag(ringerText.Length > 0, peal => PealArguments.Rang(peal, id => PealArguments.Named(id, peal, ringerText, data), asStrapperOnly) != excluding);
+            searchedRingerId = ringerIds.Count == 1 && !excluding ? ringerIds[0] : ObjectId.InvalidId;
+            RingerItem conductor = conductorSelector.SelectedItem as RingerItem;
+            uint conductorId = conductorSelector.Enabled && conductor != null ? (uint)conductor.Id() : ObjectId.InvalidId;
+            flag(conductorId != ObjectId.InvalidId, peal => PealArguments.ConductedBy(peal, conductorId));
+            flag(silentConductor.Checked, peal => peal.conductedType == TConductorType.SILENT);
+            flag(jointConductor.Checked, peal => peal.conductedType == TConductorType.JOINT);
+            text(composerEditor, null, null, peal => peal.composer);
+            flag(doubleHanded.Checked, peal => peal.doubleHanded);
+            flag(withStrapper.Checked, peal => peal.ringers.Any(ringer => ringer.strapperId != ObjectId.InvalidId));
+            flag(withoutStrapper.Checked, peal => peal.ringers.All(ringer => ringer.strapperId == ObjectId.InvalidId));
+            foreach (RingerSearchControl row in ringerAdvSearchParams.Controls)
+            {
+                if (!row.ShouldBeRemoved())
+                    row.AddSearchControl(search);
+            }
+
+            flag(withdrawnOnlyBtn.Checked, peal => peal.withdrawn);
+            flag(validOnlyBtn.Checked, peal => !peal.withdrawn);
+            flag(duplicate.Checked, peal => PealArguments.Duplicate(peal, data));
+            flag(invalid.Checked, peal => peal.ValidationErrors(data).Count > 0);
+            flag(unpaidPealFees.Checked, peal => peal.fees.Any(fee => fee.amountPaid == 0));
+            text(notes, null, nonBlankNotes, peal => peal.notes);
+            flag(notable.Checked, peal => peal.notable);
+            text(rwRef, emptyRWRef, nonEmptyRWRef, peal => peal.ringingWorldReference);
+            flag(fullValidRWReference.Checked, peal => PealArguments.FullRingingWorldReference(peal.ringingWorldReference));
+            flag(invalidRWReference.Checked, peal => peal.ringingWorldReference.Trim().Length > 0 && !PealArguments.FullRingingWorldReference(peal.ringingWorldReference));
+            text(bellBoardRef, blankBellBoardRef, nonBlankBellBoardRef, peal => peal.bellBoardId);
+            return true;
+        }
+
+        /// <summary>
+        /// Runs on the worker thread: the search handed over, if any, which it then frees, fills
+        /// the lower half of the progress bar; counting the withdrawn performances found fills
+        /// the rest. A list shown without a search is only counted.
+        /// </summary>
+        protected unsafe void searchThread_DoWork(object sender, DoWorkEventArgs e)
+        {
+            SearchUIArgs args = e.Argument as SearchUIArgs;
+            if (args != null)
+            {
+                AssociationIdList* found = AssociationIdList.Create();
+                try
+                {
+                    args.search->Data.Search((ProgressCallback*)populateWrapper, found, TObjectType.kPeal);
+                    foundPealIds.AddRange(found->Data.Select(id => (ulong)id));
+                }
+                finally
+                {
+                    AssociationIdList.Delete(found);
+                    NativeMethods.deallocateDatabaseSearch(args.search);
+                }
+            }
+            ObjectDatabaseData peals = database.Database()->peals.Data;
+            for (int i = 0, reported = 50; i < foundPealIds.Count && !searchThread.CancellationPending; ++i)
+            {
+                if ((peals.FindObject((uint)foundPealIds[i]) as PealData)?.withdrawn ?? false)
+                    ++withdrawnCount;
+                if (50 + (i + 1) * 50 / foundPealIds.Count != reported)
+                    searchThread.ReportProgress(reported = 50 + (i + 1) * 50 / foundPealIds.Count);
+            }
+            e.Cancel = searchThread.CancellationPending;
+        }
+
+        /// <summary>The text of a cell of the virtual grid, from the performance found for its row; withdrawn ones are greyed.</summary>
+        protected unsafe void dataGridView_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
+        {
+            RingingDatabaseData data = database.Database()->Data;
+            PealData peal = e.RowIndex < foundPealIds.Count ? data.Peals.FindObject((uint)foundPealIds[e.RowIndex]) as PealData : null;
+            if (peal == null)
+            {
+                e.Value = "";
+                return;
+            }
+            if (peal.withdrawn && dataGridView.Rows[e.RowIndex].DefaultCellStyle != withdrawnPealStyle)
+                dataGridView.Rows[e.RowIndex].DefaultCellStyle = withdrawnPealStyle;
+            ObjectId associationId = new ObjectId(peal.associationId), methodId = new ObjectId(peal.methodId), towerId = new ObjectId(peal.towerId);
+            TowerData tower = data.Towers.FindObject(peal.towerId) as TowerData;
+            Ring ring = tower?.FindRing(peal.ringId);
+            PerformanceDate date = peal.date;
+            switch ((DucoEngineUtils.DisplayResultsOptions)e.ColumnIndex)
+            {
+                case DucoEngineUtils.DisplayResultsOptions.ColRowNumber: e.Value = e.RowIndex + 1; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColId: e.Value = foundPealIds[e.RowIndex]; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColDate: e.Value = date.Valid() ? date.ToDateTime().ToShortDateString() : ""; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColAssociation: e.Value = associationId.isValid() ? database.FindAssociationName(&associationId) : ""; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColChanges: e.Value = peal.changes; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColMethod: e.Value = database.FullName(TObjectType.kMethod, &methodId); break;
+                case DucoEngineUtils.DisplayResultsOptions.ColTower: e.Value = database.FullName(TObjectType.kTower, &towerId); break;
+                case DucoEngineUtils.DisplayResultsOptions.ColRing: e.Value = ring?.name ?? ""; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColDuration: e.Value = peal.time == 0 ? "" : (peal.time / 60) + ":" + (peal.time % 60).ToString("00"); break;
+                case DucoEngineUtils.DisplayResultsOptions.ColConductor:
+                    e.Value = peal.conductedType == TConductorType.SILENT ? "Silent" : string.Join(", ", peal.ringers.SelectMany(ringer => new[] { ringer.conductor ? ringer.ringerId : ObjectId.InvalidId, ringer.strapperConductor ? ringer.strapperId : ObjectId.InvalidId })
+                        .Where(id => id != ObjectId.InvalidId).Select(id => { ObjectId ringerId = new ObjectId(id); PerformanceDate day = peal.date; return database.RingerName(&ringerId, &day); }));
+                    break;
+                case DucoEngineUtils.DisplayResultsOptions.ColComposer: e.Value = peal.composer; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColRingingWorld: e.Value = peal.ringingWorldReference; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColBellBoard: e.Value = peal.bellBoardId; break;
+                case DucoEngineUtils.DisplayResultsOptions.ColBellRung:
+                    // The bell in the ring, or with "Display real bell number" the tower's bell it is.
+                    e.Value = string.Join(", ", peal.ringers.Where(ringer => searchedRingerId != ObjectId.InvalidId && ringer.Rang(searchedRingerId))
+                        .Select(ringer => realBellNumber.Checked && ring != null && ringer.bell >= 1 && ringer.bell <= ring.bells.Count ? ring.bells[(int)ringer.bell - 1] : ringer.bell));
+                    break;
+                case DucoEngineUtils.DisplayResultsOptions.ColError: e.Value = string.Join(", ", peal.ValidationErrors(data)); break;
+            }
+        }
+
+        protected unsafe void dataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.RowIndex < foundPealIds.Count)
+            {
+                ObjectId id = new ObjectId((uint)foundPealIds[e.RowIndex]);
+                PealUI.ShowPeal(database, MdiParent, &id);
+            }
+        }
+
+        /// <summary>Puts every criterion back as it starts, and empties the results.</summary>
+        protected void clearbtn_Click(object sender, EventArgs e)
+        {
+            if (searchThread.IsBusy)
+                return;
+            Control page = detailsPage.Parent;
+            Stack<Control> controls = new Stack<Control>(page.Controls.Cast<Control>().Where(tab => !tab.Contains(showAssociationColumn)));
+            while (controls.Count > 0)
+            {
+                Control control = controls.Pop();
+                if (control is TextBox)
+                    control.Text = "";
+                else if (control is ComboBox box)
+                {
+                    box.SelectedIndex = -1;
+                    box.Text = "";
+                }
+                else if (control is CheckedListBox list)
+                {
+                    foreach (int index in list.CheckedIndices.Cast<int>().ToList())
+                        list.SetItemChecked(index, false);
+                }
+                else if (control is CheckBox check)
+                    check.Checked = false;
+                else if (control is RadioButton radio)
+                    radio.Checked = false;
+                foreach (Control child in control.Controls)
+                    controls.Push(child);
+            }
+            foreach (RadioButton radio in new[] { dateOff, changesEqualTo, timeEqualTo, bellsEqualTo, allPealsSelector, conducted, bothValidAndWithdrawnBtn, withAndWithoutPictures })
+                radio.Checked = true;
+            foreach (Control row in ringerAdvSearchParams.Controls.Cast<Control>().ToList())
+                row.Dispose();
+            noOfMethodsInSeries.Value = 0;
+            startTowerId = UInt32.MaxValue;
+            foundPealIds.Clear();
+            dataGridView.RowCount = 0;
+            withdrawnCount = 0;
+            resultCount.Text = "0";
+        }
+
+        /// <summary>Prints the results, previewed where the database settings ask for a preview.</summary>
+        protected void printBtn_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += printPeals;
+            DucoUIUtils.PrintOrPreview(database, document, this);
+        }
+
+        /// <summary>Saves the performances found, with everything else in the database, to a new database file.</summary>
+        protected unsafe void saveAsBtn_Click(object sender, EventArgs e)
+        {
+            if (searchThread.IsBusy || foundPealIds.Count == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "Duco databases (*.duc)|*.duc", DefaultExt = "duc" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    RingingDatabaseData copy = database.Database()->Data.CopyWithPeals(foundPealIds.ConvertAll(id => (uint)id));
+                    copy.Externalise(dialog.FileName, (ImportExportProgressCallback*)progressWrapper);
+                    copy.Clear();
+                }
+            }
+        }
+
+        /// <summary>Changes a field of the performances found, with the progress shown here.</summary>
+        protected unsafe void updateBtn_Click(object sender, EventArgs e)
+        {
+            if (searchThread.IsBusy || foundPealIds.Count == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            using (SearchAndReplaceUI update = new SearchAndReplaceUI(database, updateWrapper, foundPealIds, TObjectType.ePeal))
+                update.ShowDialog(this);
+        }
+
+        /// <summary>Adds a row for the ringer chosen, or the name typed, on the bell chosen (any bell if none).</summary>
+        protected unsafe void AddAdvancedRinger_Click(object sender, EventArgs e)
+        {
+            RingerItem item = advRingerName.SelectedItem as RingerItem;
+            uint ringerId = item == null ? ObjectId.InvalidId : (uint)item.Id();
+            string ringer = advRingerName.Text.Trim(), bellText = advBellNo.Text.Trim().Length > 0 ? advBellNo.Text.Trim() : "Any bell";
+            if (ringer.Length == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            TSearchFieldRingerArgument* argument = new TSearchFieldRingerArgument(ringerId, ringer, bellText);
+            ringerAdvSearchParams.Controls.Add(new RingerSearchControl(argument, ringerId == ObjectId.InvalidId ? "Name containing" : "Ringer", ringer, bellText));
+        }
+
+        /// <summary>Offers the rings of the tower chosen.</summary>
+        protected unsafe void towerSelector_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ringSelector.Items.Clear();
+            allRingNames.Clear();
+            TowerData tower = towerSelector.SelectedIndex == -1 ? null : database.Database()->towers.Data.FindObject((uint)allTowerNames[towerSelector.SelectedIndex]) as TowerData;
+            foreach (Ring ring in tower?.rings ?? new List<Ring>())
+            {
+                ringSelector.Items.Add(ring.name);
+                allRingNames.Add((Int16)ring.id);
+            }
+            ringSelector.Enabled = ringSelector.Items.Count > 0;
+        }
+
+        /// <summary>A ring is of one tower, so choosing one stops the linked towers being searched.</summary>
+        protected void ringSelector_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ringSelector.SelectedIndex != -1)
+                linkedTowers.Checked = false;
+        }
+
+        public virtual unsafe void ObjectProcessed(bool internalising, TObjectType objectType, ObjectId* objectId, ulong objectsOfThisType, int percentComplete)
+        {
+            progressBar.Value = Math.Min(Math.Max(percentComplete, 0), 100);
+        }
+
+        /// <summary>Frees the progress wrappers and the ringer lists and stops watching the database; a second call finds nothing to free.</summary>
+        private unsafe void ReleaseNativeResources()
+        {
+            ImportExportProgressWrapper.Delete(progressWrapper);
+            progressWrapper = null;
+            NativeMethods.deleteManagedProgressCallback(updateWrapper);
+            updateWrapper = null;
+            NativeMethods.deleteManagedProgressCallback(populateWrapper);
+            populateWrapper = null;
+            ringerCache?.Dispose();
+            ringerCache = null;
+            conductorCache?.Dispose();
+            conductorCache = null;
+            database?.RemoveObserver(this);
         }
 
         private void InitializeComponent()

@@ -1,7 +1,8 @@
-using DatabaseLib;
+using Duco;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DucoUI
@@ -71,6 +72,72 @@ namespace DucoUI
             Regenerate();
         }
 
+        /// <summary>Lists the associations (a blank first: any), the fee payers and the years, then the performances.</summary>
+        protected unsafe void UnpaidPealFeesUI_Load(object sender, EventArgs e)
+        {
+            generating = true;
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            association.Items.Add("");
+            allAssociationIds.Add(-1);
+            ObjectId id = new ObjectId();
+            for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
+                DatabaseGenUtils.AddAssociationOption(&id, allAssociationIds, database, association);
+            ringerCache.PopulateControl(feePayers, false);
+            yearSelector.Maximum = DateTime.Today.Year;
+            yearSelector.Minimum = 1600;
+            yearSelector.Value = DateTime.Today.Year;
+            generating = false;
+            Regenerate();
+        }
+
+        protected void Association_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            Regenerate();
+        }
+
+        protected unsafe void DataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(dataGridView1.Rows[e.RowIndex].Cells[idColumn.Index].Value));
+                PealUI.ShowPeal(database, MdiParent, &id);
+            }
+        }
+
+        /// <summary>
+        /// Lists the performances of the association (blank: any) and year (if enabled) with a bell
+        /// whose fee the payer (blank: anyone) has not paid: the payers who owe, what was paid,
+        /// and what is owed at the fee the other bells paid.
+        /// </summary>
+        protected unsafe void Regenerate()
+        {
+            if (generating)
+                return;
+            dataGridView1.Rows.Clear();
+            RingerItem payer = feePayers.SelectedItem as RingerItem;
+            ObjectId feePayerId = new ObjectId(payer == null ? ObjectId.InvalidId : (uint)payer.Id());
+            ObjectId associationId = new ObjectId(association.SelectedIndex > 0 ? (uint)allAssociationIds[association.SelectedIndex] : ObjectId.InvalidId);
+            PealIdList* pealIds = (PealIdList*)AssociationIdList.Create();
+            database.FindPealsWithUnpaidFees(&feePayerId, &associationId, enableYear.Checked ? (uint)yearSelector.Value : 0, pealIds);
+            Peal peal = new Peal();
+            foreach (uint pealId in pealIds->Data)
+            {
+                ObjectId id = new ObjectId(pealId);
+                database.FindPeal(&id, &peal, false);
+                PealData data = peal.Data;
+                ObjectId towerId = new ObjectId(data.towerId), methodId = new ObjectId(data.methodId);
+                uint payerId = feePayerId.objectId;
+                List<PealFee> unpaid = data.fees.FindAll(fee => fee.amountPaid == 0 && (payerId == ObjectId.InvalidId || fee.feePayerId == payerId));
+                string payers = string.Join(", ", unpaid.ConvertAll(fee => { ObjectId ringerId = new ObjectId(fee.feePayerId); return database.RingerName(&ringerId, null); }).Distinct());
+                decimal feePerBell = data.fees.Count == 0 ? 0 : data.fees.Max(paid => paid.amountPaid) / 100m;
+                dataGridView1.Rows.Add(pealId, (data.changes + " " + database.FullName(TObjectType.kMethod, &methodId) + ", " + database.FullName(TObjectType.kTower, &towerId)).Trim(),
+                    data.date.ToDateTime().ToShortDateString(), payers, (PealArguments.TotalPaid(data) / 100m).ToString("0.00"), (feePerBell * unpaid.Count).ToString("0.00"));
+            }
+            peal.Destruct();
+            AssociationIdList.Delete((AssociationIdList*)pealIds);
+            dataGridView1.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+        }
+
         protected void dataGridView1_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             DataGridViewColumnCollection columns = dataGridView1.Columns;
@@ -101,7 +168,7 @@ namespace DucoUI
                 }
 
                 DucoTableSorter dt = new DucoTableSorter(ascending, TSortType.ST_Number);
-                dt.AddSortObject(TSortType.ST_Date, newDir == SortOrder.Ascending, idColumn.Index);
+                dt.AddSortObject(TSortType.ST_Date, newDir == SortOrder.Ascending, columnIndex);
 
                 dataGridView1.Sort(dt);
                 item.HeaderCell.SortGlyphDirection = newDir;

@@ -1,4 +1,3 @@
-using DatabaseLib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
