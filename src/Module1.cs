@@ -32,5 +32,12 @@ namespace DucoUI
 
         /// <summary>The performance site's address for submitting a performance, from the database settings.</summary>
         public static string oss(Duco.DatabaseSettings* settings) => Duco.BellboardSearchData.SiteAddress(settings->Data) + "submit.php";
+
+        /// <summary>Frees an id list's list; the block belongs to whoever allocated it.</summary>
+        public static void bvo(Duco.NativeIdList* list) => list->Destroy();
+
+        /// <summary>The heights of a performance's row in On this day, with its details hidden and shown.</summary>
+        public const int collapsedHeight = 30;
+        public const int expandedHeight = 250;
     }
 }
