@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Duco;
 
 
 
@@ -357,6 +359,7 @@ namespace DucoUI
             // The native filter object is disposed before its memory is deleted.
             filters->Dispose();
             Duco.StatisticFilters.Delete(filters);
+            filters = null;
          }
 
          database.RemoveObserver(this);
@@ -489,6 +492,8 @@ namespace DucoUI
             switch (state)
             {
                case TState.EConductedOrders:
+                  // Mono sizes the headers to the stage names only when asked.
+                  ordersConductedData.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders);
                   break;
 
                case TState.EConductedMethod:
@@ -599,6 +604,31 @@ namespace DucoUI
                   TSortType.ENumber);
          sorter.AddSortObject(TSortType.EInteger, newSortingOrder == System.Windows.Forms.SortOrder.Ascending, e.ColumnIndex);
          ordersConductedData.Sort(sorter);
+      }
+
+      /// <summary>Each stage conducted under the filters, named in the row header: performances, changes and time.</summary>
+      private unsafe void GenerateConductedOrderCounts(DoWorkEventArgs e)
+      {
+         StatisticFiltersData data = filters->Data;
+         DatabaseSettingsData settings = database.Database()->Data.Settings;
+         DucoUIUtils.ReportRows(backgroundWorker, e, data.TallyEach(peal => StatisticFiltersData.Conducted(peal) ? new[] { data.Method(peal)?.order ?? 0 } : new uint[0])
+            .Select(stage => DucoUIUtils.TallyRow(settings.OrderName(stage.Key), stage.Value)).ToList());
+      }
+
+      /// <summary>Each method conducted under the filters: its id, name, performances, changes and time.</summary>
+      private unsafe void GenerateConductedMethodCounts(DoWorkEventArgs e)
+      {
+         RingingDatabaseData engine = database.Database()->Data;
+         DucoUIUtils.ReportRows(backgroundWorker, e, filters->Data.TallyEach(peal => StatisticFiltersData.Conducted(peal) ? new[] { peal.methodId } : new uint[0])
+            .Select(method => DucoUIUtils.MethodRow(engine, method.Key, method.Value)).ToList());
+      }
+
+      /// <summary>
+      /// Would open the method named in the row (its id is in column 0); the method screen,
+      /// MethodUI, is not in the build yet, so nothing opens.
+      /// </summary>
+      protected void methodsConductedData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+      {
       }
 
       protected void ringerSelector_SelectedIndexChanged(object sender, EventArgs e)

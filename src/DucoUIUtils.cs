@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing.Printing;
 using System.Windows.Forms;
+using Duco;
 
 namespace DucoUI
 {
@@ -23,6 +26,43 @@ namespace DucoUI
                     if (dialog.ShowDialog(owner) == DialogResult.OK)
                         document.Print();
                 }
+            }
+        }
+
+        /// <summary>A table row with this header (null: none) and these cell values.</summary>
+        public static DataGridViewRow NewRow(object header, params object[] values)
+        {
+            DataGridViewRow row = new DataGridViewRow();
+            row.HeaderCell.Value = header;
+            foreach (object value in values)
+                row.Cells.Add(new DataGridViewTextBoxCell { Value = value });
+            return row;
+        }
+
+        /// <summary>A row for what was counted under one name, in its header: performances, changes and time.</summary>
+        public static DataGridViewRow TallyRow(string name, PerformanceTally tally) => NewRow(name, tally.count, tally.changes, DucoUtils.TimeString(tally.time));
+
+        /// <summary>A row for what was counted for a method: its id, full name, performances, changes and time.</summary>
+        public static DataGridViewRow MethodRow(RingingDatabaseData database, uint methodId, PerformanceTally tally)
+        {
+            return NewRow(null, methodId, (database.Methods.FindObject(methodId) as MethodData)?.FullName(database.Settings) ?? "", tally.count, tally.changes, DucoUtils.TimeString(tally.time));
+        }
+
+        /// <summary>
+        /// Hands each row built on the worker's thread to its progress report, which adds it to a
+        /// table on the screen's thread; stops, marking the work cancelled, once a cancel is asked for.
+        /// </summary>
+        public static void ReportRows(BackgroundWorker worker, DoWorkEventArgs e, ICollection<DataGridViewRow> rows)
+        {
+            int done = 0;
+            foreach (DataGridViewRow row in rows)
+            {
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                worker.ReportProgress(++done * 100 / rows.Count, row);
             }
         }
 

@@ -19,6 +19,15 @@ namespace DucoUI
             return engineString == null ? "" : ConvertString(engineString->Data);
         }
 
+        /// <summary>Back to the filters' defaults (or the ones they keep).</summary>
+        public static void initDefaultFilters(StatisticFilters* filters) => filters->Data.Reset();
+
+        /// <summary>New default statistic filters for the database.</summary>
+        public static StatisticFilters* ConvertStatisticFilter(RingingDatabase* database) => StatisticFilters.Alloc()->Construct(database);
+
+        /// <summary>A time in minutes as hours and minutes, "3:05".</summary>
+        public static string TimeString(ulong minutes) => (minutes / 60) + ":" + (minutes % 60).ToString("00");
+
         /// <summary>Asks whether to lose the changes to this object: true to keep editing.</summary>
         public static bool ConfirmLooseChanges(string objectName, Form owner)
         {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -53,6 +54,152 @@ namespace DucoUI
         protected CheckBox linkedRingers;
         protected Container components;
 
+        /// <summary>The stage of each stage list entry; 0 for the blank first one.</summary>
+        private List<uint> allStages;
+        /// <summary>A block holding filters given by value, which share their body with the caller's.</summary>
+        private StatisticFilters* heldFilters;
+
+        /// <summary>Edits the filters in place: Save writes the controls back into them.</summary>
+        public FiltersUI(StatisticFilters* theFilters, DatabaseManager theDatabase)
+        {
+            filters = theFilters;
+            database = theDatabase;
+            allTowerIds = new List<Int16>();
+            allMethodIds = new List<Int16>();
+            allAssocaitionIds = new List<Int16>();
+            allStages = new List<uint>();
+            ringerCache = RingerDisplayCache.CreateDisplayCacheWithRingers(database, false, true);
+            conductorCache = RingerDisplayCache.CreateDisplayCacheWithRingers(database, false, true);
+            InitializeComponent();
+            Populate();
+        }
+
+        public FiltersUI(StatisticFilters theFilters, DatabaseManager theDatabase)
+            : this((StatisticFilters*)RingingRecord.Allocate(&theFilters, (ulong)sizeof(StatisticFilters)), theDatabase)
+        {
+            heldFilters = filters;
+        }
+
+        /// <summary>Fills the lists, each with a blank first entry for no filter, and sets every control from the filters.</summary>
+        protected void Populate()
+        {
+            populating = true;
+            StatisticFiltersData data = filters->Data;
+            SetDate(startCheckBox, startDate, data.startDateEnabled, data.startDate);
+            SetDate(endCheckBox, endDate, data.endDateEnabled, data.endDate);
+            ObjectId id = new ObjectId();
+            StartList(associationEditor, allAssocaitionIds);
+            for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
+                DatabaseGenUtils.AddAssociationOption(&id, allAssocaitionIds, database, associationEditor);
+            Select(associationEditor, associationCheckbox, allAssocaitionIds, data.associationId, data.associationEnabled);
+            StartList(towerSelector, allTowerIds);
+            for (bool found = database.FirstTower(&id, false); found; found = database.NextTower(&id, true, false))
+                DatabaseGenUtils.AddTowerOption(towerSelector, &id, allTowerIds, database);
+            Select(towerSelector, towerCheckbox, allTowerIds, data.towerId, data.towerEnabled);
+            StartList(methodSelector, allMethodIds);
+            for (bool found = database.FirstMethod(&id, false); found; found = database.NextMethod(&id, true, false))
+                DatabaseGenUtils.AddMethodOption(&id, allMethodIds, UInt32.MaxValue, database, methodSelector);
+            Select(methodSelector, methodCheckbox, allMethodIds, data.methodId, data.methodEnabled);
+            RingingDatabaseData engine = database.Database()->Data;
+            typeSelector.Items.Clear();
+            typeSelector.Items.AddRange(engine.Methods.Bodies<MethodData>().Select(method => method.type).Where(type => type.Length > 0).Distinct().OrderBy(type => type).ToArray());
+            typeSelector.Text = data.type;
+            typeCheckbox.Checked = data.typeEnabled;
+            allStages = new List<uint> { 0 };
+            allStages.AddRange(engine.Methods.Bodies<MethodData>().Select(method => method.order).Where(order => order > 0).Distinct().OrderBy(order => order));
+            stageSelector.Items.Clear();
+            stageSelector.Items.AddRange(allStages.Select(engine.Settings.OrderName).ToArray());
+            stageSelector.SelectedIndex = Math.Max(0, allStages.IndexOf(data.stage));
+            stageCheckbox.Checked = data.stageEnabled;
+            SelectRinger(ringerCache, ringerSelector, ringerCheckbox, data.ringerId, data.ringerEnabled);
+            SelectRinger(conductorCache, conductorSelector, conductorCheckbox, data.conductorId, data.conductorEnabled);
+            includeLinked.Checked = data.includeLinkedTowers;
+            towerBells.Checked = data.towerBells;
+            handBells.Checked = data.handBells;
+            includeWithdrawn.Checked = data.includeWithdrawn;
+            excludeValid.Checked = data.excludeValid;
+            excludeInvalidTimeOrChanges.Checked = data.excludeInvalidTimeOrChanges;
+            linkedRingers.Checked = data.includeLinkedRingers;
+            populating = false;
+        }
+
+        private static void SetDate(CheckBox enabled, DateTimePicker picker, bool on, PerformanceDate date)
+        {
+            if (date.Valid())
+                picker.Value = date.ToDateTime();
+            enabled.Checked = on;
+        }
+
+        private static void StartList(ComboBox control, List<Int16> ids)
+        {
+            control.Items.Clear();
+            ids.Clear();
+            control.Items.Add("");
+            ids.Add(-1);
+        }
+
+        private static void Select(ComboBox control, CheckBox enabled, List<Int16> ids, uint selected, bool on)
+        {
+            ObjectId id = new ObjectId(selected);
+            control.SelectedIndex = Math.Max(0, DatabaseGenUtils.FindIndex(ids, &id));
+            enabled.Checked = on;
+        }
+
+        private static void SelectRinger(RingerDisplayCache cache, ComboBox control, CheckBox enabled, uint selected, bool on)
+        {
+            cache.PopulateControl(control, false);
+            ObjectId id = new ObjectId(selected);
+            control.SelectedIndex = id.isValid() ? Math.Max(0, cache.FindIndexOrAdd(&id)) : 0;
+            enabled.Checked = on;
+        }
+
+        /// <summary>
+        /// A name typed that matches no entry exactly: the entry of that name in another case, or
+        /// else no ringer, with the error sound.
+        /// </summary>
+        protected void RingerChangedToUnknown(string text)
+        {
+            int index = ringerSelector.FindStringExact(text.Trim());
+            if (index < 0)
+                SoundUtils.PlayErrorSound();
+            ringerSelector.SelectedIndex = Math.Max(0, index);
+        }
+
+        /// <summary>Save: writes every control back into the filters; the button's result closes the dialog.</summary>
+        protected void closeBtn_Click(object sender, EventArgs e)
+        {
+            StatisticFiltersData data = filters->Data;
+            data.startDateEnabled = startCheckBox.Checked;
+            data.startDate = new PerformanceDate(startDate.Value);
+            data.endDateEnabled = endCheckBox.Checked;
+            data.endDate = new PerformanceDate(endDate.Value);
+            data.associationEnabled = associationCheckbox.Checked;
+            data.associationId = SelectedId(allAssocaitionIds, associationEditor);
+            data.towerEnabled = towerCheckbox.Checked;
+            data.towerId = SelectedId(allTowerIds, towerSelector);
+            data.includeLinkedTowers = includeLinked.Checked;
+            data.towerBells = towerBells.Checked;
+            data.handBells = handBells.Checked;
+            data.methodEnabled = methodCheckbox.Checked;
+            data.methodId = SelectedId(allMethodIds, methodSelector);
+            data.typeEnabled = typeCheckbox.Checked;
+            data.type = typeSelector.Text.Trim();
+            data.stageEnabled = stageCheckbox.Checked;
+            data.stage = allStages[Math.Max(0, stageSelector.SelectedIndex)];
+            data.ringerEnabled = ringerCheckbox.Checked;
+            data.ringerId = SelectedRinger(ringerSelector);
+            data.conductorEnabled = conductorCheckbox.Checked;
+            data.conductorId = SelectedRinger(conductorSelector);
+            data.includeLinkedRingers = linkedRingers.Checked;
+            data.includeWithdrawn = includeWithdrawn.Checked;
+            data.excludeValid = excludeValid.Checked;
+            data.excludeInvalidTimeOrChanges = excludeInvalidTimeOrChanges.Checked;
+        }
+
+        private static uint SelectedId(List<Int16> ids, ComboBox control) => control.SelectedIndex > 0 ? (uint)(ushort)ids[control.SelectedIndex] : ObjectId.InvalidId;
+
+        private static uint SelectedRinger(ComboBox control) => (uint)((control.SelectedItem as RingerItem)?.Id() ?? ObjectId.InvalidId);
+
         /// <summary>
         /// Sets the flag only; nothing in this file reads it.
         /// </summary>
@@ -72,6 +219,11 @@ namespace DucoUI
                 if (disposing && (components != null))
                 {
                     components.Dispose();
+                }
+                if (heldFilters != null)
+                {
+                    Module1.delete(heldFilters, (ulong)sizeof(StatisticFilters));
+                    heldFilters = null;
                 }
             }
             finally

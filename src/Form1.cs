@@ -63,6 +63,13 @@ namespace DucoUI
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
             menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
+            ToolStripMenuItem statisticsMenu = new ToolStripMenuItem("&Statistics");
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Methods", null, (sender, e) => ShowChild(new MethodStatsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Conducted", null, (sender, e) => ShowChild(new ConductedStatsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Fastest and slowest", null, (sender, e) => ShowChild(new PealSpeedUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Months and &years", null, (sender, e) => ShowChild(new MonthsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Graphs", null, (sender, e) => ShowChild(new GraphsUI(database))));
+            menuStrip.Items.Add(statisticsMenu);
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -254,6 +255,81 @@ namespace DucoUI
             {
                 seriesName = String.Format("{0} {1}", workingName, i);
                 i++;
+            }
+        }
+
+        /// <summary>How many ringers and towers a top chart shows.</summary>
+        private const int TopCount = 10;
+
+        /// <summary>A new series on the chart, its name made unique.</summary>
+        private Series NewSeries(string name, SeriesChartType type)
+        {
+            UniqueSeriesName(ref name);
+            Series series = chart.Series.Add(name);
+            series.ChartType = type;
+            return series;
+        }
+
+        /// <summary>The performances under the filters in each year.</summary>
+        private unsafe void DrawYears()
+        {
+            Series series = NewSeries(database.PerformanceString(true) + "s", SeriesChartType.Column);
+            foreach (KeyValuePair<int, PerformanceTally> year in filters->Data.Tally(peal => peal.date.year).Where(year => year.Key > 0))
+                series.Points.AddXY(year.Key, year.Value.count);
+            currentDisplayLabel.Text = database.PerformanceString(true) + "s per year";
+        }
+
+        /// <summary>The ringers who rang in the most performances under the filters, most first.</summary>
+        private unsafe void DrawRingers()
+        {
+            SortedDictionary<uint, PerformanceTally> ringers = filters->Data.TallyEach(peal => peal.ringers.SelectMany(ringer => new[] { ringer.ringerId, ringer.strapperId }).Where(id => id != ObjectId.InvalidId).Distinct());
+            DrawTop(ringers, TObjectType.kRinger, "Top ringers");
+        }
+
+        /// <summary>The towers of the most performances under the filters, most first.</summary>
+        private unsafe void DrawTowers()
+        {
+            DrawTop(filters->Data.Tally(peal => peal.towerId), TObjectType.kTower, "Top towers");
+        }
+
+        private unsafe void DrawTop(SortedDictionary<uint, PerformanceTally> tallies, TObjectType type, string title)
+        {
+            Series series = NewSeries(database.PerformanceString(true) + "s", SeriesChartType.Bar);
+            foreach (KeyValuePair<uint, PerformanceTally> top in tallies.Where(pair => pair.Key != ObjectId.InvalidId).OrderByDescending(pair => pair.Value.count).Take(TopCount).Reverse())
+            {
+                ObjectId id = new ObjectId(top.Key);
+                series.Points.AddXY(database.FullName(type, &id), top.Value.count);
+            }
+            currentDisplayLabel.Text = title;
+        }
+
+        /// <summary>The performances under the filters on each stage.</summary>
+        private unsafe void DrawStages()
+        {
+            Series series = NewSeries(database.PerformanceString(true) + "s", SeriesChartType.Column);
+            foreach (KeyValuePair<uint, PerformanceTally> stage in filters->Data.Tally(peal => filters->Data.Method(peal)?.order ?? 0).Where(stage => stage.Key > 0))
+                series.Points.AddXY(database.Database()->Data.Settings.OrderName(stage.Key), stage.Value.count);
+            currentDisplayLabel.Text = "Stages";
+        }
+
+        /// <summary>By the end of each year, how many different ringers, towers and methods the performances under the filters have had.</summary>
+        private unsafe void DrawUniqueCounts()
+        {
+            List<PealData> peals = filters->Data.Performances().Select(entry => entry.peal).Where(peal => peal.date.Valid()).OrderBy(peal => peal.date.ToDateTime()).ToList();
+            DrawUnique(peals, "Ringers", peal => peal.ringers.SelectMany(ringer => new[] { ringer.ringerId, ringer.strapperId }));
+            DrawUnique(peals, "Towers", peal => new[] { peal.towerId });
+            DrawUnique(peals, "Methods", peal => new[] { peal.methodId });
+            currentDisplayLabel.Text = "Unique counts";
+        }
+
+        private void DrawUnique(List<PealData> peals, string name, Func<PealData, IEnumerable<uint>> ids)
+        {
+            Series series = NewSeries(name, SeriesChartType.Line);
+            HashSet<uint> seen = new HashSet<uint>();
+            foreach (IGrouping<int, PealData> year in peals.GroupBy(peal => peal.date.year))
+            {
+                seen.UnionWith(year.SelectMany(ids).Where(id => id != ObjectId.InvalidId));
+                series.Points.AddXY(year.Key, seen.Count);
             }
         }
 

@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.ExceptionServices;
+using System.Linq;
 using System.Windows.Forms;
+using Duco;
 
 namespace DucoUI
 {
@@ -204,6 +206,7 @@ namespace DucoUI
             {
                 p->Dispose();
                 Duco.StatisticFilters.Delete(p);
+                filters = null;
             }
             GC.KeepAlive(this);
         }
@@ -471,6 +474,8 @@ namespace DucoUI
                             comparer.AddSortObject(TSortType.Numeric, false, 0);
                             nameData.Sort(comparer);
                             nameData.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
+                            // Mono sizes the headers to their names only when asked.
+                            nameData.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
                             nameData.Columns[0].HeaderCell.SortGlyphDirection = SortOrder.Descending;
                             namesGenerated = true;
                             break;
@@ -481,6 +486,8 @@ namespace DucoUI
                             comparer.AddSortObject(TSortType.Numeric, false, 0);
                             typesData.Sort(comparer);
                             typesData.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
+                            // Mono sizes the headers to their names only when asked.
+                            typesData.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
                             typesData.Columns[0].HeaderCell.SortGlyphDirection = SortOrder.Descending;
                             typesGenerated = true;
                             break;
@@ -490,6 +497,8 @@ namespace DucoUI
                             // The stages table keeps the order its rows were added in, with no
                             // sort glyph.
                             stagesData.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
+                            // Mono sizes the headers to their names only when asked.
+                            stagesData.AutoResizeRowHeadersWidth(DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders);
                             stagesGenerated = true;
                             break;
                         }
@@ -553,6 +562,34 @@ namespace DucoUI
                 default:
                     break;
             }
+        }
+
+        /// <summary>Each method rung under the filters: its id, name, performances, changes and time.</summary>
+        private unsafe void GenerateMethodCounts(DoWorkEventArgs e)
+        {
+            RingingDatabaseData engine = database.Database()->Data;
+            DucoUIUtils.ReportRows(backgroundGenerator, e, filters->Data.Tally(peal => peal.methodId)
+                .Select(method => DucoUIUtils.MethodRow(engine, method.Key, method.Value)).ToList());
+        }
+
+        private unsafe void GenerateNames(DoWorkEventArgs e) => GenerateTotals(e, filters->Data.Tally(peal => filters->Data.Method(peal)?.name ?? ""), name => name);
+
+        private unsafe void GenerateTypes(DoWorkEventArgs e) => GenerateTotals(e, filters->Data.Tally(peal => filters->Data.Method(peal)?.type ?? ""), type => type);
+
+        private unsafe void GenerateStages(DoWorkEventArgs e) => GenerateTotals(e, filters->Data.Tally(peal => filters->Data.Method(peal)?.order ?? 0), database.Database()->Data.Settings.OrderName);
+
+        /// <summary>A row for each key, named in its header: performances, changes and time.</summary>
+        private void GenerateTotals<TKey>(DoWorkEventArgs e, SortedDictionary<TKey, PerformanceTally> tallies, Func<TKey, string> name)
+        {
+            DucoUIUtils.ReportRows(backgroundGenerator, e, tallies.Select(pair => DucoUIUtils.TallyRow(name(pair.Key), pair.Value)).ToList());
+        }
+
+        /// <summary>
+        /// Would open the method named in the row (its id is in column 0); the method screen,
+        /// MethodUI, is not in the build yet, so nothing opens.
+        /// </summary>
+        protected void methodData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
         }
 
         protected void Restart(MethodStatsUI.TState newState)

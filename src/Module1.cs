@@ -29,5 +29,18 @@ namespace DucoUI
         }
 
         public static bool IsValidId(Duco.ObjectId* id) => DucoNative.ValidId(id);
+
+        public static void* @new(int size) => @new((ulong)size);
+
+        public static void delete(void* p, int size) => delete(p, (ulong)size);
+
+        /// <summary>Constructs default statistic filters for the database in the block.</summary>
+        public static Duco.StatisticFilters* eve(Duco.StatisticFilters* memory, Duco.RingingDatabase* database) => memory->Construct(database);
+
+        /// <summary>Destroys the statistic filters; the block stays.</summary>
+        public static void evf(Duco.StatisticFilters* filters) => filters->Destruct();
+
+        /// <summary>Whom the statistic filters pick, for a printout's title.</summary>
+        public static string fts(Duco.StatisticFilters* filters) => filters->TheObjects();
     }
 }

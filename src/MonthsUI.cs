@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -86,6 +87,7 @@ namespace DucoUI
             {
                 Duco.MiscWrapper.DestroyStatisticFilters(local2);
                 Duco.MiscWrapper.delete(local2, 264);
+                this.filters = null;
             }
             this.database.RemoveObserver(this);
         }
@@ -366,6 +368,34 @@ namespace DucoUI
             {
                 this.GenerateData();
             }
+        }
+
+        /// <summary>
+        /// One row per year of performances under the filters, the year in its header: the
+        /// performances of each month, the year's total and the running total.
+        /// </summary>
+        protected unsafe void backgroundGenerator_DoWork(object sender, DoWorkEventArgs e)
+        {
+            SortedDictionary<(int year, int month), PerformanceTally> months = this.filters->Data.Tally(peal => (peal.date.year, peal.date.month));
+            List<DataGridViewRow> rows = new List<DataGridViewRow>();
+            uint runningTotal = 0;
+            foreach (int year in months.Keys.Select(key => key.year).Where(year => year > 0).Distinct())
+            {
+                object[] cells = new object[14];
+                uint yearTotal = 0;
+                for (int month = 1; month <= 12; ++month)
+                {
+                    PerformanceTally tally;
+                    uint count = months.TryGetValue((year, month), out tally) ? tally.count : 0;
+                    cells[month - 1] = count;
+                    yearTotal += count;
+                }
+                runningTotal += yearTotal;
+                cells[12] = yearTotal;
+                cells[13] = runningTotal;
+                rows.Add(DucoUIUtils.NewRow(year.ToString(), cells));
+            }
+            DucoUIUtils.ReportRows(this.backgroundGenerator, e, rows);
         }
 
         protected void backgroundGenerator_ProgressChanged(object sender, ProgressChangedEventArgs e)

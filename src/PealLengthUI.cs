@@ -35,6 +35,45 @@ namespace DucoUI
         private TextBox shortestCPM;
         private TextBox averageCPM;
 
+        public unsafe PealLengthUI(DatabaseManager theDatabase)
+        {
+            database = theDatabase;
+            filters = StatisticFilters.Alloc()->Construct(database.Database());
+            InitializeComponent();
+        }
+
+        /// <summary>Works out the lengths of the performances under the filters and shows them.</summary>
+        private unsafe void GenerateGeneral()
+        {
+            if (pealInfo == null)
+                pealInfo = (PealLengthInfo*)Module1.@new((ulong)sizeof(PealLengthInfo));
+            pealInfo->Generate(filters->Data.Performances());
+            longestTime.Text = DucoUtils.TimeString(pealInfo->longestTime);
+            shortestTime.Text = DucoUtils.TimeString(pealInfo->shortestTime);
+            averageTime.Text = DucoUtils.TimeString((ulong)Math.Round(pealInfo->averageTime));
+            totalTime.Text = DucoUtils.TimeString(pealInfo->totalTime);
+            longestChanges.Text = pealInfo->mostChanges.ToString();
+            shortestChanges.Text = pealInfo->fewestChanges.ToString();
+            averageChanges.Text = Math.Round(pealInfo->averageChanges).ToString();
+            totalChanges.Text = pealInfo->totalChanges.ToString();
+            longestCPM.Text = pealInfo->fastestCPM.ToString("0.00");
+            shortestCPM.Text = pealInfo->slowestCPM.ToString("0.00");
+            averageCPM.Text = pealInfo->averageCPM.ToString("0.00");
+        }
+
+        /// <summary>An average comes from no one performance, so a click on one opens nothing.</summary>
+        protected void averageTime_MouseDown(object sender, MouseEventArgs e)
+        {
+        }
+
+        protected void averageChanges_MouseDown(object sender, MouseEventArgs e)
+        {
+        }
+
+        protected void averageCPM_MouseDown(object sender, MouseEventArgs e)
+        {
+        }
+
         /// <summary>
         /// Only performance changes affect these figures; changes to other object types are ignored
         /// and cause no recalculation.

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DucoUI
@@ -124,14 +125,15 @@ namespace DucoUI
 
         private unsafe void ReleaseFilters()
         {
-            // Does not clear the field afterwards, so a second call would destroy and delete the
-            // same block again.
+            // Clears the field afterwards, so a second call (Mono disposes a closed window twice)
+            // frees nothing.
             StatisticFilters* ptr = filters;
 
             if (ptr != null)
             {
                 NativeFunctions.DestroyStatisticFilters(ptr);
                 NativeFunctions.Delete(ptr, 264ul);
+                filters = null;
             }
 
             // Runs even when filters is null, so an observer added in Load is always removed.
@@ -250,6 +252,48 @@ namespace DucoUI
             printer.printObject(args, ((PrintDocument)sender).PrinterSettings);
         }
 
+        /// <summary>
+        /// Lists the performances under the filters that have both changes and a time, slowest
+        /// first, or fastest first when Fastest is ticked. With a ringer filter on, Bell rung shows
+        /// the bell that ringer rang: in the ring, or with Real bell number, in the tower.
+        /// </summary>
+        private unsafe void GenerateData()
+        {
+            StatisticFiltersData data = filters->Data;
+            RingingDatabaseData engine = database.Database()->Data;
+            pealsDisplay.Rows.Clear();
+            FastestBellRung.Visible = data.ringerEnabled;
+            Func<(uint id, PealData peal), double> speed = entry => (double)entry.peal.changes / entry.peal.time;
+            var timed = data.Performances().Where(entry => entry.peal.time > 0 && entry.peal.changes > 0);
+            foreach ((uint id, PealData peal) in fastestBtn.Checked ? timed.OrderByDescending(speed) : timed.OrderBy(speed))
+            {
+                TowerData tower = engine.Towers.FindObject(peal.towerId) as TowerData;
+                Ring ring = tower?.FindRing(peal.ringId);
+                PealRinger rung = data.ringerEnabled ? peal.ringers.Find(ringer => ringer.Rang(data.ringerId)) : null;
+                uint bell = rung == null ? 0 : realBellNumberToolStripMenuItem.Checked && ring != null && rung.bell <= ring.bells.Count ? ring.bells[(int)rung.bell - 1] : rung.bell;
+                pealsDisplay.Rows.Add(DucoUIUtils.NewRow(null, id, ((double)peal.changes / peal.time).ToString("0.00"), peal.date.Valid() ? peal.date.ToDateTime().ToShortDateString() : "", peal.changes,
+                    (engine.Methods.FindObject(peal.methodId) as MethodData)?.FullName(engine.Settings) ?? "", tower?.FullName() ?? "", DucoUtils.TimeString(peal.time), bell == 0 ? "" : bell.ToString(), ((ring?.tenorWeight ?? "") + " " + (ring?.tenorKey ?? "")).Trim()));
+            }
+        }
+
+        /// <summary>Prints the table, previewed where the database settings ask for a preview.</summary>
+        protected void printBtn_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += printData;
+            DucoUIUtils.PrintOrPreview(database, document, this);
+        }
+
+        /// <summary>Opens the performance of the row; wired to CellDoubleClick, as Mono raises no CellContentDoubleClick for text.</summary>
+        protected unsafe void dataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(pealsDisplay.Rows[e.RowIndex].Cells[0].Value));
+                PealUI.ShowPeal(database, MdiParent, &id);
+            }
+        }
+
         private ToolStripMenuItem fastestBtn;
         private DataGridView pealsDisplay;
         private ToolStripMenuItem realBellNumberToolStripMenuItem;
@@ -356,7 +400,7 @@ namespace DucoUI
             pealsDisplay.ReadOnly = true;
             pealsDisplay.Size = new Size(1145, 366);
             pealsDisplay.TabIndex = 3;
-            pealsDisplay.CellContentDoubleClick += new DataGridViewCellEventHandler(dataGridView_CellDoubleClick);
+            pealsDisplay.CellDoubleClick += new DataGridViewCellEventHandler(dataGridView_CellDoubleClick);
             pealsDisplay.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(fastestPeals_ColumnHeaderMouseClick);
             // 
             // PealId

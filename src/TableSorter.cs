@@ -20,7 +20,12 @@ namespace DucoUI {
         public virtual int Compare(object A_0, object A_1) {
             DataGridViewRow paramrow0 = (DataGridViewRow) A_0;
             DataGridViewRow paramrow1 = (DataGridViewRow) A_1;
-            return (ascending ? Compare(paramrow1, paramrow0) : Compare(paramrow0, paramrow1));
+            return (ascending ? Compare(paramrow0, paramrow1) : Compare(paramrow1, paramrow0));
+        }
+
+        /// <summary>Orders the rows by the time in the column, "3:05", the shorter first.</summary>
+        public int Compare(DataGridViewRow first, DataGridViewRow second) {
+            return TableSorterByCount.Number(TableSorterByCount.Text(first, columnId)).CompareTo(TableSorterByCount.Number(TableSorterByCount.Text(second, columnId)));
         }
 
 
