@@ -247,10 +247,19 @@ namespace DucoUI
 
             methodsLabel += database.Filename();
 
-            GenericTablePrintUtil printer = new GenericTablePrintUtil(database, args, methodsLabel);
-            printer.SetObjects(pealsDisplay, true);
+            // One print helper serves every page of a job, so each page goes on where the last
+            // ended; it is dropped after the last page.
+            if (printer == null)
+            {
+                printer = new GenericTablePrintUtil(database, args, methodsLabel);
+                printer.SetObjects(pealsDisplay, true);
+            }
             printer.printObject(args, ((PrintDocument)sender).PrinterSettings);
+            if (!args.HasMorePages)
+                printer = null;
         }
+
+        private GenericTablePrintUtil printer;
 
         /// <summary>
         /// Lists the performances under the filters that have both changes and a time, slowest

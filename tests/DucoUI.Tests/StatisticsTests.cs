@@ -121,5 +121,256 @@ namespace DucoUI.Tests
                 }
             }
         }
+
+        [Fact]
+        public void PealSpeedsListSlowestOrFastestFirstAndOpenThePeal()
+        {
+            using (Form1 main = new Form1(null))
+            {
+                main.Show();
+                Sample(main.Database.Database());
+                PealSpeedUI form = new PealSpeedUI(main.Database);
+                main.ShowChild(form);
+                DataGridView peals = Find<DataGridView>(form, "pealsDisplay");
+                Assert.Equal(11, peals.Rows.Count);
+                Assert.Equal(new[] { "10", "24.08", "3:30" }, new[] { 0, 1, 6 }.Select(cell => Convert.ToString(peals.Rows[0].Cells[cell].Value)));
+                ToolStripMenuItem fastest = (ToolStripMenuItem)((ToolStripDropDownButton)Find<ToolStrip>(form, "toolStrip1").Items["toolStripDropDownButton1"]).DropDownItems["fastestBtn"];
+                fastest.PerformClick();
+                Assert.Equal(new[] { "36.00", "33.60" }, new[] { 0, 1 }.Select(row => Convert.ToString(peals.Rows[row].Cells[1].Value)));
+                typeof(PealSpeedUI).GetMethod("dataGridView_CellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { peals, new DataGridViewCellEventArgs(1, 0) });
+                Application.DoEvents();
+                PealUI peal = main.MdiChildren.OfType<PealUI>().Single();
+                Assert.Equal("2:20", Find<TextBox>(peal, "timeEditor").Text);
+                peal.Close();
+                for (int i = 0; i < 100; ++i)
+                    DatabaseManagerTests.Add(&main.Database.Database()->peals, new PealData { changes = 5040, time = 150 });
+                fastest.PerformClick();
+                System.Drawing.Printing.PrintDocument document = new System.Drawing.Printing.PrintDocument();
+                document.PrintPage += (System.Drawing.Printing.PrintPageEventHandler)Delegate.CreateDelegate(typeof(System.Drawing.Printing.PrintPageEventHandler), form, typeof(PealSpeedUI).GetMethod("printData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance));
+                Assert.InRange(PrintTests.Preview(document).Length, 2, 5);
+                form.Close();
+                Application.DoEvents();
+                Assert.Empty(main.MdiChildren);
+            }
+        }
+
+        [Fact]
+        public void MonthsCountEachMonthOfEachYearWithARunningTotal()
+        {
+            using (DatabaseManager database = new DatabaseManager(null))
+            {
+                Sample(database.Database());
+                using (MonthsUI form = new MonthsUI(database))
+                {
+                    form.Show();
+                    DataGridView grid = Find<DataGridView>(form, "dataGridView");
+                    WaitFor(() => grid.Rows.Count == 3);
+                    Assert.Equal(new[] { "2022 1 0 2 0 0 0 1 0 0 0 0 0 4 4", "2023 0 1 0 0 2 0 0 0 0 0 1 0 4 8", "2024 1 0 0 0 0 1 0 0 0 0 0 1 3 11" }, Rows(grid));
+                }
+            }
+        }
+
+        [Fact]
+        public void GraphsDrawTheCountsOfEachChart()
+        {
+            using (DatabaseManager database = new DatabaseManager(null))
+            {
+                Sample(database.Database());
+                using (GraphsUI form = new GraphsUI(database))
+                {
+                    form.Show();
+                    System.Windows.Forms.DataVisualization.Charting.Chart chart = Find<System.Windows.Forms.DataVisualization.Charting.Chart>(form, "chart");
+                    Func<string[]> points = () => chart.Series.SelectMany(series => series.Points.Select(point => series.Name + " " + (point.AxisLabel.Length > 0 ? point.AxisLabel : point.XValue.ToString()) + " " + point.YValues[0])).ToArray();
+                    Assert.Equal(new[] { "Peals 2022 4", "Peals 2023 4", "Peals 2024 3" }, points());
+                    ToolStripItemCollection graphs = ((ToolStripDropDownButton)Find<ToolStrip>(form, "toolStrip1").Items["graphsBtn"]).DropDownItems;
+                    ((ToolStripMenuItem)graphs["ringers"]).Checked = true;
+                    Assert.Equal(new[] { "Peals Hal Ringer 7", "Peals Guy Ringer 8", "Peals Ann Ringer 9" }, points().Take(3));
+                    Assert.Equal("Peals Cat Ringer 11", points().Last());
+                    ((ToolStripMenuItem)graphs["towers"]).Checked = true;
+                    Assert.Equal(new[] { "Peals Handbells, Home 1", "Peals All Saints, York 4", "Peals St Mary, Oxford 6" }, points());
+                    ((ToolStripMenuItem)graphs["stages"]).Checked = true;
+                    Assert.Equal(new[] { "Peals Minor 5", "Peals Triples 1", "Peals Major 5" }, points());
+                    ((ToolStripMenuItem)graphs["uniqueCounts"]).Checked = true;
+                    Assert.Equal(new[] { "Ringers 2022 8", "Ringers 2023 8", "Ringers 2024 8", "Towers 2022 2", "Towers 2023 2", "Towers 2024 3", "Methods 2022 4", "Methods 2023 5", "Methods 2024 5" }, points());
+                    Assert.Equal("Unique counts", form.Controls.OfType<StatusStrip>().Single().Items[0].Text);
+                }
+            }
+        }
+
+        [Fact]
+        public void LengthsFindTheRecordsTotalsAndAveragesWithTheirPeals()
+        {
+            using (DatabaseManager database = new DatabaseManager(null))
+            {
+                Sample(database.Database());
+                StatisticFilters* filters = NewFilters(database);
+                PealLengthInfo* info = (PealLengthInfo*)Module1.@new((ulong)sizeof(PealLengthInfo));
+                info->Generate(filters->Data.Performances());
+                Assert.Equal(new[] { 11u, 210u, 140u, 5184u, 5024u }, new[] { info->noOfPeals, info->longestTime, info->shortestTime, info->mostChanges, info->fewestChanges });
+                Assert.Equal(new[] { 1955ul, 55648ul }, new[] { info->totalTime, info->totalChanges });
+                Assert.Equal(new[] { "177.73", "5058.91", "36.00", "24.08", "28.46" }, new[] { info->averageTime, info->averageChanges, info->fastestCPM, info->slowestCPM, info->averageCPM }.Select(value => value.ToString("0.00")));
+                Assert.Equal(new[] { 10u, 11u, 8u, 6u, 11u, 10u, 1u, 11u }, new[] { info->LongestPealId->objectId, info->ShortestPealId->objectId, info->MostChangesPealId->objectId, info->FewestChangesPealId->objectId, info->FirstCPMId->objectId, info->SlowestCPMId->objectId, info->FirstPealId->objectId, info->LastPealId->objectId });
+                filters->Data.ringerEnabled = true;
+                filters->Data.ringerId = 99;
+                info->Generate(filters->Data.Performances());
+                Assert.False(info->LongestPealId->isValid());
+                Assert.Equal(0u, info->noOfPeals);
+                Module1.delete(info, (ulong)sizeof(PealLengthInfo));
+                StatisticFilters.Delete(filters);
+            }
+        }
+
+        [Fact]
+        public void FiltersPassOnlyThePerformancesThatMeetEveryFilterThatIsOn()
+        {
+            using (DatabaseManager database = new DatabaseManager(null))
+            {
+                Sample(database.Database());
+                RingingDatabaseData db = database.Database()->Data;
+                ((TowerData)db.Towers.FindObject(2)).linkedTowerId = 1;
+                ((RingerData)db.Ringers.FindObject(8)).linkedRingerIds.Add(1);
+                ((AssociationData)db.Associations.FindObject(1)).linkedAssociationIds.Add(2);
+                StatisticFilters* filters = NewFilters(database);
+                StatisticFiltersData data = filters->Data;
+                Func<uint[]> ids = () => data.Performances().Select(entry => entry.id).ToArray();
+                Assert.Equal(11, ids().Length);
+                data.includeWithdrawn = true;
+                Assert.Equal(12, ids().Length);
+                data.excludeValid = true;
+                Assert.Equal(new[] { 12u }, ids());
+                data.Reset();
+                data.startDateEnabled = data.endDateEnabled = true;
+                data.startDate = new PerformanceDate(new DateTime(2023, 2, 11));
+                data.endDate = new PerformanceDate(new DateTime(2023, 5, 20));
+                Assert.Equal(new[] { 5u, 6u, 7u }, ids());
+                data.Reset();
+                data.ringerEnabled = true;
+                data.ringerId = 8;
+                Assert.Equal(new[] { 1u, 2u, 5u, 6u, 7u, 8u, 10u }, ids());
+                data.includeLinkedRingers = true;
+                Assert.Equal(new[] { 1u, 2u, 3u, 5u, 6u, 7u, 8u, 9u, 10u, 11u }, ids());
+                data.Reset();
+                data.towerEnabled = true;
+                data.towerId = 1;
+                Assert.Equal(new[] { 1u, 2u, 5u, 6u, 8u, 10u }, ids());
+                data.includeLinkedTowers = true;
+                Assert.Equal(10, ids().Length);
+                data.Reset();
+                data.associationEnabled = true;
+                data.associationId = 2;
+                Assert.Equal(new[] { 3u, 4u, 7u, 9u }, ids());
+                data.associationId = 1;
+                Assert.Equal(11, ids().Length);
+                data.Reset();
+                data.handBells = false;
+                Assert.DoesNotContain(11u, ids());
+                data.towerBells = false;
+                Assert.Empty(ids());
+                data.Reset();
+                data.typeEnabled = data.stageEnabled = true;
+                data.type = "Surprise";
+                data.stage = 6;
+                Assert.Equal(new[] { 4u, 9u }, ids());
+                data.Reset();
+                data.methodEnabled = data.conductorEnabled = true;
+                data.methodId = 3;
+                data.conductorId = 1;
+                Assert.Equal(new[] { 3u, 11u }, ids());
+                data.Reset();
+                PealFeesTests.Add(r => database.AddPeal((Peal*)r), new PealData { changes = 5040 });
+                Assert.Contains(13u, ids());
+                data.excludeInvalidTimeOrChanges = true;
+                Assert.DoesNotContain(13u, ids());
+                StatisticFilters.Delete(filters);
+            }
+        }
+
+        [Fact]
+        public void FiltersDialogSavesItsControlsIntoTheFiltersAndClearsThem()
+        {
+            using (DatabaseManager database = new DatabaseManager(null))
+            {
+                Sample(database.Database());
+                StatisticFilters shared = new StatisticFilters(database.Database());
+                using (FiltersUI dialog = new FiltersUI(shared, database))
+                {
+                    dialog.Show();
+                    ComboBox ringer = Find<ComboBox>(dialog, "ringerSelector");
+                    ringer.SelectedIndex = ringer.FindStringExact("Guy Ringer");
+                    Assert.True(Find<CheckBox>(dialog, "ringerCheckbox").Checked);
+                    ComboBox stage = Find<ComboBox>(dialog, "stageSelector");
+                    stage.SelectedIndex = stage.FindStringExact("Major");
+                    Find<CheckBox>(dialog, "startCheckBox").Checked = true;
+                    Find<DateTimePicker>(dialog, "startDate").Value = new DateTime(2023, 1, 1);
+                    Find<CheckBox>(dialog, "includeWithdrawn").Checked = true;
+                    Find<Button>(dialog, "closeBtn").PerformClick();
+                }
+                StatisticFiltersData data = shared.Data;
+                Assert.Equal(new object[] { true, 7u, true, 8u, true, 2023, true, false }, new object[] { data.ringerEnabled, data.ringerId, data.stageEnabled, data.stage, data.startDateEnabled, data.startDate.year, data.includeWithdrawn, data.endDateEnabled });
+                Assert.Equal(new[] { 6u, 8u, 10u }, data.Performances().Select(entry => entry.id));
+                using (FiltersUI dialog = new FiltersUI(shared, database))
+                {
+                    dialog.Show();
+                    Assert.Equal("Guy Ringer", Find<ComboBox>(dialog, "ringerSelector").Text);
+                    Find<Button>(dialog, "clearBtn").PerformClick();
+                    Assert.False(Find<CheckBox>(dialog, "ringerCheckbox").Checked);
+                    Assert.False(data.ringerEnabled);
+                    Find<ComboBox>(dialog, "ringerSelector").Text = "nobody";
+                    typeof(FiltersUI).GetMethod("RingerChangedToUnknown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dialog, new object[] { "guy ringer" });
+                    Assert.Equal("Guy Ringer", Find<ComboBox>(dialog, "ringerSelector").Text);
+                }
+                shared.Dispose();
+            }
+        }
+
+        [Fact]
+        public void SortingOrdersNumbersDatesAndTimesAsSuch()
+        {
+            DataGridView grid = new DataGridView { AllowUserToAddRows = false };
+            grid.Columns.Add("count", "count");
+            grid.Columns.Add("date", "date");
+            grid.Columns.Add("time", "time");
+            grid.Rows.Add(DucoUIUtils.NewRow(null, "10", new DateTime(2020, 2, 1).ToShortDateString(), "10:05"));
+            grid.Rows.Add(DucoUIUtils.NewRow(null, "9", new DateTime(2019, 12, 25).ToShortDateString(), "9:55"));
+            grid.Rows.Add(DucoUIUtils.NewRow(null, "100", new DateTime(2020, 1, 10).ToShortDateString(), "2:58"));
+            Func<int, string[]> column = cell => grid.Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[cell].Value)).ToArray();
+            DucoTableSorter sorter = new DucoTableSorter(true, TSortType.Alphabetic);
+            sorter.AddSortObject(TSortType.Numeric, true, 0);
+            grid.Sort(sorter);
+            Assert.Equal(new[] { "9", "10", "100" }, column(0));
+            sorter = new DucoTableSorter(true, TSortType.Alphabetic);
+            sorter.AddSortObject(TSortType.EDate, false, 1);
+            grid.Sort(sorter);
+            Assert.Equal(new[] { "10", "100", "9" }, column(0));
+            foreach (TSortType time in new[] { TSortType.kSortTime, TSortType.Numeric })
+            {
+                sorter = new DucoTableSorter(true, TSortType.Alphabetic);
+                sorter.AddSortObject(time, true, 2);
+                grid.Sort(sorter);
+                Assert.Equal(new[] { "2:58", "9:55", "10:05" }, column(2));
+            }
+        }
+
+        [Fact]
+        public void StatisticsMenuOpensEachScreenInTheMainWindow()
+        {
+            using (Form1 main = new Form1(null))
+            {
+                main.Show();
+                Sample(main.Database.Database());
+                ToolStripMenuItem statistics = (ToolStripMenuItem)main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == "&Statistics");
+                foreach (ToolStripItem item in statistics.DropDownItems)
+                {
+                    item.PerformClick();
+                    Form screen = main.MdiChildren.Single();
+                    WaitFor(() => screen.Cursor != Cursors.WaitCursor);
+                    screen.Close();
+                    Application.DoEvents();
+                    Assert.True(screen.IsDisposed);
+                    Assert.Empty(main.MdiChildren);
+                }
+                Assert.Equal(5, statistics.DropDownItems.Count);
+            }
+        }
     }
 }
