@@ -208,7 +208,7 @@ namespace DucoUI
                 case 6:
                     {
                         byte asc = newOrder == SortOrder.Ascending ? (byte)1 : (byte)0;
-                        newSorter.AddSortObject(TSortType.ENocaseString, asc != 0, e.ColumnIndex);
+                        newSorter.AddSortObject(TSortType.kSortTime, asc != 0, e.ColumnIndex);
                         break;
                     }
             }
