@@ -96,7 +96,13 @@ namespace DucoUI
             webMenu.DropDownItems.Add(new ToolStripMenuItem("U&pload current peal...", null, (sender, e) => UploadCurrentPeal()));
             webMenu.DropDownItems.Add(new ToolStripMenuItem("Peal &map...", null, (sender, e) => ShowChild(new PealMapUI(database))));
             webMenu.DropDownItems.Add(new ToolStripMenuItem("&Check for a new version", null, (sender, e) => components.Add(new CheckLatestVersion(this, database, true))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, webMenu, toolsMenu });
+            ToolStripMenuItem statisticsMenu = new ToolStripMenuItem("&Statistics");
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Methods", null, (sender, e) => ShowChild(new MethodStatsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Conducted", null, (sender, e) => ShowChild(new ConductedStatsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Fastest and slowest", null, (sender, e) => ShowChild(new PealSpeedUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Months and &years", null, (sender, e) => ShowChild(new MonthsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Graphs", null, (sender, e) => ShowChild(new GraphsUI(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, statisticsMenu, webMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
