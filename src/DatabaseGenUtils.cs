@@ -242,6 +242,31 @@ namespace DucoUI
     }
 
     //------------------------------------------------------------------------------
+    // Fills the box with every method series (a blank first, if asked), only those whose highest
+    // stage is noOfBells unless that is UInt32.MaxValue, and selects the given one.
+    public static unsafe void GenerateMethodSeriesOptions(ComboBox control, List<Int16> allSeriesIds, DatabaseManager database, ObjectId* selectedId,
+                                                          uint noOfBells, bool addBlank)
+    {
+      control.BeginUpdate();
+      control.Items.Clear();
+      allSeriesIds.Clear();
+      if (addBlank)
+      {
+        control.Items.Add("");
+        allSeriesIds.Add(-1);
+      }
+      ObjectId id = new ObjectId();
+      for (bool found = database.FirstMethodSeries(&id, false); found; found = database.NextMethodSeries(&id, true, false))
+      {
+        MethodSeriesData series = (MethodSeriesData)database.Database()->methodSeries.Data.FindObject(id.objectId);
+        if (noOfBells == UInt32.MaxValue || series.NoOfBells(database.Database()->Data) == noOfBells)
+          AddMethodSeriesOption(&id, allSeriesIds, noOfBells, database, control);
+      }
+      control.EndUpdate();
+      control.SelectedIndex = selectedId == null ? -1 : FindIndex(allSeriesIds, selectedId);
+    }
+
+    //------------------------------------------------------------------------------
     //Find the Combo Box Index that relates to the Id
     public static unsafe int FindIndex(List<Int16> allIds,
                                        ObjectId* id)

@@ -246,6 +246,8 @@ namespace DucoUI
 
         public unsafe void AddMethodSeries(Duco.MethodSeries* series) => AddObject(TObjectType.kMethodSeries, DucoNative.MethodSeriesDatabase(Database()), series);
 
+        public unsafe bool UpdateMethodSeries(Duco.MethodSeries* series, bool notifyObservers) => UpdateObject(TObjectType.kMethodSeries, DucoNative.MethodSeriesDatabase(Database()), series, notifyObservers);
+
         public unsafe void AddComposition(Duco.Composition* composition) => AddObject(TObjectType.kComposition, DucoNative.CompositionsDatabase(Database()), composition);
 
         /// <summary>Frees the database, the configuration, the progress wrapper and the edit ids; a second call does nothing.</summary>

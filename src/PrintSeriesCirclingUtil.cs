@@ -58,5 +58,18 @@ namespace DucoUI
 			Dispose(true);
 			GC.SuppressFinalize(this);
 		}
+
+		private GenericTablePrintUtil table;
+
+		/// <summary>Prints the next page of the grid under the series' name, its method headers turned to run up the page.</summary>
+		public override unsafe void printObject(PrintPageEventArgs newArgs, PrinterSettings printSettings)
+		{
+			if (table == null)
+			{
+				table = new GenericTablePrintUtil(database, newArgs, database.FullName(TObjectType.kMethodSeries, seriesId));
+				table.SetObjects(dataGridView, rotateHeaderCells);
+			}
+			table.printObject(newArgs, printSettings);
+		}
 	}
 }

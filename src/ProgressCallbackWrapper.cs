@@ -16,6 +16,9 @@ namespace DucoUI
             handle = NativeHandle.New(ui);
         }
 
+        /// <summary>A new wrapper for the window, in a block of its own.</summary>
+        public static ProgressCallbackWrapper* Create(ProgressCallbackUI ui) => Methods.ConstructProgressCallbackWrapper((ProgressCallbackWrapper*)Module1.@new((ulong)sizeof(ProgressCallbackWrapper)), ui);
+
         /// <summary>Lets the window go; the block holding the wrapper belongs to whoever allocated it.</summary>
         public void Dispose()
         {

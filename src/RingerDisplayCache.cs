@@ -40,6 +40,19 @@ namespace DucoUI
             return CreateDisplayCacheWithRingers(database, null, currentRingers, addBlank);
         }
 
+        /// <summary>A cache of the ringers who have conducted a performance, as ringer or strapper.</summary>
+        public static RingerDisplayCache CreateDisplayCacheWithConductors(DatabaseManager database, bool addBlank)
+        {
+            RingerDisplayCache newCache = CreateDisplayCacheWithRingers(database, false, addBlank);
+            HashSet<ulong> conductors = new HashSet<ulong>(database.Database()->peals.Data.Bodies<PealData>().SelectMany(peal => peal.ringers)
+                .SelectMany(ringer => new[] { ringer.conductor ? ringer.ringerId : ObjectId.InvalidId, ringer.strapperConductor ? ringer.strapperId : ObjectId.InvalidId }).Select(id => (ulong)id));
+            foreach (RingerItem item in newCache.bindingList.Where(item => item.Id() != ObjectId.InvalidId && !conductors.Contains(item.Id())).ToList())
+            {
+                newCache.bindingList.Remove(item);
+            }
+            return newCache;
+        }
+
         /// <summary>
         /// Fills the list with every ringer's name as on the date, by name. With current ringers
         /// only, a ringer is listed who has rung in the years cached before the date, or never

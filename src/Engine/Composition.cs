@@ -43,6 +43,21 @@ namespace Duco
         /// <summary>The number of changes.</summary>
         public uint length;
 
+        /// <summary>What is missing from the composition's record: its name, composer, method and length; "" for nothing.</summary>
+        public string ErrorString(RingingDatabaseData database)
+        {
+            List<string> errors = new List<string>();
+            if (name.Trim().Length == 0)
+                errors.Add("No name");
+            if (database.Ringers.FindObject(composerId) == null)
+                errors.Add("No composer");
+            if (database.Methods.FindObject(methodId) == null)
+                errors.Add("No method");
+            if (length == 0)
+                errors.Add("No length");
+            return string.Join(", ", errors);
+        }
+
         public override void Write(BinaryWriter writer)
         {
             writer.Write(name);

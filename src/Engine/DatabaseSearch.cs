@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DucoUI;
 
 namespace Duco
 {
@@ -17,6 +18,18 @@ namespace Duco
         }
 
         public DatabaseSearchData Data => NativeHandle.Get<DatabaseSearchData>(handle);
+
+        /// <summary>A new search over the database, in a block of its own that Destroy frees.</summary>
+        public static DatabaseSearch* Create(RingingDatabase* database) => Methods.ConstructDatabaseSearch((DatabaseSearch*)Module1.@new((ulong)sizeof(DatabaseSearch)), database);
+
+        public void Destroy()
+        {
+            Dispose();
+            fixed (DatabaseSearch* self = &this)
+                Module1.delete(self, (ulong)sizeof(DatabaseSearch));
+        }
+
+        public void SearchForMethodSeries(ProgressCallback* callback, AssociationIdList* foundIds, TObjectType type) => Data.Search(callback, foundIds, type);
 
         /// <summary>Frees the body and its arguments; the block belongs to whoever allocated it.</summary>
         public void Dispose()

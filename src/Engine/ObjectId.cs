@@ -42,5 +42,9 @@ namespace Duco
         public bool IsNotBlank() => isValid();
 
         public void Clear() => objectId = InvalidId;
+
+        public bool IsValid() => isValid();
+
+        public void setId(ObjectId id) => objectId = id.objectId;
     }
 }
