@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.Drawing;
@@ -170,20 +172,22 @@ namespace DucoUI
 				column.HeaderCell.SortGlyphDirection = newSort;
 				bool forward = (newSort == SortOrder.Ascending);
 				DucoTableSorter sorter = new DucoTableSorter(forward, TSortType.kSortString);
-				// Columns 2, 4 and 6 compare as integers, and 3 and 5 compare as times with ties
+				// Columns 2, 3, 6 and 8 compare as integers, and 4, 5 and 7 compare as dates with ties
 				// broken by column 6. Every case falls back to column 1. Other columns add no keys
 				// beyond the sorter's defaults.
 				switch (e.ColumnIndex)
 				{
 						case 2:
-					case 4:
+					case 3:
 					case 6:
+					case 8:
 							sorter.AddSortObject(TSortType.kSortInt, (newSort == SortOrder.Ascending), e.ColumnIndex);
 							sorter.AddSortObject(TSortType.kSortString, (newSort == SortOrder.Ascending), 1);
 							break;
-						case 3:
+						case 4:
 					case 5:
-							sorter.AddSortObject(TSortType.kSortTime, (newSort == SortOrder.Ascending), e.ColumnIndex);
+					case 7:
+							sorter.AddSortObject(TSortType.DATE_SORT, (newSort == SortOrder.Ascending), e.ColumnIndex);
 							sorter.AddSortObject(TSortType.kSortInt, (newSort == SortOrder.Ascending), 6);
 							sorter.AddSortObject(TSortType.kSortString, (newSort == SortOrder.Ascending), 1);
 							break;
@@ -206,9 +210,43 @@ namespace DucoUI
 			Remaining.HeaderCell.SortGlyphDirection = SortOrder.None;
 			FirstPeal.HeaderCell.SortGlyphDirection = SortOrder.None;
 			PealCount.HeaderCell.SortGlyphDirection = SortOrder.None;
+			LastPealColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
+			DayeTakenColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
 			GC.KeepAlive(this);
 		}
 		
+		/// <summary>
+		/// Runs on the worker: for each method series, how many of its methods have been rung, in
+		/// how many performances, the first and the last, how many remain, when it was completed
+		/// and in how many days from its first performance. Each row goes to the UI thread with
+		/// its progress.
+		/// </summary>
+		protected unsafe void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+		{
+			RingingDatabaseData data = database.Database()->Data;
+			List<IntPtr> records = data.MethodSeries.Records.ToList();
+			for (int i = 0; i < records.Count; ++i)
+			{
+				RingingRecord* record = (RingingRecord*)records[i];
+				MethodSeriesData series = (MethodSeriesData)record->Body;
+				List<PealData>[] rung = series.PerformancesOfMethods(data, record->objectId.objectId, ObjectId.InvalidId);
+				List<PealData> peals = rung.SelectMany(performances => performances).Distinct().OrderBy(peal => peal.date.ToDateTime()).ToList();
+				PerformanceDate completed = series.CompletedDate(rung);
+				DataGridViewRow row = new DataGridViewRow();
+				row.CreateCells(dataGridView, record->objectId.objectId, series.name, rung.Count(performances => performances.Count > 0), peals.Count,
+					peals.Count > 0 ? peals[0].date.ToDateTime().ToShortDateString() : "", peals.Count > 0 ? peals[peals.Count - 1].date.ToDateTime().ToShortDateString() : "",
+					series.Remaining(rung), completed.Valid() ? completed.ToDateTime().ToShortDateString() : "",
+					completed.Valid() ? (object)(completed.ToDateTime() - peals[0].date.ToDateTime()).Days : "");
+				backgroundWorker.ReportProgress((i + 1) * 100 / records.Count, row);
+			}
+		}
+
+		protected void dataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.RowIndex >= 0)
+				MethodSeriesUI.ShowSeries(database, MdiParent, new ObjectId(Convert.ToUInt32(dataGridView.Rows[e.RowIndex].Cells[IdColumn.Index].Value)));
+		}
+
 		/// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
@@ -272,7 +310,7 @@ namespace DucoUI
 			this.dataGridView.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
 			this.dataGridView.Size = new System.Drawing.Size(839, 342);
 			this.dataGridView.TabIndex = 1;
-			this.dataGridView.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellContentDoubleClick);
+			this.dataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView_CellContentDoubleClick);
 			this.dataGridView.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView_ColumnHeaderMouseClick);
 			// 
 			// statusStrip1

@@ -199,7 +199,7 @@ namespace DucoUI
 				DucoTableSorter ducoTableSorter = new DucoTableSorter(ascending, TSortType.sUnknown);
 				int columnIndex = e.ColumnIndex;
 				bool ascending2 = sortOrder == SortOrder.Ascending;
-				ducoTableSorter.AddSortObject(TSortType.sCompositionName, ascending2, columnIndex);
+				ducoTableSorter.AddSortObject(TSortType.COUNT_SORT, ascending2, columnIndex);
 				this.dataGridView.Sort(ducoTableSorter);
 				GC.KeepAlive(this);
 			}
@@ -298,6 +298,114 @@ namespace DucoUI
 		protected void closeBtn_Click(object sender, EventArgs e)
 		{
 			this.Close();
+		}
+
+		/// <summary>Frees the result list, the progress wrapper and the composer list; a second call frees nothing.</summary>
+		private unsafe void ReleaseNativeResources()
+		{
+			if (this.foundCompositionIds != null)
+			{
+				((NativeIdList*)this.foundCompositionIds)->Destroy();
+				Duco.Methods.delete((void*)this.foundCompositionIds, 16UL);
+				this.foundCompositionIds = null;
+			}
+			if (this.progressWrapper != null)
+			{
+				this.progressWrapper->Dispose();
+				Duco.Methods.delete((void*)this.progressWrapper, 16UL);
+				this.progressWrapper = null;
+			}
+			if (this.ringerCache != null)
+			{
+				this.ringerCache.Dispose();
+				this.ringerCache = null;
+			}
+		}
+
+		protected unsafe void CompositionSearchUI_Load(object sender, EventArgs e)
+		{
+			this.Icon = SystemDefaultIcon.DefaultSystemIcon();
+			ObjectId id = new ObjectId();
+			for (bool found = this.database.FirstMethod(&id, false); found; found = this.database.NextMethod(&id, true, false))
+				DatabaseGenUtils.AddMethodOption(&id, this.allMethodIds, UInt32.MaxValue, this.database, this.methodEditor);
+			this.ringerCache.PopulateControl(this.composerEditor, false);
+			if (this.startSearchForInvalid)
+			{
+				this.error.Checked = true;
+				this.searchBtn_Click(sender, e);
+			}
+		}
+
+		/// <summary>
+		/// Adds to the search an argument for each criterion set, and says whether any is. A
+		/// composer not in the list is matched by the name typed. Whether a composition is false
+		/// cannot be told, as a composition holds no calling.
+		/// </summary>
+		protected unsafe bool CreateSearchParameters(DatabaseSearch* search)
+		{
+			if (search == null)
+				return false;
+			DatabaseSearchData arguments = search->Data;
+			RingingDatabaseData data = this.database.Database()->Data;
+			bool valid = false;
+			Action<Func<CompositionData, bool>> add = matches =>
+			{
+				arguments.AddArgument(matches);
+				valid = true;
+			};
+			string name = this.nameEditor.Text.Trim(), composer = this.composerEditor.Text.Trim(), notes = this.notesEditor.Text.Trim();
+			RingerItem composerItem = this.composerEditor.SelectedItem as RingerItem;
+			if (name.Length > 0)
+				add(composition => DatabaseSearchData.Contains(composition.name, name));
+			if (composerItem != null && composerItem.Id() != ObjectId.InvalidId)
+				add(composition => composition.composerId == composerItem.Id());
+			else if (composer.Length > 0)
+				add(composition => DatabaseSearchData.Contains((data.Ringers.FindObject(composition.composerId) as RingerData)?.Name(null) ?? "", composer));
+			if (this.methodEditor.SelectedIndex >= 0)
+			{
+				uint methodId = (uint)this.allMethodIds[this.methodEditor.SelectedIndex];
+				add(composition => composition.methodId == methodId);
+			}
+			if (notes.Length > 0)
+				add(composition => DatabaseSearchData.Contains(composition.notes, notes));
+			if (this.snapStart.Checked)
+				add(composition => composition.snapStart);
+			if (this.snapFinish.Checked)
+				add(composition => composition.snapFinish);
+			if (this.error.Checked)
+				add(composition => composition.ErrorString(data).Length > 0);
+			return valid;
+		}
+
+		/// <summary>Runs on the worker: a row for each composition found, handed to the UI thread with the second half of the progress.</summary>
+		protected unsafe void PopulateResults(BackgroundWorker worker)
+		{
+			RingingDatabaseData data = this.database.Database()->Data;
+			List<uint> found = this.foundCompositionIds->Data;
+			for (int i = 0; i < found.Count; ++i)
+			{
+				CompositionData composition = (CompositionData)data.Compositions.FindObject(found[i]);
+				ObjectId methodId = new ObjectId(composition.methodId), composerId = new ObjectId(composition.composerId);
+				DataGridViewRow row = new DataGridViewRow();
+				row.CreateCells(this.dataGridView, found[i], composition.name, composition.length, this.database.FullName(TObjectType.kMethod, &methodId), this.database.FullName(TObjectType.kRinger, &composerId));
+				worker.ReportProgress(50 + (i + 1) * 50 / found.Count, row);
+			}
+		}
+
+		protected void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		{
+			this.results.Text = this.dataGridView.Rows.Count.ToString();
+			this.progressBar.Value = 0;
+			this.searchBtn.Enabled = true;
+			if (this.dataGridView.Rows.Count == 0)
+				SoundUtils.PlayErrorSound();
+			else
+				SoundUtils.PlayFinishedSound();
+		}
+
+		/// <summary>No window shows a single composition, so there is nothing to open.</summary>
+		protected void dataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+		{
 		}
 
 		private void InitializeComponent()

@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Duco;
 
 namespace DucoUI
 {
-    public partial class MethodSeriesSearch : System.Windows.Forms.Form, ProgressCallbackUI 
+    public unsafe partial class MethodSeriesSearch : System.Windows.Forms.Form, ProgressCallbackUI 
     {
         DatabaseManager database;
         bool startSearchForInvalid;
@@ -207,6 +209,7 @@ namespace DucoUI
             DucoTableSorter sorter = new DucoTableSorter(numAscending, TSortType.Sort_ByName);
             bool ascending = (sortOrder == SortOrder.Ascending);
             sorter.AddSortObject(TSortType.Sort_ByNoOfMethods, ascending, e.ColumnIndex);
+            sorter.AddSortObject(TSortType.Sort_ByName, ascending, nameColumn.Index);
 
             dataGridView1.Sort(sorter);
             GC.KeepAlive(this);
@@ -409,7 +412,7 @@ namespace DucoUI
             this.dataGridView1.Size = new System.Drawing.Size(671, 199);
             this.dataGridView1.TabIndex = 1;
             this.dataGridView1.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dataGridView1_ColumnHeaderMouseClick);
-            this.dataGridView1.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellContentDoubleClick);
+            this.dataGridView1.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridView1_CellContentDoubleClick);
             // 
             // idColumn
             // 
@@ -605,6 +608,103 @@ namespace DucoUI
             bellsGroup.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.bellsEditor)).EndInit();
             this.ResumeLayout(false);
+        }
+
+        protected void MethodSeriesSearch_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            ObjectId id = new ObjectId();
+            for (bool found = database.FirstMethod(&id, false); found; found = database.NextMethod(&id, true, false))
+                DatabaseGenUtils.AddMethodOption(&id, allMethodIds, UInt32.MaxValue, database, methodSelector);
+            if (startSearchForInvalid) {
+                containsError.Checked = true;
+                searchBtn_Click(sender, e);
+            }
+        }
+
+        /// <summary>
+        /// Adds to the search an argument for each criterion set, and says whether any is: with
+        /// none there is nothing to search for.
+        /// </summary>
+        protected bool CreateSearchParameters(Duco.DatabaseSearch* search)
+        {
+            if (search == null)
+                return false;
+            DatabaseSearchData arguments = search->Data;
+            RingingDatabaseData data = database.Database()->Data;
+            bool valid = false;
+            Action<Func<MethodSeriesData, bool>> add = matches => {
+                arguments.AddArgument(matches);
+                valid = true;
+            };
+            uint bells = (uint)bellsEditor.Value, methods = (uint)noOfMethodsEditor.Value;
+            string name = nameEditor.Text.Trim();
+            if (bells > 0)
+                add(series => series.NoOfBells(data) == bells);
+            if (methods > 0)
+                add(series => series.noOfMethods == methods);
+            if (name.Length > 0)
+                add(series => DatabaseSearchData.Contains(series.name, name));
+            if (methodSelector.SelectedIndex >= 0) {
+                uint methodId = (uint)allMethodIds[methodSelector.SelectedIndex];
+                add(series => series.methodIds.Contains(methodId));
+            }
+            if (completed.Checked) {
+                Dictionary<MethodSeriesData, uint> seriesIds = data.MethodSeries.Records.ToDictionary(record => (MethodSeriesData)((RingingRecord*)record)->Body, record => ((RingingRecord*)record)->objectId.objectId);
+                add(series => series.CompletedDate(series.PerformancesOfMethods(data, seriesIds[series], ObjectId.InvalidId)).Valid());
+            }
+            if (containsError.Checked)
+                add(series => series.ErrorString(data).Length > 0);
+            return valid;
+        }
+
+        /// <summary>Runs on the worker: a row for each series found, handed to the UI thread with the second half of the progress.</summary>
+        protected void PopulateResults(BackgroundWorker worker)
+        {
+            RingingDatabaseData data = database.Database()->Data;
+            List<uint> found = foundSeriesIds->Data;
+            for (int i = 0; i < found.Count; ++i) {
+                MethodSeriesData series = (MethodSeriesData)data.MethodSeries.FindObject(found[i]);
+                List<string> methodNames = new List<string>();
+                foreach (uint methodId in series.methodIds) {
+                    ObjectId id = new ObjectId(methodId);
+                    methodNames.Add(database.FullName(TObjectType.kMethod, &id));
+                }
+                DataGridViewRow row = new DataGridViewRow();
+                row.CreateCells(dataGridView1, found[i], series.name, series.NoOfBells(data), series.noOfMethods, string.Join(", ", methodNames), series.ErrorString(data));
+                worker.ReportProgress(50 + (i + 1) * 50 / found.Count, row);
+            }
+        }
+
+        protected void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            searchBtn.Enabled = true;
+            resultsEditor.Text = dataGridView1.Rows.Count.ToString();
+            progressBar1.Value = 0;
+            if (dataGridView1.Rows.Count == 0)
+                SoundUtils.PlayErrorSound();
+            else
+                SoundUtils.PlayFinishedSound();
+        }
+
+        protected void dataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+                MethodSeriesUI.ShowSeries(database, MdiParent, new ObjectId(Convert.ToUInt32(dataGridView1.Rows[e.RowIndex].Cells[idColumn.Index].Value)));
+        }
+
+        /// <summary>Frees the result list and the progress wrapper; a second call frees nothing.</summary>
+        private void ReleaseUnmanaged()
+        {
+            if (foundSeriesIds != null) {
+                AssociationIdList.Delete(foundSeriesIds);
+                foundSeriesIds = null;
+            }
+            if (progressWrapper != null) {
+                progressWrapper->Dispose();
+                Module1.delete(progressWrapper, (ulong)sizeof(ProgressCallbackWrapper));
+                progressWrapper = null;
+            }
         }
 
         /// <summary>

@@ -444,7 +444,7 @@ namespace DucoUI
 			this.deleteColumn.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.DisplayedCells;
 			this.deleteColumn.HeaderText = "Delete";
 			this.deleteColumn.Name = "deleteColumn";
-			this.deleteColumn.ReadOnly = true;
+			this.deleteColumn.ReadOnly = false;
 			this.deleteColumn.Resizable = System.Windows.Forms.DataGridViewTriState.True;
 			this.deleteColumn.Width = 44;
 			// 

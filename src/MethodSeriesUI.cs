@@ -5,7 +5,7 @@ using Duco;
 
 namespace DucoUI
 {
-	public partial class MethodSeriesUI : System.Windows.Forms.Form, RingingDatabaseObserver
+	public unsafe partial class MethodSeriesUI : System.Windows.Forms.Form, RingingDatabaseObserver
 	{
 		private DatabaseManager database;
 		private DucoWindowState windowState;
@@ -40,7 +40,7 @@ namespace DucoUI
             populatingFromPealUIDialog = false;
 			currentMethodSeries = new MethodSeries();
 			// FindMethodSeries fills the supplied object in place, so it must be created first.
-			database.FindMethodSeries(methodSeriesId, currentMethodSeries, false);
+			fixed (MethodSeries* series = &currentMethodSeries) database.FindMethodSeries(&methodSeriesId, series, false);
 			allMethodSeriesIds = new List<Int16>();
 			InitializeComponent();
 		}
@@ -73,22 +73,22 @@ namespace DucoUI
 		public static void CreateSeries(DatabaseManager theDatabase,
                                                System.Windows.Forms.Form parent, 
                                                AssociationIdList methodIds,
-                                               ObjectId methodSeriesId)
+                                               ObjectId* methodSeriesId)
 		{
 			// The window is modal, so the id below is read only after the user has finished.
 			MethodSeriesUI details = new MethodSeriesUI(theDatabase, methodIds);
 			details.ShowDialog();
 			// The caller's ObjectId is updated in place with the id the dialog ends with. This is
 			// how the new series id reaches the caller.
-			methodSeriesId.setId(details.currentMethodSeries.getId());
+			methodSeriesId->setId(details.currentMethodSeries.getId());
 			// ShowDialog does not dispose the form on close, so it is disposed here.
 			details.Dispose();
 		}
 
 		public virtual void DatabaseChanged(TEventType eventId,
                                                     Duco.TObjectType type, 
-                                                    Duco.ObjectId id,
-                                                    Duco.ObjectId id2)
+                                                    Duco.ObjectId* id,
+                                                    Duco.ObjectId* id2)
 		{
 			switch (type)
 			{
@@ -112,7 +112,7 @@ namespace DucoUI
                                 // Only a change to the series shown here triggers a reload, and
                                 // not while it is being edited.
                                 if (windowState != DucoWindowState.EDIT
-                                 && id.Equals(currentMethodSeries.getId()))
+                                 && id->Equals(currentMethodSeries.getId()))
                                 {
                                     PopulateView(currentMethodSeries.getId());
                                 }
@@ -150,7 +150,8 @@ namespace DucoUI
             if (!e.Cancel)
             {
                 // Cancel any edit
-                database.CancelEdit(TObjectType.METHOD_SERIES, currentMethodSeries.getId());
+                ObjectId seriesId = currentMethodSeries.getId();
+                database.CancelEdit(TObjectType.METHOD_SERIES, &seriesId);
                 database.RemoveObserver(this);
             }
         }
@@ -159,7 +160,8 @@ namespace DucoUI
         {
             // StartEdit fails when the series cannot be edited. In that case the window stays in
             // view state and an error sound plays.
-            bool result = database.StartEdit(TObjectType.METHOD_SERIES, currentMethodSeries.getId());
+            ObjectId seriesId = currentMethodSeries.getId();
+            bool result = database.StartEdit(TObjectType.METHOD_SERIES, &seriesId);
             if (result)
             {
                 SetEditState();
@@ -173,7 +175,8 @@ namespace DucoUI
         protected void StatsBtn_Click(Object  sender, System.EventArgs  e)
         {
             // The ringers window shares this form's MDI parent rather than being modal.
-            SeriesRingersUI aDialog = new SeriesRingersUI(database, currentMethodSeries.getId());
+            ObjectId seriesId = currentMethodSeries.getId();
+            SeriesRingersUI aDialog = new SeriesRingersUI(database, &seriesId);
             aDialog.MdiParent = this.MdiParent;
             aDialog.Show();
         }
@@ -189,8 +192,9 @@ namespace DucoUI
                     {
                         // The edit is cancelled before the view reloads, so the reload shows the
                         // stored series rather than the discarded changes.
+                        ObjectId seriesId = currentMethodSeries.getId();
                         database.CancelEdit(TObjectType.METHOD_SERIES,
-                                            currentMethodSeries.getId());
+                                            &seriesId);
                         PopulateView(currentMethodSeries.getId());
                         SetViewState();
                         break;
@@ -413,11 +417,233 @@ namespace DucoUI
         protected void PrintMethodSeries(Object  sender, 
                                                 System.Drawing.Printing.PrintPageEventArgs  args)
         {
-            PrintMethodSeriesUtil printMethodSeriesUtil = new PrintMethodSeriesUtil(database, args);
-            printMethodSeriesUtil.SetObjects(currentMethodSeries);
+            // One util spans all pages of a job, so each page goes on from where the last ended.
+            if (printMethodSeriesUtil == null)
+            {
+                printMethodSeriesUtil = new PrintMethodSeriesUtil(database, args);
+                printMethodSeriesUtil.SetObjects(currentMethodSeries);
+            }
             // sender must be the PrintDocument raising PrintPage. Any other sender makes the cast
             // throw.
             printMethodSeriesUtil.printObject(args, ((System.Drawing.Printing.PrintDocument)sender).PrinterSettings);
+            if (!args.HasMorePages)
+                printMethodSeriesUtil = null;
+        }
+
+        private PrintMethodSeriesUtil printMethodSeriesUtil;
+
+        protected void MethodSeriesUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            database.AddObserver(this);
+            if (windowState == DucoWindowState.NEW)
+            {
+                PopulateView();
+                SetNewState();
+                return;
+            }
+            ObjectId id = currentMethodSeries.getId();
+            if (!id.IsValid())
+                database.FirstMethodSeries(&id, false);
+            PopulateView(id);
+            SetViewState();
+        }
+
+        /// <summary>Shows the stored series with this id; with no such series, an empty view.</summary>
+        protected void PopulateView(ObjectId id)
+        {
+            bool found;
+            fixed (MethodSeries* series = &currentMethodSeries)
+                found = database.FindMethodSeries(&id, series, false);
+            if (!found)
+            {
+                currentMethodSeries.Destruct();
+                currentMethodSeries = new MethodSeries();
+                ClearView();
+                UpdateIdLabel();
+                return;
+            }
+            PopulateView();
+        }
+
+        /// <summary>Shows the series held in the window: its name, number of methods, stage rule and methods.</summary>
+        protected void PopulateView()
+        {
+            MethodSeriesData series = currentMethodSeries.Data;
+            seriesName.Text = series.name;
+            noOfMethods.Value = Math.Min(series.noOfMethods, (uint)noOfMethods.Maximum);
+            singleOrder.Checked = series.singleOrder;
+            ShowMethods();
+            UpdateIdLabel();
+            dataChanged = false;
+        }
+
+        /// <summary>Fills the grid with the series' methods, each with the date it was first rung and the number of performances of it.</summary>
+        protected void ShowMethods()
+        {
+            MethodSeriesData series = currentMethodSeries.Data;
+            List<PealData>[] rung = series.PerformancesOfMethods(database.Database()->Data, currentMethodSeries.objectId.objectId, ObjectId.InvalidId);
+            dataGridView.Rows.Clear();
+            for (int i = 0; i < rung.Length; ++i)
+            {
+                ObjectId methodId = new ObjectId(series.methodIds[i]);
+                string first = rung[i].Count > 0 ? rung[i][0].date.ToDateTime().ToShortDateString() : "";
+                dataGridView.Rows.Add(methodId.objectId, false, database.FullName(TObjectType.kMethod, &methodId), first, rung[i].Count);
+            }
+            PerformanceDate completed = series.CompletedDate(rung);
+            completedDateDisplay.Text = completed.Valid() ? completed.ToDateTime().ToShortDateString() : "";
+            noOfActualMethodsLbl.Text = "Actual methods: " + rung.Length;
+            dataGridView.AutoResizeColumns();
+        }
+
+        protected void UpdateIdLabel()
+        {
+            ObjectId id = currentMethodSeries.getId();
+            if (id.IsValid())
+                seriesIdLabel.Text = "Id: " + id.objectId + " (" + database.NumberOfObjects(TObjectType.METHOD_SERIES) + " series)";
+            else
+                seriesIdLabel.Text = windowState == DucoWindowState.NEW ? "New series" : "";
+        }
+
+        protected void SeriesIdLabel_Click(object sender, EventArgs e)
+        {
+            if (currentMethodSeries.getId().IsValid())
+                Clipboard.SetText(currentMethodSeries.objectId.objectId.ToString());
+        }
+
+        protected void SeriesName_TextChanged(object sender, EventArgs e)
+        {
+            if (IsEditState())
+            {
+                currentMethodSeries.Data.name = seriesName.Text.Trim();
+                dataChanged = true;
+            }
+        }
+
+        protected void NoOfMethods_ValueChanged(object sender, EventArgs e)
+        {
+            if (IsEditState())
+            {
+                currentMethodSeries.Data.noOfMethods = (uint)noOfMethods.Value;
+                dataChanged = true;
+                ShowMethods();
+            }
+        }
+
+        /// <summary>Stores the series, new or changed, and shows it; a series needs a name. Opened from a performance, the window then closes.</summary>
+        protected void SaveBtn_Click(object sender, EventArgs e)
+        {
+            // Reading the value takes in a number typed and not yet entered.
+            currentMethodSeries.Data.noOfMethods = (uint)noOfMethods.Value;
+            if (currentMethodSeries.Data.name.Length == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            fixed (MethodSeries* series = &currentMethodSeries)
+            {
+                if (windowState == DucoWindowState.EDIT)
+                {
+                    database.UpdateMethodSeries(series, true);
+                    database.CancelEdit(TObjectType.METHOD_SERIES, &series->objectId);
+                }
+                else
+                {
+                    database.AddMethodSeries(series);
+                }
+            }
+            dataChanged = false;
+            SetViewState();
+            PopulateView(currentMethodSeries.getId());
+            if (populatingFromPealUIDialog)
+                Close();
+        }
+
+        protected void CreateNewSeriesButton_Click(object sender, EventArgs e)
+        {
+            previousSeriesId = currentMethodSeries.getId();
+            currentMethodSeries.Destruct();
+            currentMethodSeries = new MethodSeries();
+            ClearView();
+            currentMethodSeries.Data.singleOrder = singleOrder.Checked;
+            SetNewState();
+            UpdateIdLabel();
+        }
+
+        // Navigation: each moves a copy of the current id, and shows the series it reaches.
+        private void ShowSeriesAt(Func<IntPtr, bool> move)
+        {
+            ObjectId id = currentMethodSeries.getId();
+            if (move((IntPtr)(&id)))
+                PopulateView(id);
+            else
+                SoundUtils.PlayErrorSound();
+        }
+
+        protected void StartBtn_Click(object sender, EventArgs e) => ShowSeriesAt(id => database.FirstMethodSeries((ObjectId*)id, true));
+
+        protected void Back10Btn_Click(object sender, EventArgs e) => ShowSeriesAt(id => database.ForwardMultipleMethodSeries((ObjectId*)id, false));
+
+        protected void PreviousBtn_Click(object sender, EventArgs e) => ShowSeriesAt(id => database.NextMethodSeries((ObjectId*)id, false, true));
+
+        protected void NextBtn_Click(object sender, EventArgs e) => ShowSeriesAt(id => database.NextMethodSeries((ObjectId*)id, true, true));
+
+        protected void Forward10Btn_Click(object sender, EventArgs e) => ShowSeriesAt(id => database.ForwardMultipleMethodSeries((ObjectId*)id, true));
+
+        protected void EndBtn_Click(object sender, EventArgs e) => ShowSeriesAt(id => database.LastMethodSeries((ObjectId*)id));
+
+        /// <summary>Prints the series, previewed where the database settings ask for a preview.</summary>
+        protected void PrintBtn_Click(object sender, EventArgs e)
+        {
+            System.Drawing.Printing.PrintDocument document = new System.Drawing.Printing.PrintDocument();
+            document.PrintPage += PrintMethodSeries;
+            DucoUIUtils.PrintOrPreview(database, document, this);
+        }
+
+        /// <summary>Adds the method chosen, where the series may take it.</summary>
+        protected void AddMethodToSeriesBtn_Click(object sender, EventArgs e)
+        {
+            ObjectId methodId = new ObjectId();
+            fixed (MethodSeries* series = &currentMethodSeries)
+            {
+                using (SelectMethodUI dialog = new SelectMethodUI(database, &methodId, series))
+                    dialog.ShowDialog(this);
+            }
+            if (!methodId.IsValid())
+                return;
+            if (currentMethodSeries.Data.AddMethod(methodId.objectId, database.Database()->Data))
+            {
+                dataChanged = true;
+                ShowMethods();
+            }
+            else
+            {
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        /// <summary>Takes the methods whose delete box is ticked out of the series.</summary>
+        protected void RemoveMethodFromSeriesBtn_Click(object sender, EventArgs e)
+        {
+            dataGridView.EndEdit();
+            foreach (DataGridViewRow row in dataGridView.Rows)
+            {
+                if (Convert.ToBoolean(row.Cells[deleteColumn.Index].Value))
+                {
+                    currentMethodSeries.Data.methodIds.Remove(Convert.ToUInt32(row.Cells[methodId.Index].Value));
+                    dataChanged = true;
+                }
+            }
+            ShowMethods();
+        }
+
+        protected void DataGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.ColumnIndex != deleteColumn.Index)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(dataGridView.Rows[e.RowIndex].Cells[methodId.Index].Value));
+                MethodUI.ShowMethod(database, MdiParent, &id);
+            }
         }
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -99,6 +100,7 @@ namespace DucoUI
 			{
 				*(long*)seriesId = 4294967295L;
 				Marshal.FreeHGlobal(new IntPtr(seriesId));
+				currentSeriesId = null;
 			}
 			GC.KeepAlive(this);
 		}
@@ -229,10 +231,69 @@ namespace DucoUI
 		
 		unsafe protected void printSeries(object sender, PrintPageEventArgs args)
 		{
-			PrintSeriesCirclingUtil printSeriesCirclingUtil = new PrintSeriesCirclingUtil(database, args);
-			printSeriesCirclingUtil.SetObjects(dataGridView1, currentSeriesId);
+			// One util spans all pages of a job, so each page goes on from where the last ended.
+			if (printSeriesCirclingUtil == null)
+			{
+				printSeriesCirclingUtil = new PrintSeriesCirclingUtil(database, args);
+				printSeriesCirclingUtil.SetObjects(dataGridView1, currentSeriesId);
+			}
 			printSeriesCirclingUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
+			if (!args.HasMorePages)
+			{
+				printSeriesCirclingUtil.Dispose();
+				printSeriesCirclingUtil = null;
+			}
 			GC.KeepAlive(this);
+		}
+
+		private PrintSeriesCirclingUtil printSeriesCirclingUtil;
+
+		/// <summary>
+		/// Shows the series chosen: a row for each ringer who rang any of its methods, with the
+		/// number of its methods they rang and, under each method, the performances of it they rang in.
+		/// </summary>
+		protected unsafe void seriesSelector_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			dataGridView1.Rows.Clear();
+			dataGridView1.Columns.Clear();
+			if (seriesSelector.SelectedIndex < 0)
+				return;
+			currentSeriesId->objectId = (uint)allSeriesNames[seriesSelector.SelectedIndex];
+			RingingDatabaseData data = database.Database()->Data;
+			MethodSeriesData series = (MethodSeriesData)data.MethodSeries.FindObject(currentSeriesId->objectId);
+			List<PealData>[] rung = series.PerformancesOfMethods(data, currentSeriesId->objectId, ObjectId.InvalidId);
+			dataGridView1.Columns.Add("idColumn", "Id");
+			dataGridView1.Columns[0].Visible = false;
+			dataGridView1.Columns.Add("ringerColumn", "Ringer");
+			dataGridView1.Columns.Add("scoreColumn", "Methods rung");
+			foreach (uint methodId in series.methodIds)
+			{
+				ObjectId id = new ObjectId(methodId);
+				DataGridViewColumn column = dataGridView1.Columns[dataGridView1.Columns.Add("method" + methodId, database.FullName(TObjectType.kMethod, &id))];
+				// Narrow at first: painting the header turned up the page widens it to its text.
+				column.Width = 20;
+				column.DefaultCellStyle.Format = "#";
+			}
+			// The turned headers are wrapped at 100 px, so they fit a header row that high.
+			dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+			dataGridView1.ColumnHeadersHeight = 105;
+			for (int i = 1; i < dataGridView1.Columns.Count; ++i)
+				dataGridView1.Columns[i].SortMode = DataGridViewColumnSortMode.Programmatic;
+			IEnumerable<uint> ringerIds = rung.SelectMany(peals => peals).SelectMany(peal => peal.ringers).SelectMany(ringer => new[] { ringer.ringerId, ringer.strapperId }).Where(id => id != ObjectId.InvalidId).Distinct();
+			foreach (uint ringerId in ringerIds)
+			{
+				ObjectId id = new ObjectId(ringerId);
+				object[] counts = rung.Select(peals => (object)peals.Count(peal => peal.Rang(ringerId))).ToArray();
+				dataGridView1.Rows.Add(new object[] { ringerId, database.RingerName(&id, null), counts.Count(count => (int)count > 0) }.Concat(counts).ToArray());
+			}
+			dataGridView1.Sort(dataGridView1.Columns[2], ListSortDirection.Descending);
+		}
+
+		protected void printBtn_Click(object sender, EventArgs e)
+		{
+			PrintDocument document = new PrintDocument();
+			document.PrintPage += printSeries;
+			DucoUIUtils.PrintOrPreview(database, document, this);
 		}
 		
 		protected void ResetProgrammaticColumnsSortGlyphs()
