@@ -27,6 +27,7 @@ namespace DucoUI
         private ToolStripMenuItem exitCmd;
         private ToolStripMenuItem pealsMenu;
         private ToolStripMenuItem ringersMenu;
+        private ToolStripMenuItem seriesMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -62,7 +63,15 @@ namespace DucoUI
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new RingerSearchUI(database, false))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("Ringers with &errors...", null, (sender, e) => ShowChild(new RingerSearchUI(database, true))));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceRingerUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu });
+            seriesMenu = new ToolStripMenuItem("&Series");
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("&Method series", null, (sender, e) => ShowChild(new MethodSeriesUI(database))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("&Search method series...", null, (sender, e) => ShowChild(new MethodSeriesSearch(database, false))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Method series with &errors...", null, (sender, e) => ShowChild(new MethodSeriesSearch(database, true))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("&Completed series", null, (sender, e) => ShowChild(new CompletedSeriesUI(database))));
+            seriesMenu.DropDownItems.Add(new ToolStripSeparator());
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Search c&ompositions...", null, (sender, e) => ShowChild(new CompositionSearchUI(database, false))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Compositions with e&rrors...", null, (sender, e) => ShowChild(new CompositionSearchUI(database, true))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, seriesMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };

@@ -1102,7 +1102,7 @@ namespace DucoUI
             CreateMissingTower(sender, e);
             CreateMissingMethod(sender, e);
             if (seriesEditor.Text.Trim().Length > 0)
-                FindSeriesBtn_Click(sender, e);
+                CreateMissingSeries(sender, e);
             if (compositionEditor.Text.Trim().Length > 0)
                 FindCompositionBtn_Click(sender, e);
             List<string> errors = ValidationErrors();
@@ -1237,8 +1237,43 @@ namespace DucoUI
             SelectOption(methodEditor, allMethodNames, currentPeal->Data.methodId);
         }
 
-        /// <summary>Creates the method series typed in where the database lacks it.</summary>
+        /// <summary>
+        /// Opens the series chosen. While editing with none chosen, opens the series window on a
+        /// new series of the methods named in the methods box, and chooses the series it saves.
+        /// </summary>
         unsafe protected void FindSeriesBtn_Click(object sender, EventArgs e)
+        {
+            ObjectId id = new ObjectId(SelectedId(seriesEditor, allSeriesNames));
+            if (id.isValid())
+            {
+                MethodSeriesUI.ShowSeries(database, MdiParent, id);
+                return;
+            }
+            if (!Editing())
+                return;
+            RingingDatabaseData data = database.Database()->Data;
+            uint order = (data.Methods.FindObject(currentPeal->Data.methodId) as MethodData)?.order ?? 0;
+            AssociationIdList* methodIds = AssociationIdList.Create();
+            foreach (string name in currentPeal->Data.multiMethods.Split(new[] { ',', ';', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                IntPtr method = data.Methods.Records.FirstOrDefault(record => MethodNamed((MethodData)((RingingRecord*)record)->Body, name.Trim(), order, data));
+                if (method != IntPtr.Zero)
+                    methodIds->Data.Add(((RingingRecord*)method)->objectId.objectId);
+            }
+            MethodSeriesUI.CreateSeries(database, this, *methodIds, &id);
+            AssociationIdList.Delete(methodIds);
+            if (id.isValid())
+                SelectOption(seriesEditor, allSeriesNames, id.objectId);
+        }
+
+        /// <summary>Whether the method has the name (or full name) given, and is of the stage where one is given.</summary>
+        private static bool MethodNamed(MethodData method, string name, uint order, RingingDatabaseData data)
+        {
+            return (order == 0 || method.order == order) && (string.Equals(method.name, name, StringComparison.CurrentCultureIgnoreCase) || string.Equals(method.FullName(data.Settings), name, StringComparison.CurrentCultureIgnoreCase));
+        }
+
+        /// <summary>Creates the method series typed in where the database lacks it.</summary>
+        unsafe protected void CreateMissingSeries(object sender, EventArgs e)
         {
             string seriesName = seriesEditor.Text.Trim();
             if (seriesName.Length == 0 || SelectedId(seriesEditor, allSeriesNames) != ObjectId.InvalidId)

@@ -182,7 +182,7 @@ namespace DucoUI.Tests
         }
 
         /// <summary>Clicks Print, takes the document from the preview window and closes it, and previews the document again.</summary>
-        private static PreviewPageInfo[] Print(Form window)
+        internal static PreviewPageInfo[] Print(Form window)
         {
             PrintDocument document = null;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
