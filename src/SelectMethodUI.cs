@@ -142,7 +142,7 @@ namespace DucoUI
 			AcceptButton = acceptBtn;
 			AutoScaleDimensions = new SizeF(6f, 13f);
 			AutoScaleMode = AutoScaleMode.Font;
-			AutoSize = true;
+			AutoSize = false;
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 			CancelButton = cancelBtn;
 			ClientSize = new Size(391, 56);

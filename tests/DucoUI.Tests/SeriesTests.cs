@@ -102,11 +102,28 @@ namespace DucoUI.Tests
                 Find<Button>(window, "editBtn").PerformClick();
                 grid.Rows[1].Cells["deleteColumn"].Value = true;
                 Find<Button>(window, "removeMethodBtn").PerformClick();
-                window.Controls.Find("noOfMethods", true).OfType<NumericUpDown>().Single().Value = 1;
+                int pickerWidth = 0;
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    SelectMethodUI picker = Application.OpenForms.OfType<SelectMethodUI>().FirstOrDefault();
+                    if (picker != null && picker.Visible)
+                    {
+                        timer.Stop();
+                        pickerWidth = picker.Width;
+                        ComboBox methods = Find<ComboBox>(picker, "methodSelector");
+                        methods.SelectedIndex = methods.FindStringExact("Yorkshire Surprise Major");
+                        Find<Button>(picker, "acceptBtn").PerformClick();
+                    }
+                };
+                timer.Start();
+                Find<Button>(window, "addBtn").PerformClick();
+                Assert.InRange(pickerWidth, 100, 1000);
+                window.Controls.Find("noOfMethods", true).OfType<NumericUpDown>().Single().Value = 2;
                 Find<Button>(window, "saveBtn").PerformClick();
-                Assert.Equal(new List<uint> { 1 }, Series(database, 2).methodIds);
-                Assert.Equal(1u, Series(database, 2).noOfMethods);
-                Assert.Equal(Date(2020, 1, 10), Find<TextBox>(window, "completedDateDisplay").Text);
+                Assert.Equal(new List<uint> { 1, 2 }, Series(database, 2).methodIds);
+                Assert.Equal(2u, Series(database, 2).noOfMethods);
+                Assert.Equal(Date(2020, 5, 2), Find<TextBox>(window, "completedDateDisplay").Text);
                 Assert.True(database.NothingInEditMode());
 
                 Find<Button>(window, "createNewSeriesButton").PerformClick();
