@@ -337,6 +337,8 @@ namespace DucoUI
 
         public unsafe void AddMethodSeries(Duco.MethodSeries* series) => AddObject(TObjectType.kMethodSeries, DucoNative.MethodSeriesDatabase(Database()), series);
 
+        public unsafe bool UpdateMethodSeries(Duco.MethodSeries* series, bool notifyObservers) => UpdateObject(TObjectType.kMethodSeries, DucoNative.MethodSeriesDatabase(Database()), series, notifyObservers);
+
         public unsafe void AddComposition(Duco.Composition* composition) => AddObject(TObjectType.kComposition, DucoNative.CompositionsDatabase(Database()), composition);
 
         /// <summary>Renumbers every store (the performances by date) and rewrites every reference; runs on the caller's thread.</summary>

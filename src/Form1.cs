@@ -32,6 +32,7 @@ namespace DucoUI
         private ToolStripMenuItem towersMenu;
         private ToolStripMenuItem webMenu;
         private readonly System.ComponentModel.Container components = new System.ComponentModel.Container();
+        private ToolStripMenuItem seriesMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -102,7 +103,15 @@ namespace DucoUI
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Fastest and slowest", null, (sender, e) => ShowChild(new PealSpeedUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Months and &years", null, (sender, e) => ShowChild(new MonthsUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Graphs", null, (sender, e) => ShowChild(new GraphsUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, statisticsMenu, webMenu, toolsMenu });
+            seriesMenu = new ToolStripMenuItem("&Series");
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("&Method series", null, (sender, e) => ShowChild(new MethodSeriesUI(database))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("&Search method series...", null, (sender, e) => ShowChild(new MethodSeriesSearch(database, false))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Method series with &errors...", null, (sender, e) => ShowChild(new MethodSeriesSearch(database, true))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("&Completed series", null, (sender, e) => ShowChild(new CompletedSeriesUI(database))));
+            seriesMenu.DropDownItems.Add(new ToolStripSeparator());
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Search c&ompositions...", null, (sender, e) => ShowChild(new CompositionSearchUI(database, false))));
+            seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Compositions with e&rrors...", null, (sender, e) => ShowChild(new CompositionSearchUI(database, true))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, seriesMenu, towersMenu, statisticsMenu, webMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };

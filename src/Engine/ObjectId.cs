@@ -44,7 +44,12 @@ namespace Duco
         public void Clear() => objectId = InvalidId;
 
         public bool equals(ObjectId* other) => other != null && objectId == other->objectId;
+
         /// <summary>Where a screen keeps an id as a value it disposes, the id is cleared.</summary>
         public void Dispose() => Clear();
+
+        public bool IsValid() => isValid();
+
+        public void setId(ObjectId id) => objectId = id.objectId;
     }
 }

@@ -20,5 +20,7 @@ namespace Duco
 
         /// <summary>Gives the tower the bell names of the buffer.</summary>
         public static void SetTowerBellNames(Tower* tower, BellNameBuffer* names) => tower->Data.bellNames = new List<uint>(names->Data);
+
+        public static void CopyObjectId(ObjectId* dest, ObjectId* src) => *dest = *src;
     }
 }
