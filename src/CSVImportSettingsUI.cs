@@ -2,6 +2,7 @@ namespace DucoUI
 {
     using Duco;
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
     using System.Runtime.ExceptionServices;
@@ -110,6 +111,64 @@ namespace DucoUI
 
         private Button saveBtn;
 
+        /// <summary>Reads the saved settings (the defaults where none are saved) into a native block this form owns.</summary>
+        public unsafe CSVImportSettingsUI()
+        {
+            InitializeComponent();
+            settings = (SettingsFile*)Module1.@new(64ul);
+            settings->Construct(SettingsFileData.DefaultFileName());
+        }
+
+        /// <summary>Every control of the form; each setting's control is named after its setting.</summary>
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                yield return control;
+                foreach (Control child in AllControls(control))
+                    yield return child;
+            }
+        }
+
+        /// <summary>Shows the settings: the column numbers, the options and the handbell text.</summary>
+        private unsafe void PopulateView()
+        {
+            populatingData = true;
+            foreach (Control control in AllControls(this))
+            {
+                if (control is NumericUpDown field)
+                    field.Value = Math.Max(field.Minimum, Math.Min(field.Maximum, settings->Number(field.Name)));
+                else if (control is CheckBox option)
+                    option.Checked = settings->Flag(option.Name);
+            }
+            conductorName.Checked = settings->Flag(conductorName.Name);
+            conductorBellNo.Checked = !conductorName.Checked;
+            handbellStr.Text = settings->Text(handbellStr.Name);
+            populatingData = false;
+        }
+
+        /// <summary>Stores what is shown and writes the settings file.</summary>
+        private unsafe void SaveSettings()
+        {
+            NativeString settingId = new NativeString();
+            foreach (Control control in AllControls(this))
+            {
+                if (control is NumericUpDown field)
+                {
+                    DucoUtils.ConvertString(field.Name, &settingId);
+                    SaveSetting(field, &settingId, settings);
+                }
+                else if (control is CheckBox option)
+                    settings->Set(option.Name, option.Checked);
+            }
+            settingId.Destruct();
+            settings->Set(conductorName.Name, conductorName.Checked);
+            settings->Set(handbellStr.Name, handbellStr.Text);
+            settings->Save();
+            dataChanged = false;
+            saveBtn.Enabled = false;
+        }
+
         /// <summary>
         /// Frees the native settings block this form owns. DestroySettingsFile must run before the
         /// 64-byte block is deleted, and nothing may use settings afterwards.
@@ -121,6 +180,7 @@ namespace DucoUI
             {
                 NativeMethods.DestroySettingsFile(ptr);
                 NativeMethods.delete((void*)ptr, 64ul);
+                settings = null;
             }
             // Keeps the form reachable until the native calls above have returned.
             GC.KeepAlive(this);
@@ -1074,11 +1134,13 @@ namespace DucoUI
             this.bellBoardReference.Name = "bellBoardReference";
             this.bellBoardReference.Size = new Size(38, 20);
             this.bellBoardReference.TabIndex = 25;
+            this.bellBoardReference.ValueChanged += new EventHandler(ValueChanged);
             this.ringingWorldReference.Location = new Point(103, 39);
             this.ringingWorldReference.Minimum = new decimal(new int[] { 1, 0, 0, int.MinValue });
             this.ringingWorldReference.Name = "ringingWorldReference";
             this.ringingWorldReference.Size = new Size(38, 20);
             this.ringingWorldReference.TabIndex = 26;
+            this.ringingWorldReference.ValueChanged += new EventHandler(ValueChanged);
             otherGroup.Controls.Add(this.ignoreFirstLine);
             otherGroup.Controls.Add(this.enforceQuotes);
             otherGroup.Controls.Add(this.decodeCheckBox);

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Data;
 using System.Data.Odbc;
+using Duco;
 
 namespace DucoUI
 {

@@ -330,12 +330,22 @@ namespace DucoUI
         }
         /// <summary>
         /// Marks an import from another format as in progress. InternaliseExternaliseInProgress
-        /// then reports busy even when the background worker is idle, and StartEdit refuses edits.
-        /// Nothing in this class clears the flag.
+        /// then reports busy even when the background worker is idle, and StartEdit refuses edits,
+        /// until ConvertComplete.
         /// </summary>
         public void ConvertStarted()
         {
             importFromOtherFormatInProgress = true;
+        }
+        /// <summary>Ends the import that ConvertStarted marked, so that editing works again.</summary>
+        public void ConvertComplete()
+        {
+            importFromOtherFormatInProgress = false;
+        }
+        /// <summary>Empties the database before an import; the flags keep its settings and mark it as changed.</summary>
+        public unsafe void ClearDatabase(bool keepSettings, bool markChanged)
+        {
+            DucoNative.ClearDatabase(Database(), keepSettings, markChanged);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool CheckRebuildRecommended()

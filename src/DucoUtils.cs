@@ -19,6 +19,12 @@ namespace DucoUI
             return engineString == null ? "" : ConvertString(engineString->Data);
         }
 
+        /// <summary>Hands a string to the engine in a native string.</summary>
+        public static void ConvertString(string source, NativeString* destination)
+        {
+            destination->Assign(source);
+        }
+
         /// <summary>Asks whether to lose the changes to this object: true to keep editing.</summary>
         public static bool ConfirmLooseChanges(string objectName, Form owner)
         {

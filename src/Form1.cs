@@ -9,7 +9,7 @@ namespace DucoUI
     /// The main window: an MDI parent that holds the program's one DatabaseManager, the menu
     /// from which the screens are opened, and a status strip that follows loading and saving.
     /// </summary>
-    public unsafe class Form1 : Form, ImportExportProgressCallbackUI
+    public unsafe class Form1 : Form, ImportExportProgressCallbackUI, WinRkImportProgressCallback
     {
         private const string FileFilter = "Duco databases (*.duc)|*.duc";
 
@@ -17,6 +17,7 @@ namespace DucoUI
         private ImportExportProgressWrapper* progressWrapper;
         private readonly string startFile;
         private bool closeAfterSave;
+        private GenericImport importer;
 
         private MenuStrip menuStrip;
         private ToolStripMenuItem fileMenu;
@@ -53,6 +54,7 @@ namespace DucoUI
             saveAsCmd = new ToolStripMenuItem("Save &As...", null, SaveAsCmd_Click);
             exitCmd = new ToolStripMenuItem("E&xit", null, (sender, e) => Close());
             fileMenu.DropDownItems.AddRange(new ToolStripItem[] { newCmd, openCmd, saveCmd, saveAsCmd, new ToolStripSeparator(), exitCmd });
+            fileMenu.DropDownItems.Insert(fileMenu.DropDownItems.IndexOf(saveAsCmd) + 1, new ToolStripMenuItem("&Import...", null, ImportCmd_Click));
             pealsMenu = new ToolStripMenuItem("&Peals");
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.VIEW)), Keys.Control | Keys.P));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.NEW))));
@@ -171,6 +173,83 @@ namespace DucoUI
             if (!database.Internalise((ImportExportProgressCallback*)progressWrapper, Path.GetFullPath(fileName)))
             {
                 SoundUtils.PlayErrorSound();
+            }
+        }
+
+        private void ImportCmd_Click(object sender, EventArgs e)
+        {
+            if (database.InternaliseExternaliseInProgress() || !ConfirmDiscard(false) || !CloseChildWindows())
+            {
+                return;
+            }
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "Other programs' data (*.csv;*.tsv;*.pbr;*.plf)|*.csv;*.tsv;*.pbr;*.plf|All files (*.*)|*.*" })
+            {
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    ImportFile(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Imports another program's data as a new database: a file of a type the import can't
+        /// take is refused; CSV and TSV files show their field settings first.
+        /// </summary>
+        public void ImportFile(string fileName)
+        {
+            Duco.TFileType fileType;
+            using (FileTypeDetector detector = new FileTypeDetector())
+            {
+                fileType = detector.FileType(fileName);
+            }
+            NativeInstallPath installPath = new NativeInstallPath(Application.StartupPath);
+            importer = new GenericImport(database, this, fileName, &installPath, fileType);
+            installPath.Destruct();
+            if (importer.FileType() == "Unknown file type")
+            {
+                importer.Dispose();
+                importer = null;
+                SoundUtils.PlayErrorSound();
+                MessageBox.Show(this, Path.GetFileName(fileName) + ": Unknown file type", "Cannot import", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            if (fileType == Duco.TFileType.ECSV || fileType == Duco.TFileType.EPealbaseTSV)
+            {
+                using (CSVImportSettingsUI settingsUI = new CSVImportSettingsUI())
+                {
+                    settingsUI.ShowDialog(this);
+                }
+            }
+            database.DeleteDatabase();
+            database.CreateDatabase(true);
+            UpdateTitle();
+            statusLabel.Text = "Importing " + Path.GetFileName(fileName) + " (" + importer.FileType() + ")";
+            importer.StartImport();
+        }
+
+        public void Initialised(WinRkImportProgressCallback.TImportStage stage)
+        {
+            progressBar.Value = 0;
+            progressBar.Visible = true;
+        }
+
+        public void Step(int progressPercent)
+        {
+            progressBar.Value = Math.Min(progressPercent, progressBar.Maximum);
+        }
+
+        /// <summary>Editing works again, and the imported performances show in the peal window.</summary>
+        public void Complete(bool cancelled)
+        {
+            progressBar.Visible = false;
+            importer.Dispose();
+            importer = null;
+            database.ConvertComplete();
+            ulong peals = database.NumberOfObjects(TObjectType.kPeal);
+            statusLabel.Text = (cancelled ? "Import cancelled: " : "Imported ") + peals + " " + database.PerformanceString(false) + "s";
+            if (peals > 0)
+            {
+                ShowChild(new PealUI(database, DucoWindowState.VIEW));
             }
         }
 

@@ -139,6 +139,41 @@ Duco.TFileType newFileType): base(theDatabase, newCallback, theFileName)
     public virtual void Complete()
     {
     }
+
+    public virtual void Step(int progressPercent)
+    {
+      ReportProgress(WinRkImportProgressCallback.TImportStage.EImportingPeals, 100, progressPercent);
+    }
+
+    /// <summary>
+    /// Runs on the worker: the engine reads the file into the database and reports through the
+    /// progress wrapper.
+    /// </summary>
+    protected override unsafe void Import(BackgroundWorker worker, DoWorkEventArgs e)
+    {
+      fileImporter = Duco.FileImporter.Create(fileType, fileName);
+      fileImporter->Import(database.Database(), (Duco.ProgressCallback*)engineCallback);
+      e.Cancel = worker.CancellationPending;
+    }
+
+    /// <summary>Frees the progress wrapper, the install path and the importer, and clears each pointer.</summary>
+    private unsafe void gts()
+    {
+      if (engineCallback != null)
+      {
+        engineCallback->Dispose();
+        Module1.delete(engineCallback, 16UL);
+        engineCallback = null;
+      }
+      if (installDir != null)
+      {
+        installDir->Destruct();
+        Module1.delete(installDir, 32UL);
+        installDir = null;
+      }
+      Duco.FileImporter.Delete(fileImporter);
+      fileImporter = null;
+    }
     
     private void DisposeResources()
     {

@@ -29,5 +29,19 @@ namespace DucoUI
         }
 
         public static bool IsValidId(Duco.ObjectId* id) => DucoNative.ValidId(id);
+
+        /// <summary>Copies the install path into the block, as its copy constructor would.</summary>
+        public static NativeInstallPath* buo(NativeInstallPath* memory, NativeInstallPath* source)
+        {
+            *memory = new NativeInstallPath(source->Path);
+            return memory;
+        }
+
+        /// <summary>Builds in the block a progress wrapper that calls the window.</summary>
+        public static ProgressCallbackWrapper* cqq(ProgressCallbackWrapper* memory, ProgressCallbackUI ui)
+        {
+            *memory = new ProgressCallbackWrapper(ui);
+            return memory;
+        }
     }
 }

@@ -1213,23 +1213,7 @@ namespace DucoUI
             }
             generatingNewMethod = true;
             Method method = new Method();
-            List<string> words = new List<string>(methodName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
-            foreach (KeyValuePair<uint, string> order in database.Settings()->Data.orderNames)
-            {
-                if (words.Count > 1 && string.Equals(words[words.Count - 1], order.Value, StringComparison.CurrentCultureIgnoreCase))
-                {
-                    method.Data.order = order.Key;
-                    words.RemoveAt(words.Count - 1);
-                    break;
-                }
-            }
-            string[] types = { "Surprise", "Delight", "Bob", "Place", "Alliance", "Hybrid", "Differential" };
-            if (words.Count > 1 && types.Contains(words[words.Count - 1], StringComparer.CurrentCultureIgnoreCase))
-            {
-                method.Data.type = words[words.Count - 1];
-                words.RemoveAt(words.Count - 1);
-            }
-            method.Data.name = string.Join(" ", words);
+            method.Data.SetFullName(methodName, database.Settings()->Data);
             database.AddMethod(&method);
             currentPeal->Data.methodId = method.objectId.objectId;
             method.Destruct();

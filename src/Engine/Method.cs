@@ -53,6 +53,31 @@ namespace Duco
         /// <summary>True for an entry that stands for several methods rung spliced.</summary>
         public bool Spliced() => name.IndexOf("Spliced", StringComparison.OrdinalIgnoreCase) >= 0;
 
+        /// <summary>
+        /// Sets the name, type and stage from a full name such as "Cambridge Surprise Major": its
+        /// last word names the stage, and a word such as Surprise before that its type.
+        /// </summary>
+        public void SetFullName(string fullName, DatabaseSettingsData settings)
+        {
+            List<string> words = new List<string>(fullName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            foreach (KeyValuePair<uint, string> stage in settings.orderNames)
+            {
+                if (words.Count > 1 && string.Equals(words[words.Count - 1], stage.Value, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    order = stage.Key;
+                    words.RemoveAt(words.Count - 1);
+                    break;
+                }
+            }
+            string[] types = { "Surprise", "Delight", "Bob", "Place", "Alliance", "Hybrid", "Differential" };
+            if (words.Count > 1 && types.Contains(words[words.Count - 1], StringComparer.CurrentCultureIgnoreCase))
+            {
+                type = words[words.Count - 1];
+                words.RemoveAt(words.Count - 1);
+            }
+            name = string.Join(" ", words);
+        }
+
         public override void Write(BinaryWriter writer)
         {
             foreach (string text in new[] { name, type, placeNotation, bobPlaceNotation, singlePlaceNotation, altBobPlaceNotation, altSinglePlaceNotation })

@@ -8,5 +8,18 @@ namespace Duco
         private IntPtr handle;
 
         public string Data => NativeHandle.Get<string>(handle);
+
+        /// <summary>Makes the text this one; the text it held before is let go.</summary>
+        public void Assign(string text)
+        {
+            Destruct();
+            handle = NativeHandle.New(text);
+        }
+
+        public void Destruct()
+        {
+            NativeHandle.Free(handle);
+            handle = IntPtr.Zero;
+        }
     }
 }
