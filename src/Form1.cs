@@ -197,7 +197,7 @@ namespace DucoUI
         /// </summary>
         public void ImportFile(string fileName)
         {
-            Duco.TFileType fileType;
+            TFileType fileType;
             using (FileTypeDetector detector = new FileTypeDetector())
             {
                 fileType = detector.FileType(fileName);
@@ -213,7 +213,7 @@ namespace DucoUI
                 MessageBox.Show(this, Path.GetFileName(fileName) + ": Unknown file type", "Cannot import", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            if (fileType == Duco.TFileType.ECSV || fileType == Duco.TFileType.EPealbaseTSV)
+            if (fileType == TFileType.ECSV || fileType == TFileType.EPealbaseTSV)
             {
                 using (CSVImportSettingsUI settingsUI = new CSVImportSettingsUI())
                 {
@@ -227,19 +227,19 @@ namespace DucoUI
             importer.StartImport();
         }
 
-        public void Initialised(WinRkImportProgressCallback.TImportStage stage)
+        void WinRkImportProgressCallback.Initialised(WinRkImportProgressCallback.TImportStage stage)
         {
             progressBar.Value = 0;
             progressBar.Visible = true;
         }
 
-        public void Step(int progressPercent)
+        void WinRkImportProgressCallback.Step(int progressPercent)
         {
             progressBar.Value = Math.Min(progressPercent, progressBar.Maximum);
         }
 
         /// <summary>Editing works again, and the imported performances show in the peal window.</summary>
-        public void Complete(bool cancelled)
+        void WinRkImportProgressCallback.Complete(bool cancelled)
         {
             progressBar.Visible = false;
             importer.Dispose();
