@@ -28,6 +28,12 @@ namespace DucoUI
         /// <summary>A time in minutes as hours and minutes, "3:05".</summary>
         public static string TimeString(ulong minutes) => (minutes / 60) + ":" + (minutes % 60).ToString("00");
 
+        /// <summary>Hands a string to the engine in a native string.</summary>
+        public static void ConvertString(string source, NativeString* destination)
+        {
+            destination->Assign(source);
+        }
+
         /// <summary>Asks whether to lose the changes to this object: true to keep editing.</summary>
         public static bool ConfirmLooseChanges(string objectName, Form owner)
         {
