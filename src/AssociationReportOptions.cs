@@ -1,6 +1,9 @@
 using System;
+using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Windows.Forms;
+using Duco;
 
 
 namespace DucoUI
@@ -48,6 +51,37 @@ namespace DucoUI
             this.document.DefaultPageSettings.Margins = new Margins(24, 24, 24, 24);
         }
 		
+
+        /// <summary>
+        /// Lists the installed fonts, choosing Tahoma where there is one, and the years of the
+        /// performances, choosing the latest.
+        /// </summary>
+        protected unsafe void SetDefaults()
+        {
+            string[] fonts = FontFamily.Families.Select(family => family.Name).ToArray();
+            fontSelector.Items.AddRange(fonts);
+            fontSelector.Text = fonts.Contains("Tahoma") ? "Tahoma" : FontFamily.GenericSansSerif.Name;
+            reportYear.Items.AddRange(database.Database()->Data.Peals.Bodies<PealData>().Where(peal => peal.date.Valid()).Select(peal => peal.date.year.ToString()).Distinct().OrderBy(year => int.Parse(year)).ToArray());
+            reportYear.SelectedIndex = reportYear.Items.Count - 1;
+        }
+
+        /// <summary>Reads the extra peal ids; the next print or preview builds the report afresh, and the status tells how many performances it holds.</summary>
+        protected unsafe void fieldsUpdated(object sender, EventArgs e)
+        {
+            additionalPealIds.Data.Clear();
+            foreach (string id in extraPealIds.Text.Split(','))
+            {
+                uint pealId;
+                if (uint.TryParse(id.Trim(), out pealId))
+                {
+                    additionalPealIds.Data.Add(pealId);
+                }
+            }
+            printAssociationReportUtil = null;
+            uint year;
+            int count = uint.TryParse(reportYear.Text, out year) ? PrintAssociationReportUtil.PealIds(database.Database()->Data, year, additionalPealIds.Data).Count : 0;
+            statusLabel.Text = count + " " + database.PerformanceString(false) + (count == 1 ? "" : "s");
+        }
 
 		protected void closeBtn_Click(object sender, EventArgs e)
         {

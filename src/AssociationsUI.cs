@@ -327,5 +327,123 @@ namespace DucoUI
             // form's native-backed state do.
             GC.KeepAlive(this);
         }
+
+        // Navigation: each moves a copy of the current id, and shows the association it reaches.
+        private unsafe void ShowAssociationAt(Func<IntPtr, bool> move)
+        {
+            ObjectId id = *association->id();
+            if (move((IntPtr)(&id)))
+            {
+                PopulateViewWithId(&id);
+            }
+            else
+            {
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        private unsafe void startBtn_Click(object sender, EventArgs e) => ShowAssociationAt(id => database.FirstAssociation((ObjectId*)id, true));
+
+        private unsafe void back10Btn_Click(object sender, EventArgs e) => ShowAssociationAt(id => database.ForwardMultipleAssociation((ObjectId*)id, false));
+
+        private unsafe void backBtn_Click(object sender, EventArgs e) => ShowAssociationAt(id => database.NextAssociation((ObjectId*)id, false, true));
+
+        private unsafe void forwardBtn_Click(object sender, EventArgs e) => ShowAssociationAt(id => database.NextAssociation((ObjectId*)id, true, true));
+
+        private unsafe void forward10Btn_Click(object sender, EventArgs e) => ShowAssociationAt(id => database.ForwardMultipleAssociation((ObjectId*)id, true));
+
+        private unsafe void endBtn_Click(object sender, EventArgs e) => ShowAssociationAt(id => database.LastAssociation((ObjectId*)id));
+
+        //
+        // Stores the association as edited (a new one gets its id) and shows it again
+        //
+        private unsafe void saveBtn_Click(object sender, EventArgs e)
+        {
+            AssociationData data = association->Data;
+            data.name = nameEditor.Text.Trim();
+            data.notes = notesEditor.Text;
+            data.pealbaseId = pealbaseEditor.Text.Trim();
+            if (association->id()->is_valid())
+            {
+                database.UpdateAssociation(association, true);
+                database.CancelEdit(TObjectType.TAssociation, association->id());
+            }
+            else
+            {
+                database.AddAssociation(association);
+            }
+            dataChanged = false;
+            SetViewMode();
+            PopulateViewWithId(association->id());
+        }
+
+        private void nameEditor_TextChanged(object sender, EventArgs e)
+        {
+            dataChanged |= !nameEditor.ReadOnly;
+        }
+
+        private void pealbaseEditor_TextChanged(object sender, EventArgs e)
+        {
+            dataChanged |= !pealbaseEditor.ReadOnly;
+        }
+
+        //
+        // Ticking an association links this one to it; clearing the tick drops the link
+        //
+        private unsafe void linkedAssociations_ItemCheck(object sender, ItemCheckEventArgs e)
+        {
+            uint linkedId = (ushort)allAssociationIds[e.Index];
+            List<uint> links = association->Data.linkedAssociationIds;
+            links.Remove(linkedId);
+            if (e.NewValue == CheckState.Checked)
+            {
+                links.Add(linkedId);
+            }
+            dataChanged = true;
+        }
+
+        //
+        // Opens the association's page on the web site the database settings name
+        //
+        private unsafe void openBtn_Click(object sender, EventArgs e)
+        {
+            string reference = pealbaseEditor.Text.Trim();
+            if (reference.Length == 0)
+            {
+                SoundUtils.PlayErrorSound();
+                return;
+            }
+            try
+            {
+                System.Diagnostics.Process.Start(database.Settings()->Data.Get("PealbaseAssociationURL", "https://www.pealbase.co.uk/pealbase/association.php?id=") + Uri.EscapeDataString(reference));
+            }
+            catch (Exception ex)
+            {
+                DucoUILog.PrintError(ex.Message);
+                SoundUtils.PlayErrorSound();
+            }
+        }
+
+        //
+        // Opens the association statistics
+        //
+        private void statisticsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // Waits for AssociationStatsUI.cs to join the build (it needs StatisticFilters and FiltersUI):
+            // AssociationStatsUI stats = new AssociationStatsUI(database);
+            // stats.MdiParent = MdiParent;
+            // stats.Show();
+        }
+
+        //
+        // Frees the association this window owns, once
+        //
+        private unsafe void ReleaseResources()
+        {
+            AssociationAllocator.Delete(association);
+            association = null;
+            components?.Dispose();
+            database.RemoveObserver(this);
+        }
     }
 }

@@ -242,6 +242,34 @@ namespace DucoUI
     }
 
     //------------------------------------------------------------------------------
+    // Fills the list with every association but this one: only those it is linked to, or all
+    // with those ticked.
+    public static unsafe void GenerateAssociationOptions(CheckedListBox control, List<Int16> allAssociationIds, DatabaseManager database, Association* association, bool onlyLinked)
+    {
+      control.BeginUpdate();
+      control.Items.Clear();
+      allAssociationIds.Clear();
+      List<uint> linked = association->Data.linkedAssociationIds;
+      ObjectId id = new ObjectId();
+      for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
+      {
+        bool isLinked = linked.Contains(id.objectId);
+        if (!id.equals(association->id()) && (isLinked || !onlyLinked) && AddOption(control.Items, &id, allAssociationIds, database.FindAssociationName(&id)))
+          control.SetItemChecked(control.Items.Count - 1, isLinked);
+      }
+      control.EndUpdate();
+    }
+
+    //------------------------------------------------------------------------------
+    // Sets the id to that of list entry index (none where there is no entry) and returns it.
+    public static unsafe ObjectId* FindId(ObjectId* id, List<Int16> allIds, int index)
+    {
+      Int16 key = index >= 0 && index < allIds.Count ? allIds[index] : (Int16)(-1);
+      id->objectId = key == -1 ? ObjectId.InvalidId : (ushort)key;
+      return id;
+    }
+
+    //------------------------------------------------------------------------------
     //Find the Combo Box Index that relates to the Id
     public static unsafe int FindIndex(List<Int16> allIds,
                                        ObjectId* id)

@@ -322,6 +322,13 @@ namespace DucoUI
 
         public unsafe void AddComposition(Duco.Composition* composition) => AddObject(TObjectType.kComposition, DucoNative.CompositionsDatabase(Database()), composition);
 
+        public unsafe void AddAssociation(Duco.Association* association) => AddObject(TObjectType.kAssociation, DucoNative.AssociationsDatabase(Database()), association);
+
+        public unsafe bool UpdateAssociation(Duco.Association* association, bool notifyObservers) => UpdateObject(TObjectType.kAssociation, DucoNative.AssociationsDatabase(Database()), association, notifyObservers);
+
+        /// <summary>Puts the new association in the old one's place in every performance; runs on the caller's thread and reports through the callback.</summary>
+        public unsafe void ReplaceAssociation(Duco.ProgressCallback* callback, Duco.ObjectId* oldAssociationId, Duco.ObjectId* newAssociationId) => Database()->Data.ReplaceAssociation(oldAssociationId->objectId, newAssociationId->objectId, callback);
+
         /// <summary>Renumbers every store (the performances by date) and rewrites every reference; runs on the caller's thread.</summary>
         public unsafe void RebuildDatabase(RenumberProgressCallback* callback) => DatabaseRebuilder.Rebuild(Database()->Data, callback);
 

@@ -30,6 +30,7 @@ namespace DucoUI
         private ToolStripMenuItem methodsMenu;
         private ToolStripMenuItem toolsMenu;
         private ToolStripMenuItem towersMenu;
+        private ToolStripMenuItem associationsMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -85,7 +86,14 @@ namespace DucoUI
             // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Towers with &errors...", null, (sender, e) => ShowChild(new TowerSearchUI(database, true))));
             // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
             towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Tenors from the tower data file...", null, (sender, e) => ShowChild(new ImportDoveTowerTenorUI(database))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, toolsMenu });
+            associationsMenu = new ToolStripMenuItem("&Associations");
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new AssociationsUI(database, DucoWindowState.TNormalWindow))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new AssociationsUI(database, DucoWindowState.TNewWindow))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceAssociationUI(database))));
+            // Waits for AssociationStatsUI.cs to join the build (it needs StatisticFilters and FiltersUI):
+            // associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Statistics", null, (sender, e) => ShowChild(new AssociationStatsUI(database))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("Re&port...", null, (sender, e) => ShowChild(new AssociationReportOptions(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, associationsMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };

@@ -12,5 +12,11 @@ namespace DucoUI
         {
             return settings->Data.Get("ShowTreble", "True") == "True" && new PlaceNotationData(method->Data.placeNotation, method->Data.order).LeadEnd().StartsWith("1");
         }
+
+        public static void Delete(void* p, ulong size) => Module1.delete(p, size);
+
+        public static void DestroyNativeIdList(NativeIdList* list) => list->Destroy();
+
+        public static string TowerFullName(Tower* tower) => tower->Data.FullName();
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Drawing.Printing;
 using System.Runtime.ExceptionServices;
 
@@ -17,6 +19,9 @@ namespace DucoUI
         private float columnSeperation;
         private float maxWidth;
         private uint noOfColumns;
+        private uint startNumber;
+        private int nextPeal;
+        private short pageNo;
         public unsafe PrintAssociationReportUtil(DatabaseManager theDatabase, PrintPageEventArgs printArgs, float fontSize, int noOfColumns, float columnSeperation, string fontname)
             : base(theDatabase, fontSize, printArgs, false)
         {
@@ -32,6 +37,103 @@ namespace DucoUI
             this.columnSeperation = columnSeperation;
             maxWidth -= columnSeperation;
         }
+        /// <summary>The performances of the year and the extra ones, once each, in date order.</summary>
+        public static List<uint> PealIds(RingingDatabaseData data, uint year, List<uint> extraPealIds)
+        {
+            Func<uint, PealData> peal = id => (PealData)data.Peals.FindObject(id);
+            return data.Peals.Ids.Where(id => peal(id).date.year == year || extraPealIds.Contains(id)).OrderBy(id => peal(id).date.ToDateTime()).ToList();
+        }
+
+        /// <summary>
+        /// Chooses the performances to print: the year's, numbered from startNumber
+        /// (uint.MaxValue: by their ids), and the extra ones, unnumbered unless of that year.
+        /// </summary>
+        public unsafe void FindPeals(uint year, AssociationIdList extraPealIds, uint startNumber)
+        {
+            if (pealIds == null)
+            {
+                pealIds = AssociationIdList.Create();
+            }
+            pealIds->Data.Clear();
+            pealIds->Data.AddRange(PealIds(database.Database()->Data, year, extraPealIds.Data));
+            pealYear = year;
+            this.startNumber = startNumber;
+        }
+
+        /// <summary>
+        /// Prints the next page: the performances down each column in turn, each whole, with the
+        /// year above the first of each year; sets HasMorePages while some remain.
+        /// </summary>
+        public override unsafe void printObject(PrintPageEventArgs newArgs, PrinterSettings printSettings)
+        {
+            addDucoFooter(smallFont, new StringFormat(), newArgs, ++pageNo);
+            List<uint> ids = pealIds == null ? new List<uint>() : pealIds->Data;
+            uint column = 0;
+            yPos = newArgs.MarginBounds.Top;
+            while (nextPeal < ids.Count && column < noOfColumns)
+            {
+                float left = leftMargin + column * (maxWidth + columnSeperation);
+                float top = yPos;
+                uint year = lastPrintedYear;
+                // A pass that draws nothing measures the performance first.
+                printThisPage = false;
+                PrintPeal(ids, left, newArgs);
+                bool fits = yPos <= newArgs.MarginBounds.Bottom || top == newArgs.MarginBounds.Top;
+                printThisPage = true;
+                yPos = top;
+                lastPrintedYear = year;
+                if (fits)
+                {
+                    PrintPeal(ids, left, newArgs);
+                    ++nextPeal;
+                }
+                else
+                {
+                    ++column;
+                    yPos = newArgs.MarginBounds.Top;
+                }
+            }
+            newArgs.HasMorePages = nextPeal < ids.Count;
+        }
+
+        private unsafe void PrintPeal(List<uint> ids, float left, PrintPageEventArgs args)
+        {
+            PealData peal = (PealData)database.Database()->peals.Data.FindObject(ids[nextPeal]);
+            StringFormat format = new StringFormat();
+            if ((uint)peal.date.year != lastPrintedYear)
+            {
+                lastPrintedYear = (uint)peal.date.year;
+                PrintLongString(peal.date.year.ToString(), format, largeFont, left, maxWidth, args);
+            }
+            string number = "";
+            if ((uint)peal.date.year == pealYear)
+            {
+                number = (startNumber == uint.MaxValue ? ids[nextPeal] : startNumber + (uint)ids.Take(nextPeal).Count(id => ((PealData)database.Database()->peals.Data.FindObject(id)).date.year == pealYear)) + " ";
+            }
+            Tower* tower = (Tower*)database.Database()->towers.Data.Find(peal.towerId);
+            string location = tower == null ? "" : GetTextForLocationLineOne(tower) + " ";
+            PrintLongString(number + location + (peal.date.Valid() ? peal.date.ToDateTime().ToLongDateString() : ""), format, boldFont, left, maxWidth, args);
+            ObjectId methodId = new ObjectId(peal.methodId);
+            PrintLongString((peal.changes + " " + database.FullName(TObjectType.kMethod, &methodId)).Trim() + (peal.time > 0 ? " in " + PrintPealUtil.TimeString(peal.time) : ""), format, normalFont, left, maxWidth, args);
+            if (peal.composer.Length > 0)
+            {
+                PrintLongString("Composed by: " + peal.composer, format, normalFont, left, maxWidth, args);
+            }
+            StringFormat ringerFormat = GetStringFormatForRingerLines(peal.handbell, args);
+            PerformanceDate date = peal.date;
+            foreach (PealRinger ringer in peal.ringers.OrderBy(ringer => ringer.bell))
+            {
+                string bell = peal.handbell ? (ringer.bell * 2 - 1) + "-" + (ringer.bell * 2) : ringer.bell.ToString();
+                string band = BandString(ringer, &date);
+                PrintLongString(bell + "\t" + band, ringerFormat, normalFont, left, maxWidth, args);
+            }
+            if (peal.footnotes.Length > 0)
+            {
+                PrintLongString(peal.footnotes, format, normalFont, left, maxWidth, args);
+            }
+            yPos += lineHeight / 2;
+        }
+
         private unsafe void ReleaseNativeResources()
         {
             AssociationIdList* ptr = pealIds;

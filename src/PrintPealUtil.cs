@@ -61,11 +61,7 @@ namespace DucoUI
             stringFormat.SetTabStops(0, new float[] { args.Graphics.MeasureString("00 ", boldFont).Width });
             foreach (PealRinger ringer in peal.ringers.OrderBy(ringer => ringer.bell))
             {
-                string band = RingerString(ringer.ringerId, ringer.conductor, &date);
-                if (ringer.strapperId != ObjectId.InvalidId)
-                {
-                    band += " and " + RingerString(ringer.strapperId, ringer.strapperConductor, &date);
-                }
+                string band = BandString(ringer, &date);
                 if (printThisPage)
                 {
                     args.Graphics.DrawString(ringer.bell + "\t" + band, normalFont, Brushes.Black, leftMargin, yPos, stringFormat);
@@ -88,14 +84,8 @@ namespace DucoUI
             --noOfLines;
         }
 
-        private unsafe string RingerString(uint ringerId, bool conductor, PerformanceDate* date)
-        {
-            ObjectId id = new ObjectId(ringerId);
-            return database.RingerName(&id, date) + (conductor ? " (C)" : "");
-        }
-
         /// <summary>The time in minutes as "3 hrs 2 mins".</summary>
-        private static string TimeString(uint minutes)
+        internal static string TimeString(uint minutes)
         {
             string hours = minutes >= 60 ? (minutes / 60) + (minutes >= 120 ? " hrs" : " hr") : "";
             string rest = minutes % 60 > 0 ? (minutes % 60) + (minutes % 60 == 1 ? " min" : " mins") : "";

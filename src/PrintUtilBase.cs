@@ -127,6 +127,23 @@ namespace DucoUI
             noOfLines -= Math.Min(noOfLines, 2);
         }
 
+        /// <summary>Who rang the bell, and any strapper, as named on the date, the conductor marked (C).</summary>
+        protected unsafe string BandString(PealRinger ringer, PerformanceDate* date)
+        {
+            string band = RingerString(ringer.ringerId, ringer.conductor, date);
+            if (ringer.strapperId != ObjectId.InvalidId)
+            {
+                band += " and " + RingerString(ringer.strapperId, ringer.strapperConductor, date);
+            }
+            return band;
+        }
+
+        private unsafe string RingerString(uint ringerId, bool conductor, PerformanceDate* date)
+        {
+            ObjectId id = new ObjectId(ringerId);
+            return database.RingerName(&id, date) + (conductor ? " (C)" : "");
+        }
+
         /// <summary>
         /// Print a line
         /// </summary>

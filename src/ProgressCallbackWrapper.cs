@@ -31,6 +31,14 @@ namespace DucoUI
         /// <summary>Makes the wrapper in this block call the window.</summary>
         public void __Construct(ProgressCallbackUI ui) => this = new ProgressCallbackWrapper(ui);
 
+        /// <summary>A new block holding a wrapper that calls the window; __Delete frees it.</summary>
+        public static ProgressCallbackWrapper* Alloc(ProgressCallbackUI ui)
+        {
+            ProgressCallbackWrapper* wrapper = __CreateInstance(__New());
+            wrapper->__Construct(ui);
+            return wrapper;
+        }
+
         /// <summary>Lets the window go and frees the block; null is let be.</summary>
         public static void __Delete(ProgressCallbackWrapper* wrapper)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Duco;
 using System.Runtime.InteropServices;
@@ -214,6 +215,57 @@ namespace DucoUI
                     base.Dispose(disposing);
                 }
             }
+        }
+
+        protected void ReplaceAssociationUI_Load(object sender, EventArgs e)
+        {
+            Icon = SystemDefaultIcon.DefaultSystemIcon();
+            FillAssociations();
+        }
+
+        /// <summary>Lists every association in both boxes, in the order of allAssociationNames; none is chosen yet.</summary>
+        private unsafe void FillAssociations()
+        {
+            ObjectId id = new ObjectId();
+            for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
+            {
+                DatabaseGenUtils.AddAssociationOption(&id, allAssociationNames, database, oldAssociation);
+            }
+            newAssociation.Items.AddRange(oldAssociation.Items.Cast<object>().ToArray());
+            replaceBtn.Enabled = false;
+        }
+
+        protected void oldAssociation_SelectedIndexChanged(object sender, EventArgs e) => ShowChoice();
+
+        protected void newAssociation_SelectedIndexChanged(object sender, EventArgs e) => ShowChoice();
+
+        /// <summary>Shows how many performances each chosen association has, and whether the one can replace the other.</summary>
+        private unsafe void ShowChoice()
+        {
+            ObjectId oldId = new ObjectId(), newId = new ObjectId();
+            DatabaseGenUtils.FindId(&oldId, allAssociationNames, oldAssociation.SelectedIndex);
+            DatabaseGenUtils.FindId(&newId, allAssociationNames, newAssociation.SelectedIndex);
+            oldAssociationLbl.Text = PerformanceCount(&oldId);
+            newAssociationLbl.Text = PerformanceCount(&newId);
+            EnableReplaceBtn(&oldId, &newId);
+        }
+
+        private unsafe string PerformanceCount(ObjectId* id) => id->isValid() ? database.Database()->Data.PerformancesOfAssociation(id->objectId).Count.ToString() : "";
+
+        protected void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            closeBtn.Enabled = true;
+            progressBar.Value = 0;
+            ShowChoice();
+            statusLabel.Text = "Association replaced";
+            SoundUtils.PlayFinishedSound();
+        }
+
+        /// <summary>Frees the progress wrapper, once.</summary>
+        private unsafe void Destroy()
+        {
+            ProgressCallbackWrapper.__Delete(progressWrapper);
+            progressWrapper = null;
         }
 
         protected class ReplaceAssociationUIArgs

@@ -29,6 +29,18 @@ namespace Duco
             fixed (Association* self = &this)
                 RingingRecord.Destruct(self);
         }
+
+        public ObjectId* id()
+        {
+            fixed (ObjectId* id = &objectId)
+                return id;
+        }
+
+        public string name() => Data.name;
+
+        public string notes() => Data.notes;
+
+        public string pealbaseID() => Data.pealbaseId;
     }
 
     /// <summary>The body of a Association.</summary>

@@ -11,6 +11,9 @@ namespace Duco
 
         public List<uint> Data => NativeHandle.Get<List<uint>>(handle);
 
+        /// <summary>An empty list, for a screen that keeps one as a value.</summary>
+        public AssociationIdList() => handle = NativeHandle.New(new List<uint>());
+
         /// <summary>A new, empty list in a block of its own.</summary>
         public static AssociationIdList* Create()
         {

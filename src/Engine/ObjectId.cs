@@ -41,6 +41,18 @@ namespace Duco
 
         public bool IsNotBlank() => isValid();
 
+        public bool is_valid() => isValid();
+
+        public ObjectId get() => this;
+
+        public uint get_value() => objectId;
+
+        public static bool IsValid(ObjectId* id) => id != null && id->isValid();
+
+        public static bool Equal(ObjectId* first, ObjectId* second) => first->equals(second);
+
+        public static bool NotEqual(ObjectId* first, ObjectId* second) => !Equal(first, second);
+
         public void Clear() => objectId = InvalidId;
 
         public bool equals(ObjectId* other) => other != null && objectId == other->objectId;

@@ -184,6 +184,32 @@ namespace Duco
                 Ringers.Delete(oldId);
         }
 
+        /// <summary>The performances rung for the association.</summary>
+        public List<PealData> PerformancesOfAssociation(uint associationId) => Peals.Bodies<PealData>().Where(peal => peal.associationId == associationId).ToList();
+
+        /// <summary>
+        /// Puts the new association wherever the old one stands: on every performance, and in the
+        /// links of every association; the old one stays, with no performances.
+        /// </summary>
+        public void ReplaceAssociation(uint oldId, uint newId, ProgressCallback* callback)
+        {
+            callback->Initialised();
+            List<PealData> peals = Peals.Bodies<PealData>().ToList();
+            for (int done = 0; done < peals.Count; ++done)
+            {
+                if (peals[done].associationId == oldId)
+                    peals[done].associationId = newId;
+                callback->Step((done + 1) * 100 / peals.Count);
+            }
+            foreach (IntPtr record in Associations.Records)
+            {
+                AssociationData association = (AssociationData)((RingingRecord*)record)->Body;
+                association.linkedAssociationIds = association.linkedAssociationIds.Select(id => id == oldId ? newId : id).Where(id => id != ((RingingRecord*)record)->objectId.objectId).Distinct().ToList();
+            }
+            Peals.DataChanged = Associations.DataChanged = true;
+            callback->Complete();
+        }
+
         /// <summary>The hidden copy of a database file, kept beside it.</summary>
         public static string BackupFileName(string fileName)
         {
