@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -259,6 +260,7 @@ namespace DucoUI
         filters->Dispose();
 
         Marshal.FreeHGlobal((IntPtr)filters);
+        filters = null;
       }
     }
 
@@ -299,6 +301,50 @@ namespace DucoUI
       }
       else
         dataGridView.Rows.Add((DataGridViewRow)e.UserState);
+    }
+
+    //Worker: clears the grid, then one row for each association with performances the filters
+    //count; combined, an association linked to others adds its performances to theirs and has no row.
+    unsafe
+    protected void backgroundGenerator_DoWork(object sender, DoWorkEventArgs e)
+    {
+      BackgroundWorker worker = (BackgroundWorker)sender;
+      worker.ReportProgress(0);
+      RingingDatabaseData data = database.Database()->Data;
+      Dictionary<uint, List<PealData>> own = data.Associations.Ids.ToDictionary(id => id, id => data.PerformancesOfAssociation(id).Where(peal => filters->Data.Includes(peal)).ToList());
+      Dictionary<uint, List<PealData>> shown = own.ToDictionary(pair => pair.Key, pair => new List<PealData>(pair.Value));
+      foreach (uint id in own.Keys)
+      {
+        List<uint> links = ((AssociationData)data.Associations.FindObject(id)).linkedAssociationIds.Where(own.ContainsKey).ToList();
+        if (combineBtn.Checked && links.Count > 0)
+        {
+          links.ForEach(linked => shown[linked].AddRange(own[id]));
+          shown.Remove(id);
+        }
+      }
+      int done = 0;
+      foreach (KeyValuePair<uint, List<PealData>> association in shown)
+      {
+        ++done;
+        if (association.Value.Count > 0)
+        {
+          DataGridViewRow row = new DataGridViewRow();
+          row.CreateCells(dataGridView, association.Key, ((AssociationData)data.Associations.FindObject(association.Key)).name, association.Value.Count,
+                          association.Value.Sum(peal => (long)peal.changes), PrintPealUtil.TimeString((uint)association.Value.Sum(peal => (long)peal.time)));
+          worker.ReportProgress(Math.Max(1, done * 100 / shown.Count), row);
+        }
+      }
+    }
+
+    //Form Event Display
+    unsafe
+    protected void dataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
+    {
+      if (e.RowIndex >= 0)
+      {
+        ObjectId id = new ObjectId(Convert.ToUInt32(dataGridView.Rows[e.RowIndex].Cells[0].Value));
+        AssociationsUI.ShowAssociation(database, MdiParent, &id);
+      }
     }
 
     //Form Event Display
