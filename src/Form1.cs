@@ -87,7 +87,7 @@ namespace DucoUI
             // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
             towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Tenors from the tower data file...", null, (sender, e) => ShowChild(new ImportDoveTowerTenorUI(database))));
             associationsMenu = new ToolStripMenuItem("&Associations");
-            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new AssociationsUI(database, DucoWindowState.TNormalWindow))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowFirstAssociation()));
             associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new AssociationsUI(database, DucoWindowState.TNewWindow))));
             associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceAssociationUI(database))));
             // Waits for AssociationStatsUI.cs to join the build (it needs StatisticFilters and FiltersUI):
@@ -138,6 +138,13 @@ namespace DucoUI
             ObjectId id = new ObjectId();
             if (database.FirstMethod(&id, false))
                 MethodUI.ShowMethod(database, this, &id);
+        }
+
+        private void ShowFirstAssociation()
+        {
+            ObjectId id = new ObjectId();
+            if (database.FirstAssociation(&id, false))
+                AssociationsUI.ShowAssociation(database, this, &id);
         }
 
         /// <summary>Asks for a date and opens the performance rung that day.</summary>
