@@ -34,6 +34,7 @@ namespace DucoUI
         private ToolStripMenuItem webMenu;
         private readonly System.ComponentModel.Container components = new System.ComponentModel.Container();
         private ToolStripMenuItem seriesMenu;
+        private ToolStripMenuItem associationsMenu;
         private StatusStrip statusStrip;
         private ToolStripStatusLabel statusLabel;
         private ToolStripProgressBar progressBar;
@@ -112,7 +113,13 @@ namespace DucoUI
             seriesMenu.DropDownItems.Add(new ToolStripSeparator());
             seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Search c&ompositions...", null, (sender, e) => ShowChild(new CompositionSearchUI(database, false))));
             seriesMenu.DropDownItems.Add(new ToolStripMenuItem("Compositions with e&rrors...", null, (sender, e) => ShowChild(new CompositionSearchUI(database, true))));
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, seriesMenu, towersMenu, statisticsMenu, webMenu, toolsMenu });
+            associationsMenu = new ToolStripMenuItem("&Associations");
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowFirstAssociation()));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new AssociationsUI(database, DucoWindowState.TNewWindow))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceAssociationUI(database))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Statistics", null, (sender, e) => ShowChild(new AssociationStatsUI(database))));
+            associationsMenu.DropDownItems.Add(new ToolStripMenuItem("Re&port...", null, (sender, e) => ShowChild(new AssociationReportOptions(database))));
+            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, seriesMenu, towersMenu, associationsMenu, statisticsMenu, webMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
             progressBar = new ToolStripProgressBar { Visible = false };
@@ -168,6 +175,13 @@ namespace DucoUI
             ObjectId id = new ObjectId();
             if (database.FirstMethod(&id, false))
                 MethodUI.ShowMethod(database, this, &id);
+        }
+
+        private void ShowFirstAssociation()
+        {
+            ObjectId id = new ObjectId();
+            if (database.FirstAssociation(&id, false))
+                AssociationsUI.ShowAssociation(database, this, &id);
         }
 
         /// <summary>Asks for a date and opens the performance rung that day.</summary>

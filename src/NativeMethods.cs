@@ -83,5 +83,9 @@ namespace DucoUI
         public static void SetDefaultSettings(SettingsFile* settings) => settings->SetPreset(SettingsFileData.DefaultSettings);
 
         public static void SetSetting(SettingsFile* settings, NativeString* settingId, int value) => settings->Set(settingId->Data, value);
+
+        public static void DestroyNativeIdList(NativeIdList* list) => list->Destroy();
+
+        public static string TowerFullName(Tower* tower) => tower->Data.FullName();
     }
 }
