@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Duco;
 
 namespace DucoUI
 {
@@ -9,6 +10,17 @@ namespace DucoUI
     {
         private DatabaseManager database;
         private unsafe Duco.StatisticFilters* filters;
+
+        public unsafe AlphabetsUI(DatabaseManager theDatabase)
+        {
+            database = theDatabase;
+            filters = (Duco.StatisticFilters*)Duco.StatisticFilters.Create().ToPointer();
+            filters->SetDatabase(database.Database());
+            filters->CopyToArchive();
+            InitializeComponent();
+        }
+
+        private unsafe void DeleteStatisticFilters(Duco.StatisticFilters* theFilters) => Duco.StatisticFilters.Delete(theFilters);
 
         /// <summary>
         /// The native filters are freed only when the pointer is set; the pointer itself is left as
@@ -19,6 +31,7 @@ namespace DucoUI
             if (filters != null)
             {
                 DeleteStatisticFilters(filters);
+                filters = null;
             }
         }
 
@@ -135,6 +148,34 @@ namespace DucoUI
             }
         }
 
+        /// <summary>Fills the method alphabets on the worker thread; they go back in the result.</summary>
+        protected unsafe void backgroundGenerator_DoWork(object sender, DoWorkEventArgs e)
+        {
+            AlphabetsUIArgs args = (AlphabetsUIArgs)e.Argument;
+            args.alphabets = (Duco.AlphabetData*)Duco.AlphabetData.Create().ToPointer();
+            Duco.AlphabetGenerator* generator = (Duco.AlphabetGenerator*)Duco.AlphabetGenerator.Create(database.Database()).ToPointer();
+            generator->Query(filters, args.uniqueMethods, args.insideOnly, args.alphabets);
+            Module1.delete(generator, (ulong)sizeof(Duco.AlphabetGenerator));
+            e.Result = args;
+        }
+
+        /// <summary>Starts again where asked to; else shows the alphabets and the number complete, and lets the settings change again.</summary>
+        protected unsafe void backgroundGenerator_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            AlphabetsUIArgs args = (AlphabetsUIArgs)e.Result;
+            if (autoRestart)
+            {
+                autoRestart = false;
+                Duco.AlphabetData.Delete(args.alphabets);
+                StartGeneration();
+                return;
+            }
+            Text = "Alphabet completions: " + AlphabetGrid.Show(dataView, args.alphabets) + " complete";
+            uniqueMethods.Enabled = insideBellOnly.Enabled = true;
+        }
+
+        protected void dataView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e) => AlphabetGrid.OpenPerformance(database, this, dataView, e);
+
         private BackgroundWorker backgroundGenerator;
         /// <summary>
         /// Required designer variable.
@@ -250,6 +291,7 @@ namespace DucoUI
             this.Name = "AlphabetsUI";
             this.Text = "Alphabet completions";
             this.Load += new EventHandler(this.AlphabetsUI_Load);
+            this.FormClosing += new FormClosingEventHandler(this.AlphabetsUI_FormClosing);
             toolStrip1.ResumeLayout(false);
             toolStrip1.PerformLayout();
             ((ISupportInitialize)(this.dataView)).EndInit();

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -22,7 +24,7 @@ namespace DucoUI
         private System.Windows.Forms.DataGridViewTextBoxColumn timeColumn;
         private System.ComponentModel.Container components;
 
-        public ChangesCirclingUI(DatabaseManager theDatabase)
+        public unsafe ChangesCirclingUI(DatabaseManager theDatabase)
         {
             restart = false;
             database = theDatabase;
@@ -61,6 +63,7 @@ namespace DucoUI
 
         private void DisposeAll()
         {
+            database.RemoveObserver(this);
             ReleaseFilters();
             if (components != null)
                 components.Dispose();
@@ -200,6 +203,7 @@ namespace DucoUI
         protected void ChangesCirclingUI_Load(object sender, EventArgs e)
         {
             Icon = SystemDefaultIcon.DefaultSystemIcon();
+            database.AddObserver(this);
             StartGenerator();
         }
 
@@ -243,6 +247,13 @@ namespace DucoUI
             StartGenerator();
         }
 
+        /// <summary>Counts the performances of each number of changes, on the worker thread: a row each (performances, changes, their time).</summary>
+        protected void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            List<DataGridViewRow> rows = filters.Data.Tally(peal => peal.changes).Select(changes => DucoUIUtils.NewRow(null, changes.Value.count, changes.Key, DucoUtils.TimeString(changes.Value.time))).ToList();
+            DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
+        }
+
         protected void dataGridView_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             int columnIndex = e.ColumnIndex;
@@ -255,11 +266,10 @@ namespace DucoUI
                 : SortOrder.Ascending;
             column.HeaderCell.SortGlyphDirection = sortOrder;
             int colNum = sortOrder == SortOrder.Ascending ? 0 : 1;
-            // The same sort type is used for every column, so the clicked column only decides
-            // which header shows the glyph.
+            // The clicked column is sorted, its time as a time and the other columns as counts.
             DucoTableSorter ducoTableSorter = new DucoTableSorter(colNum != 0, TSortType.StCirclingCallsCount);
             int num1 = sortOrder == SortOrder.Ascending ? 1 : 0;
-            ducoTableSorter.AddSortObject(TSortType.StCirclingCallsCount, num1 != 0, 0);
+            ducoTableSorter.AddSortObject(columnIndex == 2 ? TSortType.TIME_SORT : TSortType.StCirclingCallsCount, num1 != 0, columnIndex);
             dataGridView.Sort(ducoTableSorter);
             GC.KeepAlive(this);
         }

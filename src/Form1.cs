@@ -102,6 +102,14 @@ namespace DucoUI
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Fastest and slowest", null, (sender, e) => ShowChild(new PealSpeedUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Months and &years", null, (sender, e) => ShowChild(new MonthsUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Graphs", null, (sender, e) => ShowChild(new GraphsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripSeparator());
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Towers circled", null, (sender, e) => ShowChild(new TowersCircledUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Methods c&ircled", null, (sender, e) => ShowChild(new MethodsCircledUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Year circling", null, (sender, e) => ShowChild(new YearCirclingUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("C&hanges", null, (sender, e) => ShowChild(new ChangesCirclingUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Method &alphabets", null, (sender, e) => ShowChild(new MethodAlphabetsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("To&wer alphabets", null, (sender, e) => ShowChild(new TowerAlphabetsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Alphabet com&pletions", null, (sender, e) => ShowChild(new AlphabetsUI(database))));
             menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, statisticsMenu, webMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };

@@ -15,7 +15,7 @@ namespace DucoUI
     /// </summary>
     public class GenericTablePrintUtil : PrintUtilBase
     {
-        private readonly string title;
+        private string title;
         private DataGridView dataGridView;
         private List<DataGridViewColumn> columns;
         private float[] widths;
@@ -33,6 +33,13 @@ namespace DucoUI
         {
             dataGridView = newDataGridView;
             rotateHeaderCells = newRotateHeaderCells;
+        }
+
+        /// <summary>Sets the table to print, naming whom it is for after the title; the other values are the table's own layout.</summary>
+        public void SetObjects(DataGridView newDataGridView, string objectName, Duco.TObjectType objectType, string subTitle, short fixedColumns, short noOfColumns)
+        {
+            title += objectName + subTitle;
+            SetObjects(newDataGridView, false);
         }
 
         /// <summary>Prints the next page, and sets HasMorePages while rows remain.</summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using Duco;
 
 namespace DucoUI
 {
@@ -48,6 +49,7 @@ namespace DucoUI
             if (nativeFilters != null)
             {
                 Duco.StatisticFilters.Delete(new IntPtr(nativeFilters));
+                filters = null;
             }
             // Keeps the form reachable until the native delete has returned.
             GC.KeepAlive(this);
@@ -181,6 +183,23 @@ namespace DucoUI
             // Keeps the form, and so its filters, alive until the native query returns.
             GC.KeepAlive(this);
         }
+        /// <summary>Starts again where asked to; else shows the alphabets and the number complete, and lets the settings change again.</summary>
+        protected unsafe void backgroundGenerator_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            MethodAlphabetsUIArgs args = (MethodAlphabetsUIArgs)e.Result;
+            if (autoRestart)
+            {
+                autoRestart = false;
+                Duco.AlphabetData.Delete(args.alphabets);
+                StartGeneration();
+                return;
+            }
+            Text = "Method alphabets: " + AlphabetGrid.Show(dataView, args.alphabets) + " complete";
+            uniqueMethods.Enabled = insideBellOnly.Enabled = true;
+        }
+
+        protected void dataView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e) => AlphabetGrid.OpenPerformance(database, this, dataView, e);
+
         protected void InitializeComponent()
         {
             ToolStrip toolStrip1;
@@ -283,6 +302,7 @@ namespace DucoUI
             this.Name = "MethodAlphabetsUI";
             this.Text = "Method alphabets";
             this.Load += new EventHandler(this.MethodAlphabetsUI_Load);
+            this.FormClosing += new FormClosingEventHandler(this.MethodAlphabetsUI_FormClosing);
             toolStrip1.ResumeLayout(false);
             toolStrip1.PerformLayout();
             ((ISupportInitialize)(this.dataView)).EndInit();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -95,6 +96,7 @@ namespace DucoUI
             {
                 filters->Destruct();
                 Module1.delete(filters, 264ul);
+                filters = null;
             }
         }
 
@@ -145,6 +147,43 @@ namespace DucoUI
             if (!args.HasMorePages)
             {
                 printUtil = null;
+            }
+        }
+
+        /// <summary>
+        /// Counts the bells of each method the filters' ringer rang, on the worker thread: a row a
+        /// method (id, name, times circled, performances, date first circled, each bell's count).
+        /// </summary>
+        protected unsafe void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            SortedDictionary<uint, BellCircle> circles = Circling.Methods(filters->Data);
+            RingingDatabaseData data = database.Database()->Data;
+            int bells = (int)database.HighestValidOrderNumber();
+            List<DataGridViewRow> rows = new List<DataGridViewRow>();
+            foreach (KeyValuePair<uint, BellCircle> method in circles)
+            {
+                BellCircle circle = method.Value;
+                string date = circle.circledDate.Valid() ? circle.circledDate.ToDateTime().ToShortDateString() : "";
+                rows.Add(DucoUIUtils.NewRow(null, new object[] { method.Key, ((MethodData)data.Methods.FindObject(method.Key)).FullName(data.Settings), circle.TimesCircled(), circle.performances, date }.Concat(circle.BellCounts(bells)).ToArray()));
+            }
+            totalNumberOfMethodsCircled = (uint)circles.Values.Count(circle => circle.TimesCircled() > 0);
+            DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
+        }
+
+        /// <summary>Prints the table, previewed where the database settings ask for a preview.</summary>
+        protected void printBtn_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += printData;
+            DucoUIUtils.PrintOrPreview(database, document, this);
+        }
+
+        protected unsafe void dataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(dataGridView.Rows[e.RowIndex].Cells[0].Value));
+                MethodUI.ShowMethod(database, MdiParent, &id);
             }
         }
 

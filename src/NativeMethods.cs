@@ -71,5 +71,11 @@ namespace DucoUI
         }
 
         public static void DestroyStatisticFilters(StatisticFilters* filters) => filters->Destruct();
+
+        public static AlphabetData* ConstructAlphabetData(AlphabetData* memory) => memory->Construct();
+
+        public static ObjectDatabase* GetTowersDatabase(RingingDatabase* database) => DucoNative.TowersDatabase(database);
+
+        public static void GenerateTowerAlphabets(ObjectDatabase* towers, StatisticFilters* filters, bool uniqueTowers, AlphabetData* alphabets) => AlphabetGenerator.Towers(towers, filters, uniqueTowers, alphabets);
     }
 }

@@ -44,12 +44,41 @@ namespace DucoUI
 			conductedPealsOnly = conductedOnly;
 		}
 
+		/// <summary>
+		/// Prints the page: the title with the ringer, how often the year is circled and the days
+		/// remaining, then the grid, a month a line and a day a column.
+		/// </summary>
+		public override unsafe void printObject(PrintPageEventArgs newArgs, PrinterSettings printSettings)
+		{
+			StartPage("Year circling" + (ringerId->isValid() ? " for " + database.RingerName(ringerId, null) : ""), newArgs, 1);
+			PrintLongString("Year circled " + numberOfTimesYearCircled + (numberOfTimesYearCircled == 1 ? " time, " : " times, ") + numberOfDaysRemaining + " days remaining" + (conductedPealsOnly ? ", conducted performances only" : ""), normalFont, newArgs);
+			yPos += lineHeight;
+			float monthWidth = 0;
+			foreach (DataGridViewRow row in dataGridView.Rows)
+				monthWidth = Math.Max(monthWidth, newArgs.Graphics.MeasureString(Convert.ToString(row.HeaderCell.Value), boldFont).Width);
+			float dayWidth = (newArgs.MarginBounds.Width - monthWidth) / Math.Max(1, dataGridView.Columns.Count);
+			for (int row = -1; row < dataGridView.Rows.Count; ++row)
+			{
+				float xPos = leftMargin;
+				PrintStringMaxLength(row < 0 ? "" : Convert.ToString(dataGridView.Rows[row].HeaderCell.Value), boldFont, &xPos, monthWidth, newArgs);
+				for (int day = 0; day < dataGridView.Columns.Count; ++day)
+				{
+					xPos = leftMargin + monthWidth + day * dayWidth;
+					string text = row < 0 ? dataGridView.Columns[day].HeaderText : Convert.ToString(dataGridView.Rows[row].Cells[day].Value);
+					PrintStringRightJustified(text, row < 0 ? boldFont : normalFont, &xPos, dayWidth, newArgs);
+				}
+				yPos += lineHeight;
+			}
+			newArgs.HasMorePages = false;
+		}
+
 		private unsafe void DeleteRingerId()
 		{
 			if (ringerId != null)
 			{
 				ringerId->objectId = uint.MaxValue;
 				operator_delete(ringerId);
+				ringerId = null;
 			}
 		}
 

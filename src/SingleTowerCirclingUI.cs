@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -67,6 +69,142 @@ namespace DucoUI
 
 		private Panel buttonPanel;
 
+		/// <summary>The ringers who have circled the tower, on its own or with the towers linked to it.</summary>
+		public unsafe SingleTowerCirclingUI(DatabaseManager theDatabase, ObjectId* newTowerId, bool includeLinked)
+		{
+			database = theDatabase;
+			towerId = ObjectId.New();
+			*towerId = *newTowerId;
+			includeLinkedTowers = includeLinked;
+			allRingIds = new List<short>();
+			allMethodIds = new List<short>();
+			InitializeComponent();
+			database.AddObserver(this);
+		}
+
+		public unsafe void DatabaseChanged(TEventType eventId, TObjectType type, ObjectId* id, ObjectId* id2)
+		{
+			if (type == TObjectType.kPeal || type == TObjectType.kRinger || type == TObjectType.kTower || type == TObjectType.kMethod)
+				StartGenerator();
+		}
+
+		private unsafe TowerData Tower() => database.Database()->Data.Towers.FindObject(towerId->objectId) as TowerData ?? new TowerData();
+
+		/// <summary>Fills the choices (every stage, ring and method by default) and a column for each bell of the tower, then builds the table.</summary>
+		protected unsafe void SingleTowerCirclingUI_Load(object sender, EventArgs e)
+		{
+			Icon = SystemDefaultIcon.DefaultSystemIcon();
+			TowerData tower = Tower();
+			Text += tower.FullName();
+			populatingView = true;
+			stageSelector.Items.Add("All stages");
+			for (uint order = 3; order <= database.HighestValidOrderNumber(); ++order)
+				stageSelector.Items.Add(database.Settings()->Data.OrderName(order));
+			ringSelector.Items.Add("All rings");
+			foreach (Ring ring in tower.rings)
+			{
+				ringSelector.Items.Add(ring.name);
+				allRingIds.Add((short)ring.id);
+			}
+			methodSelector.Items.Add("All methods");
+			RingingDatabaseData data = database.Database()->Data;
+			foreach (IGrouping<uint, PealData> method in data.PerformancesIn(towerId->objectId).GroupBy(peal => peal.methodId).Where(method => data.Methods.FindObject(method.Key) != null).OrderBy(method => ((MethodData)data.Methods.FindObject(method.Key)).FullName(data.Settings)))
+			{
+				methodSelector.Items.Add(((MethodData)data.Methods.FindObject(method.Key)).FullName(data.Settings));
+				allMethodIds.Add((short)method.Key);
+			}
+			stageSelector.SelectedIndex = ringSelector.SelectedIndex = methodSelector.SelectedIndex = 0;
+			for (uint bell = 1; bell <= tower.noOfBells; ++bell)
+			{
+				DataGridViewColumn column = dataGridView.Columns[dataGridView.Columns.Add("Bell" + bell, tower.BellName(bell))];
+				column.Width = 30;
+				column.SortMode = DataGridViewColumnSortMode.Programmatic;
+			}
+			populatingView = false;
+			StartGenerator();
+		}
+
+		protected unsafe void StartGenerator()
+		{
+			if (populatingView)
+				return;
+			if (backgroundWorker1.IsBusy)
+			{
+				restartGenerator = true;
+				backgroundWorker1.CancelAsync();
+				return;
+			}
+			restartGenerator = false;
+			dataGridView.Rows.Clear();
+			stageSelector.Enabled = conducted.Enabled = ringSelector.Enabled = false;
+			SingleTowerCirclingUIArgs args = new SingleTowerCirclingUIArgs { towerId = towerId, includeLinked = includeLinkedTowers, conducted = conducted.Checked };
+			args.orderNumber = stageSelector.SelectedIndex > 0 ? (uint)stageSelector.SelectedIndex + 2 : 0;
+			args.ringId = ObjectId.New();
+			args.methodId = ObjectId.New();
+			if (ringSelector.SelectedIndex > 0)
+				args.ringId->objectId = (uint)allRingIds[ringSelector.SelectedIndex - 1];
+			if (methodSelector.SelectedIndex > 0)
+				args.methodId->objectId = (uint)allMethodIds[methodSelector.SelectedIndex - 1];
+			backgroundWorker1.RunWorkerAsync(args);
+		}
+
+		/// <summary>
+		/// Counts, on the worker thread, each ringer's bells of the tower in the performances chosen;
+		/// a row for each who has circled it (the bells of the ring chosen, else all its bells).
+		/// </summary>
+		protected unsafe void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+		{
+			SingleTowerCirclingUIArgs args = (SingleTowerCirclingUIArgs)e.Argument;
+			RingingDatabaseData data = database.Database()->Data;
+			uint theTower = args.towerId->objectId;
+			TowerData tower = Tower();
+			Ring ring = args.ringId->isValid() ? tower.FindRing(args.ringId->objectId) : null;
+			StatisticFiltersData filters = new StatisticFiltersData { Database = data, towerEnabled = true, towerId = theTower, includeLinkedTowers = args.includeLinked, stageEnabled = args.orderNumber != 0, stage = args.orderNumber, methodEnabled = args.methodId->isValid(), methodId = args.methodId->objectId };
+			ObjectId.Delete(args.ringId);
+			ObjectId.Delete(args.methodId);
+			IEnumerable<PealData> peals = Circling.InDateOrder(filters).Select(entry => entry.peal).Where(peal => ring == null || (peal.towerId == theTower && peal.ringId == ring.id));
+			IEnumerable<uint> circleBells = ring != null ? ring.bells : Enumerable.Range(1, (int)tower.noOfBells).Select(bell => (uint)bell);
+			List<DataGridViewRow> rows = new List<DataGridViewRow>();
+			foreach (KeyValuePair<uint, BellCircle> ringer in Circling.Ringers(data, peals, args.conducted, () => new BellCircle(tower.noOfBells, circleBells)).Where(ringer => ringer.Value.TimesCircled() > 0))
+			{
+				ObjectId id = new ObjectId(ringer.Key);
+				BellCircle circle = ringer.Value;
+				rows.Add(DucoUIUtils.NewRow(null, new object[] { ringer.Key, database.RingerName(&id, null), circle.TimesCircled(), circle.performances, circle.circledDate.ToDateTime().ToShortDateString(), DaysToString(circle.DaysToCircle()) }.Concat(circle.BellCounts((int)tower.noOfBells)).ToArray()));
+			}
+			DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
+		}
+
+		/// <summary>Prints the table, in landscape where asked, previewed where the database settings ask for a preview.</summary>
+		protected void printBtn_Click(object sender, EventArgs e)
+		{
+			PrintDocument document = new PrintDocument();
+			document.DefaultPageSettings.Landscape = printLandscape.Checked;
+			document.PrintPage += printData;
+			DucoUIUtils.PrintOrPreview(database, document, this);
+		}
+
+		/// <summary>Prints a page; the print helper is kept from the first page to the last.</summary>
+		protected void printData(object sender, PrintPageEventArgs args)
+		{
+			if (printingUtil == null)
+			{
+				printingUtil = new GenericTablePrintUtil(database, args, Text);
+				printingUtil.SetObjects(dataGridView, false);
+			}
+			printingUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
+			if (!args.HasMorePages)
+				printingUtil = null;
+		}
+
+		protected unsafe void dataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.RowIndex >= 0)
+			{
+				ObjectId id = new ObjectId(Convert.ToUInt32(dataGridView.Rows[e.RowIndex].Cells[0].Value));
+				RingerUI.ShowRinger(database, MdiParent, &id);
+			}
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
@@ -117,6 +255,7 @@ namespace DucoUI
 			{
 				*(long*)id = 4294967295L;
 				NativeModule.delete((void*)id, 8ul);
+				towerId = null;
 			}
 			database.RemoveObserver(this);
 		}

@@ -74,6 +74,7 @@ namespace DucoUI
             {
                 NativeMethods.DestroyStatisticFilters(thisAddress);
                 NativeMethods.Delete((void*)thisAddress, 264uL);
+                filters = null;
             }
             GC.KeepAlive(this);
         }
@@ -218,6 +219,23 @@ namespace DucoUI
 
             GC.KeepAlive(this);
         }
+        /// <summary>Starts again where asked to; else shows the alphabets and the number complete, and lets the setting change again.</summary>
+        protected unsafe void backgroundGenerator_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            TowerAlphabetsUIArgs args = (TowerAlphabetsUIArgs)e.Result;
+            if (autoRestart)
+            {
+                autoRestart = false;
+                AlphabetData.Delete(args.alphabets);
+                StartGeneration();
+                return;
+            }
+            Text = "Tower alphabets: " + AlphabetGrid.Show(dataView, args.alphabets) + " complete";
+            uniqueTowers.Enabled = true;
+        }
+
+        protected void dataView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e) => AlphabetGrid.OpenPerformance(database, this, dataView, e);
+
         protected void InitializeComponent()
         {
             ToolStrip toolStrip = new ToolStrip();
@@ -299,6 +317,7 @@ namespace DucoUI
             Name = "TowerAlphabetsUI";
             Text = "Tower alphabets";
             Load += TowerAlphabetsUI_Load;
+            FormClosing += TowerAlphabetsUI_FormClosing;
             toolStrip.ResumeLayout(performLayout: false);
             toolStrip.PerformLayout();
             ((ISupportInitialize)dataView).EndInit();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
@@ -29,11 +30,20 @@ namespace DucoUI
         private System.Windows.Forms.DataGridViewTextBoxColumn dateColumn;
         private System.Windows.Forms.DataGridView circledTowerData;
 
+        public unsafe TowersCircledUI(DatabaseManager theDatabase)
+        {
+            database = theDatabase;
+            loading = true;
+            filters = Module1.eve((StatisticFilters*)Module1.@new(264ul), database.Database());
+            InitializeComponent();
+            columnCount = 0;
+        }
+
         unsafe public void DatabaseChanged(TEventType eventId, TObjectType type, ObjectId* id, ObjectId* id2)
         {
-            // Only tower and ring changes affect circling, so other object types do not cost a
-            // rebuild.
-            if (type == Duco.TObjectType.ETower || type == Duco.TObjectType.ERing)
+            // Only performance, tower and ring changes affect circling, so other object types do
+            // not cost a rebuild.
+            if (type == Duco.TObjectType.kPeal || type == Duco.TObjectType.ETower || type == Duco.TObjectType.ERing)
             {
                 // If the tower or ring data changes then regenerate the table.
                 StartGenerator();
@@ -58,6 +68,7 @@ namespace DucoUI
             {
                 Module1.evf(currentFilters);
                 Module1.delete((void*)currentFilters, 264ul);
+                filters = null;
             }
             // Unregistering stops database change events reaching a disposed form.
             database.RemoveObserver(this);
@@ -292,6 +303,44 @@ namespace DucoUI
                     restartGenerator = false;
                     backgroundWorker.RunWorkerAsync();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Counts the bells of each tower the filters' ringer rang, on the worker thread: a row a
+        /// tower (id, name, times circled, performances, date first circled, each bell's count).
+        /// </summary>
+        unsafe protected void GeneratePealData(object sender, DoWorkEventArgs e)
+        {
+            SortedDictionary<uint, BellCircle> circles = Circling.Towers(filters->Data);
+            int bells = circles.Values.Select(circle => circle.counts.Length).DefaultIfEmpty(0).Max();
+            List<DataGridViewRow> rows = new List<DataGridViewRow>();
+            foreach (KeyValuePair<uint, BellCircle> tower in circles)
+            {
+                BellCircle circle = tower.Value;
+                string name = ((TowerData)database.Database()->Data.Towers.FindObject(tower.Key)).FullName();
+                string date = circle.circledDate.Valid() ? circle.circledDate.ToDateTime().ToShortDateString() : "";
+                rows.Add(DucoUIUtils.NewRow(null, new object[] { tower.Key, name, circle.TimesCircled(), circle.performances, date }.Concat(circle.BellCounts(bells)).ToArray()));
+            }
+            totalNumberOfTowersCircled = (uint)circles.Values.Count(circle => circle.TimesCircled() > 0);
+            DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
+        }
+
+        /// <summary>Prints the table, previewed where the database settings ask for a preview.</summary>
+        protected void printBtn_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += printData;
+            DucoUIUtils.PrintOrPreview(database, document, this);
+        }
+
+        /// <summary>Opens the circling of the row's tower by each of its ringers.</summary>
+        unsafe protected void circledTowerData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(circledTowerData.Rows[e.RowIndex].Cells[0].Value));
+                new SingleTowerCirclingUI(database, &id, false) { MdiParent = MdiParent }.Show();
             }
         }
 

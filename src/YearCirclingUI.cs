@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.Globalization;
+using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -145,6 +149,7 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         {
             Module1.evf(ptr);
             Module1.delete((void*)ptr, sizeof(StatisticFilters));
+            filters = null;
         }
         Container container = components;
         if (container != null)
@@ -288,6 +293,78 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         CreateColumns();
         SetMonthNames();
         StartGenerator();
+    }
+
+    /// <summary>
+    /// Counts the performances of each day of the year on the worker thread, and writes each
+    /// month's counts to the grid on the screen's thread.
+    /// </summary>
+    protected unsafe void GenerateStats(object sender, DoWorkEventArgs e)
+    {
+        BackgroundWorker worker = (BackgroundWorker)sender;
+        SortedDictionary<int, (uint count, int firstYear)> days = Circling.Days(filters->Data);
+        for (uint month = 1; month <= 12; ++month)
+        {
+            if (worker.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
+            Invoke((Action)(() =>
+            {
+                foreach (KeyValuePair<int, (uint count, int firstYear)> day in days.Where(day => day.Key / 100 == month))
+                    AddDayToStats(worker, month, (uint)day.Key % 100, day.Value.count, day.Value.firstYear == DateTime.Today.Year);
+            }));
+            worker.ReportProgress((int)month * 100 / 12);
+        }
+    }
+
+    /// <summary>
+    /// The year is circled as many times as its least rung day, 29 February aside; the days rung
+    /// that few times are those remaining to the next circle.
+    /// </summary>
+    protected void SetNumberOfTimesYearCircled()
+    {
+        List<int> counts = new List<int>();
+        for (int month = 1; month <= 12; ++month)
+        {
+            for (int day = 1; day <= DateTime.DaysInMonth(2001, month); ++day)
+            {
+                int count;
+                int.TryParse(Convert.ToString(yearCirclingData.Rows[month - 1].Cells[day - 1].Value), out count);
+                counts.Add(count);
+            }
+        }
+        noOfTimesYearCircled = counts.Min();
+        noOfDaysRemaining = counts.Count(count => count == noOfTimesYearCircled);
+    }
+
+    protected unsafe void SetMonthNames()
+    {
+        for (int month = 1; month <= 12; ++month)
+        {
+            fixed (char* name = CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(month))
+                CreateMonthRow(name);
+        }
+    }
+
+    /// <summary>Prints the grid on a landscape page, previewed where the database settings ask for a preview.</summary>
+    protected void printBtn_Click(object sender, EventArgs e)
+    {
+        PrintDocument document = new PrintDocument();
+        document.DefaultPageSettings.Landscape = true;
+        document.PrintPage += printData;
+        DucoUIUtils.PrintOrPreview(database, document, this);
+    }
+
+    protected unsafe void printData(object sender, PrintPageEventArgs args)
+    {
+        using (PrintYearCirclingUtil printUtil = new PrintYearCirclingUtil(database, args))
+        {
+            ObjectId ringer = new ObjectId(Circling.Ringer(filters->Data));
+            printUtil.SetObjects(yearCirclingData, &ringer, (uint)noOfDaysRemaining, (uint)noOfTimesYearCircled, filters->Data.conductorEnabled);
+            printUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);
+        }
     }
 
     protected void CreateColumns()

@@ -10,6 +10,8 @@ namespace Duco
 
         public static void operator_delete(void* memory) => Module1.delete(memory, 0);
 
+        public static void CopyObjectId(ObjectId* to, ObjectId* from) => *to = *from;
+
         public static BellNameBuffer* ConstructBellNameBuffer(BellNameBuffer* memory)
         {
             memory->Construct();

@@ -359,17 +359,15 @@ namespace DucoUI.Tests
                 main.Show();
                 Sample(main.Database.Database());
                 ToolStripMenuItem statistics = (ToolStripMenuItem)main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == "&Statistics");
-                foreach (ToolStripItem item in statistics.DropDownItems)
+                foreach (ToolStripMenuItem item in statistics.DropDownItems.OfType<ToolStripMenuItem>())
                 {
                     item.PerformClick();
                     Form screen = main.MdiChildren.Single();
                     WaitFor(() => screen.Cursor != Cursors.WaitCursor);
-                    screen.Close();
-                    Application.DoEvents();
-                    Assert.True(screen.IsDisposed);
+                    WaitFor(() => { screen.Close(); Application.DoEvents(); return screen.IsDisposed; });
                     Assert.Empty(main.MdiChildren);
                 }
-                Assert.Equal(5, statistics.DropDownItems.Count);
+                Assert.Equal(12, statistics.DropDownItems.OfType<ToolStripMenuItem>().Count());
             }
         }
     }
