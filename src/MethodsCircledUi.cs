@@ -178,6 +178,7 @@ namespace DucoUI
             DucoUIUtils.PrintOrPreview(database, document, this);
         }
 
+        /// <summary>Opens the row's method; wired to CellDoubleClick, as Mono raises no CellContentDoubleClick for text.</summary>
         protected unsafe void dataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex >= 0)
@@ -442,7 +443,7 @@ namespace DucoUI
             this.dataGridView.ReadOnly = true;
             this.dataGridView.Size = new System.Drawing.Size(723, 395);
             this.dataGridView.TabIndex = 0;
-            this.dataGridView.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(dataGridView_CellContentDoubleClick);
+            this.dataGridView.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(dataGridView_CellContentDoubleClick);
             this.dataGridView.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(dataGridView_ColumnHeaderMouseClick);
             
             // 

@@ -64,8 +64,8 @@ namespace DucoUI
 				for (int day = 0; day < dataGridView.Columns.Count; ++day)
 				{
 					xPos = leftMargin + monthWidth + day * dayWidth;
-					string text = row < 0 ? dataGridView.Columns[day].HeaderText : Convert.ToString(dataGridView.Rows[row].Cells[day].Value);
-					PrintStringRightJustified(text, row < 0 ? boldFont : normalFont, &xPos, dayWidth, newArgs);
+					string text = row < 0 ? Convert.ToString(day + 1) : Convert.ToString(dataGridView.Rows[row].Cells[day].Value);
+					PrintStringRightJustified(text, smallFont, &xPos, dayWidth, newArgs);
 				}
 				yPos += lineHeight;
 			}

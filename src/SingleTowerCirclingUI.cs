@@ -196,6 +196,7 @@ namespace DucoUI
 				printingUtil = null;
 		}
 
+		/// <summary>Opens the row's ringer; wired to CellDoubleClick, as Mono raises no CellContentDoubleClick for text.</summary>
 		protected unsafe void dataGridView_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
 			if (e.RowIndex >= 0)
@@ -375,7 +376,7 @@ namespace DucoUI
 			this.dataGridView.ReadOnly = true;
 			this.dataGridView.Size = new Size(725, 373);
 			this.dataGridView.TabIndex = 1;
-			this.dataGridView.CellContentDoubleClick += new DataGridViewCellEventHandler(dataGridView_CellContentDoubleClick);
+			this.dataGridView.CellDoubleClick += new DataGridViewCellEventHandler(dataGridView_CellContentDoubleClick);
 			this.dataGridView.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(circledTowerData_ColumnHeaderMouseClick);
 			this.buttonPanel.Controls.Add(this.printLandscape);
 			this.buttonPanel.Controls.Add(printBtn);

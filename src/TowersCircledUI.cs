@@ -334,7 +334,7 @@ namespace DucoUI
             DucoUIUtils.PrintOrPreview(database, document, this);
         }
 
-        /// <summary>Opens the circling of the row's tower by each of its ringers.</summary>
+        /// <summary>Opens the circling of the row's tower by each of its ringers; wired to CellDoubleClick, as Mono raises no CellContentDoubleClick for text.</summary>
         unsafe protected void circledTowerData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex >= 0)
@@ -460,7 +460,7 @@ namespace DucoUI
             this.circledTowerData.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.circledTowerData.Size = new System.Drawing.Size(1202, 393);
             this.circledTowerData.TabIndex = 0;
-            this.circledTowerData.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.circledTowerData_CellContentDoubleClick);
+            this.circledTowerData.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.circledTowerData_CellContentDoubleClick);
             this.circledTowerData.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.circledTowerData_ColumnHeaderMouseClick);
             // 
             // backgroundWorker
@@ -520,8 +520,8 @@ namespace DucoUI
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(1202, 418);
-            this.Controls.Add(statusStrip1);
             this.Controls.Add(this.circledTowerData);
+            this.Controls.Add(statusStrip1);
             this.Controls.Add(toolStrip1);
             this.MinimumSize = new System.Drawing.Size(431, 242);
             this.Name = "TowersCircledUI";

@@ -348,11 +348,10 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         }
     }
 
-    /// <summary>Prints the grid on a landscape page, previewed where the database settings ask for a preview.</summary>
+    /// <summary>Prints the grid, previewed where the database settings ask for a preview.</summary>
     protected void printBtn_Click(object sender, EventArgs e)
     {
         PrintDocument document = new PrintDocument();
-        document.DefaultPageSettings.Landscape = true;
         document.PrintPage += printData;
         DucoUIUtils.PrintOrPreview(database, document, this);
     }
