@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -46,6 +47,13 @@ namespace DucoUI
         public static DataGridViewRow MethodRow(RingingDatabaseData database, uint methodId, PerformanceTally tally)
         {
             return NewRow(null, methodId, (database.Methods.FindObject(methodId) as MethodData)?.FullName(database.Settings) ?? "", tally.count, tally.changes, DucoUtils.TimeString(tally.time));
+        }
+
+        /// <summary>A row for what was circled: its id and name, times circled, performances, date first circled, then each bell's count up to the columns given.</summary>
+        public static DataGridViewRow CircleRow(uint id, string name, BellCircle circle, int noOfColumns)
+        {
+            string date = circle.circledDate.Valid() ? circle.circledDate.ToDateTime().ToShortDateString() : "";
+            return NewRow(null, new object[] { id, name, circle.TimesCircled(), circle.performances, date }.Concat(circle.BellCounts(noOfColumns)).ToArray());
         }
 
         /// <summary>

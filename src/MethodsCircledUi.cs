@@ -161,11 +161,7 @@ namespace DucoUI
             int bells = (int)database.HighestValidOrderNumber();
             List<DataGridViewRow> rows = new List<DataGridViewRow>();
             foreach (KeyValuePair<uint, BellCircle> method in circles)
-            {
-                BellCircle circle = method.Value;
-                string date = circle.circledDate.Valid() ? circle.circledDate.ToDateTime().ToShortDateString() : "";
-                rows.Add(DucoUIUtils.NewRow(null, new object[] { method.Key, ((MethodData)data.Methods.FindObject(method.Key)).FullName(data.Settings), circle.TimesCircled(), circle.performances, date }.Concat(circle.BellCounts(bells)).ToArray()));
-            }
+                rows.Add(DucoUIUtils.CircleRow(method.Key, ((MethodData)data.Methods.FindObject(method.Key)).FullName(data.Settings), method.Value, bells));
             totalNumberOfMethodsCircled = (uint)circles.Values.Count(circle => circle.TimesCircled() > 0);
             DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
         }

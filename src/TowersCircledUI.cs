@@ -316,12 +316,7 @@ namespace DucoUI
             int bells = circles.Values.Select(circle => circle.counts.Length).DefaultIfEmpty(0).Max();
             List<DataGridViewRow> rows = new List<DataGridViewRow>();
             foreach (KeyValuePair<uint, BellCircle> tower in circles)
-            {
-                BellCircle circle = tower.Value;
-                string name = ((TowerData)database.Database()->Data.Towers.FindObject(tower.Key)).FullName();
-                string date = circle.circledDate.Valid() ? circle.circledDate.ToDateTime().ToShortDateString() : "";
-                rows.Add(DucoUIUtils.NewRow(null, new object[] { tower.Key, name, circle.TimesCircled(), circle.performances, date }.Concat(circle.BellCounts(bells)).ToArray()));
-            }
+                rows.Add(DucoUIUtils.CircleRow(tower.Key, ((TowerData)database.Database()->Data.Towers.FindObject(tower.Key)).FullName(), tower.Value, bells));
             totalNumberOfTowersCircled = (uint)circles.Values.Count(circle => circle.TimesCircled() > 0);
             DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
         }
