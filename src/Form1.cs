@@ -119,6 +119,14 @@ namespace DucoUI
             associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Replace...", null, (sender, e) => ShowChild(new ReplaceAssociationUI(database))));
             associationsMenu.DropDownItems.Add(new ToolStripMenuItem("&Statistics", null, (sender, e) => ShowChild(new AssociationStatsUI(database))));
             associationsMenu.DropDownItems.Add(new ToolStripMenuItem("Re&port...", null, (sender, e) => ShowChild(new AssociationReportOptions(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripSeparator());
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Towers circled", null, (sender, e) => ShowChild(new TowersCircledUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Methods c&ircled", null, (sender, e) => ShowChild(new MethodsCircledUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Year circling", null, (sender, e) => ShowChild(new YearCirclingUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("C&hanges", null, (sender, e) => ShowChild(new ChangesCirclingUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Method &alphabets", null, (sender, e) => ShowChild(new MethodAlphabetsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("To&wer alphabets", null, (sender, e) => ShowChild(new TowerAlphabetsUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Alphabet com&pletions", null, (sender, e) => ShowChild(new AlphabetsUI(database))));
             menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, seriesMenu, towersMenu, associationsMenu, statisticsMenu, webMenu, toolsMenu });
             statusStrip = new StatusStrip();
             statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };

@@ -87,5 +87,11 @@ namespace DucoUI
         public static void DestroyNativeIdList(NativeIdList* list) => list->Destroy();
 
         public static string TowerFullName(Tower* tower) => tower->Data.FullName();
+
+        public static AlphabetData* ConstructAlphabetData(AlphabetData* memory) => memory->Construct();
+
+        public static ObjectDatabase* GetTowersDatabase(RingingDatabase* database) => DucoNative.TowersDatabase(database);
+
+        public static void GenerateTowerAlphabets(ObjectDatabase* towers, StatisticFilters* filters, bool uniqueTowers, AlphabetData* alphabets) => AlphabetGenerator.Towers(towers, filters, uniqueTowers, alphabets);
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
@@ -29,11 +30,20 @@ namespace DucoUI
         private System.Windows.Forms.DataGridViewTextBoxColumn dateColumn;
         private System.Windows.Forms.DataGridView circledTowerData;
 
+        public unsafe TowersCircledUI(DatabaseManager theDatabase)
+        {
+            database = theDatabase;
+            loading = true;
+            filters = Module1.eve((StatisticFilters*)Module1.@new(264ul), database.Database());
+            InitializeComponent();
+            columnCount = 0;
+        }
+
         unsafe public void DatabaseChanged(TEventType eventId, TObjectType type, ObjectId* id, ObjectId* id2)
         {
-            // Only tower and ring changes affect circling, so other object types do not cost a
-            // rebuild.
-            if (type == Duco.TObjectType.ETower || type == Duco.TObjectType.ERing)
+            // Only performance, tower and ring changes affect circling, so other object types do
+            // not cost a rebuild.
+            if (type == Duco.TObjectType.kPeal || type == Duco.TObjectType.ETower || type == Duco.TObjectType.ERing)
             {
                 // If the tower or ring data changes then regenerate the table.
                 StartGenerator();
@@ -58,6 +68,7 @@ namespace DucoUI
             {
                 Module1.evf(currentFilters);
                 Module1.delete((void*)currentFilters, 264ul);
+                filters = null;
             }
             // Unregistering stops database change events reaching a disposed form.
             database.RemoveObserver(this);
@@ -295,6 +306,39 @@ namespace DucoUI
             }
         }
 
+        /// <summary>
+        /// Counts the bells of each tower the filters' ringer rang, on the worker thread: a row a
+        /// tower (id, name, times circled, performances, date first circled, each bell's count).
+        /// </summary>
+        unsafe protected void GeneratePealData(object sender, DoWorkEventArgs e)
+        {
+            SortedDictionary<uint, BellCircle> circles = Circling.Towers(filters->Data);
+            int bells = circles.Values.Select(circle => circle.counts.Length).DefaultIfEmpty(0).Max();
+            List<DataGridViewRow> rows = new List<DataGridViewRow>();
+            foreach (KeyValuePair<uint, BellCircle> tower in circles)
+                rows.Add(DucoUIUtils.CircleRow(tower.Key, ((TowerData)database.Database()->Data.Towers.FindObject(tower.Key)).FullName(), tower.Value, bells));
+            totalNumberOfTowersCircled = (uint)circles.Values.Count(circle => circle.TimesCircled() > 0);
+            DucoUIUtils.ReportRows((BackgroundWorker)sender, e, rows);
+        }
+
+        /// <summary>Prints the table, previewed where the database settings ask for a preview.</summary>
+        protected void printBtn_Click(object sender, EventArgs e)
+        {
+            PrintDocument document = new PrintDocument();
+            document.PrintPage += printData;
+            DucoUIUtils.PrintOrPreview(database, document, this);
+        }
+
+        /// <summary>Opens the circling of the row's tower by each of its ringers; wired to CellDoubleClick, as Mono raises no CellContentDoubleClick for text.</summary>
+        unsafe protected void circledTowerData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(circledTowerData.Rows[e.RowIndex].Cells[0].Value));
+                new SingleTowerCirclingUI(database, &id, false) { MdiParent = MdiParent }.Show();
+            }
+        }
+
         protected void ResetAllSortGlyphs()
         {
             CircledColumn.HeaderCell.SortGlyphDirection = System.Windows.Forms.SortOrder.None;
@@ -411,7 +455,7 @@ namespace DucoUI
             this.circledTowerData.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
             this.circledTowerData.Size = new System.Drawing.Size(1202, 393);
             this.circledTowerData.TabIndex = 0;
-            this.circledTowerData.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.circledTowerData_CellContentDoubleClick);
+            this.circledTowerData.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.circledTowerData_CellContentDoubleClick);
             this.circledTowerData.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.circledTowerData_ColumnHeaderMouseClick);
             // 
             // backgroundWorker
@@ -471,8 +515,8 @@ namespace DucoUI
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(1202, 418);
-            this.Controls.Add(statusStrip1);
             this.Controls.Add(this.circledTowerData);
+            this.Controls.Add(statusStrip1);
             this.Controls.Add(toolStrip1);
             this.MinimumSize = new System.Drawing.Size(431, 242);
             this.Name = "TowersCircledUI";

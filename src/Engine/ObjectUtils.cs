@@ -10,6 +10,8 @@ namespace Duco
 
         public static void operator_delete(void* memory) => Module1.delete(memory, 0);
 
+        public static void CopyObjectId(ObjectId* to, ObjectId* from) => *to = *from;
+
         public static BellNameBuffer* ConstructBellNameBuffer(BellNameBuffer* memory)
         {
             memory->Construct();
@@ -20,7 +22,5 @@ namespace Duco
 
         /// <summary>Gives the tower the bell names of the buffer.</summary>
         public static void SetTowerBellNames(Tower* tower, BellNameBuffer* names) => tower->Data.bellNames = new List<uint>(names->Data);
-
-        public static void CopyObjectId(ObjectId* dest, ObjectId* src) => *dest = *src;
     }
 }
