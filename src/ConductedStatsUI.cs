@@ -172,6 +172,7 @@ namespace DucoUI
          this.methodsConductedData.Size = new System.Drawing.Size(370, 413);
          this.methodsConductedData.TabIndex = 0;
          this.methodsConductedData.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodsConductedData_CellContentDoubleClick);
+         this.methodsConductedData.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodsConductedData_CellContentDoubleClick);
          this.methodsConductedData.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.methodsConductedData_ColumnHeaderMouseClick);
          this.methodsConductedData.VisibleChanged += new System.EventHandler(this.TabChangedMethodsConducted);
          // 
@@ -624,11 +625,16 @@ namespace DucoUI
       }
 
       /// <summary>
-      /// Would open the method named in the row (its id is in column 0); the method screen,
-      /// MethodUI, is not in the build yet, so nothing opens.
+      /// Opens the method named in the row (its id is in column 0); also wired to CellDoubleClick, as
+      /// Mono raises no CellContentDoubleClick for text.
       /// </summary>
-      protected void methodsConductedData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+      protected unsafe void methodsConductedData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
       {
+         if (e.RowIndex >= 0)
+         {
+            ObjectId id = new ObjectId(Convert.ToUInt32(methodsConductedData.Rows[e.RowIndex].Cells[0].Value));
+            MethodUI.ShowMethod(database, MdiParent, &id);
+         }
       }
 
       protected void ringerSelector_SelectedIndexChanged(object sender, EventArgs e)

@@ -22,5 +22,24 @@ namespace DucoUI
             ColBellRung,
             ColError,
         }
+
+        /// <summary>Frees the statistic filters and clears the pointer, so a second dispose frees nothing.</summary>
+        public static unsafe void Dispose(ref Duco.StatisticFilters* filters)
+        {
+            Duco.StatisticFilters.Delete(filters);
+            filters = null;
+        }
+
+        public static void Dispose(ref System.ComponentModel.Container components)
+        {
+            components?.Dispose();
+            components = null;
+        }
+
+        public static unsafe void Dispose(ref Duco.PealLengthInfo* info)
+        {
+            Module1.delete(info, (ulong)sizeof(Duco.PealLengthInfo));
+            info = null;
+        }
     }
 }

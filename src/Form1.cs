@@ -66,6 +66,7 @@ namespace DucoUI
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (sender, e) => { using (PrintPealsUI dialog = new PrintPealsUI(database)) dialog.ShowDialog(this); }));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("On this &day", null, (sender, e) => ShowChild(new OnThisDay(database))));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("Search and &replace...", null, (sender, e) => ShowChild(new SearchAndReplaceUI(database))));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Unpaid fees...", null, (sender, e) => ShowChild(new UnpaidPealFeesUI(database))));
             ringersMenu = new ToolStripMenuItem("&Ringers");
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowRinger(true)));
             ringersMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowRinger(false)));
@@ -85,10 +86,9 @@ namespace DucoUI
             toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Delete unused...", null, (sender, e) => DeleteUnused()));
             toolsMenu.DropDownItems.Add(new ToolStripMenuItem("&Merge database...", null, (sender, e) => ShowChild(new MergeUI(database))));
             towersMenu = new ToolStripMenuItem("&Towers");
-            // Wait for TowerSearchUI.cs to join the build (its Statistics button opens SingleObjectStatsUI, which the peal search's issue joins):
-            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new TowerSearchUI(database, false))));
-            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Towers with &errors...", null, (sender, e) => ShowChild(new TowerSearchUI(database, true))));
-            // towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
+            towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new TowerSearchUI(database, false))));
+            towersMenu.DropDownItems.Add(new ToolStripMenuItem("Towers with &errors...", null, (sender, e) => ShowChild(new TowerSearchUI(database, true))));
+            towersMenu.DropDownItems.Add(new ToolStripMenuItem("Rename &bells...", null, (sender, e) => { if (!(ActiveMdiChild is TowerSearchUI search && search.RenameBells())) ShowChild(new TowerSearchUI(database, false)); }));
             towersMenu.DropDownItems.Add(new ToolStripMenuItem("&Tenors from the tower data file...", null, (sender, e) => ShowChild(new ImportDoveTowerTenorUI(database))));
             webMenu = new ToolStripMenuItem("&Web");
             webMenu.DropDownItems.Add(new ToolStripMenuItem("&Search performance site...", null, (sender, e) => ShowChild(new BellboardSearchUI(database))));
@@ -100,6 +100,7 @@ namespace DucoUI
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Methods", null, (sender, e) => ShowChild(new MethodStatsUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Conducted", null, (sender, e) => ShowChild(new ConductedStatsUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Fastest and slowest", null, (sender, e) => ShowChild(new PealSpeedUI(database))));
+            statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Lengths", null, (sender, e) => ShowChild(new PealLengthUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("Months and &years", null, (sender, e) => ShowChild(new MonthsUI(database))));
             statisticsMenu.DropDownItems.Add(new ToolStripMenuItem("&Graphs", null, (sender, e) => ShowChild(new GraphsUI(database))));
             menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, pealsMenu, ringersMenu, methodsMenu, towersMenu, statisticsMenu, webMenu, toolsMenu });

@@ -585,11 +585,16 @@ namespace DucoUI
         }
 
         /// <summary>
-        /// Would open the method named in the row (its id is in column 0); the method screen,
-        /// MethodUI, is not in the build yet, so nothing opens.
+        /// Opens the method named in the row (its id is in column 0); also wired to CellDoubleClick, as
+        /// Mono raises no CellContentDoubleClick for text.
         /// </summary>
-        protected void methodData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
+        protected unsafe void methodData_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex >= 0)
+            {
+                ObjectId id = new ObjectId(Convert.ToUInt32(methodData.Rows[e.RowIndex].Cells[0].Value));
+                MethodUI.ShowMethod(database, MdiParent, &id);
+            }
         }
 
         protected void Restart(MethodStatsUI.TState newState)
@@ -723,6 +728,7 @@ namespace DucoUI
             this.methodData.Size = new System.Drawing.Size(541, 523);
             this.methodData.TabIndex = 0;
             this.methodData.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodData_CellContentDoubleClick);
+            this.methodData.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodData_CellContentDoubleClick);
             this.methodData.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.methodData_ColumnHeaderMouseClick);
             // 
             // typesPage

@@ -48,17 +48,20 @@ namespace DucoUI
             if (pealInfo == null)
                 pealInfo = (PealLengthInfo*)Module1.@new((ulong)sizeof(PealLengthInfo));
             pealInfo->Generate(filters->Data.Performances());
-            longestTime.Text = DucoUtils.TimeString(pealInfo->longestTime);
-            shortestTime.Text = DucoUtils.TimeString(pealInfo->shortestTime);
-            averageTime.Text = DucoUtils.TimeString((ulong)Math.Round(pealInfo->averageTime));
-            totalTime.Text = DucoUtils.TimeString(pealInfo->totalTime);
-            longestChanges.Text = pealInfo->mostChanges.ToString();
-            shortestChanges.Text = pealInfo->fewestChanges.ToString();
-            averageChanges.Text = Math.Round(pealInfo->averageChanges).ToString();
-            totalChanges.Text = pealInfo->totalChanges.ToString();
-            longestCPM.Text = pealInfo->fastestCPM.ToString("0.00");
-            shortestCPM.Text = pealInfo->slowestCPM.ToString("0.00");
-            averageCPM.Text = pealInfo->averageCPM.ToString("0.00");
+            ShowLengths(pealInfo, longestTime, shortestTime, averageTime, totalTime, longestChanges, shortestChanges, averageChanges, totalChanges, longestCPM, shortestCPM, averageCPM);
+        }
+
+        /// <summary>
+        /// Shows the lengths in the boxes given, in this order: the longest, shortest, average and
+        /// total time, the same of changes, the fastest, slowest and average changes per minute.
+        /// </summary>
+        internal static unsafe void ShowLengths(PealLengthInfo* info, params TextBox[] boxes)
+        {
+            string[] texts = { DucoUtils.TimeString(info->longestTime), DucoUtils.TimeString(info->shortestTime), DucoUtils.TimeString((ulong)Math.Round(info->averageTime)), DucoUtils.TimeString(info->totalTime),
+                info->mostChanges.ToString(), info->fewestChanges.ToString(), Math.Round(info->averageChanges).ToString(), info->totalChanges.ToString(),
+                info->fastestCPM.ToString("0.00"), info->slowestCPM.ToString("0.00"), info->averageCPM.ToString("0.00") };
+            for (int i = 0; i < boxes.Length; ++i)
+                boxes[i].Text = texts[i];
         }
 
         /// <summary>An average comes from no one performance, so a click on one opens nothing.</summary>

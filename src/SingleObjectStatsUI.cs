@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Duco;
@@ -226,6 +227,62 @@ namespace DucoUI
         private List<UInt64> objectIds;
         private unsafe ObjectId *objectId;
         private List<UInt64> pealIds;
+
+        private static unsafe ObjectId* newObjectId(ObjectId id)
+        {
+            ObjectId* copy = ObjectId.New();
+            *copy = id;
+            return copy;
+        }
+
+        private static unsafe PealLengthInfo* newPealLengthInfo() => (PealLengthInfo*)Module1.@new((ulong)sizeof(PealLengthInfo));
+
+        private static unsafe void delete(ObjectId* id) => ObjectId.Delete(id);
+
+        private static unsafe void delete(PealLengthInfo* info) => Module1.delete(info, (ulong)sizeof(PealLengthInfo));
+
+        private static unsafe ObjectId* pealInfoLongestTime(PealLengthInfo* info) => info->LongestPealId;
+        private static unsafe ObjectId* pealInfoLongestChanges(PealLengthInfo* info) => info->MostChangesPealId;
+        private static unsafe ObjectId* pealInfoLongestCPM(PealLengthInfo* info) => info->FirstCPMId;
+        private static unsafe ObjectId* pealInfoShortestTime(PealLengthInfo* info) => info->ShortestPealId;
+        private static unsafe ObjectId* pealInfoShortestChanges(PealLengthInfo* info) => info->FewestChangesPealId;
+        private static unsafe ObjectId* pealInfoShortestCPM(PealLengthInfo* info) => info->SlowestCPMId;
+        private static unsafe ObjectId* pealInfoFirstPeal(PealLengthInfo* info) => info->FirstPealId;
+        private static unsafe ObjectId* pealInfoLastPeal(PealLengthInfo* info) => info->LastPealId;
+
+        /// <summary>
+        /// Works out the lengths of the performances given, or of those rung in the towers given,
+        /// leaving out the withdrawn ones unless asked, and shows them.
+        /// </summary>
+        private unsafe void GenerateStats()
+        {
+            ObjectDatabaseData peals = database.Database()->peals.Data;
+            HashSet<ulong> ids = new HashSet<ulong>(objectIds);
+            pealInfo->Generate(peals.Ids.Select(id => (id, peal: (PealData)peals.FindObject(id)))
+                .Where(entry => ids.Contains(objectType == TObjectType.eTower ? entry.peal.towerId : entry.id) && (includeWithdrawn.Checked || !entry.peal.withdrawn)));
+            PealLengthUI.ShowLengths(pealInfo, longestTime, shortestTime, averageTime, totalTime, longestChanges, shortestChanges, averageChanges, totalChanges, longestCPM, shortestCPM, averageCPM);
+            firstPeal.Text = pealInfo->firstDate.Valid() ? pealInfo->firstDate.ToDateTime().ToShortDateString() : "";
+            lastPeal.Text = pealInfo->lastDate.Valid() ? pealInfo->lastDate.ToDateTime().ToShortDateString() : "";
+            totalNumberOfPeals.Text = pealInfo->noOfPeals.ToString();
+        }
+
+        /// <summary>Would list the performances counted; the performance search (PealSearchUI) that lists given ones is not in the build yet.</summary>
+        protected void totalNumberOfPeals_MouseDown(object sender, MouseEventArgs e)
+        {
+        }
+
+        /// <summary>The summary, methods and ringer circling serve one object; the only constructor, for many, hides them.</summary>
+        protected void summaryBtn_Click(object sender, EventArgs e)
+        {
+        }
+
+        protected void methodsBtn_Click(object sender, EventArgs e)
+        {
+        }
+
+        protected void ringersCircledBtn_Click(object sender, EventArgs e)
+        {
+        }
 
         #region Windows Form Designer generated code
         /// <summary>

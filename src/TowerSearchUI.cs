@@ -589,10 +589,18 @@ namespace DucoUI
 			return row >= 0;
 		}
 
-		/// <summary>Changing the towers found waits for SearchAndReplaceUI's constructor for given ids, which the peal search's issue writes.</summary>
-		private void updateBtn_Click(object sender, EventArgs e)
+		/// <summary>Changes a field of the towers found, with the progress shown here.</summary>
+		private unsafe void updateBtn_Click(object sender, EventArgs e)
 		{
-			SoundUtils.PlayErrorSound();
+			if (this.backgroundWorker.IsBusy || this.foundTowerIds.Count == 0)
+			{
+				SoundUtils.PlayErrorSound();
+				return;
+			}
+			using (SearchAndReplaceUI update = new SearchAndReplaceUI(database, this.progressWrapper, this.foundTowerIds, TObjectType.eTower))
+			{
+				update.ShowDialog(this);
+			}
 		}
 
 		private void printBtn_Click(object sender, EventArgs e)

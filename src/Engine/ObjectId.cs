@@ -27,6 +27,8 @@ namespace Duco
             reserved = 0;
         }
 
+        public void setId(uint id) => objectId = id;
+
         /// <summary>A new block holding no id.</summary>
         public static ObjectId* New()
         {

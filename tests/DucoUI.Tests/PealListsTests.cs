@@ -15,9 +15,9 @@ namespace DucoUI.Tests
         /// St Mary (a six) and All Saints, linked to it; seven ringers; four performances:
         /// 1 (2010) and 3 (2020, withdrawn) at St Mary, 2 (2015) and 4 (2021) at All Saints.
         /// </summary>
-        internal static DatabaseManager Database()
+        internal static DatabaseManager Database(DatabaseManager database = null)
         {
-            DatabaseManager database = new DatabaseManager(null);
+            database = database ?? new DatabaseManager(null);
             RingingDatabase* db = database.Database();
             DatabaseManagerTests.Add(&db->associations, new AssociationData { name = "Guild" });
             DatabaseManagerTests.Add(&db->towers, new TowerData { name = "St Mary", city = "Town", rings = { new Ring { id = 0, name = "Back 6", noOfBells = 6, bells = { 3, 4, 5, 6, 7, 8 } } } });
@@ -211,6 +211,28 @@ namespace DucoUI.Tests
                 form.Controls.Add(box);
                 payers.PopulateControl(box, false);
                 Assert.Equal(new[] { "", "Ann Smith", "Bob Jones" }, box.Items.Cast<RingerItem>().Select(item => item.DisplayName()));
+            }
+        }
+
+        [Fact]
+        public void UnpaidFeesListThePealsOfTheAssociationAndPayerNotPaidFor()
+        {
+            using (Form1 main = new Form1(null))
+            {
+                main.Show();
+                Peal(Database(main.Database), 2).fees.Add(new PealFee { bell = 3, feePayerId = 1 });
+                main.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(item => item.Text == "&Peals").DropDownItems.Cast<ToolStripItem>().Single(item => item.Text == "&Unpaid fees...").PerformClick();
+                Form window = main.MdiChildren.Single();
+                DataGridView rows = PealUITests.Find<DataGridView>(window, "dataGridView1");
+                Assert.Equal(new[] { "1 Bob Jones 3.00 3.00", "2 Ann Smith 0.00 0.00" }, rows.Rows.Cast<DataGridViewRow>().Select(row => string.Join(" ", new[] { 0, 3, 4, 5 }.Select(i => row.Cells[i].Value))));
+                ComboBox payer = PealUITests.Find<ComboBox>(window, "feePayers");
+                payer.SelectedIndex = payer.FindStringExact("Ann Smith");
+                Assert.Equal(new object[] { 2u }, rows.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
+                PealUITests.Find<CheckBox>(window, "enableYear").Checked = true;
+                Assert.Empty(rows.Rows);
+                window.Close();
+                Application.DoEvents();
+                Assert.Empty(main.MdiChildren);
             }
         }
     }

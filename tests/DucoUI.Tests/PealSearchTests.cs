@@ -8,7 +8,7 @@ using Xunit;
 
 namespace DucoUI.Tests
 {
-    /// <summary>The performance search and the unpaid fees, driven through their controls as a user drives them.</summary>
+    /// <summary>The performance search, driven through its controls as a user drives it.</summary>
     [Collection("Forms")]
     public unsafe class PealSearchTests : IDisposable
     {
@@ -143,24 +143,5 @@ namespace DucoUI.Tests
             File.Delete(file);
             File.Delete(RingingDatabaseData.BackupFileName(file));
         }
-
-        [Fact]
-        public void UnpaidFeesListThePealsOfTheAssociationAndPayerNotPaidFor()
-        {
-            Peal(2).fees.Add(new PealFee { bell = 3, feePayerId = 1 });
-            using (UnpaidPealFeesUI window = new UnpaidPealFeesUI(database))
-            {
-                window.Show();
-                DataGridView rows = Find<DataGridView>(window, "dataGridView1");
-                Assert.Equal(new[] { "1 Bob Jones 3.00 3.00", "2 Ann Smith 0.00 0.00" }, rows.Rows.Cast<DataGridViewRow>().Select(row => string.Join(" ", new[] { 0, 3, 4, 5 }.Select(i => row.Cells[i].Value))));
-                ComboBox payer = Find<ComboBox>(window, "feePayers");
-                payer.SelectedIndex = payer.FindStringExact("Ann Smith");
-                Assert.Equal(new object[] { 2u }, rows.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
-                Find<CheckBox>(window, "enableYear").Checked = true;
-                Assert.Empty(rows.Rows);
-            }
-        }
-
-        private PealData Peal(uint id) => (PealData)database.Database()->peals.Data.FindObject(id);
     }
 }

@@ -64,6 +64,16 @@ namespace DucoUI.Tests
 
         private static StatisticFilters* NewFilters(DatabaseManager database) => StatisticFilters.Alloc()->Construct(database.Database());
 
+        /// <summary>Double-clicks a row as Mono raises it (no content double click on text) and gives the name in the method window opened.</summary>
+        private static string OpenMethod(DataGridView grid, int row)
+        {
+            typeof(DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, row) });
+            MethodUI method = Application.OpenForms.OfType<MethodUI>().Single();
+            string name = Find<ComboBox>(method, "nameEditor").Text;
+            method.Close();
+            return name;
+        }
+
         [Fact]
         public void MethodStatisticsCountEachMethodNameTypeAndStageAndFollowTheFilters()
         {
@@ -76,6 +86,7 @@ namespace DucoUI.Tests
                     DataGridView methods = Find<DataGridView>(form, "methodData");
                     WaitFor(() => methods.Rows.Count == 5 && form.Cursor == Cursors.Arrow);
                     Assert.Equal(new[] { "Cambridge Surprise Major 3 15136 9:55", "Plain Bob Minor 3 15120 7:30", "Cambridge Surprise Minor 2 10080 5:45", "Yorkshire Surprise Major 2 10272 6:25", "Grandsire Triples 1 5040 3:00" }, Rows(methods, false));
+                    Assert.Equal("Plain", OpenMethod(methods, 1));
                     TabControl tabs = Find<TabControl>(form, "tabbedControl");
                     string[][] expected = { new[] { "Cambridge 5 25216 15:40", "Plain 3 15120 7:30", "Yorkshire 2 10272 6:25", "Grandsire 1 5040 3:00" },
                         new[] { "Surprise 7 35488 22:05", "Bob 3 15120 7:30", " 1 5040 3:00" }, new[] { "Minor 5 25200 13:15", "Triples 1 5040 3:00", "Major 5 25408 16:20" } };
@@ -114,6 +125,7 @@ namespace DucoUI.Tests
                     DataGridView methods = Find<DataGridView>(form, "methodsConductedData");
                     WaitFor(() => methods.Rows.Count == 5 && form.Cursor == Cursors.Arrow);
                     Assert.Equal("Cambridge Surprise Major 3 15136 9:55", Rows(methods, false)[0]);
+                    Assert.Equal("Cambridge", OpenMethod(methods, 0));
                     Find<TabControl>(form, "tabControl1").SelectedIndex = 1;
                     DataGridView stages = Find<DataGridView>(form, "ordersConductedData");
                     WaitFor(() => stages.Rows.Count == 3 && form.Cursor == Cursors.Arrow);
@@ -217,6 +229,24 @@ namespace DucoUI.Tests
                 Assert.Equal(0u, info->noOfPeals);
                 Module1.delete(info, (ulong)sizeof(PealLengthInfo));
                 StatisticFilters.Delete(filters);
+            }
+        }
+
+        [Fact]
+        public void LengthsScreenShowsTheFiguresAndOpensTheLongestPeal()
+        {
+            using (Form1 main = new Form1(null))
+            {
+                main.Show();
+                Sample(main.Database.Database());
+                ((ToolStripMenuItem)main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(item => item.Text == "&Statistics")).DropDownItems.Cast<ToolStripItem>().Single(item => item.Text == "&Lengths").PerformClick();
+                Form form = main.MdiChildren.Single();
+                string[] boxes = { "longestTime", "shortestTime", "averageTime", "totalTime", "longestChanges", "shortestChanges", "averageChanges", "totalChanges", "longestCPM", "shortestCPM", "averageCPM" };
+                Assert.Equal("3:30 2:20 2:58 32:35 5184 5024 5059 55648 36.00 24.08 28.46", string.Join(" ", boxes.Select(box => Find<TextBox>(form, box).Text)));
+                typeof(PealLengthUI).GetMethod("longestTime_MouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { null, null });
+                PealUI peal = main.MdiChildren.OfType<PealUI>().Single();
+                Assert.Equal("3:30", Find<TextBox>(peal, "timeEditor").Text);
+                peal.Close();
             }
         }
 
@@ -369,7 +399,7 @@ namespace DucoUI.Tests
                     Assert.True(screen.IsDisposed);
                     Assert.Empty(main.MdiChildren);
                 }
-                Assert.Equal(5, statistics.DropDownItems.Count);
+                Assert.Equal(6, statistics.DropDownItems.Count);
             }
         }
     }

@@ -81,5 +81,29 @@ namespace DucoUI.Tests
             PreviewPageInfo[] pages = RingerSearchTests.Print(window, () => grid.ContextMenuStrip.Items["printSummaryCmd"].PerformClick());
             Assert.True(PrintTests.HasInk(Assert.Single(pages).Image));
         }
+
+        [Fact]
+        public void StatisticsOfTheTowersFoundCoverTheirPerformancesAndOpenThem()
+        {
+            RingingDatabase* db = main.Database.Database();
+            // tower, changes, minutes, date; the last is withdrawn
+            foreach (int[] p in new[] { new[] { 1, 5040, 180, 20190501 }, new[] { 4, 5088, 200, 20210302 }, new[] { 1, 5000, 160, 20200704 }, new[] { 2, 5056, 150, 20180101 }, new[] { 4, 6000, 150, 20220101 } })
+                DatabaseManagerTests.Add(&db->peals, new PealData { towerId = (uint)p[0], changes = (uint)p[1], time = (uint)p[2], date = new PerformanceDate(new DateTime(p[3] / 10000, p[3] / 100 % 100, p[3] % 100)), withdrawn = p[1] == 6000 });
+            TowerSearchUI window = Open();
+            PealUITests.Find<ComboBox>(window, "countyEditor").Text = "oxford";
+            Assert.Equal(new[] { "Oxford", "Abingdon" }, Search(window));
+            PealUITests.Find<Button>(window, "statisticBtn").PerformClick();
+            SingleObjectStatsUI stats = main.MdiChildren.OfType<SingleObjectStatsUI>().Single();
+            string[] boxes = { "longestTime", "shortestTime", "averageTime", "totalTime", "longestChanges", "shortestChanges", "averageChanges", "totalChanges", "longestCPM", "shortestCPM", "averageCPM", "totalNumberOfPeals" };
+            Assert.Equal("3:20 2:40 3:00 9:00 5088 5000 5043 15128 31.25 25.44 28.01 3", string.Join(" ", boxes.Select(box => PealUITests.Find<TextBox>(stats, box).Text)));
+            Assert.Equal(new[] { new DateTime(2019, 5, 1).ToShortDateString(), new DateTime(2021, 3, 2).ToShortDateString() }, new[] { "firstPeal", "lastPeal" }.Select(box => PealUITests.Find<TextBox>(stats, box).Text));
+            PealUITests.Find<CheckBox>(stats, "includeWithdrawn").Checked = true;
+            Assert.Equal("6000 4", PealUITests.Find<TextBox>(stats, "longestChanges").Text + " " + PealUITests.Find<TextBox>(stats, "totalNumberOfPeals").Text);
+            typeof(SingleObjectStatsUI).GetMethod("longestTime_MouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(stats, new object[] { null, null });
+            Assert.Equal("3:20", PealUITests.Find<TextBox>(main.MdiChildren.OfType<PealUI>().Single(), "timeEditor").Text);
+            stats.Close();
+            Application.DoEvents();
+            Assert.True(stats.IsDisposed);
+        }
     }
 }
