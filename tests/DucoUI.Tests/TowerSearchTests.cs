@@ -105,5 +105,31 @@ namespace DucoUI.Tests
             Application.DoEvents();
             Assert.True(stats.IsDisposed);
         }
+
+        [Fact]
+        public void UpdateChangesAFieldOfTheTowersFoundOnly()
+        {
+            TowerSearchUI window = Open();
+            PealUITests.Find<ComboBox>(window, "countyEditor").Text = "oxford";
+            Search(window);
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                SearchAndReplaceUI dialog = Application.OpenForms.OfType<SearchAndReplaceUI>().FirstOrDefault();
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                PealUITests.Find<ComboBox>(dialog, "fieldChooser").SelectedItem = "Tower: Name";
+                PealUITests.Find<TextBox>(dialog, "searchString").Text = "St";
+                PealUITests.Find<TextBox>(dialog, "replaceWith").Text = "Saint";
+                PealUITests.Answer("Yes");
+                PealUITests.Answer("OK");
+                PealUITests.Find<Button>(dialog, "updateBtn").PerformClick();
+                dialog.Close();
+            };
+            timer.Start();
+            PealUITests.Find<Button>(window, "updateBtn").PerformClick();
+            Assert.Equal(new[] { "Saint Mary", "St Mary", "All Saints", "Saint Peter" }, main.Database.Database()->towers.Data.Bodies<TowerData>().Select(tower => tower.name));
+        }
     }
 }
