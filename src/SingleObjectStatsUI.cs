@@ -239,7 +239,7 @@ namespace DucoUI
 
         private static unsafe void delete(ObjectId* id) => ObjectId.Delete(id);
 
-        private static unsafe void delete(PealLengthInfo* info) => Module1.delete(info, (ulong)sizeof(PealLengthInfo));
+        private static unsafe void delete(PealLengthInfo* info) => DucoEngineUtils.Dispose(ref info);
 
         private static unsafe ObjectId* pealInfoLongestTime(PealLengthInfo* info) => info->LongestPealId;
         private static unsafe ObjectId* pealInfoLongestChanges(PealLengthInfo* info) => info->MostChangesPealId;
