@@ -64,6 +64,8 @@ namespace DucoUI
             pealsMenu = new ToolStripMenuItem("&Peals");
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Browse", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.VIEW)), Keys.Control | Keys.P));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&New", null, (sender, e) => ShowChild(new PealUI(database, DucoWindowState.NEW))));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Search...", null, (sender, e) => ShowChild(new PealSearchUI(database, false))));
+            pealsMenu.DropDownItems.Add(new ToolStripMenuItem("With &errors...", null, (sender, e) => ShowChild(new PealSearchUI(database, true))));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&All peals", null, (sender, e) => PealTableUI.ShowAllPeals(database, this)));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("Find by &date...", null, (sender, e) => FindPealByDate()));
             pealsMenu.DropDownItems.Add(new ToolStripMenuItem("&Print...", null, (sender, e) => { using (PrintPealsUI dialog = new PrintPealsUI(database)) dialog.ShowDialog(this); }));

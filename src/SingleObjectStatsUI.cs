@@ -256,19 +256,26 @@ namespace DucoUI
         /// </summary>
         private unsafe void GenerateStats()
         {
-            ObjectDatabaseData peals = database.Database()->peals.Data;
-            HashSet<ulong> ids = new HashSet<ulong>(objectIds);
-            pealInfo->Generate(peals.Ids.Select(id => (id, peal: (PealData)peals.FindObject(id)))
-                .Where(entry => ids.Contains(objectType == TObjectType.eTower ? entry.peal.towerId : entry.id) && (includeWithdrawn.Checked || !entry.peal.withdrawn)));
+            pealInfo->Generate(CountedPeals());
             PealLengthUI.ShowLengths(pealInfo, longestTime, shortestTime, averageTime, totalTime, longestChanges, shortestChanges, averageChanges, totalChanges, longestCPM, shortestCPM, averageCPM);
             firstPeal.Text = pealInfo->firstDate.Valid() ? pealInfo->firstDate.ToDateTime().ToShortDateString() : "";
             lastPeal.Text = pealInfo->lastDate.Valid() ? pealInfo->lastDate.ToDateTime().ToShortDateString() : "";
             totalNumberOfPeals.Text = pealInfo->noOfPeals.ToString();
         }
 
-        /// <summary>Would list the performances counted; the performance search (PealSearchUI) that lists given ones is not in the build yet.</summary>
+        /// <summary>The performances counted: the given ones, or those rung in the given towers; withdrawn ones only when asked.</summary>
+        private unsafe IEnumerable<(uint id, PealData peal)> CountedPeals()
+        {
+            ObjectDatabaseData peals = database.Database()->peals.Data;
+            HashSet<ulong> ids = new HashSet<ulong>(objectIds);
+            return peals.Ids.Select(id => (id, peal: (PealData)peals.FindObject(id)))
+                .Where(entry => ids.Contains(objectType == TObjectType.eTower ? entry.peal.towerId : entry.id) && (includeWithdrawn.Checked || !entry.peal.withdrawn));
+        }
+
+        /// <summary>Lists the performances counted in a performance search window.</summary>
         protected void totalNumberOfPeals_MouseDown(object sender, MouseEventArgs e)
         {
+            new PealSearchUI(database, false).Show(MdiParent, CountedPeals().Select(entry => (UInt64)entry.id).ToList());
         }
 
         /// <summary>The summary, methods and ringer circling serve one object; the only constructor, for many, hides them.</summary>

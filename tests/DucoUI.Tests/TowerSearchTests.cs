@@ -101,6 +101,10 @@ namespace DucoUI.Tests
             Assert.Equal("6000 4", PealUITests.Find<TextBox>(stats, "longestChanges").Text + " " + PealUITests.Find<TextBox>(stats, "totalNumberOfPeals").Text);
             typeof(SingleObjectStatsUI).GetMethod("longestTime_MouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(stats, new object[] { null, null });
             Assert.Equal("3:20", PealUITests.Find<TextBox>(main.MdiChildren.OfType<PealUI>().Single(), "timeEditor").Text);
+            typeof(SingleObjectStatsUI).GetMethod("totalNumberOfPeals_MouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(stats, new object[] { null, null });
+            DataGridView listed = PealUITests.Find<DataGridView>(main.MdiChildren.OfType<PealSearchUI>().Single(), "dataGridView");
+            for (DateTime end = DateTime.Now.AddSeconds(20); listed.RowCount != 4 && DateTime.Now < end; Application.DoEvents()) { }
+            Assert.Equal(4, listed.RowCount);
             stats.Close();
             Application.DoEvents();
             Assert.True(stats.IsDisposed);
