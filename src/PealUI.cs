@@ -1104,6 +1104,8 @@ namespace DucoUI
         {
             CreateMissingTower(sender, e);
             CreateMissingMethod(sender, e);
+            if (associationEditor.Text.Trim().Length > 0)
+                CreateMissingAssociation();
             if (seriesEditor.Text.Trim().Length > 0)
                 CreateMissingSeries(sender, e);
             if (compositionEditor.Text.Trim().Length > 0)
@@ -1273,6 +1275,21 @@ namespace DucoUI
         private static bool MethodNamed(MethodData method, string name, uint order, RingingDatabaseData data)
         {
             return (order == 0 || method.order == order) && (string.Equals(method.name, name, StringComparison.CurrentCultureIgnoreCase) || string.Equals(method.FullName(data.Settings), name, StringComparison.CurrentCultureIgnoreCase));
+        }
+
+        /// <summary>Creates the association typed in (as a download gives it) where the database lacks it.</summary>
+        unsafe protected void CreateMissingAssociation()
+        {
+            if (SelectedId(associationEditor, allAssociationNames) != ObjectId.InvalidId)
+            {
+                return;
+            }
+            Association association = new Association();
+            association.Data.name = associationEditor.Text.Trim();
+            database.AddAssociation(&association);
+            currentPeal->Data.associationId = association.objectId.objectId;
+            association.Destruct();
+            SelectOption(associationEditor, allAssociationNames, currentPeal->Data.associationId);
         }
 
         /// <summary>Creates the method series typed in where the database lacks it.</summary>

@@ -154,6 +154,7 @@ namespace DucoUI.Tests
                 PealData peal = StoredPeal(1);
                 Assert.Equal("2101", peal.bellBoardId);
                 Assert.Equal("St Stephen, Canterbury, Kent", ((TowerData)database.Database()->towers.Data.FindObject(peal.towerId)).FullName());
+                Assert.Equal("Kent County Association", ((AssociationData)database.Database()->associations.Data.FindObject(peal.associationId)).name);
                 Assert.Equal(7, peal.ringers.Count(ringer => ringer.ringerId != ObjectId.InvalidId) + peal.ringers.Count(ringer => ringer.strapperId != ObjectId.InvalidId));
                 Assert.Equal(1u, (uint)PealUITests.Find<DataGridView>(window, "results").Rows[0].Cells["DucoId"].Value);
             }
