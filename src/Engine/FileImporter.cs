@@ -145,7 +145,7 @@ namespace Duco
             });
             ReadRingers(peal);
             ReadTower(peal);
-            Add(database.Peals, peal);
+            database.Peals.Add(peal);
         }
 
         private PerformanceDate ReadDate()
@@ -243,16 +243,7 @@ namespace Duco
             if (name.Length == 0)
                 return ObjectId.InvalidId;
             if (!index.TryGetValue(name, out id))
-                index[name] = id = Add(store, create(name));
-            return id;
-        }
-
-        private static uint Add(ObjectDatabaseData store, RingingObject body)
-        {
-            RingingRecord* record = RingingRecord.New(body);
-            uint id = store.Add(record);
-            RingingRecord.Destruct(record);
-            Module1.delete(record, (ulong)sizeof(RingingRecord));
+                index[name] = id = store.Add(create(name));
             return id;
         }
     }

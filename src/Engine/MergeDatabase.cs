@@ -132,7 +132,7 @@ namespace Duco
                 ObjectReferences.Remap(peal, Import);
                 Ring ring = ((TowerData)Other.Towers.FindObject(otherTowerId))?.FindRing(peal.ringId);
                 peal.ringId = ring == null ? ObjectId.InvalidId : ImportRing((TowerData)Target.Towers.FindObject(peal.towerId), ring);
-                Add(Target.Peals, peal);
+                Target.Peals.Add(peal);
                 callback->Step(++done * 100 / otherPealIds.Count);
             }
             callback->Complete();
@@ -151,7 +151,7 @@ namespace Duco
             if (copy is TowerData)
                 ((TowerData)copy).linkedTowerId = ObjectId.InvalidId;
             ObjectReferences.Remap(copy, Import);
-            return Add(ObjectReferences.Store(Target, type), copy);
+            return ObjectReferences.Store(Target, type).Add(copy);
         }
 
         private uint ImportRing(TowerData tower, Ring ring)
@@ -163,15 +163,6 @@ namespace Duco
                 tower.rings.Add(new Ring { id = id, name = ring.name, noOfBells = ring.noOfBells, bells = new List<uint>(ring.bells), tenorWeight = ring.tenorWeight, tenorKey = ring.tenorKey });
                 Target.Towers.DataChanged = true;
             }
-            return id;
-        }
-
-        private static uint Add(ObjectDatabaseData store, RingingObject body)
-        {
-            RingingRecord* record = RingingRecord.New(body);
-            uint id = store.Add(record);
-            RingingRecord.Destruct(record);
-            Module1.delete(record, (ulong)sizeof(RingingRecord));
             return id;
         }
     }

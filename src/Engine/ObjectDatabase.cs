@@ -153,9 +153,16 @@ namespace Duco
         /// </summary>
         public uint Add(RingingRecord* newRecord)
         {
-            uint newId = objects.Count == 0 ? 1 : objects.Keys[objects.Count - 1] + 1;
-            Store(newId, newRecord->Body.Clone());
+            uint newId = Add(newRecord->Body.Clone());
             newRecord->objectId.objectId = newId;
+            return newId;
+        }
+
+        /// <summary>Stores the body itself under a new id.</summary>
+        public uint Add(RingingObject body)
+        {
+            uint newId = objects.Count == 0 ? 1 : objects.Keys[objects.Count - 1] + 1;
+            Store(newId, body);
             return newId;
         }
 
