@@ -171,7 +171,6 @@ namespace DucoUI
          this.methodsConductedData.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
          this.methodsConductedData.Size = new System.Drawing.Size(370, 413);
          this.methodsConductedData.TabIndex = 0;
-         this.methodsConductedData.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodsConductedData_CellContentDoubleClick);
          this.methodsConductedData.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodsConductedData_CellContentDoubleClick);
          this.methodsConductedData.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.methodsConductedData_ColumnHeaderMouseClick);
          this.methodsConductedData.VisibleChanged += new System.EventHandler(this.TabChangedMethodsConducted);

@@ -727,7 +727,6 @@ namespace DucoUI
             this.methodData.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
             this.methodData.Size = new System.Drawing.Size(541, 523);
             this.methodData.TabIndex = 0;
-            this.methodData.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodData_CellContentDoubleClick);
             this.methodData.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.methodData_CellContentDoubleClick);
             this.methodData.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.methodData_ColumnHeaderMouseClick);
             // 

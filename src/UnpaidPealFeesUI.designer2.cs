@@ -175,7 +175,6 @@ namespace DucoUI
             this.dataGridView1.ReadOnly = true;
             this.dataGridView1.Size = new Size(671, 318);
             this.dataGridView1.TabIndex = 11;
-            this.dataGridView1.CellContentDoubleClick += new DataGridViewCellEventHandler(this.DataGridView1_CellContentDoubleClick);
             this.dataGridView1.CellDoubleClick += new DataGridViewCellEventHandler(this.DataGridView1_CellContentDoubleClick);
             this.dataGridView1.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(dataGridView1_ColumnHeaderMouseClick);
 
