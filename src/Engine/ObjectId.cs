@@ -49,7 +49,7 @@ namespace Duco
 
         public uint get_value() => objectId;
 
-        public static bool IsValid(ObjectId* id) => id != null && id->isValid();
+        public static bool IsValid(ObjectId* id) => DucoNative.ValidId(id);
 
         public static bool Equal(ObjectId* first, ObjectId* second) => first->equals(second);
 
