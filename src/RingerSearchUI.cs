@@ -211,7 +211,7 @@ protected override unsafe void Dispose(bool disposing)
                 invalid.Checked = true;
                 searchBtn_Click(sender, e);
             }
-            else if (similarRinger.SelectedIndex > 1)
+            else if (similarRinger.SelectedIndex > 0)
             {
                 searchBtn_Click(sender, e);
             }

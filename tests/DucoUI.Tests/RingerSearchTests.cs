@@ -82,18 +82,22 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void SimilarFindsARingerEnteredTwice()
+        public void SimilarOnTheFirstRingerListedFindsARingerEnteredTwiceAtOnce()
         {
             AddRinger("Jonathan", "Smith");
-            AddRinger("Ann", "Jones");
+            AddRinger("Zoe", "Jones");
             AddRinger("Jonathon", "Smith");
             AddRinger("Jonathan", "Smithson");
-            using (RingerSearchUI window = Open())
-            {
-                ObjectId id = new ObjectId(1);
-                window.SetSimilarRingerId(&id);
-                Assert.Equal(new[] { "Jonathan Smith", "Jonathon Smith" }, Search(window));
-            }
+            ObjectId id = new ObjectId(1);
+            RingerUI.ShowRinger(database, null, &id);
+            RingerUI ringer = Application.OpenForms.OfType<RingerUI>().Single();
+            PealUITests.Find<TabControl>(ringer, "tabControl1").SelectedIndex = 1;
+            PealUITests.Find<Button>(ringer, "similarBtn").PerformClick();
+            RingerSearchUI window = Application.OpenForms.OfType<RingerSearchUI>().Single();
+            StatisticsTests.WaitFor(() => Grid(window).Rows.Count > 0 && PealUITests.Find<Button>(window, "searchBtn").Enabled);
+            Assert.Equal(new[] { "Jonathan Smith", "Jonathon Smith" }, Grid(window).Rows.Cast<DataGridViewRow>().Select(row => Convert.ToString(row.Cells[2].Value)));
+            window.Close();
+            ringer.Close();
         }
 
         [Fact]
