@@ -428,7 +428,7 @@ namespace DucoUI
                 SizeF size = MethodLineDrawer.DrawingSize(notation);
                 Bitmap image = new Bitmap((int)(size.Width * scale), (int)(size.Height * scale));
                 using (Graphics graphics = Graphics.FromImage(image))
-                using (NormalMethodLineDrawer drawer = new NormalMethodLineDrawer(graphics, method, database, lineGenerator))
+                using (NormalMethodLineDrawer drawer = database.Settings()->Data.Get("ShowGridLines", "False") == "True" ? new AnnotatedMethodLineDrawer(graphics, method, database, lineGenerator) : new NormalMethodLineDrawer(graphics, method, database, lineGenerator))
                 {
                     graphics.Clear(Color.White);
                     graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

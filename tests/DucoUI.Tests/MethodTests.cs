@@ -124,6 +124,22 @@ namespace DucoUI.Tests
         }
 
         [Fact]
+        public void BackgroundLinesAreDrawnWhereTheSettingShowsThem()
+        {
+            uint id = AddMethod(database, "Plain", "Bob", 6, "x16x16x16,12");
+            foreach (bool shown in new[] { true, false })
+            {
+                database.Settings()->Data.Set("ShowGridLines", shown.ToString());
+                using (MethodUI window = Open(id))
+                {
+                    // Sixths' line, two rows down, where neither the treble nor the bell drawn is.
+                    Bitmap image = WaitForDrawing(window);
+                    Assert.Equal(shown, Enumerable.Range(111, 4).Any(x => image.GetPixel(x, 48).R < 250));
+                }
+            }
+        }
+
+        [Fact]
         public void BrowseEditAndSaveAMethod()
         {
             uint first = AddMethod(database, "Cambridge", "Surprise", 8, "x38x14x1258x36x14x58x16x78,12");
