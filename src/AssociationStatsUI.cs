@@ -315,10 +315,10 @@ namespace DucoUI
       Dictionary<uint, List<PealData>> shown = own.ToDictionary(pair => pair.Key, pair => new List<PealData>(pair.Value));
       foreach (uint id in own.Keys)
       {
-        List<uint> links = ((AssociationData)data.Associations.FindObject(id)).linkedAssociationIds.Where(own.ContainsKey).ToList();
+        List<uint> links = ((AssociationData)data.Associations.FindObject(id)).linkedAssociationIds.Where(shown.ContainsKey).ToList();
         if (combineBtn.Checked && links.Count > 0)
         {
-          links.ForEach(linked => shown[linked].AddRange(own[id]));
+          links.ForEach(linked => shown[linked].AddRange(shown[id]));
           shown.Remove(id);
         }
       }

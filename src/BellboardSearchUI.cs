@@ -182,7 +182,7 @@ namespace DucoUI
             if (e.RowIndex < 0)
                 return;
             if (e.ColumnIndex == importColumn.Index)
-                results.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                results.EndEdit();
             else if (results.Rows[e.RowIndex].Cells[DucoId.Index].Value is uint pealId)
             {
                 ObjectId id = new ObjectId(pealId);

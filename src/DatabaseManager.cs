@@ -79,7 +79,12 @@ namespace DucoUI
         {
             foreach (RingingDatabaseObserver observer in observerList.ToArray())
             {
-                observer.DatabaseChanged(eventId, type, id, id2);
+                // A window is told on its own thread, where a worker tells of a change.
+                System.Windows.Forms.Control window = observer as System.Windows.Forms.Control;
+                if (window != null && window.InvokeRequired)
+                    window.Invoke(new Action(() => observer.DatabaseChanged(eventId, type, id, id2)));
+                else
+                    observer.DatabaseChanged(eventId, type, id, id2);
             }
             GC.KeepAlive(this);
         }
@@ -144,10 +149,36 @@ namespace DucoUI
             return capitalised ? char.ToUpper(name[0]) + name.Substring(1) : name;
         }
 
-        /// <summary>The ringer's name as it was on the date; with no date, the name now.</summary>
-        public unsafe string RingerName(Duco.ObjectId* ringerId, PerformanceDate* date)
+        /// <summary>The ringer's name as it was on the date; with no date, the name now. Surname first as the settings choose.</summary>
+        public unsafe string RingerName(Duco.ObjectId* ringerId, PerformanceDate* date) => RingerName(ringerId, date, SurnameFirst());
+
+        public unsafe string RingerName(Duco.ObjectId* ringerId, PerformanceDate* date, bool surnameFirst)
         {
-            return DucoNative.RingerName(DucoNative.RingersDatabase(Database()), ringerId, date);
+            return DucoNative.RingerName(DucoNative.RingersDatabase(Database()), ringerId, date, surnameFirst);
+        }
+
+        private unsafe bool SurnameFirst() => Settings()->Data.Get("SurnameFirst", "False") == "True";
+
+        /// <summary>
+        /// The ringer named so on the date, as RingerName writes names, ignoring case; with add, a
+        /// ringer of that name is created where there is none. InvalidId for none or no name.
+        /// </summary>
+        public unsafe uint FindRinger(string name, PerformanceDate* date, bool add)
+        {
+            name = name.Trim();
+            ObjectId id = new ObjectId();
+            for (bool found = name.Length > 0 && FirstRinger(&id, false); found; found = NextRinger(&id, true, false))
+            {
+                if (string.Equals(RingerName(&id, date), name, StringComparison.CurrentCultureIgnoreCase))
+                    return id.objectId;
+            }
+            if (!add || name.Length == 0)
+                return ObjectId.InvalidId;
+            Ringer ringer = new Ringer();
+            ringer.Data.SetName(name, SurnameFirst());
+            AddRinger(&ringer);
+            ringer.Destruct();
+            return ringer.objectId.objectId;
         }
 
         /// <summary>The name an object is listed under, or "" where there is no such object.</summary>
@@ -291,6 +322,8 @@ namespace DucoUI
                     method.placeNotation = found.notation;
                     Database()->methods.Data.DataChanged = true;
                     ++updated;
+                    ObjectId methodId = new ObjectId(id);
+                    CallObservers(TEventType.EUpdated, TObjectType.kMethod, &methodId, null);
                 }
             }
             return updated;

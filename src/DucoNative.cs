@@ -98,10 +98,10 @@ namespace DucoUI
         public static void AssignTower(Tower* dest, Tower* src) => RingingRecord.Assign(dest, src);
 
         /// <summary>The ringer's name on the date (null: now), or "" for no such ringer.</summary>
-        public static string RingerName(ObjectDatabase* ringers, ObjectId* id, PerformanceDate* date)
+        public static string RingerName(ObjectDatabase* ringers, ObjectId* id, PerformanceDate* date, bool surnameFirst = false)
         {
             RingerData ringer = (RingerData)ringers->Data.FindObject(id->objectId);
-            return ringer == null ? "" : ringer.Name(date);
+            return ringer == null ? "" : ringer.Name(date, surnameFirst);
         }
 
         public static Peal* FindPeal(ObjectDatabase* store, ObjectId* id, bool setIndex) => (Peal*)store->Data.Find(id);

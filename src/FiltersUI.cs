@@ -165,9 +165,18 @@ namespace DucoUI
             ringerSelector.SelectedIndex = Math.Max(0, index);
         }
 
-        /// <summary>Save: writes every control back into the filters; the button's result closes the dialog.</summary>
+        /// <summary>
+        /// Save: writes every control back into the filters; the button's result closes the
+        /// dialog. Where a conductor is required and none is chosen, it stays open.
+        /// </summary>
         protected void closeBtn_Click(object sender, EventArgs e)
         {
+            if (requireConductor && (!conductorCheckbox.Checked || SelectedRinger(conductorSelector) == ObjectId.InvalidId))
+            {
+                SoundUtils.PlayErrorSound();
+                DialogResult = DialogResult.None;
+                return;
+            }
             StatisticFiltersData data = filters->Data;
             data.startDateEnabled = startCheckBox.Checked;
             data.startDate = new PerformanceDate(startDate.Value);
@@ -201,7 +210,7 @@ namespace DucoUI
         private static uint SelectedRinger(ComboBox control) => (uint)((control.SelectedItem as RingerItem)?.Id() ?? ObjectId.InvalidId);
 
         /// <summary>
-        /// Sets the flag only; nothing in this file reads it.
+        /// The dialog then closes with its filters only once a conductor is chosen.
         /// </summary>
         public void RequireConductor()
         {

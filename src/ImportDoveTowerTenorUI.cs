@@ -443,7 +443,7 @@ namespace DucoUI
             dataGridView.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
             dataGridView.Size = new System.Drawing.Size(536, 479);
             dataGridView.TabIndex = 4;
-            dataGridView.CellContentDoubleClick += dataGridView_CellContentDoubleClick;
+            dataGridView.CellDoubleClick += dataGridView_CellContentDoubleClick;
             // 
             // towerId
             // 

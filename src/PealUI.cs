@@ -1323,6 +1323,8 @@ namespace DucoUI
             composition.Data.name = compositionName;
             composition.Data.methodId = currentPeal->Data.methodId;
             composition.Data.length = currentPeal->Data.changes;
+            PerformanceDate date = currentPeal->Data.date;
+            composition.Data.composerId = database.FindRinger(currentPeal->Data.composer, &date, true);
             database.AddComposition(&composition);
             currentPeal->Data.compositionId = composition.objectId.objectId;
             composition.Destruct();

@@ -141,7 +141,7 @@ namespace DucoUI
         private unsafe string RingerString(uint ringerId, bool conductor, PerformanceDate* date)
         {
             ObjectId id = new ObjectId(ringerId);
-            return database.RingerName(&id, date) + (conductor ? " (C)" : "");
+            return database.RingerName(&id, date, database.Settings()->Data.Get("PrintSurnameFirst", "False") == "True") + (conductor ? " (C)" : "");
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace DucoUI
         {
             DateTime renderingDate = nameRenderingDate != null && nameRenderingDate->Valid() ? nameRenderingDate->ToDateTime() : DateTime.Today;
             ringerSubsetDisplayEnabled = currentRingers;
-            Dictionary<uint, DateTime> lastRung = ringerSubsetDisplayEnabled ? LastPerformances() : null;
+            Dictionary<uint, DateTime> lastRung = ringerSubsetDisplayEnabled ? LastPerformances(renderingDate) : null;
             List<RingerItem> items = new List<RingerItem>();
             while (true)
             {
@@ -113,10 +113,10 @@ namespace DucoUI
         }
 
         /// <summary>The date each ringer last rang, as ringer or strapper, up to the rendering date.</summary>
-        private Dictionary<uint, DateTime> LastPerformances()
+        private Dictionary<uint, DateTime> LastPerformances(DateTime renderingDate)
         {
             Dictionary<uint, DateTime> lastRung = new Dictionary<uint, DateTime>();
-            foreach (PealData peal in database.Database()->peals.Data.Bodies<PealData>())
+            foreach (PealData peal in database.Database()->peals.Data.Bodies<PealData>().Where(peal => peal.date.ToDateTime() <= renderingDate))
             {
                 foreach (PealRinger ringer in peal.ringers)
                 {

@@ -204,20 +204,10 @@ namespace DucoUI
                     continue;
                 }
                 typedNames.Remove(typed.Key);
-                int known = RingerChangedToUnknown(name, false, typed.Key.Key, typed.Key.Value);
-                if (known != int.MaxValue)
-                {
-                    SetRingerId(typed.Key.Key, typed.Key.Value, (uint)((RingerItem)rows[0].Editor().Items[known]).Id());
-                    continue;
-                }
-                Ringer ringer = new Ringer();
-                int space = name.LastIndexOf(' ');
-                ringer.Data.forename = space > 0 ? name.Substring(0, space).Trim() : "";
-                ringer.Data.surname = name.Substring(space + 1);
-                database.AddRinger(&ringer);
-                cache.FindIndexOrAdd(&ringer.objectId);
-                SetRingerId(typed.Key.Key, typed.Key.Value, ringer.objectId.objectId);
-                ringer.Destruct();
+                PerformanceDate date = peal->Data.date;
+                ObjectId id = new ObjectId(database.FindRinger(name, &date, true));
+                cache.FindIndexOrAdd(&id);
+                SetRingerId(typed.Key.Key, typed.Key.Value, id.objectId);
             }
             UpdateNoOfBells(noOfBells);
             OnDataChanged();
@@ -257,10 +247,15 @@ namespace DucoUI
             ConductorChanged(conductor, bellNumber, strapper);
         }
 
-        /// <summary>The index of the ringer with this name in the rows' list, or int.MaxValue for none.</summary>
+        /// <summary>
+        /// The index of the ringer with this name in the rows' list, where a ringer of the
+        /// database not listed is added; int.MaxValue for none.
+        /// </summary>
         public int RingerChangedToUnknown(string typedName, bool conductor, uint bellNumber, bool strapper)
         {
-            int index = rows[0].Editor().FindStringExact(typedName.Trim());
+            PerformanceDate date = peal->Data.date;
+            ObjectId id = new ObjectId(database.FindRinger(typedName, &date, false));
+            int index = id.isValid() ? cache.FindIndexOrAdd(&id) : -1;
             return index < 0 ? int.MaxValue : index;
         }
 

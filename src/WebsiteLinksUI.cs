@@ -79,7 +79,7 @@ namespace DucoUI {
     private static readonly string[,] Links = {
       { "BellBoardDownloadURL", "https://bb.ringingworld.co.uk/" }, { "BellBoardViewSuffix", "view.php?id=" },
       { "FelsteadURL", "https://felstead.cccbr.org.uk/tbid.php?tid=" }, { "PealbaseAssociationURL", "https://www.pealbase.co.uk/pealbase/association.php?id=" },
-      { "PealbaseTowerURL", "https://www.pealbase.co.uk/pealbase/tower.php?id=" }, { "CompLibURL", "https://complib.org/composition/" },
+      { "PealbaseTowerURL", "https://www.pealbase.co.uk/pealbase/tower.php?id=" }, { "CompLibURL", "https://complib.org/search?q=" },
       { "GoogleMapsURL", "https://www.google.com/maps/search/?api=1&query=" } };
 
     private TextBox[] Editors() => new[] { bellBoardEditor, bellBoardSuffixEditor, felsteadUrlEditor, pealBaseAssociationUrl, pealBaseTowersUrl, compLibUrl, googleMapsUrl };

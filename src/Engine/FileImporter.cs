@@ -210,8 +210,9 @@ namespace Duco
 
         private static RingingObject NewRinger(string name)
         {
-            int space = name.LastIndexOf(' ');
-            return new RingerData { forename = space > 0 ? name.Substring(0, space).Trim() : "", surname = name.Substring(space + 1) };
+            RingerData ringer = new RingerData();
+            ringer.SetName(name, false);
+            return ringer;
         }
 
         /// <summary>The tower, and its ring of as many bells as the band rang, with the tenor's weight and key.</summary>

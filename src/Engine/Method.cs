@@ -75,11 +75,16 @@ namespace Duco
                     break;
                 }
             }
-            string[] types = { "Surprise", "Delight", "Bob", "Place", "Alliance", "Hybrid", "Differential" };
-            if (words.Count > 1 && types.Contains(words[words.Count - 1], StringComparer.CurrentCultureIgnoreCase))
+            string[] types = { "Treble Bob", "Treble Place", "Surprise", "Delight", "Bob", "Place", "Alliance", "Hybrid", "Differential" };
+            foreach (string candidate in types)
             {
-                type = words[words.Count - 1];
-                words.RemoveAt(words.Count - 1);
+                int length = candidate.Split(' ').Length;
+                if (words.Count > length && string.Equals(string.Join(" ", words.Skip(words.Count - length)), candidate, StringComparison.CurrentCultureIgnoreCase))
+                {
+                    type = string.Join(" ", words.Skip(words.Count - length));
+                    words.RemoveRange(words.Count - length, length);
+                    break;
+                }
             }
             name = string.Join(" ", words);
         }

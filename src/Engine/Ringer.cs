@@ -75,9 +75,9 @@ namespace Duco
 
         /// <summary>
         /// The name in use on the date: the latest later name taken by then, else the first
-        /// name. With no date, the name in use now.
+        /// name. With no date, the name in use now. Surname first, it reads "Surname, Forename".
         /// </summary>
-        public unsafe string Name(PerformanceDate* date)
+        public unsafe string Name(PerformanceDate* date, bool surnameFirst = false)
         {
             string first = forename, last = surname;
             foreach (RingerName name in names)
@@ -88,7 +88,16 @@ namespace Duco
                     last = name.surname;
                 }
             }
-            return (first + " " + last).Trim();
+            return surnameFirst && first.Length > 0 && last.Length > 0 ? last + ", " + first : (first + " " + last).Trim();
+        }
+
+        /// <summary>Sets the first name from one written as Name shows it: the surname last, or first before a comma.</summary>
+        public void SetName(string name, bool surnameFirst)
+        {
+            int split = surnameFirst ? name.IndexOf(',') : name.LastIndexOf(' ');
+            string before = split > 0 ? name.Substring(0, split).Trim() : "", after = name.Substring(split + 1).Trim();
+            forename = surnameFirst && split > 0 ? after : before;
+            surname = surnameFirst && split > 0 ? before : after;
         }
 
         /// <summary>What is missing from the ringer's record: its names, and the gender of a person; "" for nothing.</summary>

@@ -19,14 +19,14 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void StatisticsCountThePerformancesOfEachAssociationAndCombineThoseLinked()
+        public void StatisticsCountThePerformancesOfEachAssociationAndCombineThoseLinkedEitherWay()
         {
             using (Form1 main = new Form1(null))
             {
                 main.Show();
                 PealFeesTests.Add(r => main.Database.AddAssociation((Association*)r), new AssociationData { name = "Guild", linkedAssociationIds = { 2 } });
-                foreach (string name in new[] { "Society", "Youths" })
-                    PealFeesTests.Add(r => main.Database.AddAssociation((Association*)r), new AssociationData { name = name });
+                PealFeesTests.Add(r => main.Database.AddAssociation((Association*)r), new AssociationData { name = "Society", linkedAssociationIds = { 1 } });
+                PealFeesTests.Add(r => main.Database.AddAssociation((Association*)r), new AssociationData { name = "Youths" });
                 foreach (uint id in new uint[] { 1, 1, 2, 3, 3, 3 })
                     PealFeesTests.Add(r => main.Database.AddPeal((Peal*)r), new PealData { associationId = id, changes = 5000, time = 60 });
                 ToolStripMenuItem menu = main.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "&Associations");

@@ -48,7 +48,7 @@ namespace DucoUI.Tests
         }
 
         /// <summary>Answers the next message box, from whichever thread shows it, and returns a getter of its caption and text.</summary>
-        private static Func<string> AnswerMessage()
+        internal static Func<string> AnswerMessage()
         {
             string message = null;
             Type messageBox = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);

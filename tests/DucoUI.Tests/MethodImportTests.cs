@@ -18,6 +18,7 @@ namespace DucoUI.Tests
   <methodSet><properties><stage>6</stage></properties>
     <method id=""m1""><title>Plain Bob Minor</title><name>Plain</name><notation>-16-16-16,12</notation></method>
     <method id=""m2""><title>Cambridge Surprise Minor</title><name>Cambridge</name><notation>-36-14-12-36-14-56,12</notation></method>
+    <method id=""m4""><title>Kent Treble Bob Minor</title><name>Kent</name><notation>34-34.16-12-16-12-16,16</notation></method>
   </methodSet>
   <methodSet><properties><stage>8</stage></properties>
     <method id=""m3""><title>Cambridge Surprise Major</title><name>Cambridge</name><notation>-38-14-1258-36-14-58-16-78,12</notation></method>
@@ -80,12 +81,15 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void ImportNotationsSetsTheMethodsTheCollectionHoldsAndCountsTheRest()
+        public void ImportNotationsSetsTheMethodsTheCollectionHoldsShowsThemAndCountsTheRest()
         {
             uint cambridge = MethodTests.AddMethod(database, "Cambridge", "Surprise", 6);
             uint plain = MethodTests.AddMethod(database, "plain", "bob", 6);
             uint unknown = MethodTests.AddMethod(database, "Nowhere", "Surprise", 6);
             MethodTests.AddMethod(database, "Cambridge", "Surprise", 8, "x38x14x1258x36x14x58x16x78,12");
+            ObjectId cambridgeId = new ObjectId(cambridge);
+            MethodUI.ShowMethod(database, null, &cambridgeId);
+            using (MethodUI shown = Application.OpenForms.OfType<MethodUI>().Single())
             using (ImportNotationUI window = new ImportNotationUI(database))
             {
                 window.Show();
@@ -95,11 +99,32 @@ namespace DucoUI.Tests
                 Find<Button>(window, "importBtn").PerformClick();
                 WaitFor(window, "importMethodsWorker");
                 Assert.Equal("-36-14-12-36-14-56,12", Stored(database, cambridge).placeNotation);
+                Assert.Equal("-36-14-12-36-14-56,12", Find<TextBox>(shown, "placeNotationEditor").Text);
                 Assert.Equal("-16-16-16,12", Stored(database, plain).placeNotation);
                 Assert.Equal("", Stored(database, unknown).placeNotation);
                 Assert.Equal("2 methods updated, 1 without notation", Find<StatusStrip>(window, "statusStrip1").Items["noOfMethodsUpdated"].Text);
                 Assert.Equal(new object[] { "Nowhere Surprise Minor" }, Find<ComboBox>(window, "methodList").Items.Cast<object>());
             }
+        }
+
+        [Fact]
+        public void TrebleBobTypedInThePealEditorIsOfItsTypeAndTakesItsNotation()
+        {
+            using (PealUI window = PealUITests.Open(database, DucoWindowState.NEW))
+            {
+                Find<ComboBox>(window, "methodEditor").Text = "Kent Treble Bob Minor";
+                Find<Button>(window, "findMethodBtn").PerformClick();
+            }
+            MethodData kent = Stored(database, 1);
+            Assert.Equal(new[] { "Kent", "Treble Bob" }, new[] { kent.name, kent.type });
+            using (ImportNotationUI window = new ImportNotationUI(database))
+            {
+                window.Show();
+                Find<RadioButton>(window, "allMethods").Checked = true;
+                Find<Button>(window, "importBtn").PerformClick();
+                WaitFor(window, "importMethodsWorker");
+            }
+            Assert.Equal("34-34.16-12-16-12-16,16", kent.placeNotation);
         }
 
         [Fact]
@@ -112,7 +137,7 @@ namespace DucoUI.Tests
                 stages.SelectedIndex = stages.Items.IndexOf("Minor");
                 WaitFor(window, "backgroundWorker");
                 DataGridView methods = Find<DataGridView>(window, "methodDisplay");
-                Assert.Equal(2, methods.Rows.Count);
+                Assert.Equal(3, methods.Rows.Count);
                 Find<TextBox>(window, "filter").Text = "camb";
                 WaitFor(window, "backgroundWorker");
                 Assert.Equal("Cambridge Surprise Minor", methods.Rows.Cast<DataGridViewRow>().Single().Cells[1].Value);

@@ -173,6 +173,47 @@ namespace DucoUI.Tests
         }
 
         [Fact]
+        public void NamesOfExistingRingersTypedInAPealBeforeTheirLastCreateNoOthers()
+        {
+            AddPeals(database, new DateTime(2022, 3, 5));
+            using (PealUI window = Open(database, DucoWindowState.NEW))
+            {
+                Find<DateTimePicker>(window, "dateEditor").Value = new DateTime(2021, 5, 18);
+                Find<ComboBox>(window, "ringSelector").Text = "6";
+                RingerObject[] rows = Rows(window);
+                for (int bell = 0; bell < 6; ++bell)
+                    rows[bell].Editor().Text = bell < 5 ? "Ringer Number" + (bell + 1) : "Brand New";
+                Find<TabControl>(window, "tabControl1").SelectedIndex = 1;
+                Find<Button>(window, "createMissingRingersBtn").PerformClick();
+                Assert.Equal("Ringer Number3", Rows(window)[2].RingerText());
+            }
+            Assert.Equal(9UL, database.NumberOfObjects(TObjectType.kRinger));
+        }
+
+        [Fact]
+        public void SurnameFirstShowsRingersSoAndReadsTheNamesTypedSo()
+        {
+            AddPeals(database, new DateTime(2022, 3, 5));
+            database.Settings()->Data.Set("SurnameFirst", "True");
+            PealUI shown = Open(database, DucoWindowState.VIEW);
+            Assert.Equal("Number3, Ringer", Rows(shown)[2].RingerText());
+            shown.Close();
+            using (PealUI window = Open(database, DucoWindowState.NEW))
+            {
+                Find<ComboBox>(window, "ringSelector").Text = "6";
+                Rows(window)[0].Editor().Text = "number3, ringer";
+                Rows(window)[1].Editor().Text = "Brand, New";
+                Find<TabControl>(window, "tabControl1").SelectedIndex = 1;
+                Find<Button>(window, "createMissingRingersBtn").PerformClick();
+                Assert.Equal(new[] { "Number3, Ringer", "Brand, New" }, Rows(window).Take(2).Select(row => row.RingerText()));
+            }
+            Assert.Equal(9UL, database.NumberOfObjects(TObjectType.kRinger));
+            database.Settings()->Data.Set("SurnameFirst", "False");
+            ObjectId added = new ObjectId(9);
+            Assert.Equal("New Brand", database.RingerName(&added, null));
+        }
+
+        [Fact]
         public void EditThenCancelRestoresAndEditThenSaveKeeps()
         {
             AddPeals(database, new DateTime(2020, 1, 4));

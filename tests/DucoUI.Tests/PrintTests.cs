@@ -64,6 +64,29 @@ namespace DucoUI.Tests
         }
 
         [Fact]
+        public void PealPrintsItsBandSurnameFirstWhereThePrintSettingAsks()
+        {
+            using (DatabaseManager database = Database(1))
+            {
+                Func<string, string, byte[]> firstPage = (printSurnameFirst, surnameFirst) =>
+                {
+                    database.Settings()->Data.Set("PrintSurnameFirst", printSurnameFirst);
+                    database.Settings()->Data.Set("SurnameFirst", surnameFirst);
+                    using (PealUI window = PealUITests.Open(database, DucoWindowState.VIEW))
+                    using (System.IO.MemoryStream png = new System.IO.MemoryStream())
+                    {
+                        PrintDocument document = (PrintDocument)typeof(PealUI).GetMethod("PrintDocument", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, null);
+                        Preview(document)[0].Image.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                        return png.ToArray();
+                    }
+                };
+                byte[] forenameFirst = firstPage("False", "False");
+                Assert.Equal(forenameFirst, firstPage("False", "True"));
+                Assert.NotEqual(forenameFirst, firstPage("True", "False"));
+            }
+        }
+
+        [Fact]
         public void BandSummaryRunsOverSeveralPagesAndEnds()
         {
             using (DatabaseManager database = Database(150))

@@ -295,6 +295,32 @@ namespace DucoUI.Tests
             }
         }
 
+        [Fact]
+        public void CompositionCreatedInThePealEditorTakesThePealsComposer()
+        {
+            using (DatabaseManager database = Database(false))
+            {
+                using (PealUI peal = PealUITests.Open(database, DucoWindowState.NEW))
+                {
+                    Find<ComboBox>(peal, "methodEditor").Text = "Cambridge Surprise Major";
+                    Find<TextBox>(peal, "changesEditor").Text = "5152";
+                    Find<ComboBox>(peal, "composerEditor").Text = "Cat Smith";
+                    Find<TabControl>(peal, "tabControl1").SelectedIndex = 2;
+                    Find<ComboBox>(peal, "compositionEditor").Text = "Cat's No. 2";
+                    Find<Button>(peal, "findCompositionBtn").PerformClick();
+                }
+                using (CompositionSearchUI window = new CompositionSearchUI(database, false))
+                {
+                    window.Show();
+                    Find<ComboBox>(window, "composerEditor").Text = "Cat Smith";
+                    Assert.Equal(new[] { new[] { "Cat's No. 2", "5152", "Cambridge Surprise Major", "Cat Smith" } }, Search(window, "dataGridView"));
+                    Find<Button>(window, "clearBtn").PerformClick();
+                    Find<CheckBox>(window, "error").Checked = true;
+                    Assert.Equal(new[] { "Unnamed" }, Search(window, "dataGridView").Select(row => row[0]));
+                }
+            }
+        }
+
         /// <summary>Mono disposes a closed MDI child twice; the screens' native blocks must survive that.</summary>
         [Fact]
         public void SeriesMenuOpensEachScreenAndEachClosesInTheMainWindow()

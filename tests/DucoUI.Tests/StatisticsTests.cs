@@ -113,7 +113,7 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void ConductedStatisticsCountTheMethodsAndStagesConducted()
+        public void ConductedStatisticsCountTheMethodsAndStagesConductedByTheConductorTheFiltersMustName()
         {
             using (DatabaseManager database = new DatabaseManager(null))
             {
@@ -130,6 +130,26 @@ namespace DucoUI.Tests
                     DataGridView stages = Find<DataGridView>(form, "ordersConductedData");
                     WaitFor(() => stages.Rows.Count == 3 && form.Cursor == Cursors.Arrow);
                     Assert.Equal(new[] { "Minor 5 25200 13:15", "Triples 1 5040 3:00", "Major 5 25408 16:20" }, Rows(stages));
+
+                    bool keptOpen = false;
+                    Timer choose = new Timer { Interval = 100 };
+                    choose.Tick += (sender, e) =>
+                    {
+                        FiltersUI dialog = Application.OpenForms.OfType<FiltersUI>().FirstOrDefault();
+                        if (dialog == null)
+                            return;
+                        choose.Stop();
+                        Find<Button>(dialog, "closeBtn").PerformClick();
+                        keptOpen = dialog.DialogResult == DialogResult.None;
+                        ComboBox conductor = Find<ComboBox>(dialog, "conductorSelector");
+                        conductor.SelectedIndex = conductor.FindStringExact("Cat Ringer");
+                        Find<Button>(dialog, "closeBtn").PerformClick();
+                    };
+                    choose.Start();
+                    Find<ToolStrip>(form, "toolStrip1").Items.OfType<ToolStripButton>().Single(item => item.Text == "&Filters").PerformClick();
+                    Assert.True(keptOpen);
+                    WaitFor(() => stages.Rows.Count == 1 && form.Cursor == Cursors.Arrow);
+                    Assert.Equal(new[] { "Minor 2 10080 5:20" }, Rows(stages));
                 }
             }
         }

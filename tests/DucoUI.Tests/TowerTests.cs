@@ -46,7 +46,7 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void TenorImportListsTheTowersWhoseTenorDiffersAndUpdatesThem()
+        public void TenorImportListsTheTowersWhoseTenorDiffersOpensOneAndUpdatesThem()
         {
             string file = Path.Combine(folder, "dove.csv");
             File.WriteAllLines(file, new[] { "TowerID,Place,Dedicn,Bells,Wt,Note", "101,Town,\"St Mary, the Virgin\",8,1428,E", "101,Town,St Mary,6,300,A", "102,Village,All Saints,6,896,G", "103,Else,St John,5,620,A" });
@@ -68,6 +68,21 @@ namespace DucoUI.Tests
                     DataGridView grid = PealUITests.Find<DataGridView>(form, "dataGridView");
                     Assert.Equal(new object[] { 1u }, grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[0].Value));
                     Assert.Equal("St Mary, Town: 12-0-0 F to 12-3-0 E", grid.Rows[0].Cells[1].Value);
+                    string renamed = null;
+                    System.Windows.Forms.Timer close = new System.Windows.Forms.Timer { Interval = 100 };
+                    close.Tick += (sender, e) =>
+                    {
+                        RenameBellsUI rename = Application.OpenForms.OfType<RenameBellsUI>().FirstOrDefault(open => open.Visible);
+                        if (rename == null)
+                            return;
+                        close.Stop();
+                        renamed = rename.Text;
+                        rename.Close();
+                    };
+                    close.Start();
+                    typeof(DataGridView).GetMethod("OnCellDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, 0) });
+                    close.Stop();
+                    Assert.NotNull(renamed);
 
                     import.PerformClick();
                     WaitFor(import);

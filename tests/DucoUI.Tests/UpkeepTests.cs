@@ -116,7 +116,7 @@ namespace DucoUI.Tests
                     using (SettingsUI again = new SettingsUI(reopened.Database))
                     {
                         reopened.ShowChild(again);
-                        Assert.Equal("Bob Smith", Find<ComboBox>(again, "defaultRingerSelector").Text);
+                        Assert.Equal("Smith, Bob", Find<ComboBox>(again, "defaultRingerSelector").Text);
                         Assert.True(Find<CheckBox>(again, "surnamesFirst").Checked);
                         Assert.True(Find<CheckBox>(again, "disablePerformance").Checked);
                         Assert.False(Find<Button>(again, "saveBtn").Enabled);
@@ -133,7 +133,7 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void WebsiteLinksOpenFromSettingsAndSaveTheAddressThePealEditorOpens()
+        public void WebsiteLinksOpenFromSettingsAndSaveTheAddressesThePealEditorAndMethodWindowOpen()
         {
             Menu("Tools", "Settings...");
             SettingsUI settings = main.MdiChildren.OfType<SettingsUI>().Single();
@@ -145,6 +145,7 @@ namespace DucoUI.Tests
             Application.DoEvents();
             Assert.True(links.IsDisposed);
             Assert.Equal("http://127.0.0.1:8080/view.php?id=", Data.Settings.Get("BellBoardURL", ""));
+            Assert.Equal("https://complib.org/search?q=", Data.Settings.Get("CompLibURL", ""));
             settings.Close();
         }
 

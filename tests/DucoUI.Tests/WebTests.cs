@@ -118,9 +118,14 @@ namespace DucoUI.Tests
             return PealUITests.Find<DataGridView>(window, "results").Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells["locationColumn"].Value).ToArray();
         }
 
+        /// <summary>Ticks the row's box as a click does, editing its cell, then presses Import.</summary>
         private static void Import(BellboardSearchUI window, int row)
         {
-            PealUITests.Find<DataGridView>(window, "results").Rows[row].Cells["importColumn"].Value = CheckState.Checked;
+            DataGridView grid = PealUITests.Find<DataGridView>(window, "results");
+            grid.CurrentCell = grid.Rows[row].Cells["importColumn"];
+            grid.BeginEdit(false);
+            ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = CheckState.Checked;
+            typeof(BellboardSearchUI).GetMethod("results_CellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(window, new object[] { grid, new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, row) });
             PealUITests.Find<Button>(window, "importBtn").PerformClick();
         }
 
@@ -161,11 +166,11 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void ImportingAPerformanceThatMayBeInTheDatabaseAsksAndAcceptGivesThePealTheSiteId()
+        public void ImportingAPerformanceThatMayBeInTheDatabaseAsksAndAcceptGivesThePealTheSiteIdOnce()
         {
             uint tower = PealFeesTests.Add(r => database.AddTower((Tower*)r), new TowerData { name = "St Stephen", city = "Canterbury" });
             PealFeesTests.Add(r => database.AddPeal((Peal*)r), new PealData { date = new PerformanceDate(new DateTime(2026, 3, 14)), towerId = tower, changes = 5040 });
-            Page("/search.php", "<performances>" + Performance + "</performances>");
+            Page("/search.php", "<performances>" + Performance + Other + "</performances>");
             Page("/export.php", Performance);
             using (BellboardSearchUI window = new BellboardSearchUI(database))
             {
@@ -176,6 +181,11 @@ namespace DucoUI.Tests
                 Assert.Equal("2101", StoredPeal(1).bellBoardId);
                 Assert.Empty(Application.OpenForms.OfType<PealUI>());
                 Assert.Equal(1ul, database.NumberOfObjects(TObjectType.kPeal));
+
+                DataGridView grid = PealUITests.Find<DataGridView>(window, "results");
+                grid.CurrentCell = grid.Rows[1].Cells["locationColumn"];
+                PealUITests.Find<Button>(window, "importBtn").PerformClick();
+                Assert.Single(Requests(), request => request.StartsWith("/export.php"));
             }
         }
 
@@ -289,13 +299,13 @@ namespace DucoUI.Tests
         }
 
         [Fact]
-        public void ANewerVersionOnTheSiteIsOfferedAndIgnoreStopsLaterOffers()
+        public void ANewerVersionOnTheSiteIsOfferedAnOlderIsNotAndIgnoreStopsLaterOffers()
         {
             DucoVersionNumber older, newer;
             Assert.True(DucoVersionNumber.TryParse("1.9.5", out older));
             Assert.True(DucoVersionNumber.TryParse("1.10", out newer));
             Assert.True(newer.NewerThan(older) && !older.NewerThan(newer) && !newer.NewerThan(newer));
-            Page("/latestversion.txt", "99.1.0\nSetup-99.1.0.exe\n");
+            Page("/latestversion.txt", "0.9.0\nSetup-0.9.0.exe\n");
             database.Config()->Data.Set("UpdatesHostNameAndPath", site.Substring(7).TrimEnd('/'));
             using (Form owner = new Form())
             using (Container container = new Container())
@@ -312,6 +322,13 @@ namespace DucoUI.Tests
                     }
                 };
                 watch.Start();
+                Func<string> message = ImportTests.AnswerMessage();
+                container.Add(new CheckLatestVersion(owner, database, true));
+                WaitFor(() => message() != null);
+                Assert.Equal("Check for a new version: This is the latest version of Duco.", message());
+                Assert.Null(offer);
+
+                Page("/latestversion.txt", "99.1.0\nSetup-99.1.0.exe\n");
                 container.Add(new CheckLatestVersion(owner, database, true));
                 WaitFor(() => offer != null);
                 Assert.Contains("99.1.0", offer);
@@ -324,7 +341,7 @@ namespace DucoUI.Tests
                 Application.DoEvents();
                 watch.Stop();
                 Assert.Null(offer);
-                Assert.Equal(2, Requests().Count(request => request == "/latestversion.txt"));
+                Assert.Equal(3, Requests().Count(request => request == "/latestversion.txt"));
             }
         }
     }
