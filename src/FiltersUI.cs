@@ -71,6 +71,7 @@ namespace DucoUI
             ringerCache = RingerDisplayCache.CreateDisplayCacheWithRingers(database, false, true);
             conductorCache = RingerDisplayCache.CreateDisplayCacheWithRingers(database, false, true);
             InitializeComponent();
+            FormClosing += FiltersUI_FormClosing;
             Populate();
         }
 
@@ -165,18 +166,23 @@ namespace DucoUI
             ringerSelector.SelectedIndex = Math.Max(0, index);
         }
 
-        /// <summary>
-        /// Save: writes every control back into the filters; the button's result closes the
-        /// dialog. Where a conductor is required and none is chosen, it stays open.
-        /// </summary>
-        protected void closeBtn_Click(object sender, EventArgs e)
+        /// <summary>Where a conductor is required and none is chosen, Save leaves the dialog open and the filters as they were.</summary>
+        private bool ConductorMissing() => requireConductor && (!conductorCheckbox.Checked || SelectedRinger(conductorSelector) == ObjectId.InvalidId);
+
+        private void FiltersUI_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (requireConductor && (!conductorCheckbox.Checked || SelectedRinger(conductorSelector) == ObjectId.InvalidId))
+            if (DialogResult == DialogResult.OK && ConductorMissing())
             {
                 SoundUtils.PlayErrorSound();
-                DialogResult = DialogResult.None;
-                return;
+                e.Cancel = true;
             }
+        }
+
+        /// <summary>Save: writes every control back into the filters; the button's result closes the dialog.</summary>
+        protected void closeBtn_Click(object sender, EventArgs e)
+        {
+            if (ConductorMissing())
+                return;
             StatisticFiltersData data = filters->Data;
             data.startDateEnabled = startCheckBox.Checked;
             data.startDate = new PerformanceDate(startDate.Value);

@@ -131,22 +131,29 @@ namespace DucoUI.Tests
                     WaitFor(() => stages.Rows.Count == 3 && form.Cursor == Cursors.Arrow);
                     Assert.Equal(new[] { "Minor 5 25200 13:15", "Triples 1 5040 3:00", "Major 5 25408 16:20" }, Rows(stages));
 
-                    bool keptOpen = false;
+                    // Save with no conductor, then, where the dialog is still open a tick later, with one.
+                    bool keptOpen = false, saved = false;
                     Timer choose = new Timer { Interval = 100 };
                     choose.Tick += (sender, e) =>
                     {
-                        FiltersUI dialog = Application.OpenForms.OfType<FiltersUI>().FirstOrDefault();
+                        FiltersUI dialog = Application.OpenForms.OfType<FiltersUI>().FirstOrDefault(open => open.Visible);
                         if (dialog == null)
                             return;
+                        if (!saved)
+                        {
+                            saved = true;
+                            Find<Button>(dialog, "closeBtn").PerformClick();
+                            return;
+                        }
                         choose.Stop();
-                        Find<Button>(dialog, "closeBtn").PerformClick();
-                        keptOpen = dialog.DialogResult == DialogResult.None;
+                        keptOpen = true;
                         ComboBox conductor = Find<ComboBox>(dialog, "conductorSelector");
                         conductor.SelectedIndex = conductor.FindStringExact("Cat Ringer");
                         Find<Button>(dialog, "closeBtn").PerformClick();
                     };
                     choose.Start();
                     Find<ToolStrip>(form, "toolStrip1").Items.OfType<ToolStripButton>().Single(item => item.Text == "&Filters").PerformClick();
+                    choose.Stop();
                     Assert.True(keptOpen);
                     WaitFor(() => stages.Rows.Count == 1 && form.Cursor == Cursors.Arrow);
                     Assert.Equal(new[] { "Minor 2 10080 5:20" }, Rows(stages));
