@@ -91,13 +91,17 @@ namespace Duco
             return surnameFirst && first.Length > 0 && last.Length > 0 ? last + ", " + first : (first + " " + last).Trim();
         }
 
-        /// <summary>Sets the first name from one written as Name shows it: the surname last, or first before a comma.</summary>
+        /// <summary>
+        /// Sets the first name from one written as Name shows it: surname first before a comma,
+        /// else (as the performance site writes names) the surname last.
+        /// </summary>
         public void SetName(string name, bool surnameFirst)
         {
-            int split = surnameFirst ? name.IndexOf(',') : name.LastIndexOf(' ');
+            bool reversed = surnameFirst && name.Contains(",");
+            int split = reversed ? name.IndexOf(',') : name.LastIndexOf(' ');
             string before = split > 0 ? name.Substring(0, split).Trim() : "", after = name.Substring(split + 1).Trim();
-            forename = surnameFirst && split > 0 ? after : before;
-            surname = surnameFirst && split > 0 ? before : after;
+            forename = reversed ? after : before;
+            surname = reversed ? before : after;
         }
 
         /// <summary>What is missing from the ringer's record: its names, and the gender of a person; "" for nothing.</summary>

@@ -203,11 +203,12 @@ namespace DucoUI.Tests
                 Find<ComboBox>(window, "ringSelector").Text = "6";
                 Rows(window)[0].Editor().Text = "number3, ringer";
                 Rows(window)[1].Editor().Text = "Brand, New";
+                Rows(window)[2].Editor().Text = "Site Order";
                 Find<TabControl>(window, "tabControl1").SelectedIndex = 1;
                 Find<Button>(window, "createMissingRingersBtn").PerformClick();
-                Assert.Equal(new[] { "Number3, Ringer", "Brand, New" }, Rows(window).Take(2).Select(row => row.RingerText()));
+                Assert.Equal(new[] { "Number3, Ringer", "Brand, New", "Order, Site" }, Rows(window).Take(3).Select(row => row.RingerText()));
             }
-            Assert.Equal(9UL, database.NumberOfObjects(TObjectType.kRinger));
+            Assert.Equal(10UL, database.NumberOfObjects(TObjectType.kRinger));
             database.Settings()->Data.Set("SurnameFirst", "False");
             ObjectId added = new ObjectId(9);
             Assert.Equal("New Brand", database.RingerName(&added, null));
