@@ -79,9 +79,10 @@ namespace Duco
             foreach (string candidate in types)
             {
                 int length = candidate.Split(' ').Length;
-                if (words.Count > length && string.Equals(string.Join(" ", words.Skip(words.Count - length)), candidate, StringComparison.CurrentCultureIgnoreCase))
+                string last = string.Join(" ", words.Skip(words.Count - length));
+                if (words.Count > length && string.Equals(last, candidate, StringComparison.CurrentCultureIgnoreCase))
                 {
-                    type = string.Join(" ", words.Skip(words.Count - length));
+                    type = last;
                     words.RemoveRange(words.Count - length, length);
                     break;
                 }
