@@ -160,16 +160,17 @@ namespace DucoUI
         private unsafe bool SurnameFirst() => Settings()->Data.Get("SurnameFirst", "False") == "True";
 
         /// <summary>
-        /// The ringer named so on the date, as RingerName writes names, ignoring case; with add, a
-        /// ringer of that name is created where there is none. InvalidId for none or no name.
+        /// The ringer named so on the date, ignoring case, the name read as SetName reads it; with add,
+        /// a ringer of that name is created where there is none. InvalidId for none or no name.
         /// </summary>
         public unsafe uint FindRinger(string name, PerformanceDate* date, bool add)
         {
             name = name.Trim();
+            bool surnameFirst = SurnameFirst() && name.Contains(",");
             ObjectId id = new ObjectId();
             for (bool found = name.Length > 0 && FirstRinger(&id, false); found; found = NextRinger(&id, true, false))
             {
-                if (string.Equals(RingerName(&id, date), name, StringComparison.CurrentCultureIgnoreCase))
+                if (string.Equals(RingerName(&id, date, surnameFirst), name, StringComparison.CurrentCultureIgnoreCase))
                     return id.objectId;
             }
             if (!add || name.Length == 0)

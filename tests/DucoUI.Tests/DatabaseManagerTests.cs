@@ -7,6 +7,11 @@ using Xunit;
 // Mono's Windows Forms runs one window thread at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+    internal sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 namespace DucoUI.Tests
 {
     /// <summary>Receives load and save progress as a caller of DatabaseManager does.</summary>
@@ -21,6 +26,17 @@ namespace DucoUI.Tests
         public void ObjectProcessed(bool internalising, TObjectType objectType, ObjectId* objectId, ulong objectsOfThisType, int percentComplete) => Interlocked.Increment(ref Objects);
         public void ImportExportComplete(bool internalising) { Error = 0; Done.Set(); }
         public void ImportExportFailed(bool internalising, int errorCode) { Error = errorCode; Done.Set(); }
+    }
+
+    internal static class OwnConfiguration
+    {
+        /// <summary>
+        /// The tests keep their configuration (Mono: XDG_CONFIG_HOME/DucoUI) in a new folder, so that the
+        /// user's ~/.config/DucoUI/configuration.txt, such as a server offering a new version at start,
+        /// neither steers nor is written by them.
+        /// </summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Use() => Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "duco-tests-" + Guid.NewGuid().ToString("N")));
     }
 
     public unsafe class DatabaseManagerTests : IDisposable

@@ -204,9 +204,10 @@ namespace DucoUI.Tests
                 Rows(window)[0].Editor().Text = "number3, ringer";
                 Rows(window)[1].Editor().Text = "Brand, New";
                 Rows(window)[2].Editor().Text = "Site Order";
+                Rows(window)[3].Editor().Text = "ringer Number4";
                 Find<TabControl>(window, "tabControl1").SelectedIndex = 1;
                 Find<Button>(window, "createMissingRingersBtn").PerformClick();
-                Assert.Equal(new[] { "Number3, Ringer", "Brand, New", "Order, Site" }, Rows(window).Take(3).Select(row => row.RingerText()));
+                Assert.Equal(new[] { "Number3, Ringer", "Brand, New", "Order, Site", "Number4, Ringer" }, Rows(window).Take(4).Select(row => row.RingerText()));
             }
             Assert.Equal(10UL, database.NumberOfObjects(TObjectType.kRinger));
             database.Settings()->Data.Set("SurnameFirst", "False");
