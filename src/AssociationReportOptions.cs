@@ -30,7 +30,7 @@ namespace DucoUI
         protected NumericUpDown columnCount;
         /// <summary>
         /// Reused across print and preview until clearReport swaps it for a fresh document after a
-        /// preview ends.
+        /// print or preview ends.
         /// </summary>
         protected PrintDocument document;
         protected NumericUpDown columnSpacing;
@@ -94,12 +94,12 @@ namespace DucoUI
             printDialog.UseEXDialog = true;
             printDialog.AllowSomePages = true;
             printDialog.Document = document;
-            // Each click adds another PrintPage handler to the same document, and no EndPrint
-            // reset is attached here.
-            printDialog.Document.PrintPage += this.printAssociationReport;
-
             if (printDialog.ShowDialog() == DialogResult.OK)
             {
+                // Clears the built report after printing so the next preview or print rebuilds it
+                // from the current settings on a fresh document.
+                printDialog.Document.PrintPage += this.printAssociationReport;
+                printDialog.Document.EndPrint += this.clearReport;
                 printDialog.Document.Print();
             }
         }
