@@ -14,6 +14,7 @@ namespace DucoUI
   {
     unsafe private StatisticFilters* filters;
     private DatabaseManager database;
+    private bool restartGeneration = false;
 
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.ToolStripProgressBar progressBar;
@@ -284,7 +285,7 @@ namespace DucoUI
         // Clearing the rows here means stale rows never mix with the refiltered results.
         dataGridView.Rows.Clear();
 
-        backgroundGenerator.RunWorkerAsync(this);
+        StartGeneration();
       }
     }
     //Form Event Display
@@ -351,6 +352,14 @@ namespace DucoUI
     protected void backgroundGenerator_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       progressBar.Value = 0;
+
+      if (restartGeneration)
+      {
+        restartGeneration = false;
+        dataGridView.Rows.Clear();
+        backgroundGenerator.RunWorkerAsync(this);
+        return;
+      }
 
       // AllowUserToAddRows is false, so this counts only real association rows.
       uint count = (uint)dataGridView.Rows.Count;
@@ -425,7 +434,18 @@ namespace DucoUI
       // scratch.
       dataGridView.Rows.Clear();
 
-      backgroundGenerator.RunWorkerAsync(this);
+      StartGeneration();
+    }
+
+    private void StartGeneration()
+    {
+      if (backgroundGenerator.IsBusy)
+      {
+        restartGeneration = true;
+        backgroundGenerator.CancelAsync();
+      }
+      else
+        backgroundGenerator.RunWorkerAsync(this);
     }
   }
 }

@@ -37,6 +37,10 @@ namespace DucoUI.Tests
                 Assert.Equal("2,Society,3,15000,3 hrs|3,Youths,3,15000,3 hrs", Rows(grid, () => worker.IsBusy));
                 PealUITests.Find<ToolStrip>(stats, "toolStrip1").Items[1].PerformClick();
                 Assert.Equal("1,Guild,2,10000,2 hrs|2,Society,1,5000,1 hr|3,Youths,3,15000,3 hrs", Rows(grid, () => worker.IsBusy));
+                // Toggled again while the count runs, the count starts again for the last choice.
+                PealUITests.Find<ToolStrip>(stats, "toolStrip1").Items[1].PerformClick();
+                PealUITests.Find<ToolStrip>(stats, "toolStrip1").Items[1].PerformClick();
+                Assert.Equal("1,Guild,2,10000,2 hrs|2,Society,1,5000,1 hr|3,Youths,3,15000,3 hrs", Rows(grid, () => worker.IsBusy));
 
                 typeof(AssociationStatsUI).GetMethod("dataGridView_CellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(stats, new object[] { grid, new DataGridViewCellEventArgs(1, 0) });
                 AssociationsUI association = main.MdiChildren.OfType<AssociationsUI>().Single();
