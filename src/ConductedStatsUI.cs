@@ -411,13 +411,13 @@ namespace DucoUI
       }
 
       /// <summary>
-      /// Starts a count for newState unless that count is already the current state or the form is
-      /// still loading. If the worker is busy, it is cancelled and newState is kept in nextState,
-      /// so RunWorkerCompleted can start it once the old run has ended.
+      /// Starts a count for newState unless that count is already the current state of an idle
+      /// worker or the form is still loading. If the worker is busy, it is cancelled and newState
+      /// is kept in nextState, so RunWorkerCompleted can start it once the old run has ended.
       /// </summary>
       protected void Restart(TState newState)
       {
-         if (state != newState && !loading)
+         if ((state != newState || backgroundWorker.IsBusy) && !loading)
          {
             if (backgroundWorker.IsBusy)
             {
@@ -458,11 +458,13 @@ namespace DucoUI
 
       /// <summary>
       /// This runs on the UI thread. UserState carries one row built by the worker, which is
-      /// appended to the grid for the running state.
+      /// appended to the grid for the running state unless that run is being cancelled.
       /// </summary>
       protected void backgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
       {
          progressBar.Value = e.ProgressPercentage;
+         if (backgroundWorker.CancellationPending)
+            return;
          switch (state)
          {
             case TState.EConductedOrders:
@@ -478,13 +480,14 @@ namespace DucoUI
 
       protected void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
       {
-         // On cancel, nextState is cleared before Restart so that a later cancel cannot replay the
-         // same request.
-         if (e.Cancelled)
+         // On cancel, or a cancel asked too late, nextState is cleared before Restart so that a
+         // later cancel cannot replay the same request.
+         if (e.Cancelled || nextState != TState.ENon)
          {
             // Switch to the next state
             TState tmp = nextState;
             nextState = TState.ENon;
+            state = TState.ENon;
             Restart(tmp);
          }
          else
@@ -510,7 +513,7 @@ namespace DucoUI
                   break;
             }
 
-            if (state != TState.ENon && ordersConductedData.Rows.Count > 0)
+            if (state == TState.EConductedOrders && ordersConductedData.Rows.Count > 0)
                ordersConductedGenerated = true;
             state = TState.ENon;
             Cursor = Cursors.Arrow;
