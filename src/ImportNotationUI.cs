@@ -454,12 +454,12 @@ namespace DucoUI
             // importCount is unsigned, so this test only matches zero.
             if(importCount <= 0)
             {
-                noOfMethodsUpdated.Text = "No methods updated";
+                Invoke((MethodInvoker)delegate { noOfMethodsUpdated.Text = "No methods updated"; });
                 SoundUtils.PlayErrorSound();
             }
             else
             {
-                noOfMethodsUpdated.Text = Convert.ToString(importCount) + " methods updated";
+                Invoke((MethodInvoker)delegate { noOfMethodsUpdated.Text = Convert.ToString(importCount) + " methods updated"; });
                 SoundUtils.PlayFinishedSound();
             }
         }
