@@ -413,7 +413,9 @@ namespace DucoUI
 
             // Rows are built on the worker thread and added here on the UI thread; the grid is
             // picked from state, which stays on the running table until completion sets it to
-            // Idle.
+            // Idle. Rows of a run being cancelled are dropped.
+            if (backgroundGenerator.CancellationPending)
+                return;
             switch (state)
             {
                 case MethodStatsUI.TState.EMethods:
@@ -437,14 +439,15 @@ namespace DucoUI
 
         protected void backgroundGenerator_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            if (e.Cancelled || nextState != MethodStatsUI.TState.Idle)
             {
-                // A cancelled run was superseded: Restart recorded the wanted table in nextState,
-                // so clear it and start that table now. The completion code below is skipped, so
-                // the cancelled table keeps its generated flag false and rebuilds on next
-                // selection.
+                // A run cancelled, or asked to cancel too late, was superseded: Restart recorded
+                // the wanted table in nextState, so clear it and start that table now, even the
+                // same one again. The completion code below is skipped, so the cancelled table
+                // keeps its generated flag false and rebuilds on next selection.
                 MethodStatsUI.TState next = nextState;
                 nextState = MethodStatsUI.TState.Idle;
+                state = MethodStatsUI.TState.Idle;
                 Restart(next);
             }
             else
@@ -599,11 +602,11 @@ namespace DucoUI
 
         protected void Restart(MethodStatsUI.TState newState)
         {
-            // Asking again for the table already being built is ignored, so repeated tab or change
-            // events do not restart it. A different table while the worker is busy only requests
-            // cancellation; the new run starts from RunWorkerCompleted, because RunWorkerAsync
-            // cannot be called on a busy worker.
-            if (state != newState)
+            // Asking again for the table already being built is ignored unless its cancel is
+            // pending, so repeated tab or change events do not restart it. A different table while
+            // the worker is busy only requests cancellation; the new run starts from
+            // RunWorkerCompleted, because RunWorkerAsync cannot be called on a busy worker.
+            if (state != newState || backgroundGenerator.CancellationPending)
             {
                 if (backgroundGenerator.IsBusy)
                 {

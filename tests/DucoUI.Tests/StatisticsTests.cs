@@ -113,6 +113,28 @@ namespace DucoUI.Tests
         }
 
         [Fact]
+        public void MethodStatisticsBuildTheTableShownAgainWhenItsRunIsCancelledAndAskedForAgain()
+        {
+            using (DatabaseManager database = new DatabaseManager(null))
+            {
+                Sample(database.Database());
+                // Enough performances that the first count is still running when the tabs change.
+                for (int copy = 0; copy < 20000; ++copy)
+                    DatabaseManagerTests.Add(&database.Database()->peals, new PealData { date = new PerformanceDate(new DateTime(2021, 1, 1)), towerId = 1, ringId = 0, methodId = 3, changes = 5040, time = 180 });
+                using (MethodStatsUI form = new MethodStatsUI(database))
+                {
+                    form.Show();
+                    TabControl tabs = Find<TabControl>(form, "tabbedControl");
+                    tabs.SelectedIndex = 1;
+                    tabs.SelectedIndex = 0;
+                    DataGridView methods = Find<DataGridView>(form, "methodData");
+                    WaitFor(() => methods.Rows.Count == 5 && form.Cursor == Cursors.Arrow);
+                    Assert.Equal("Plain Bob Minor 20003 100815120 60007:30", Rows(methods, false)[0]);
+                }
+            }
+        }
+
+        [Fact]
         public void ConductedStatisticsCountTheMethodsAndStagesConductedByTheConductorTheFiltersMustName()
         {
             using (DatabaseManager database = new DatabaseManager(null))
