@@ -141,7 +141,7 @@ namespace DucoUI
 
         /// <summary>
         /// A cancel during create closes the form, because there is no stored method to go back to.
-        /// In edit mode the edit lock is released before the user is asked about losing changes. If
+        /// In edit mode the user is asked about losing changes before the edit lock is released. If
         /// the user keeps the changes, the method returns while the window is still in edit state.
         /// </summary>
         protected void CancelBtn_Click(object sender, EventArgs e)
@@ -152,9 +152,6 @@ namespace DucoUI
                     Close();
                     return;
                 default:
-                    if (windowState == DucoWindowState.edit)
-                        database.CancelEdit(TObjectType.tMethod,
-                            currentMethod->getId());
                     if (dataChanged)
                     {
                         if (DucoUtils.ConfirmLooseChanges("method", this))
@@ -163,6 +160,9 @@ namespace DucoUI
                         
                     }
 
+                    if (windowState == DucoWindowState.edit)
+                        database.CancelEdit(TObjectType.tMethod,
+                            currentMethod->getId());
                     SetViewState();
                     // The method is read again from the database, so edits made on screen are
                     // replaced by the stored values.
@@ -316,7 +316,7 @@ namespace DucoUI
                 decimal newStartingBell = drawFrom.Value;
                 StartLineDrawing(Convert.ToUInt16(newStartingBell));
             }
-            else if (args.Result != null)
+            else if (args.Error == null && args.Result != null)
             {
                 results = args.Result as LineDrawingResultArgs;
                 // A run that ended without completing, for example after cancellation, clears the

@@ -156,6 +156,15 @@ namespace DucoUI.Tests
                 Find<Button>(window, "saveBtn").PerformClick();
                 Assert.Equal("x38x14x58x16x12x38x14x78,12", Stored(database, 2).placeNotation);
                 Assert.True(database.NothingInEditMode());
+                // Cancelled, the changes kept: the method stays locked for this edit until they are lost.
+                Find<Button>(window, "editBtn").PerformClick();
+                Find<TextBox>(window, "placeNotationEditor").Text = "x38x14x58x16,12";
+                PealUITests.Answer("No");
+                Find<Button>(window, "cancelBtn").PerformClick();
+                Assert.False(database.NothingInEditMode());
+                PealUITests.Answer("Yes");
+                Find<Button>(window, "cancelBtn").PerformClick();
+                Assert.True(database.NothingInEditMode());
                 Find<Button>(window, "startBtn").PerformClick();
                 Assert.Equal("Cambridge", Find<ComboBox>(window, "nameEditor").Text);
             }
