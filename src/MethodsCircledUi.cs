@@ -200,6 +200,10 @@ namespace DucoUI
             DataGridViewColumn theColumn = myCol[e.ColumnIndex];
             // Bell columns are NotSortable, and any Automatic column is left to the grid's own
             // sort. The custom sorter only handles the columns set to Programmatic.
+            if (theColumn.SortMode == DataGridViewColumnSortMode.NotSortable)
+            {
+                return;
+            }
             if (theColumn.SortMode == DataGridViewColumnSortMode.Automatic)
             {
                 ResetAllSortGlyphs();
