@@ -30,6 +30,8 @@ namespace DucoUI
 		{
 			// Activated fires whenever the window regains focus, so the list is rebuilt from
 			// scratch each time.
+			for (int i = pealsPanel.Controls.Count - 1; i >= 0; i--)
+				pealsPanel.Controls[i].Dispose();
 			pealsPanel.Controls.Clear();
                 
 			//get a list of the pealid's
