@@ -42,6 +42,7 @@ namespace DucoUI
 			{
 				seriesId->objectId = uint.MaxValue;
 				operator_delete(seriesId);
+				seriesId = null;
 			}
 		}
 
