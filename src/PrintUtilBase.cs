@@ -547,9 +547,9 @@ namespace DucoUI
 
             if (stringMeasure.Width > maxLength)
             {
-                // Stops when the text fits; a limit too small for any text runs the length below
-                // zero and Substring throws.
-                while (maxLength != -1.0f)
+                // Stops when the text fits, or when no characters remain for a limit too small
+                // for any text.
+                while (maxLength != -1.0f && length > 0)
                 {
                     --length;
                     String stringAttempt = localStringToPrint.Substring(0, length);
