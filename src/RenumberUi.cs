@@ -189,12 +189,15 @@ namespace DucoUI
                 e.Cancel = true;
             }
              
-            this.totalProgress.Value = 0;
-            this.totalProgress.Minimum = 0;
-            this.totalProgress.Maximum = 100;
-            this.taskProgress.Value = 0;
-            this.taskProgress.Minimum = 0;
-            this.taskProgress.Maximum = 100;
+            this.Invoke((MethodInvoker)delegate
+            {
+                this.totalProgress.Value = 0;
+                this.totalProgress.Minimum = 0;
+                this.totalProgress.Maximum = 100;
+                this.taskProgress.Value = 0;
+                this.taskProgress.Minimum = 0;
+                this.taskProgress.Maximum = 100;
+            });
 
 
             // Blocks this worker thread until the rebuild finishes. Every progress callback
