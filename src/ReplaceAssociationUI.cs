@@ -146,7 +146,7 @@ namespace DucoUI
         {
             // A click during an internalise or externalise only plays an error sound and starts no
             // work.
-            if (database.InternaliseExternaliseInProgress())
+            if (database.InternaliseExternaliseInProgress() || backgroundWorker1.IsBusy)
             {
                 SoundUtils.PlayErrorSound();
                 GC.KeepAlive(this);
