@@ -175,6 +175,7 @@ namespace DucoUI
                 DateUtils.delete_PerformanceDate(nameRenderingDate);
                 // The size passed here must match the 12 bytes allocated in the constructor.
                 DuIUtilities.operator_delete(nameRenderingDate, 12);
+                nameRenderingDate = null;
             }
 
             // Keeps this instance reachable until the native frees have finished.
