@@ -350,7 +350,7 @@ namespace DucoUI
 			switch (state) {
 				case DucoWindowState.EDIT_RINGER:
 				case DucoWindowState.UPDATE_TOWER_PROG:
-					if (ringerEditor.Focused) {
+					{
 						var  upDown = ringerEditor;
 						// Runs only for non-blank typed text still unmatched when the box is left.
 						if (sender==upDown && upDown.DataSource!=null && ringerEditor.SelectedIndex==-1 && ringerEditor.Text.Trim().Length>0) { //picked by hand and not validated
