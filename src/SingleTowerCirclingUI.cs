@@ -559,7 +559,11 @@ namespace DucoUI
 			DataGridViewColumn column = columns[columnIndex];
 			// Columns the grid sorts by itself only need their stale glyphs cleared. The custom
 			// multi-key sort applies only to columns with programmatic sort mode.
-			if (column.SortMode == DataGridViewColumnSortMode.Automatic)
+			if (column.SortMode == DataGridViewColumnSortMode.NotSortable)
+			{
+				this.Cursor = Cursors.Arrow;
+			}
+			else if (column.SortMode == DataGridViewColumnSortMode.Automatic)
 			{
 				ResetAllSortGlyphs();
 				this.Cursor = Cursors.Arrow;
