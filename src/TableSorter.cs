@@ -109,18 +109,18 @@ namespace DucoUI {
         public virtual int Compare(object A_0, object A_1) {
             string s = Convert.ToString(((DataGridViewRow) A_0).HeaderCell.Value);
             string e = Convert.ToString(((DataGridViewRow) A_1).HeaderCell.Value);
-            // Shorter header text sorts after longer text, whatever the sort direction. For
-            // example "9" against "10" returns 2 - 1 = 1, so "10" comes first. The ascending flag
-            // is never read here.
+            // Shorter header text sorts before longer text when ascending, after it when
+            // descending. For example "9" against "10" returns 1 - 2 = -1 when ascending, so
+            // "9" comes first.
             if (s.Length != e.Length) {
-                int t = e.Length - s.Length;
+                int t = ascending ? s.Length - e.Length : e.Length - s.Length;
                 GC.KeepAlive(this);
                 return t;
             }
 
             // Only texts of equal length reach this, so for digit-only headers it ranks them by
-            // value, lowest first.
-            int @as = string.Compare(s, e);
+            // value in the sort direction.
+            int @as = ascending ? string.Compare(s, e) : string.Compare(e, s);
             GC.KeepAlive(this);
             return @as;
         }
