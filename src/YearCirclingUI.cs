@@ -554,6 +554,11 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
             {
                 statsGenerator.RunWorkerAsync();
             }
+            else
+            {
+                statsGenerator.CancelAsync();
+                restartGenerator = true;
+            }
             GC.KeepAlive(this);
         }
     }
