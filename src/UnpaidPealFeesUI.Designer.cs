@@ -1,182 +1,270 @@
-using Duco;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Security.Permissions;
 using System.Windows.Forms;
 
 namespace DucoUI
 {
-    public partial class UnpaidPealFeesUI : System.Windows.Forms.Form
+    public partial class UnpaidPealFeesUI : Form
     {
-        protected ComboBox feePayers;
-        protected Container components = null;
-        protected DataGridView dataGridView1;
-        protected ComboBox association;
-        protected RingerDisplayCache ringerCache;
-        protected bool generating;
-        protected List<short> allAssociationIds;
-        protected DatabaseManager database;
-
-        public UnpaidPealFeesUI(DatabaseManager theDatabase)
+        private void InitializeComponent()
         {
-            generating = false;
-            database = theDatabase;
+            this.enableYear = new CheckBox();
+            this.yearSelector = new NumericUpDown();
+            this.association = new ComboBox();
+            this.feePayers = new ComboBox();
+            this.dataGridView1 = new DataGridView();
+            this.idColumn = new DataGridViewTextBoxColumn();
+            this.pealNameColumn = new DataGridViewTextBoxColumn();
+            this.dateColumn = new DataGridViewTextBoxColumn();
+            this.FeePayerColumn = new DataGridViewTextBoxColumn();
+            this.paidColumn = new DataGridViewTextBoxColumn();
+            this.owingColumn = new DataGridViewTextBoxColumn();
+            TableLayoutPanel cmpPanel = new TableLayoutPanel();
+            Panel pnlSettings = new Panel();
+            Label yearLbl = new Label();
+            Label feePayerLbl = new Label();
+            Label associationLbl = new Label();
+            Button copyBtn = new Button(), closeBtn = new Button();
+            cmpPanel.SuspendLayout();
+            pnlSettings.SuspendLayout();
+            ((ISupportInitialize)(this.yearSelector)).BeginInit();
+            ((ISupportInitialize)(this.dataGridView1)).BeginInit();
+            this.SuspendLayout();
 
+            // Column headers 
+            DataGridViewColumn[] columns = new DataGridViewColumn[6];
+            columns[0] = this.idColumn;
+            columns[1] = this.pealNameColumn;
+            columns[2] = this.dateColumn;
+            columns[3] = this.FeePayerColumn;
+            columns[4] = this.paidColumn;
+            columns[5] = this.owingColumn;
+
+            // Control Panel table
+            cmpPanel.ColumnCount = 2;
+            cmpPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+            cmpPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 84));
+            cmpPanel.Controls.Add(pnlSettings, 0, 0);
+            cmpPanel.Controls.Add(copyBtn, 0, 2);
+            cmpPanel.Controls.Add(closeBtn, 1, 2);
+            cmpPanel.Controls.Add(dataGridView1, 0, 1);
+            cmpPanel.Dock = DockStyle.Fill;
+            cmpPanel.Location = new Point(0, 0);
+            cmpPanel.Name = "tableLayoutPanel1";
+            cmpPanel.RowCount = 3;
+            cmpPanel.RowStyles.Add(new RowStyle());
+            cmpPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
+            cmpPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 29f));
+            cmpPanel.Size = new Size(677, 436);
+            cmpPanel.TabIndex = 0;
+
+            // Settings panel
+            pnlSettings.AutoSize = true;
+            pnlSettings.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            cmpPanel.SetColumnSpan(pnlSettings, 2);
+            pnlSettings.Controls.Add(enableYear);
+            pnlSettings.Controls.Add(yearSelector);
+            pnlSettings.Controls.Add(yearLbl);
+            pnlSettings.Controls.Add(this.association);
+            pnlSettings.Controls.Add(feePayerLbl);
+            pnlSettings.Controls.Add(associationLbl);
+            pnlSettings.Controls.Add(this.feePayers);
+            pnlSettings.Dock = DockStyle.Fill;
+            pnlSettings.Location = new Point(0, 0);
+            pnlSettings.Margin = new Padding(0);
+            pnlSettings.Name = "settingsPanel";
+            pnlSettings.Size = new Size(677, 83);
+            pnlSettings.TabIndex = 0;
+
+            // enableYear
+            this.enableYear.AutoSize = true;
+            this.enableYear.Location = new Point(134, 62);
+            this.enableYear.Name = "enableYear";
+            this.enableYear.Size = new Size(82, 17);
+            this.enableYear.TabIndex = 7;
+            this.enableYear.Text = "Enable year";
+            this.enableYear.UseVisualStyleBackColor = true;
+            this.enableYear.CheckedChanged += new EventHandler(ItemChanged);
+
+            // yearSelector
+            this.yearSelector.Location = new Point(70, 60);
+            this.yearSelector.Name = "yearSelector";
+            this.yearSelector.Size = new Size(58, 20);
+            this.yearSelector.TabIndex = 6;
+            this.yearSelector.ValueChanged += new EventHandler(ItemChanged);
+
+            // yearLbl
+            yearLbl.AutoSize = true;
+            yearLbl.Location = new Point(35, 62);
+            yearLbl.Name = "yearLbl";
+            yearLbl.Size = new Size(29, 13);
+            yearLbl.TabIndex = 5;
+            yearLbl.Text = "Year";
+
+            // association Label
+            associationLbl.AutoSize = true;
+            associationLbl.Location = new Point(3, 9);
+            associationLbl.Name = "associationLbl";
+            associationLbl.Size = new Size(61, 13);
+            associationLbl.TabIndex = 2;
+            associationLbl.Text = "Association";
+
+            // association
+            this.association.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+            this.association.AutoCompleteSource = AutoCompleteSource.ListItems;
+            this.association.FormattingEnabled = true;
+            this.association.Location = new Point(70, 6);
+            this.association.Name = "association";
+            this.association.Size = new Size(379, 21);
+            this.association.TabIndex = 4;
+            this.association.SelectedIndexChanged += new EventHandler(this.Association_SelectedIndexChanged);
+
+            // feePayerLbl
+            feePayerLbl.AutoSize = true;
+            feePayerLbl.Location = new Point(10, 36);
+            feePayerLbl.Name = "feePayerLbl";
+            feePayerLbl.Size = new Size(54, 13);
+            feePayerLbl.TabIndex = 3;
+            feePayerLbl.Text = "Fee payer";
+
+            // feePayers
+            this.feePayers.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+            this.feePayers.AutoCompleteSource = AutoCompleteSource.ListItems;
+            this.feePayers.FormattingEnabled = true;
+            this.feePayers.Location = new Point(70, 33);
+            this.feePayers.Name = "feePayers";
+            this.feePayers.Size = new Size(379, 21);
+            this.feePayers.TabIndex = 1;
+            this.feePayers.SelectedIndexChanged += new EventHandler(this.ItemChanged);
+
+            // Copy Btn
+            copyBtn.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            copyBtn.Location = new Point(515, 410);
+            copyBtn.Name = "copyBtn";
+            copyBtn.Size = new Size(75, 23);
+            copyBtn.TabIndex = 9;
+            copyBtn.Text = "Copy";
+            copyBtn.UseVisualStyleBackColor = true;
+            copyBtn.Click += new EventHandler(this.CopyBtn_Click);
+
+            // closeBtn
+            closeBtn.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            closeBtn.DialogResult = DialogResult.Cancel;
+            closeBtn.Location = new Point(599, 410);
+            closeBtn.Name = "closeBtn";
+            closeBtn.Size = new Size(75, 23);
+            closeBtn.TabIndex = 10;
+            closeBtn.Text = "Close";
+            closeBtn.UseVisualStyleBackColor = true;
+            closeBtn.Click += new EventHandler(this.CloseBtn_Click);
+
+            // dataGridView1
+            this.dataGridView1.AllowUserToAddRows = false;
+            this.dataGridView1.AllowUserToDeleteRows = false;
+            this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridView1.Columns.AddRange(columns);
+            cmpPanel.SetColumnSpan(this.dataGridView1, 2);
+            this.dataGridView1.Dock = DockStyle.Fill;
+            this.dataGridView1.Location = new Point(3, 86);
+            this.dataGridView1.Name = "dataGridView1";
+            this.dataGridView1.ReadOnly = true;
+            this.dataGridView1.Size = new Size(671, 318);
+            this.dataGridView1.TabIndex = 11;
+            this.dataGridView1.CellDoubleClick += new DataGridViewCellEventHandler(this.DataGridView1_CellContentDoubleClick);
+            this.dataGridView1.ColumnHeaderMouseClick += new DataGridViewCellMouseEventHandler(dataGridView1_ColumnHeaderMouseClick);
+
+            // Column stuff
+            this.idColumn.HeaderText = "Id";
+            this.idColumn.Name = "idColumn";
+            this.idColumn.ReadOnly = true;
+            this.idColumn.Visible = false;
+
+            this.pealNameColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.pealNameColumn.HeaderText = "Peal";
+            this.pealNameColumn.Name = "pealNameColumn";
+            this.pealNameColumn.ReadOnly = true;
+            this.pealNameColumn.Width = 53;
+
+            this.dateColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.dateColumn.HeaderText = "Date";
+            this.dateColumn.Name = "dateColumn";
+            this.dateColumn.ReadOnly = true;
+            this.dateColumn.SortMode = DataGridViewColumnSortMode.Programmatic;
+            this.dateColumn.Width = 55;
+
+            this.FeePayerColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.FeePayerColumn.HeaderText = "Fee Payer";
+            this.FeePayerColumn.Name = "FeePayerColumn";
+            this.FeePayerColumn.ReadOnly = true;
+            this.FeePayerColumn.Width = 80;
+
+            this.paidColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.paidColumn.HeaderText = "Paid";
+            this.paidColumn.Name = "paidColumn";
+            this.paidColumn.ReadOnly = true;
+            this.paidColumn.Width = 53;
+
+            this.owingColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
+            this.owingColumn.HeaderText = "Owing";
+            this.owingColumn.Name = "owingColumn";
+            this.owingColumn.ReadOnly = true;
+            this.owingColumn.Width = 62;
+
+            AcceptButton = closeBtn;
+            AutoScaleDimensions = new SizeF(6f, 13f);
+            AutoScaleMode = AutoScaleMode.Font;
+            CancelButton = closeBtn;
+            ClientSize = new Size(677, 436);
+            Controls.Add(cmpPanel);
+            Name = "UnpaidPealFeesUI";
+            Text = "Unpaid peal fees";
+
+            this.Load += new EventHandler(this.UnpaidPealFeesUI_Load);
+            cmpPanel.ResumeLayout(false);
+            cmpPanel.PerformLayout();
+            pnlSettings.ResumeLayout(false);
+            pnlSettings.PerformLayout();
+            ((ISupportInitialize)(this.yearSelector)).EndInit();
+            ((ISupportInitialize)(this.dataGridView1)).EndInit();
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Runs base disposal even when disposing components throws.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected override void Dispose(bool A_0)
+        {
             try
             {
-                ringerCache = RingerDisplayCache.CreateDisplayCacheWithFeePayers(database, true);
-
-                allAssociationIds = new List<short>();
-                InitializeComponent();
+                // Components are released only on explicit disposal, not from the finalizer path.
+                if (A_0)
+                {
+                    this.DisposeComponents();
+                }
             }
-            catch
+            finally
             {
-                base.Dispose(true);
-                throw;
-            }
-        }
-
-        private void DisposeComponents()
-        {
-            if (components == null)
-            {
-                return;
-            }
-            components.Dispose();
-        }
-
-        protected void CloseBtn_Click(object sender, System.EventArgs e)
-        {
-            Close();
-        }
-
-        protected void CopyBtn_Click(object sender, System.EventArgs e)
-        {
-            string text = "";
-            foreach (DataGridViewRow row in dataGridView1.Rows)
-            {
-                text += row.Cells[pealNameColumn.Index].Value;
-                text += "\t";
-                text += row.Cells[dateColumn.Index].Value;
-                text += "\t";
-                text += row.Cells[owingColumn.Index].Value;
-                text += "\r\n";
-            }
-
-            Clipboard.SetDataObject(text);
-        }
-
-        protected void ItemChanged(object sender, EventArgs e)
-        {
-            Regenerate();
-        }
-
-        /// <summary>Lists the associations (a blank first: any), the fee payers and the years, then the performances.</summary>
-        protected unsafe void UnpaidPealFeesUI_Load(object sender, EventArgs e)
-        {
-            generating = true;
-            Icon = SystemDefaultIcon.DefaultSystemIcon();
-            association.Items.Add("");
-            allAssociationIds.Add(-1);
-            ObjectId id = new ObjectId();
-            for (bool found = database.FirstAssociation(&id, false); found; found = database.NextAssociation(&id, true, false))
-                DatabaseGenUtils.AddAssociationOption(&id, allAssociationIds, database, association);
-            ringerCache.PopulateControl(feePayers, false);
-            yearSelector.Maximum = DateTime.Today.Year;
-            yearSelector.Minimum = 1600;
-            yearSelector.Value = DateTime.Today.Year;
-            generating = false;
-            Regenerate();
-        }
-
-        protected void Association_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            Regenerate();
-        }
-
-        protected unsafe void DataGridView1_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
-        {
-            if (e.RowIndex >= 0)
-            {
-                ObjectId id = new ObjectId(Convert.ToUInt32(dataGridView1.Rows[e.RowIndex].Cells[idColumn.Index].Value));
-                PealUI.ShowPeal(database, MdiParent, &id);
+                // In finally so the form's handle and controls are always released.
+                base.Dispose(A_0);
             }
         }
 
         /// <summary>
-        /// Lists the performances of the association (blank: any) and year (if enabled) with a bell
-        /// whose fee the payer (blank: anyone) has not paid: the payers who owe, what was paid,
-        /// and what is owed at the fee the other bells paid.
+        /// Hidden column holding the row id, used as the sort key column.
         /// </summary>
-        protected unsafe void Regenerate()
-        {
-            if (generating)
-                return;
-            dataGridView1.Rows.Clear();
-            RingerItem payer = feePayers.SelectedItem as RingerItem;
-            ObjectId feePayerId = new ObjectId(payer == null ? ObjectId.InvalidId : (uint)payer.Id());
-            ObjectId associationId = new ObjectId(association.SelectedIndex > 0 ? (uint)allAssociationIds[association.SelectedIndex] : ObjectId.InvalidId);
-            PealIdList* pealIds = (PealIdList*)AssociationIdList.Create();
-            database.FindPealsWithUnpaidFees(&feePayerId, &associationId, enableYear.Checked ? (uint)yearSelector.Value : 0, pealIds);
-            Peal peal = new Peal();
-            foreach (uint pealId in pealIds->Data)
-            {
-                ObjectId id = new ObjectId(pealId);
-                database.FindPeal(&id, &peal, false);
-                PealData data = peal.Data;
-                ObjectId towerId = new ObjectId(data.towerId), methodId = new ObjectId(data.methodId);
-                uint payerId = feePayerId.objectId;
-                List<PealFee> unpaid = data.fees.FindAll(fee => fee.amountPaid == 0 && (payerId == ObjectId.InvalidId || fee.feePayerId == payerId));
-                string payers = string.Join(", ", unpaid.ConvertAll(fee => { ObjectId ringerId = new ObjectId(fee.feePayerId); return database.RingerName(&ringerId, null); }).Distinct());
-                decimal feePerBell = data.fees.Count == 0 ? 0 : data.fees.Max(paid => paid.amountPaid) / 100m;
-                dataGridView1.Rows.Add(pealId, (data.changes + " " + database.FullName(TObjectType.kMethod, &methodId) + ", " + database.FullName(TObjectType.kTower, &towerId)).Trim(),
-                    data.date.ToDateTime().ToShortDateString(), payers, (PealArguments.TotalPaid(data) / 100m).ToString("0.00"), (feePerBell * unpaid.Count).ToString("0.00"));
-            }
-            peal.Destruct();
-            AssociationIdList.Delete((AssociationIdList*)pealIds);
-            dataGridView1.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
-        }
-
-        protected void dataGridView1_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
-        {
-            DataGridViewColumnCollection columns = dataGridView1.Columns;
-            int columnIndex = e.ColumnIndex;
-            DataGridViewColumn item = columns[columnIndex];
-
-            if (item.SortMode == DataGridViewColumnSortMode.Programmatic)
-            {
-                pealNameColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
-                FeePayerColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
-                paidColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
-                owingColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
-
-                SortOrder oldDir = item.HeaderCell.SortGlyphDirection;
-                SortOrder newDir;
-                bool ascending;
-                switch (oldDir)
-                {
-                    case SortOrder.None:
-                    case SortOrder.Descending:
-                        newDir = SortOrder.Ascending;
-                        ascending = true;
-                        break;
-                    default:
-                        newDir = SortOrder.Descending;
-                        ascending = false;
-                        break;
-                }
-
-                DucoTableSorter dt = new DucoTableSorter(ascending, TSortType.ST_Number);
-                dt.AddSortObject(TSortType.ST_Date, newDir == SortOrder.Ascending, columnIndex);
-
-                dataGridView1.Sort(dt);
-                item.HeaderCell.SortGlyphDirection = newDir;
-            }
-            else
-            {
-                dateColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
-            }
-        }
+        protected DataGridViewTextBoxColumn idColumn;
+        private DataGridViewTextBoxColumn pealNameColumn;
+        private DataGridViewTextBoxColumn dateColumn;
+        private DataGridViewTextBoxColumn FeePayerColumn;
+        private DataGridViewTextBoxColumn paidColumn;
+        private NumericUpDown yearSelector;
+        private CheckBox enableYear;
+        private DataGridViewTextBoxColumn owingColumn;
     }
 }
