@@ -275,11 +275,11 @@ namespace DucoUI
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Managed parts are released only on explicit disposal; the finalizer path still
             // releases the filters.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -86,11 +86,11 @@ namespace DucoUI
         /// Clean up any resources being used.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
             // The managed path unregisters the observer and disposes components; the other path
             // only frees the two id blocks, so the managed path never reaches those blocks.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -53,9 +53,9 @@ namespace DucoUI
 		/// Unlike SeriesRingersUI, this form owns no unmanaged block, so finalizing only calls the
 		/// base.
 		/// </summary>
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

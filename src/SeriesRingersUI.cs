@@ -55,9 +55,9 @@ namespace DucoUI
 		/// Both paths release the series id block: through DisposeManagedResources when disposing,
 		/// and directly when finalizing.
 		/// </summary>
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

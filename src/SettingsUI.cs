@@ -1041,9 +1041,9 @@ namespace DucoUI
         /// On disposing, DisposeComponents runs first, and base.Dispose(true) still runs if it
         /// throws. The finaliser path only calls base.Dispose(false).
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

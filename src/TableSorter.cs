@@ -14,13 +14,12 @@ namespace DucoUI {
 
         /// <summary>
         /// Rows are cast to DataGridViewRow without a check, so this sorter only suits grids whose
-        /// rows are DataGridViewRow. Both branches pass the rows to an overload that takes rows;
-        /// neither branch uses columnId.
+        /// rows are DataGridViewRow. Both branches pass the rows to an overload that takes rows.
         /// </summary>
-        public virtual int Compare(object A_0, object A_1) {
-            DataGridViewRow paramrow0 = (DataGridViewRow) A_0;
-            DataGridViewRow paramrow1 = (DataGridViewRow) A_1;
-            return (ascending ? Compare(paramrow0, paramrow1) : Compare(paramrow1, paramrow0));
+        public virtual int Compare(object x, object y) {
+            DataGridViewRow firstRow = (DataGridViewRow) x;
+            DataGridViewRow secondRow = (DataGridViewRow) y;
+            return (ascending ? Compare(firstRow, secondRow) : Compare(secondRow, firstRow));
         }
 
         /// <summary>Orders the rows by the time in the column, "3:05", the shorter first.</summary>
@@ -47,14 +46,14 @@ namespace DucoUI {
             columnId = newColumnId;
         }
 
-        public virtual int Compare(object A_0, object A_1) {
+        public virtual int Compare(object x, object y) {
             // Same reference means equal rows; this skips the cell reads.
-            if (A_0 == A_1) {
+            if (x == y) {
                 return 0;
             }
 
-            string s = ConvertValueToString((DataGridViewRow) A_0, columnId);
-            string e = ConvertValueToString((DataGridViewRow) A_1, columnId);
+            string s = ConvertValueToString((DataGridViewRow) x, columnId);
+            string e = ConvertValueToString((DataGridViewRow) y, columnId);
             int t;
             // Descending order swaps the arguments rather than negating the result, which would
             // misbehave if a comparison ever returned int.MinValue.
@@ -106,9 +105,9 @@ namespace DucoUI {
             ascending = newAscending;
         }
 
-        public virtual int Compare(object A_0, object A_1) {
-            string s = Convert.ToString(((DataGridViewRow) A_0).HeaderCell.Value);
-            string e = Convert.ToString(((DataGridViewRow) A_1).HeaderCell.Value);
+        public virtual int Compare(object x, object y) {
+            string s = Convert.ToString(((DataGridViewRow) x).HeaderCell.Value);
+            string e = Convert.ToString(((DataGridViewRow) y).HeaderCell.Value);
             // Shorter header text sorts before longer text when ascending, after it when
             // descending. For example "9" against "10" returns 1 - 2 = -1 when ascending, so
             // "9" comes first.

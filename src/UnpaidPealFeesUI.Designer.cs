@@ -238,12 +238,12 @@ namespace DucoUI
         /// Runs base disposal even when disposing components throws.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
             try
             {
                 // Components are released only on explicit disposal, not from the finalizer path.
-                if (A_0)
+                if (disposing)
                 {
                     this.DisposeComponents();
                 }
@@ -251,7 +251,7 @@ namespace DucoUI
             finally
             {
                 // In finally so the form's handle and controls are always released.
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
 
