@@ -35,7 +35,7 @@ Duco.TFileType newFileType): base(theDatabase, newCallback, theFileName)
           NativeInstallPath* ptr2;
           if (ptr != null)
           {
-            ptr2 = Module1.buo(ptr, theInstallDir);
+            ptr2 = Module1.CopyInstallPath(ptr, theInstallDir);
             flag2 = true;
           }
           else
@@ -51,7 +51,7 @@ Duco.TFileType newFileType): base(theDatabase, newCallback, theFileName)
             ProgressCallbackWrapper* wrapper2;
             if (wrapper != null)
             {
-              wrapper2 = Module1.cqq(wrapper, this);
+              wrapper2 = Module1.ConstructProgressCallbackWrapper(wrapper, this);
               flag3 = true;
             }
             else

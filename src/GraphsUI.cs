@@ -26,8 +26,8 @@ namespace DucoUI
         private ToolStripMenuItem uniqueCounts;
         private ToolStripStatusLabel currentDisplayLabel;
         /// <summary>
-        /// Owned by this form: released in Dispose through Module1.evf and then Module1.delete, and
-        /// set to null so a second Dispose skips it.
+        /// Owned by this form: released in Dispose through Module1.DestructStatisticFilters and then
+        /// Module1.delete, and set to null so a second Dispose skips it.
         /// </summary>
         private unsafe Duco.StatisticFilters* filters;
 
@@ -48,14 +48,14 @@ namespace DucoUI
                     // stays null; every later use must tolerate that.
                     if (memory != null)
                     {
-                        newFilters = Module1.eve(memory, database.Database());
+                        newFilters = Module1.ConstructStatisticFilters(memory, database.Database());
                     }
                     initialised = true;
                 }
                 finally
                 {
-                    // Frees the raw memory only when Module1.eve threw, so a failed initialisation
-                    // does not leak the block.
+                    // Frees the raw memory only when Module1.ConstructStatisticFilters threw, so a failed
+                    // initialisation does not leak the block.
                     if (!initialised)
                     {
                         Module1.delete(memory, 264UL);
@@ -89,9 +89,9 @@ namespace DucoUI
                         var _ = filters;
                         if (_ != null)
                         {
-                            // Module1.evf runs before Module1.delete so the object is torn down
-                            // before its memory is returned.
-                            Module1.evf(_);
+                            // Module1.DestructStatisticFilters runs before Module1.delete so the object is
+                            // torn down before its memory is returned.
+                            Module1.DestructStatisticFilters(_);
                             Module1.delete(_, 264);
                             filters = null;
                         }
@@ -115,7 +115,7 @@ namespace DucoUI
                         var _ = filters;
                         if (_ != null)
                         {
-                            Module1.evf(_);
+                            Module1.DestructStatisticFilters(_);
                             Module1.delete(_, 264);
                             filters = null;
                         }

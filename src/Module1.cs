@@ -31,10 +31,10 @@ namespace DucoUI
         public static bool IsValidId(Duco.ObjectId* id) => DucoNative.ValidId(id);
 
         /// <summary>The performance site's address for submitting a performance, from the database settings.</summary>
-        public static string oss(Duco.DatabaseSettings* settings) => Duco.BellboardSearchData.SiteAddress(settings->Data) + "submit.php";
+        public static string SubmitAddress(Duco.DatabaseSettings* settings) => Duco.BellboardSearchData.SiteAddress(settings->Data) + "submit.php";
 
         /// <summary>Frees an id list's list; the block belongs to whoever allocated it.</summary>
-        public static void bvo(Duco.NativeIdList* list) => list->Destroy();
+        public static void DestroyIdList(Duco.NativeIdList* list) => list->Destroy();
 
         /// <summary>The heights of a performance's row in On this day, with its details hidden and shown.</summary>
         public const int collapsedHeight = 30;
@@ -45,23 +45,23 @@ namespace DucoUI
         public static void delete(void* p, int size) => delete(p, (ulong)size);
 
         /// <summary>Constructs default statistic filters for the database in the block.</summary>
-        public static Duco.StatisticFilters* eve(Duco.StatisticFilters* memory, Duco.RingingDatabase* database) => memory->Construct(database);
+        public static Duco.StatisticFilters* ConstructStatisticFilters(Duco.StatisticFilters* memory, Duco.RingingDatabase* database) => memory->Construct(database);
 
         /// <summary>Destroys the statistic filters; the block stays.</summary>
-        public static void evf(Duco.StatisticFilters* filters) => filters->Destruct();
+        public static void DestructStatisticFilters(Duco.StatisticFilters* filters) => filters->Destruct();
 
         /// <summary>Whom the statistic filters pick, for a printout's title.</summary>
-        public static string fts(Duco.StatisticFilters* filters) => filters->TheObjects();
+        public static string TheObjects(Duco.StatisticFilters* filters) => filters->TheObjects();
 
         /// <summary>Copies the install path into the block, as its copy constructor would.</summary>
-        public static NativeInstallPath* buo(NativeInstallPath* memory, NativeInstallPath* source)
+        public static NativeInstallPath* CopyInstallPath(NativeInstallPath* memory, NativeInstallPath* source)
         {
             *memory = new NativeInstallPath(source->Path);
             return memory;
         }
 
         /// <summary>Builds in the block a progress wrapper that calls the window.</summary>
-        public static ProgressCallbackWrapper* cqq(ProgressCallbackWrapper* memory, ProgressCallbackUI ui)
+        public static ProgressCallbackWrapper* ConstructProgressCallbackWrapper(ProgressCallbackWrapper* memory, ProgressCallbackUI ui)
         {
             *memory = new ProgressCallbackWrapper(ui);
             return memory;

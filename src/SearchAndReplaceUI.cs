@@ -95,7 +95,7 @@ namespace DucoUI
       AssociationIdList* ptr = objectIdsToUpdate;
       if (ptr != null)
       {
-        Module1.bvo((NativeIdList*)ptr);
+        Module1.DestroyIdList((NativeIdList*)ptr);
         Module1.delete(ptr, 16UL);
       }
       objectIdsToUpdate = null;

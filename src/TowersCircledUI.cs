@@ -34,7 +34,7 @@ namespace DucoUI
         {
             database = theDatabase;
             loading = true;
-            filters = Module1.eve((StatisticFilters*)Module1.@new(264ul), database.Database());
+            filters = Module1.ConstructStatisticFilters((StatisticFilters*)Module1.@new(264ul), database.Database());
             InitializeComponent();
             columnCount = 0;
         }
@@ -66,7 +66,7 @@ namespace DucoUI
             StatisticFilters* currentFilters = filters;
             if (currentFilters != null)
             {
-                Module1.evf(currentFilters);
+                Module1.DestructStatisticFilters(currentFilters);
                 Module1.delete((void*)currentFilters, 264ul);
                 filters = null;
             }
@@ -254,7 +254,7 @@ namespace DucoUI
                 printUtil = new GenericTablePrintUtil(database, args, "Towers circled by ");
                 // The value 5 is the count of fixed leading columns, matching the offset used when
                 // bell columns are added.
-                printUtil.SetObjects(circledTowerData, Module1.fts(filters), TObjectType.ERinger, "", (short)5, (short)circledTowerData.Columns.Count);
+                printUtil.SetObjects(circledTowerData, Module1.TheObjects(filters), TObjectType.ERinger, "", (short)5, (short)circledTowerData.Columns.Count);
             }
 
             printUtil.printObject(args, ((PrintDocument)sender).PrinterSettings);

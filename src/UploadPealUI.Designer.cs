@@ -91,7 +91,7 @@ namespace DucoUI {
 			protected unsafe void GoToWebSite() {
 				Exception val = default(Exception);
 				try {
-					string url = DucoUtils.ConvertString(Module1.oss(this.database.Settings()));
+					string url = DucoUtils.ConvertString(Module1.SubmitAddress(this.database.Settings()));
 					this.chromeBrowser.Load(url);
 				}
 				catch (Exception val2) {

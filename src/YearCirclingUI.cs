@@ -60,7 +60,7 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
             {
                 if (ptr != null)
                 {
-                    ptr2 = Module1.eve(ptr, database.Database());
+                    ptr2 = Module1.ConstructStatisticFilters(ptr, database.Database());
                     flag = true;
                 }
                 else
@@ -137,8 +137,8 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
 
     /// <summary>
     /// The observer is removed first so that no DatabaseChanged call can restart the worker during
-    /// teardown. The filters are finalised with evf before their memory is freed, and are skipped
-    /// when null.
+    /// teardown. The filters are finalised with DestructStatisticFilters before their memory is
+    /// freed, and are skipped when null.
     /// </summary>
     private unsafe void ReleaseResources()
     {
@@ -147,7 +147,7 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         StatisticFilters* ptr = filters;
         if (ptr != null)
         {
-            Module1.evf(ptr);
+            Module1.DestructStatisticFilters(ptr);
             Module1.delete((void*)ptr, sizeof(StatisticFilters));
             filters = null;
         }
