@@ -232,8 +232,8 @@ namespace DucoUI
             // Each progress report carries one finished row as its user state; the percentage only
             // drives the bar, so a report without a row would fail the cast.
             dataGridView.Rows.Add((DataGridViewRow) e.UserState);
-            int num = e.ProgressPercentage;
-            progressBar.Value = num;
+            int percentage = e.ProgressPercentage;
+            progressBar.Value = percentage;
             GC.KeepAlive(this);
         }
 
@@ -265,11 +265,11 @@ namespace DucoUI
                 ? SortOrder.Descending
                 : SortOrder.Ascending;
             column.HeaderCell.SortGlyphDirection = sortOrder;
-            int colNum = sortOrder == SortOrder.Ascending ? 0 : 1;
+            int descending = sortOrder == SortOrder.Ascending ? 0 : 1;
             // The clicked column is sorted, its time as a time and the other columns as counts.
-            DucoTableSorter ducoTableSorter = new DucoTableSorter(colNum != 0, TSortType.StCirclingCallsCount);
-            int num1 = sortOrder == SortOrder.Ascending ? 1 : 0;
-            ducoTableSorter.AddSortObject(columnIndex == 2 ? TSortType.TIME_SORT : TSortType.StCirclingCallsCount, num1 != 0, columnIndex);
+            DucoTableSorter ducoTableSorter = new DucoTableSorter(descending != 0, TSortType.StCirclingCallsCount);
+            int ascending = sortOrder == SortOrder.Ascending ? 1 : 0;
+            ducoTableSorter.AddSortObject(columnIndex == 2 ? TSortType.TIME_SORT : TSortType.StCirclingCallsCount, ascending != 0, columnIndex);
             dataGridView.Sort(ducoTableSorter);
             GC.KeepAlive(this);
         }

@@ -138,14 +138,14 @@ namespace DucoUI
 		/// </summary>
 		protected unsafe void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			SearchUIArgs search_UIArgs = (SearchUIArgs)e.Argument;
-			Duco.Methods.RunSearch(search_UIArgs.search, (ProgressCallback*)this.progressWrapper, this.foundCompositionIds, TObjectType.oCompositionObject);
+			SearchUIArgs args = (SearchUIArgs)e.Argument;
+			Duco.Methods.RunSearch(args.search, (ProgressCallback*)this.progressWrapper, this.foundCompositionIds, TObjectType.oCompositionObject);
 			this.PopulateResults((BackgroundWorker)sender);
-			DatabaseSearch* ptr = search_UIArgs.search;
-			if (ptr != null)
+			DatabaseSearch* search = args.search;
+			if (search != null)
 			{
-				Duco.Methods.DestroyDatabaseSearch(ptr);
-				Duco.Methods.delete((void*)ptr, 112UL);
+				Duco.Methods.DestroyDatabaseSearch(search);
+				Duco.Methods.delete((void*)search, 112UL);
 			}
 			GC.KeepAlive(this);
 		}
@@ -157,8 +157,8 @@ namespace DucoUI
 		protected void backgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
 		{
 			ProgressBar bar = this.progressBar;
-			int value = e.ProgressPercentage;
-			bar.Value = value;
+			int percentage = e.ProgressPercentage;
+			bar.Value = percentage;
 			if (e.UserState != null)
 			{
 				DataGridViewRow row = (DataGridViewRow)e.UserState;
@@ -198,8 +198,8 @@ namespace DucoUI
 				bool ascending = sortOrder == SortOrder.Ascending;
 				DucoTableSorter ducoTableSorter = new DucoTableSorter(ascending, TSortType.sUnknown);
 				int columnIndex = e.ColumnIndex;
-				bool ascending2 = sortOrder == SortOrder.Ascending;
-				ducoTableSorter.AddSortObject(TSortType.COUNT_SORT, ascending2, columnIndex);
+				bool countAscending = sortOrder == SortOrder.Ascending;
+				ducoTableSorter.AddSortObject(TSortType.COUNT_SORT, countAscending, columnIndex);
 				this.dataGridView.Sort(ducoTableSorter);
 				GC.KeepAlive(this);
 			}
@@ -246,37 +246,37 @@ namespace DucoUI
 				this.dataGridView.ColumnHeadersHeightSizeMode   = DataGridViewColumnHeadersHeightSizeMode.EnableResizing;
 
 				// The 112-byte size must match the delete calls here and in DoWork.
-				DatabaseSearch* ptr  = (DatabaseSearch*)Duco.Methods.@new(112UL);
-				bool            flag = false;
-				DatabaseSearch* ptr2;
+				DatabaseSearch* newSearch     = (DatabaseSearch*)Duco.Methods.@new(112UL);
+				bool            searchCreated = false;
+				DatabaseSearch* search;
 				try
 				{
-					if (ptr != null)
+					if (newSearch != null)
 					{
-						ptr2 = Duco.Methods.ConstructDatabaseSearch(ptr, this.database.Database());
+						search = Duco.Methods.ConstructDatabaseSearch(newSearch, this.database.Database());
 					}
 					else
 					{
-						ptr2 = null;
+						search = null;
 					}
-					flag = true;
+					searchCreated = true;
 				}
 				finally
 				{
-					// Frees the raw block only if ConstructDatabaseSearch threw. Otherwise ptr2
+					// Frees the raw block only if ConstructDatabaseSearch threw. Otherwise search
 					// owns it.
-					if (!flag)
+					if (!searchCreated)
 					{
-						Duco.Methods.delete((void*)ptr, 112UL);
+						Duco.Methods.delete((void*)newSearch, 112UL);
 					}
 				}
-				if (this.CreateSearchParameters(ptr2))
+				if (this.CreateSearchParameters(search))
 				{
 					SearchUIArgs argument = new SearchUIArgs
 					{
-						search = ptr2
+						search = search
 					};
-					// Ownership of ptr2 moves to backgroundWorker_DoWork, which frees it.
+					// Ownership of search moves to backgroundWorker_DoWork, which frees it.
 					this.backgroundWorker.RunWorkerAsync(argument);
 				}
 				else
@@ -284,10 +284,10 @@ namespace DucoUI
 					SoundUtils.PlayErrorSound();
 					// The worker never started, so this path must free the search itself and
 					// re-enable the button.
-					if (ptr2 != null)
+					if (search != null)
 					{
-						Duco.Methods.DestroyDatabaseSearch(ptr2);
-						Duco.Methods.delete((void*)ptr2, 112UL);
+						Duco.Methods.DestroyDatabaseSearch(search);
+						Duco.Methods.delete((void*)search, 112UL);
 					}
 					this.searchBtn.Enabled = true;
 				}

@@ -454,8 +454,8 @@ namespace DucoUI
 
         protected void ringerEditor_TextChanged(object sender, EventArgs e)
         {
-            TextBox current = sender as TextBox;
-            int length = current.Text.Length;
+            TextBox editor = sender as TextBox;
+            int length = editor.Text.Length;
             int noOfRingers = ringerSelector.CheckedItems.Count;
             SetAsStrapperAvailability(noOfRingers, length);
         }
@@ -579,14 +579,14 @@ namespace DucoUI
         /// </summary>
         protected void RemoveAdvancedRingers_Click(object sender, EventArgs e)
         {
-            IEnumerator myEnum = ringerAdvSearchParams.Controls.GetEnumerator();
-            while (myEnum.MoveNext())
+            IEnumerator enumerator = ringerAdvSearchParams.Controls.GetEnumerator();
+            while (enumerator.MoveNext())
             {
-                RingerSearchControl ringControl = (RingerSearchControl)myEnum.Current;
+                RingerSearchControl ringControl = (RingerSearchControl)enumerator.Current;
                 if (ringControl.ShouldBeRemoved() == true)
                 {
                     ringerAdvSearchParams.Controls.Remove(ringControl);
-                    myEnum = ringerAdvSearchParams.Controls.GetEnumerator();
+                    enumerator = ringerAdvSearchParams.Controls.GetEnumerator();
                 }
             };
         }
@@ -961,8 +961,8 @@ namespace DucoUI
             DatabaseSearchData arguments = search->Data;
             RingingDatabaseData data = arguments.Database;
             Action<Func<PealData, bool>> add = matches => arguments.AddArgument(matches);
-            Action<bool, Func<PealData, bool>> flag = (on, matches) => { if (on) add(matches); };
-            Action<Control, CheckBox, CheckBox, Func<PealData, string>> text = (editor, blank, nonBlank, field) =>
+            Action<bool, Func<PealData, bool>> addIf = (on, matches) => { if (on) add(matches); };
+            Action<Control, CheckBox, CheckBox, Func<PealData, string>> addText = (editor, blank, nonBlank, field) =>
             {
                 string typed = editor.Text.Trim();
                 if (blank != null && blank.Checked)
@@ -986,9 +986,9 @@ namespace DucoUI
                 return false;
             }
             int changesComparison = Comparison(changesLessThan, changesMoreThan), timeComparison = Comparison(timeLessThan, timeMoreThan), bellsComparison = Comparison(bellsLessThan, bellsMoreThan);
-            flag(changesEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(peal.changes, changes, changesComparison));
-            flag(pealTimeEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(peal.time, time, timeComparison));
-            flag(bellsEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(PealArguments.NumberOfBells(peal, data), bells, bellsComparison));
+            addIf(changesEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(peal.changes, changes, changesComparison));
+            addIf(pealTimeEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(peal.time, time, timeComparison));
+            addIf(bellsEditor.Text.Trim().Length > 0, peal => PealArguments.Compare(PealArguments.NumberOfBells(peal, data), bells, bellsComparison));
             if (!dateOff.Checked)
             {
                 DateTime first = pealDate1.Value.Date, second = dateBetween.Checked ? pealDate2.Value.Date : first;
@@ -998,79 +998,79 @@ namespace DucoUI
             }
 
             uint associationId = chosen(associationEditor, allAssociationNames);
-            flag(blankAssociation.Checked, peal => data.Associations.FindObject(peal.associationId) == null);
-            flag(!blankAssociation.Checked && associationId != ObjectId.InvalidId, peal => peal.associationId == associationId);
+            addIf(blankAssociation.Checked, peal => data.Associations.FindObject(peal.associationId) == null);
+            addIf(!blankAssociation.Checked && associationId != ObjectId.InvalidId, peal => peal.associationId == associationId);
             if (!blankAssociation.Checked && associationId == ObjectId.InvalidId)
-                text(associationEditor, null, null, peal => (data.Associations.FindObject(peal.associationId) as AssociationData)?.name ?? "");
+                addText(associationEditor, null, null, peal => (data.Associations.FindObject(peal.associationId) as AssociationData)?.name ?? "");
             if (inconsistantPealFees.Enabled && inconsistantPealFees.Checked && associationId != ObjectId.InvalidId)
                 add(PealArguments.InconsistentFees(data, associationId));
-            text(footnotesEditor, emptyFootnotes, nonEmptyFootnotes, peal => peal.footnotes);
-            flag(hasPicture.Checked, peal => peal.pictureId != ObjectId.InvalidId);
-            flag(doesNotHavePicture.Checked, peal => peal.pictureId == ObjectId.InvalidId);
+            addText(footnotesEditor, emptyFootnotes, nonEmptyFootnotes, peal => peal.footnotes);
+            addIf(hasPicture.Checked, peal => peal.pictureId != ObjectId.InvalidId);
+            addIf(doesNotHavePicture.Checked, peal => peal.pictureId == ObjectId.InvalidId);
 
-            flag(handbellSelector.Checked, peal => peal.handbell);
-            flag(towerBellSelector.Checked, peal => !peal.handbell);
+            addIf(handbellSelector.Checked, peal => peal.handbell);
+            addIf(towerBellSelector.Checked, peal => !peal.handbell);
             uint towerId = chosen(towerSelector, allTowerNames), ringId = linkedTowers.Checked ? ObjectId.InvalidId : chosen(ringSelector, allRingNames);
             bool linked = linkedTowers.Checked;
-            flag(towerId != ObjectId.InvalidId, peal => PealArguments.InTower(peal, towerId, linked, data));
-            flag(towerId != ObjectId.InvalidId && ringId != ObjectId.InvalidId, peal => peal.ringId == ringId);
+            addIf(towerId != ObjectId.InvalidId, peal => PealArguments.InTower(peal, towerId, linked, data));
+            addIf(towerId != ObjectId.InvalidId && ringId != ObjectId.InvalidId, peal => peal.ringId == ringId);
             if (towerId == ObjectId.InvalidId)
-                text(towerSelector, null, null, peal => name(TObjectType.kTower, peal.towerId));
-            flag(antiClockwise.Checked, peal => (data.Towers.FindObject(peal.towerId) as TowerData)?.antiClockwise ?? false);
-            flag(simulatedSound.Checked, peal => peal.simulatedSound);
-            text(tenorWeightEditor, null, null, peal => ring(peal)?.tenorWeight ?? "");
-            text(tenorKeyEditor, null, null, peal => ring(peal)?.tenorKey ?? "");
+                addText(towerSelector, null, null, peal => name(TObjectType.kTower, peal.towerId));
+            addIf(antiClockwise.Checked, peal => (data.Towers.FindObject(peal.towerId) as TowerData)?.antiClockwise ?? false);
+            addIf(simulatedSound.Checked, peal => peal.simulatedSound);
+            addText(tenorWeightEditor, null, null, peal => ring(peal)?.tenorWeight ?? "");
+            addText(tenorKeyEditor, null, null, peal => ring(peal)?.tenorKey ?? "");
 
             uint methodId = chosen(methodSelector, allMethodNames), seriesId = chosen(methodSeriesSelector, allMethodSeriesNames), compositionId = chosen(compositionSelector, allCompositionNames);
             bool alsoSpliced = splicedMethods.Checked;
-            flag(methodId != ObjectId.InvalidId, peal => PealArguments.OfMethod(peal, methodId, alsoSpliced, data));
+            addIf(methodId != ObjectId.InvalidId, peal => PealArguments.OfMethod(peal, methodId, alsoSpliced, data));
             if (methodId == ObjectId.InvalidId)
-                text(methodSelector, null, null, peal => name(TObjectType.kMethod, peal.methodId) + (alsoSpliced ? " " + peal.multiMethods : ""));
-            flag(splicedMethod.Checked, peal => PealArguments.Spliced(peal, data));
-            flag(dualOrder.Checked, peal => (data.Methods.FindObject(peal.methodId) as MethodData)?.dualOrder ?? false);
-            flag(seriesId != ObjectId.InvalidId, peal => peal.methodSeriesId == seriesId);
+                addText(methodSelector, null, null, peal => name(TObjectType.kMethod, peal.methodId) + (alsoSpliced ? " " + peal.multiMethods : ""));
+            addIf(splicedMethod.Checked, peal => PealArguments.Spliced(peal, data));
+            addIf(dualOrder.Checked, peal => (data.Methods.FindObject(peal.methodId) as MethodData)?.dualOrder ?? false);
+            addIf(seriesId != ObjectId.InvalidId, peal => peal.methodSeriesId == seriesId);
             if (seriesId == ObjectId.InvalidId)
-                text(methodSeriesSelector, null, null, peal => name(TObjectType.kMethodSeries, peal.methodSeriesId));
-            flag(containsMethodSeries.Checked, peal => data.MethodSeries.FindObject(peal.methodSeriesId) != null);
+                addText(methodSeriesSelector, null, null, peal => name(TObjectType.kMethodSeries, peal.methodSeriesId));
+            addIf(containsMethodSeries.Checked, peal => data.MethodSeries.FindObject(peal.methodSeriesId) != null);
             uint methodsInSeries = (uint)noOfMethodsInSeries.Value;
-            flag(methodsInSeries > 0, peal => (data.MethodSeries.FindObject(peal.methodSeriesId) as MethodSeriesData)?.noOfMethods == methodsInSeries);
-            flag(compositionId != ObjectId.InvalidId, peal => peal.compositionId == compositionId);
+            addIf(methodsInSeries > 0, peal => (data.MethodSeries.FindObject(peal.methodSeriesId) as MethodSeriesData)?.noOfMethods == methodsInSeries);
+            addIf(compositionId != ObjectId.InvalidId, peal => peal.compositionId == compositionId);
             if (compositionId == ObjectId.InvalidId)
-                text(compositionSelector, null, null, peal => name(TObjectType.kComposition, peal.compositionId));
+                addText(compositionSelector, null, null, peal => name(TObjectType.kComposition, peal.compositionId));
 
             List<uint> ringerIds = ringerSelector.CheckedItems.OfType<RingerItem>().Select(item => (uint)item.Id()).Where(id => id != ObjectId.InvalidId).ToList();
             string ringerText = ringerEditor.Text.Trim();
             bool asStrapperOnly = asStrapper.Checked, excluding = excludingRinger.Checked;
             foreach (uint ringerId in ringerIds)
                 add(peal => PealArguments.Rang(peal, id => id == ringerId, asStrapperOnly) != excluding);
-            flag(ringerText.Length > 0, peal => PealArguments.Rang(peal, id => PealArguments.Named(id, peal, ringerText, data), asStrapperOnly) != excluding);
+            addIf(ringerText.Length > 0, peal => PealArguments.Rang(peal, id => PealArguments.Named(id, peal, ringerText, data), asStrapperOnly) != excluding);
             searchedRingerId = ringerIds.Count == 1 && !excluding ? ringerIds[0] : ObjectId.InvalidId;
             RingerItem conductor = conductorSelector.SelectedItem as RingerItem;
             uint conductorId = conductorSelector.Enabled && conductor != null ? (uint)conductor.Id() : ObjectId.InvalidId;
-            flag(conductorId != ObjectId.InvalidId, peal => PealArguments.ConductedBy(peal, conductorId));
-            flag(silentConductor.Checked, peal => peal.conductedType == TConductorType.SILENT);
-            flag(jointConductor.Checked, peal => peal.conductedType == TConductorType.JOINT);
-            text(composerEditor, null, null, peal => peal.composer);
-            flag(doubleHanded.Checked, peal => peal.doubleHanded);
-            flag(withStrapper.Checked, peal => peal.ringers.Any(ringer => ringer.strapperId != ObjectId.InvalidId));
-            flag(withoutStrapper.Checked, peal => peal.ringers.All(ringer => ringer.strapperId == ObjectId.InvalidId));
+            addIf(conductorId != ObjectId.InvalidId, peal => PealArguments.ConductedBy(peal, conductorId));
+            addIf(silentConductor.Checked, peal => peal.conductedType == TConductorType.SILENT);
+            addIf(jointConductor.Checked, peal => peal.conductedType == TConductorType.JOINT);
+            addText(composerEditor, null, null, peal => peal.composer);
+            addIf(doubleHanded.Checked, peal => peal.doubleHanded);
+            addIf(withStrapper.Checked, peal => peal.ringers.Any(ringer => ringer.strapperId != ObjectId.InvalidId));
+            addIf(withoutStrapper.Checked, peal => peal.ringers.All(ringer => ringer.strapperId == ObjectId.InvalidId));
             foreach (RingerSearchControl row in ringerAdvSearchParams.Controls)
             {
                 if (!row.ShouldBeRemoved())
                     row.AddSearchControl(search);
             }
 
-            flag(withdrawnOnlyBtn.Checked, peal => peal.withdrawn);
-            flag(validOnlyBtn.Checked, peal => !peal.withdrawn);
-            flag(duplicate.Checked, peal => PealArguments.Duplicate(peal, data));
-            flag(invalid.Checked, peal => peal.ValidationErrors(data).Count > 0);
-            flag(unpaidPealFees.Checked, peal => peal.fees.Any(fee => fee.amountPaid == 0));
-            text(notes, null, nonBlankNotes, peal => peal.notes);
-            flag(notable.Checked, peal => peal.notable);
-            text(rwRef, emptyRWRef, nonEmptyRWRef, peal => peal.ringingWorldReference);
-            flag(fullValidRWReference.Checked, peal => PealArguments.FullRingingWorldReference(peal.ringingWorldReference));
-            flag(invalidRWReference.Checked, peal => peal.ringingWorldReference.Trim().Length > 0 && !PealArguments.FullRingingWorldReference(peal.ringingWorldReference));
-            text(bellBoardRef, blankBellBoardRef, nonBlankBellBoardRef, peal => peal.bellBoardId);
+            addIf(withdrawnOnlyBtn.Checked, peal => peal.withdrawn);
+            addIf(validOnlyBtn.Checked, peal => !peal.withdrawn);
+            addIf(duplicate.Checked, peal => PealArguments.Duplicate(peal, data));
+            addIf(invalid.Checked, peal => peal.ValidationErrors(data).Count > 0);
+            addIf(unpaidPealFees.Checked, peal => peal.fees.Any(fee => fee.amountPaid == 0));
+            addText(notes, null, nonBlankNotes, peal => peal.notes);
+            addIf(notable.Checked, peal => peal.notable);
+            addText(rwRef, emptyRWRef, nonEmptyRWRef, peal => peal.ringingWorldReference);
+            addIf(fullValidRWReference.Checked, peal => PealArguments.FullRingingWorldReference(peal.ringingWorldReference));
+            addIf(invalidRWReference.Checked, peal => peal.ringingWorldReference.Trim().Length > 0 && !PealArguments.FullRingingWorldReference(peal.ringingWorldReference));
+            addText(bellBoardRef, blankBellBoardRef, nonBlankBellBoardRef, peal => peal.bellBoardId);
             return true;
         }
 

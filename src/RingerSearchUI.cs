@@ -131,7 +131,7 @@ protected override unsafe void Dispose(bool disposing)
     {
         database = newDatabase;
         startSearchInvalid = setStartSearchInvalid;
-        bool register = false;
+        bool constructed = false;
         try
         {
             foundRingerIds = new List<ulong>();
@@ -139,18 +139,18 @@ protected override unsafe void Dispose(bool disposing)
             InitializeComponent();
             // The wrapper is copied into unmanaged memory so its address stays fixed while native
             // code holds it; managed objects can move during collection.
-            ProgressCallbackWrapper* ptr = (ProgressCallbackWrapper*)Marshal.AllocHGlobal(sizeof(ProgressCallbackWrapper));
-            *ptr = new ProgressCallbackWrapper(this);
-            progressWrapper = ptr;
+            ProgressCallbackWrapper* wrapper = (ProgressCallbackWrapper*)Marshal.AllocHGlobal(sizeof(ProgressCallbackWrapper));
+            *wrapper = new ProgressCallbackWrapper(this);
+            progressWrapper = wrapper;
             ringerCache.PopulateControl(similarRinger, false);
             GC.KeepAlive(this);
-            register = true;
+            constructed = true;
         }
         finally
         {
-            // If any construction step throws, register stays false and the base form is disposed,
-            // so a half-built window does not keep its controls.
-            if (!register)
+            // If any construction step throws, constructed stays false and the base form is
+            // disposed, so a half-built window does not keep its controls.
+            if (!constructed)
             {
                 base.Dispose(true);
             }
@@ -249,23 +249,23 @@ protected override unsafe void Dispose(bool disposing)
             resultCount.Text = "";
             // The search object lives in unmanaged memory and is passed to the worker through
             // SearchUIArgs; when the worker starts, the worker's side holds it.
-            DatabaseSearch* ptr = (DatabaseSearch*)Marshal.AllocHGlobal(sizeof(DatabaseSearch));
-            *ptr = new DatabaseSearch(database.Database());
-            if (CreateSearchParameters(ptr))
+            DatabaseSearch* search = (DatabaseSearch*)Marshal.AllocHGlobal(sizeof(DatabaseSearch));
+            *search = new DatabaseSearch(database.Database());
+            if (CreateSearchParameters(search))
             {
-                SearchUIArgs value = new SearchUIArgs();
-                value.search = ptr;
-                backgroundWorker.RunWorkerAsync(value);
+                SearchUIArgs args = new SearchUIArgs();
+                args.search = search;
+                backgroundWorker.RunWorkerAsync(args);
             }
             else
             {
                 SoundUtils.PlayErrorSound();
                 // Invalid parameters mean the worker never starts, so the search must be disposed
                 // and freed here or it would leak.
-                if (ptr != null)
+                if (search != null)
                 {
-                    ptr->Dispose();
-                    Marshal.FreeHGlobal((IntPtr)ptr);
+                    search->Dispose();
+                    Marshal.FreeHGlobal((IntPtr)search);
                 }
                 searchBtn.Enabled = true;
             }
@@ -304,12 +304,11 @@ protected override unsafe void Dispose(bool disposing)
                 // dropped after the last, so the next job starts fresh.
                 if (printUtil == null)
                 {
-                    GenericTablePrintUtil genericTablePrintUtil = (printUtil = new GenericTablePrintUtil(database, args, "Results of ringer search"));
-                    genericTablePrintUtil.SetObjects(ringersData, false);
+                    GenericTablePrintUtil util = (printUtil = new GenericTablePrintUtil(database, args, "Results of ringer search"));
+                    util.SetObjects(ringersData, false);
                 }
-                GenericTablePrintUtil genericTablePrintUtil2 = printUtil;
                 PrinterSettings printerSettings = ((PrintDocument)sender).PrinterSettings;
-                genericTablePrintUtil2.printObject(args, printerSettings);
+                printUtil.printObject(args, printerSettings);
                 if (!args.HasMorePages)
                 {
                     printUtil = null;

@@ -158,18 +158,18 @@ namespace DucoUI
 				// order.
 				if (e.ColumnIndex != 1)
 				{
-					int columnIndex1 = e.ColumnIndex;
-					sbyte value = (sortOrder == SortOrder.Ascending ? checked((sbyte)1) : (sbyte)0);
-					ducoTableSorter.AddSortObject(TSortType.eScore, value != 0, columnIndex1);
+					int scoreColumnIndex = e.ColumnIndex;
+					sbyte ascending = (sortOrder == SortOrder.Ascending ? checked((sbyte)1) : (sbyte)0);
+					ducoTableSorter.AddSortObject(TSortType.eScore, ascending != 0, scoreColumnIndex);
 					ducoTableSorter.AddSortObject(TSortType.eRowId, true, 0);
 				}
 				else
 				{
-					int num = e.ColumnIndex;
-					sbyte leftId = (sortOrder == SortOrder.Ascending ? checked((sbyte)1) : (sbyte)0);
-					ducoTableSorter.AddSortObject(TSortType.eSurname, leftId != 0, num);
-					sbyte sbyte0 = (sortOrder == SortOrder.Ascending ? checked((sbyte)1) : (sbyte)0);
-					ducoTableSorter.AddSortObject(TSortType.eScore, sbyte0 != 0, 2);
+					int surnameColumnIndex = e.ColumnIndex;
+					sbyte ascending = (sortOrder == SortOrder.Ascending ? checked((sbyte)1) : (sbyte)0);
+					ducoTableSorter.AddSortObject(TSortType.eSurname, ascending != 0, surnameColumnIndex);
+					sbyte scoreAscending = (sortOrder == SortOrder.Ascending ? checked((sbyte)1) : (sbyte)0);
+					ducoTableSorter.AddSortObject(TSortType.eScore, scoreAscending != 0, 2);
 				}
 				dataGridView1.Sort(ducoTableSorter);
 				GC.KeepAlive(this);
@@ -185,43 +185,43 @@ namespace DucoUI
 				Rectangle cellBounds = e.CellBounds;
 				e.PaintBackground(cellBounds, true);
 				// Wrap the measured text at 100 px wide.
-				SizeF sizeF = new SizeF(100f, 1000f);
-				Graphics graphics0 = e.Graphics;
-				SizeF sizeFloat = sizeF;
+				SizeF textSize = new SizeF(100f, 1000f);
+				Graphics measureGraphics = e.Graphics;
+				SizeF layoutSize = textSize;
 				Font font = e.CellStyle.Font;
-				string sValue = e.FormattedValue.ToString();
-				sizeF = graphics0.MeasureString(sValue, font, sizeFloat);
-				float num = sizeF.Height;
-				float width = sizeF.Width;
-				RectangleF rectangle = new RectangleF(0f, 0f, width, num);
-				Graphics graphics1 = e.Graphics;
+				string measuredText = e.FormattedValue.ToString();
+				textSize = measureGraphics.MeasureString(measuredText, font, layoutSize);
+				float textHeight = textSize.Height;
+				float width = textSize.Width;
+				RectangleF rectangle = new RectangleF(0f, 0f, width, textHeight);
+				Graphics translateGraphics = e.Graphics;
 				cellBounds = e.CellBounds;
 				int bottom = cellBounds.Bottom;
 				cellBounds = e.CellBounds;
 				int left = cellBounds.Left;
 				// Move the origin to the cell's bottom-left corner first, so the rotated text
 				// lands inside the cell.
-				graphics1.TranslateTransform(left, bottom);
+				translateGraphics.TranslateTransform(left, bottom);
 				e.Graphics.RotateTransform(270f);
-				Graphics graphic = e.Graphics;
-				RectangleF rectFloat = rectangle;
+				Graphics drawGraphics = e.Graphics;
+				RectangleF drawBounds = rectangle;
 				Brush black = Brushes.Black;
-				Font font1 = e.CellStyle.Font;
-				string str = e.FormattedValue.ToString();
-				graphic.DrawString(str, font1, black, rectFloat);
+				Font drawFont = e.CellStyle.Font;
+				string drawnText = e.FormattedValue.ToString();
+				drawGraphics.DrawString(drawnText, drawFont, black, drawBounds);
 				e.Graphics.ResetTransform();
 				DataGridViewColumnCollection columns = dataGridView1.Columns;
 				int columnIndex = e.ColumnIndex;
-				float width1 = columns[columnIndex].Width;
+				float columnWidth = columns[columnIndex].Width;
 				// Widen the column to fit the rotated text plus 5 px, e.g. a text height of 13
 				// gives a width of 18. A column is never narrowed here.
-				if (width1 < sizeF.Height + 5)
+				if (columnWidth < textSize.Height + 5)
 				{
 					DataGridViewColumnCollection dataGridViewColumnCollection = dataGridView1.Columns;
-					int num1 = e.ColumnIndex;
-					DataGridViewColumn dataGridViewColumn = dataGridViewColumnCollection[num1];
-					int height = (int)sizeF.Height + 5;
-					dataGridViewColumn.Width = height;
+					int headerColumnIndex = e.ColumnIndex;
+					DataGridViewColumn dataGridViewColumn = dataGridViewColumnCollection[headerColumnIndex];
+					int fittedWidth = (int)textSize.Height + 5;
+					dataGridViewColumn.Width = fittedWidth;
 				}
 				// Stops the default header painting from drawing over the rotated text.
 				e.Handled = true;

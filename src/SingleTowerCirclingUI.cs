@@ -640,33 +640,33 @@ namespace DucoUI
 		/// </summary>
 		protected string DaysToString(ulong days)
 		{
-			ulong num = days / 365;
-			ulong num2 = days - num * 365;
-			string text = "day";
-			string text2 = "year";
-			if (num2 != 1)
+			ulong years = days / 365;
+			ulong remainingDays = days - years * 365;
+			string dayUnit = "day";
+			string yearUnit = "year";
+			if (remainingDays != 1)
 			{
-				text = text + "s";
+				dayUnit = dayUnit + "s";
 			}
-			if (num == 0)
+			if (years == 0)
 			{
-				string result = string.Format("{0} {1}", num2, text);
+				string daysOnly = string.Format("{0} {1}", remainingDays, dayUnit);
 				GC.KeepAlive(this);
-				return result;
+				return daysOnly;
 			}
-			if (num != 1)
+			if (years != 1)
 			{
-				text2 = text2 + "s";
+				yearUnit = yearUnit + "s";
 			}
-			if (num2 == 0)
+			if (remainingDays == 0)
 			{
-				string result2 = string.Format("{0} {1}", num, text2);
+				string yearsOnly = string.Format("{0} {1}", years, yearUnit);
 				GC.KeepAlive(this);
-				return result2;
+				return yearsOnly;
 			}
-			string result3 = string.Format("{0} {1} and {2} {3}", num, text2, num2, text);
+			string yearsAndDays = string.Format("{0} {1} and {2} {3}", years, yearUnit, remainingDays, dayUnit);
 			GC.KeepAlive(this);
-			return result3;
+			return yearsAndDays;
 		}
 	}
 }
