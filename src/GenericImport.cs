@@ -24,47 +24,47 @@ namespace DucoUI
 Duco.TFileType newFileType): base(theDatabase, newCallback, theFileName)
     {
       fileType = newFileType;
-      bool flag = false;
+      bool constructed = false;
       try
       {
         ProgressCallbackWrapper* wrapper;
-        NativeInstallPath* ptr = (NativeInstallPath*) Module1.@new(32UL);
-        bool flag2 = false;
+        NativeInstallPath* pathMemory = (NativeInstallPath*) Module1.@new(32UL);
+        bool pathConstructed = false;
         try
         {
-          NativeInstallPath* ptr2;
-          if (ptr != null)
+          NativeInstallPath* installPath;
+          if (pathMemory != null)
           {
-            ptr2 = Module1.CopyInstallPath(ptr, theInstallDir);
-            flag2 = true;
+            installPath = Module1.CopyInstallPath(pathMemory, theInstallDir);
+            pathConstructed = true;
           }
           else
           {
-            ptr2 = null;
-            flag2 = true;
+            installPath = null;
+            pathConstructed = true;
           }
-          this.installDir = ptr2;
+          this.installDir = installPath;
           wrapper = (ProgressCallbackWrapper*) Module1.@new(16UL);
-          bool flag3 = false;
+          bool wrapperConstructed = false;
           try
           {
-            ProgressCallbackWrapper* wrapper2;
+            ProgressCallbackWrapper* callbackWrapper;
             if (wrapper != null)
             {
-              wrapper2 = Module1.ConstructProgressCallbackWrapper(wrapper, this);
-              flag3 = true;
+              callbackWrapper = Module1.ConstructProgressCallbackWrapper(wrapper, this);
+              wrapperConstructed = true;
             }
             else
             {
-              wrapper2 = null;
-              flag3 = true;
+              callbackWrapper = null;
+              wrapperConstructed = true;
             }
-            this.engineCallback = wrapper2;
-            flag = true;
+            this.engineCallback = callbackWrapper;
+            constructed = true;
           }
           finally
           {
-            if (!flag3)
+            if (!wrapperConstructed)
             {
               Module1.delete(wrapper, 16UL);
             }
@@ -72,15 +72,15 @@ Duco.TFileType newFileType): base(theDatabase, newCallback, theFileName)
         }
         finally
         {
-          if (!flag2)
+          if (!pathConstructed)
           {
-            Module1.delete(ptr, 32UL);
+            Module1.delete(pathMemory, 32UL);
           }
         }
       }
       finally
       {
-        if (!flag)
+        if (!constructed)
         {
           base.Dispose(true);
         }

@@ -25,30 +25,30 @@ namespace DucoUI
             smallBoldFont = new Font("Tahoma", 8f, FontStyle.Bold);
             // Copies the caller's id into its own block so this object does not depend on the
             // lifetime of the caller's pointer.
-            ObjectId* ptr = (ObjectId*)Module1.@new(8uL);
-            bool flag = false;
+            ObjectId* block = (ObjectId*)Module1.@new(8uL);
+            bool copied = false;
             ObjectId* towerId;
             try
             {
-                if (ptr != null)
+                if (block != null)
                 {
-                    *(long*)ptr = *(long*)newTowerId;
-                    towerId = ptr;
-                    flag = true;
+                    *(long*)block = *(long*)newTowerId;
+                    towerId = block;
+                    copied = true;
                 }
                 else
                 {
                     towerId = null;
-                    flag = true;
+                    copied = true;
                 }
             }
             finally
             {
-                // The flag is set on both branches, so the block is freed here only if an
+                // The copied flag is set on both branches, so the block is freed here only if an
                 // exception escapes before the copy is stored.
-                if (!flag)
+                if (!copied)
                 {
-                    Module1.delete(ptr, 8uL);
+                    Module1.delete(block, 8uL);
                 }
             }
             this.towerId = towerId;
@@ -104,11 +104,11 @@ namespace DucoUI
 
         private unsafe void ReleaseTowerId()
         {
-            ObjectId* ptr = towerId;
-            if (ptr != null)
+            ObjectId* id = towerId;
+            if (id != null)
             {
-                *(long*)ptr = 4294967295L;
-                Module1.delete(ptr, 8uL);
+                *(long*)id = 4294967295L;
+                Module1.delete(id, 8uL);
                 towerId = null;
             }
             // Keeps this object reachable until the block has been freed.

@@ -14,7 +14,7 @@ namespace DucoUI
         /// Copies both caller ids into separately allocated 8-byte blocks, so the form keeps its
         /// own ids and the caller's storage may go away after construction.
         /// </summary>
-        public unsafe ReplaceRingerUI(DatabaseManager theDatabase, Duco.ObjectId* id, Duco.ObjectId* id2)
+        public unsafe ReplaceRingerUI(DatabaseManager theDatabase, Duco.ObjectId* oldRingerId, Duco.ObjectId* newRingerId)
         {
             database = theDatabase;
 
@@ -37,9 +37,9 @@ namespace DucoUI
                 // Each id block is 8 bytes and is written as one long; ReleaseNativeResources
                 // frees exactly these two blocks with the same size.
                 this.idOne = ((Duco.ObjectId*)Module1.@new(8UL));
-                *(long*)this.idOne = *(long*)id;
+                *(long*)this.idOne = *(long*)oldRingerId;
                 this.idTwo = ((Duco.ObjectId*)Module1.@new(8UL));
-                *(long*)this.idTwo = *(long*)id2;
+                *(long*)this.idTwo = *(long*)newRingerId;
             }
             catch
             {
@@ -120,20 +120,20 @@ namespace DucoUI
         /// </summary>
         private unsafe void ReleaseNativeResources()
         {
-            Duco.ObjectId* ptr;
-            Duco.ObjectId* ptr2;
+            Duco.ObjectId* oldRingerId;
+            Duco.ObjectId* newRingerId;
             
-            ptr = this.idOne; // ptr = Value from idOne
-            if (ptr != null) // If ptr is not null
+            oldRingerId = this.idOne; // oldRingerId = Value from idOne
+            if (oldRingerId != null) // If oldRingerId is not null
             {
-                *(long*)ptr = 4294967295L; // Set value of ptr to 4294967295
-                Module1.delete((void*)ptr, 8UL); // delete the ptr
+                *(long*)oldRingerId = 4294967295L; // Set value of oldRingerId to 4294967295
+                Module1.delete((void*)oldRingerId, 8UL); // delete the oldRingerId
             }
-            ptr2 = this.idTwo; // ptr2 = Value from idTwo
-            if (ptr2 != null) // If ptr2 is not null
+            newRingerId = this.idTwo; // newRingerId = Value from idTwo
+            if (newRingerId != null) // If newRingerId is not null
             {
-                *(long*)ptr2 = 4294967295L; // Set value of ptr2 to 4294967295
-                Module1.delete((void*)ptr2, 8UL); // delete the ptr
+                *(long*)newRingerId = 4294967295L; // Set value of newRingerId to 4294967295
+                Module1.delete((void*)newRingerId, 8UL); // delete the newRingerId
             }
             GC.KeepAlive(this);
         }
@@ -159,14 +159,14 @@ namespace DucoUI
                         if (!Module1.IsValidId(id2))
                         {
                             this.tableLayoutPanel1.SuspendLayout();
-                            int selectedIndex;
-                            int selectedIndex2;
+                            int oldSelectedIndex;
+                            int newSelectedIndex;
                             
                             // Selections are saved as indexes and restored after the rebuild, so
                             // they assume the update does not change a ringer's position in the
                             // list.
-                            selectedIndex = oldRinger.SelectedIndex;
-                            selectedIndex2 = this.newRinger.SelectedIndex;
+                            oldSelectedIndex = oldRinger.SelectedIndex;
+                            newSelectedIndex = this.newRinger.SelectedIndex;
                             oldRinger.BeginUpdate();
                             this.newRinger.BeginUpdate();
                             // Detaching the data source before changing the cache stops the combo
@@ -180,8 +180,8 @@ namespace DucoUI
                             // indexes mean the same ringer, which EnableButtons depends on.
                             this.ringerCache.PopulateControl(this.newRinger, false);
                             this.ringerCache.PopulateControl(oldRinger, false);
-                            oldRinger.SelectedIndex = selectedIndex;
-                            this.newRinger.SelectedIndex = selectedIndex2;
+                            oldRinger.SelectedIndex = oldSelectedIndex;
+                            this.newRinger.SelectedIndex = newSelectedIndex;
                             this.tableLayoutPanel1.ResumeLayout();
                         }
                         break;
@@ -239,13 +239,13 @@ namespace DucoUI
         /// </summary>
         protected void swapBtn_Click(object sender, System.EventArgs e)
         {
-            int selectedIndex;
-            int selectedIndex2;
+            int oldSelectedIndex;
+            int newSelectedIndex;
             
-            selectedIndex = this.oldRinger.SelectedIndex;
-            selectedIndex2 = this.newRinger.SelectedIndex;
-            this.oldRinger.SelectedIndex = selectedIndex2;
-            this.newRinger.SelectedIndex = selectedIndex;
+            oldSelectedIndex = this.oldRinger.SelectedIndex;
+            newSelectedIndex = this.newRinger.SelectedIndex;
+            this.oldRinger.SelectedIndex = newSelectedIndex;
+            this.newRinger.SelectedIndex = oldSelectedIndex;
             GC.KeepAlive(this);
         }
 

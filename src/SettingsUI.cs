@@ -58,7 +58,7 @@ namespace DucoUI
         }
 
 
-        protected void ClosingEvent(object __unnamed000, CancelEventArgs e)
+        protected void ClosingEvent(object sender, CancelEventArgs e)
         {
             // Runs on every close, including Cancel, the window's close box and the close after
             // Save.

@@ -33,28 +33,28 @@ namespace DucoUI
             {
                 // 264 bytes must match the size passed to Delete in ReleaseNativeResources, or the
                 // native free gets a wrong size.
-                var aliasNew = (StatisticFilters*)NativeMethods.New(264uL);
-                StatisticFilters* aliasConstructor = null;
+                var memory = (StatisticFilters*)NativeMethods.New(264uL);
+                StatisticFilters* newFilters = null;
                 // If allocation returns null, filters stays null and InitialiseStatisticFilters is
                 // still called with a null pointer.
-                if (aliasNew != null)
+                if (memory != null)
                 {
                     try
                     {
-                        aliasConstructor = NativeMethods.ConstructStatisticFilters(aliasNew, database.Database());
+                        newFilters = NativeMethods.ConstructStatisticFilters(memory, database.Database());
                     }
                     catch
                     {
                         // The raw block is freed here because the constructor did not finish, so
                         // DestroyStatisticFilters must not run on it.
-                        NativeMethods.Delete((void*)aliasNew, 264uL);
+                        NativeMethods.Delete((void*)memory, 264uL);
                         throw;
                     }
                 }
 
-                filters = aliasConstructor;
+                filters = newFilters;
 
-                NativeMethods.InitialiseStatisticFilters(aliasConstructor);
+                NativeMethods.InitialiseStatisticFilters(newFilters);
                 InitializeComponent();
             }
             catch
@@ -69,11 +69,11 @@ namespace DucoUI
         {
             // Destroy comes before Delete: the native destructor must run while the memory is
             // still allocated.
-            StatisticFilters* thisAddress = filters;
-            if (thisAddress != null)
+            StatisticFilters* nativeFilters = filters;
+            if (nativeFilters != null)
             {
-                NativeMethods.DestroyStatisticFilters(thisAddress);
-                NativeMethods.Delete((void*)thisAddress, 264uL);
+                NativeMethods.DestroyStatisticFilters(nativeFilters);
+                NativeMethods.Delete((void*)nativeFilters, 264uL);
                 filters = null;
             }
             GC.KeepAlive(this);
@@ -81,10 +81,10 @@ namespace DucoUI
         private void ReleaseAllResources()
         {
             ReleaseNativeResources();
-            IContainer dispose = components;
-            if (dispose != null)
+            IContainer container = components;
+            if (container != null)
             {
-                dispose.Dispose();
+                container.Dispose();
             }
             GC.KeepAlive(this);
         }
@@ -138,15 +138,15 @@ namespace DucoUI
             {
                 sortOrder = SortOrder.Descending;
             }
-            int num = 0;
+            int index = 0;
             if (0 < dataView.Columns.Count)
             {
                 do
                 {
-                    dataView.Columns[num].HeaderCell.SortGlyphDirection = SortOrder.None;
-                    num++;
+                    dataView.Columns[index].HeaderCell.SortGlyphDirection = SortOrder.None;
+                    index++;
                 }
-                while (num < dataView.Columns.Count);
+                while (index < dataView.Columns.Count);
             }
             column.HeaderCell.SortGlyphDirection = sortOrder;
             // Ties on the clicked column fall back to the header cell ascending, giving a stable
@@ -194,22 +194,22 @@ namespace DucoUI
         {
             TowerAlphabetsUIArgs args = (TowerAlphabetsUIArgs)e.Argument;
             // 16 bytes is the size used for both allocation and failure cleanup of AlphabetData.
-            var aliasNew = (AlphabetData*)NativeMethods.New(16uL);
-            AlphabetData* aliasConstructor = null;
-            if (aliasNew != null)
+            var memory = (AlphabetData*)NativeMethods.New(16uL);
+            AlphabetData* alphabets = null;
+            if (memory != null)
             {
                 try
                 {
-                    aliasConstructor = NativeMethods.ConstructAlphabetData(aliasNew);
+                    alphabets = NativeMethods.ConstructAlphabetData(memory);
                 }
                 catch
                 {
-                    NativeMethods.Delete((void*)aliasNew, 16uL);
+                    NativeMethods.Delete((void*)memory, 16uL);
                     throw;
                 }
             }
 
-            args.alphabets = aliasConstructor;
+            args.alphabets = alphabets;
 
             // Reads the shared filters pointer while the UI thread can still open the filters
             // dialog on it.

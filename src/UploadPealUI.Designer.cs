@@ -76,8 +76,8 @@ namespace DucoUI {
 			protected void InitializeCEFSharp() {
 				this.chromeBrowser = new global::CefSharp.WinForms.ChromiumWebBrowser();
 				global::System.Windows.Forms.Control.ControlCollection controls = this.Controls;
-				global::CefSharp.WinForms.ChromiumWebBrowser val = this.chromeBrowser;
-				controls.Add(val);
+				global::CefSharp.WinForms.ChromiumWebBrowser browser = this.chromeBrowser;
+				controls.Add(browser);
 				// Added last, the browser would be docked first and lie under the menu and status strips.
 				this.chromeBrowser.BringToFront();
 				this.chromeBrowser.Dock = global::System.Windows.Forms.DockStyle.Fill;
@@ -89,17 +89,17 @@ namespace DucoUI {
 			}
 			
 			protected unsafe void GoToWebSite() {
-				Exception val = default(Exception);
+				Exception error = default(Exception);
 				try {
 					string url = DucoUtils.ConvertString(Module1.SubmitAddress(this.database.Settings()));
 					this.chromeBrowser.Load(url);
 				}
-				catch (Exception val2) {
-					Exception ex = val2;
-					val = ex;
+				catch (Exception caught) {
+					Exception ex = caught;
+					error = ex;
 					SoundUtils.PlayErrorSound();
 					string caption = "Bad download URL";
-					string text = "Please check the peal download URL in settings\n" + val.ToString();
+					string text = "Please check the peal download URL in settings\n" + error.ToString();
 					global::System.Windows.Forms.MessageBox.Show(this, text, caption, global::System.Windows.Forms.MessageBoxButtons.OK, global::System.Windows.Forms.MessageBoxIcon.Exclamation);
 				}
 				global::System.GC.KeepAlive(this);
@@ -249,61 +249,61 @@ namespace DucoUI {
 			}
 
 			protected void InitializeComponent() {
-				global::System.Windows.Forms.MenuStrip val = null;
-				global::System.Windows.Forms.StatusStrip val2 = null;
-				global::System.Windows.Forms.ToolStripItem[] array = null;
-				global::System.Windows.Forms.ToolStripItem[] array2 = null;
+				global::System.Windows.Forms.MenuStrip menuStrip = null;
+				global::System.Windows.Forms.StatusStrip statusStrip = null;
+				global::System.Windows.Forms.ToolStripItem[] statusItems = null;
+				global::System.Windows.Forms.ToolStripItem[] menuItems = null;
 				this.populatePerformanceToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 				this.statusLabel = new global::System.Windows.Forms.ToolStripStatusLabel();
-				val = new global::System.Windows.Forms.MenuStrip();
-				val2 = new global::System.Windows.Forms.StatusStrip();
-				val.SuspendLayout();
-				val2.SuspendLayout();
+				menuStrip = new global::System.Windows.Forms.MenuStrip();
+				statusStrip = new global::System.Windows.Forms.StatusStrip();
+				menuStrip.SuspendLayout();
+				statusStrip.SuspendLayout();
 				this.SuspendLayout();
-				val.AllowMerge = false;
-				array2 = new global::System.Windows.Forms.ToolStripItem[1]
+				menuStrip.AllowMerge = false;
+				menuItems = new global::System.Windows.Forms.ToolStripItem[1]
 				{
 					this.populatePerformanceToolStripMenuItem
 				};
-				val.Items.AddRange(array2);
-				val.Location = new global::System.Drawing.Point(0, 0);
-				val.Name = "menuStrip1";
-				val.ShowItemToolTips = true;
-				val.Size = new global::System.Drawing.Size(1223, 24);
-				val.TabIndex = 0;
-				val.Text = "menuStrip1";
+				menuStrip.Items.AddRange(menuItems);
+				menuStrip.Location = new global::System.Drawing.Point(0, 0);
+				menuStrip.Name = "menuStrip1";
+				menuStrip.ShowItemToolTips = true;
+				menuStrip.Size = new global::System.Drawing.Size(1223, 24);
+				menuStrip.TabIndex = 0;
+				menuStrip.Text = "menuStrip1";
 				this.populatePerformanceToolStripMenuItem.Name = "populatePerformanceToolStripMenuItem";
 				this.populatePerformanceToolStripMenuItem.Size = new global::System.Drawing.Size(155, 20);
 				this.populatePerformanceToolStripMenuItem.Text = "Re-populate performance";
 				this.populatePerformanceToolStripMenuItem.Click += new global::System.EventHandler(this.populatePerformanceToolStripMenuItem_Click);
-				array = new global::System.Windows.Forms.ToolStripItem[1]
+				statusItems = new global::System.Windows.Forms.ToolStripItem[1]
 				{
 					this.statusLabel
 				};
-				val2.Items.AddRange(array);
-				val2.Location = new global::System.Drawing.Point(0, 789);
-				val2.Name = "statusStrip1";
-				val2.Size = new global::System.Drawing.Size(1223, 22);
-				val2.TabIndex = 1;
-				val2.Text = "statusStrip1";
+				statusStrip.Items.AddRange(statusItems);
+				statusStrip.Location = new global::System.Drawing.Point(0, 789);
+				statusStrip.Name = "statusStrip1";
+				statusStrip.Size = new global::System.Drawing.Size(1223, 22);
+				statusStrip.TabIndex = 1;
+				statusStrip.Text = "statusStrip1";
 				this.statusLabel.Name = "statusLabel";
 				this.statusLabel.Size = new global::System.Drawing.Size(1208, 17);
 				this.statusLabel.Spring = true;
 				this.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
 				this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
 				this.ClientSize = new global::System.Drawing.Size(1223, 811);
-				this.Controls.Add(val2);
-				this.Controls.Add(val);
-				this.MainMenuStrip = val;
+				this.Controls.Add(statusStrip);
+				this.Controls.Add(menuStrip);
+				this.MainMenuStrip = menuStrip;
 				this.Name = "UploadPealUI";
 				this.StartPosition = global::System.Windows.Forms.FormStartPosition.Manual;
 				this.Text = "Upload a performance to Bellboard";
 				this.Activated += new global::System.EventHandler(this.UploadPealUI_Activated);
 				this.Load += new global::System.EventHandler(this.UploadPealUI_Load);
-				val.ResumeLayout(false);
-				val.PerformLayout();
-				val2.ResumeLayout(false);
-				val2.PerformLayout();
+				menuStrip.ResumeLayout(false);
+				menuStrip.PerformLayout();
+				statusStrip.ResumeLayout(false);
+				statusStrip.PerformLayout();
 				this.ResumeLayout(false);
 				this.PerformLayout();
 			}
