@@ -205,12 +205,12 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FindTower(Duco.ObjectId* objectId, Duco.Tower* theTower, [MarshalAs(UnmanagedType.U1)] bool setIndex)
         {
-            Duco.Tower* ptr = DucoNative.FindTower(DucoNative.TowersDatabase(database), objectId, setIndex);
-            if (ptr == null)
+            Duco.Tower* tower = DucoNative.FindTower(DucoNative.TowersDatabase(database), objectId, setIndex);
+            if (tower == null)
             {
                 return false;
             }
-            DucoNative.AssignTower(theTower, ptr);
+            DucoNative.AssignTower(theTower, tower);
             return true;
         }
 
@@ -964,10 +964,10 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FindMethod(UInt32 noOfBells, NativeString* placeNotation, Duco.Method* theMethod)
         {
-            Duco.Method* ptr = DucoNative.FindMethod(DucoNative.MethodsDatabase(database), noOfBells, placeNotation);
-            if (ptr != null)
+            Duco.Method* method = DucoNative.FindMethod(DucoNative.MethodsDatabase(database), noOfBells, placeNotation);
+            if (method != null)
             {
-                DucoNative.AssignMethod(theMethod, ptr);
+                DucoNative.AssignMethod(theMethod, method);
                 GC.KeepAlive(this);
                 return true;
             }
@@ -979,10 +979,10 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FindMethod(Duco.ObjectId* objectId, Duco.Method* theMethod, [MarshalAs(UnmanagedType.U1)] bool setIndex)
         {
-            Duco.Method* ptr = DucoNative.FindMethod(DucoNative.MethodsDatabase(database), objectId, setIndex);
-            if (ptr != null)
+            Duco.Method* method = DucoNative.FindMethod(DucoNative.MethodsDatabase(database), objectId, setIndex);
+            if (method != null)
             {
-                DucoNative.AssignMethod(theMethod, ptr);
+                DucoNative.AssignMethod(theMethod, method);
                 GC.KeepAlive(this);
                 return true;
             }
@@ -1070,14 +1070,14 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FindPeal(Duco.ObjectId* objectId, Duco.Peal* thePeal, [MarshalAs(UnmanagedType.U1)] bool setIndex)
         {
-            Duco.Peal* ptr = DucoNative.FindPeal(DucoNative.PealsDatabase(database), objectId, setIndex);
-            if (ptr == null)
+            Duco.Peal* peal = DucoNative.FindPeal(DucoNative.PealsDatabase(database), objectId, setIndex);
+            if (peal == null)
             {
                 GC.KeepAlive(this);
                 return false;
             }
 
-            DucoNative.AssignPeal(thePeal, ptr);
+            DucoNative.AssignPeal(thePeal, peal);
             GC.KeepAlive(this);
             return true;
         }
@@ -1116,10 +1116,10 @@ namespace DucoUI
         /// </summary>
         public unsafe string BellboardId(Duco.ObjectId* pealId)
         {
-            Duco.Peal* ptr = DucoNative.FindPeal(DucoNative.PealsDatabase(database), pealId, false);
-            if ((ptr != null))
+            Duco.Peal* peal = DucoNative.FindPeal(DucoNative.PealsDatabase(database), pealId, false);
+            if ((peal != null))
             {
-                string ret = DucoUtils.ConvertString(DucoNative.BellBoardId(ptr));
+                string ret = DucoUtils.ConvertString(DucoNative.BellBoardId(peal));
                 GC.KeepAlive(this);
                 return ret;
             }
@@ -1166,10 +1166,10 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FindMethodSeries(Duco.ObjectId* objectId, Duco.MethodSeries* theSeries, [MarshalAs(UnmanagedType.U1)] bool setIndex)
         {
-            Duco.MethodSeries* ptr = DucoNative.FindMethodSeries(DucoNative.MethodSeriesDatabase(database), objectId, setIndex);
-            if (ptr != null)
+            Duco.MethodSeries* series = DucoNative.FindMethodSeries(DucoNative.MethodSeriesDatabase(database), objectId, setIndex);
+            if (series != null)
             {
-                DucoNative.AssignMethodSeries(theSeries, ptr);
+                DucoNative.AssignMethodSeries(theSeries, series);
                 GC.KeepAlive(this);
                 return true;
             }
@@ -1194,14 +1194,14 @@ namespace DucoUI
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool FindComposition(Duco.ObjectId* objectId, Duco.Composition* theComposition, [MarshalAs(UnmanagedType.U1)] bool setIndex)
         {
-            Duco.Composition* ptr = DucoNative.FindComposition(DucoNative.CompositionsDatabase(database), objectId, setIndex);
-            if (ptr == null)
+            Duco.Composition* composition = DucoNative.FindComposition(DucoNative.CompositionsDatabase(database), objectId, setIndex);
+            if (composition == null)
             {
                 GC.KeepAlive(this);
                 return false;
             }
 
-            DucoNative.AssignComposition(theComposition, ptr);
+            DucoNative.AssignComposition(theComposition, composition);
             GC.KeepAlive(this);
             return true;
         }
@@ -1241,11 +1241,11 @@ namespace DucoUI
         /// </summary>
         public unsafe string FindAssociationName(Duco.ObjectId* objectId)
         {
-            Duco.Association* ptr = DucoNative.FindAssociation(DucoNative.AssociationsDatabase(database), objectId, false);
-            if (ptr != null)
+            Duco.Association* association = DucoNative.FindAssociation(DucoNative.AssociationsDatabase(database), objectId, false);
+            if (association != null)
             {
                 // This association exists on this database.
-                string ret = DucoUtils.ConvertString(DucoNative.AssociationName(ptr));
+                string ret = DucoUtils.ConvertString(DucoNative.AssociationName(association));
                 GC.KeepAlive(this);
                 return ret;
             }

@@ -24,15 +24,15 @@ namespace DucoUI
             this.config = theConfig;
             this.newVersionNumber = newVersionNumber;
             this.downloadFilepath = downloadFilename;
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 this.InitializeComponent();
-                flag = true;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }

@@ -49,7 +49,7 @@ namespace DucoUI
   {
     database = theDatabase;         
     id = newId;                  
-    bool flag = false;
+    bool constructed = false;
     try
     {
       this.InitializeComponent();
@@ -58,11 +58,11 @@ namespace DucoUI
         dateTimePicker1.Value = (DateTime)(object)currentDate;
       }
       System.GC.KeepAlive(this);
-      flag = true;
+      constructed = true;
     }
     finally
     {
-      if (!flag)
+      if (!constructed)
       {
         base.Dispose(true);
       }

@@ -127,12 +127,12 @@ namespace DucoUI
         {
             // Clears the field afterwards, so a second call (Mono disposes a closed window twice)
             // frees nothing.
-            StatisticFilters* ptr = filters;
+            StatisticFilters* filtersToFree = filters;
 
-            if (ptr != null)
+            if (filtersToFree != null)
             {
-                NativeFunctions.DestroyStatisticFilters(ptr);
-                NativeFunctions.Delete(ptr, 264ul);
+                NativeFunctions.DestroyStatisticFilters(filtersToFree);
+                NativeFunctions.Delete(filtersToFree, 264ul);
                 filters = null;
             }
 

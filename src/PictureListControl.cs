@@ -77,24 +77,24 @@ namespace DucoUI
         }
 
         public event EventHandler closeHandler;
-        protected void raise_closeHandler(object value0, System.EventArgs value1)
+        protected void raise_closeHandler(object sender, System.EventArgs e)
         {
             // The handler is copied to a local first, so a subscriber leaving between the null
             // check and the call cannot cause a null call.
-            EventHandler local0 = this.closeHandler;
-            if ((local0 != null))
+            EventHandler handler = this.closeHandler;
+            if ((handler != null))
             {
-                local0(value0, value1);
+                handler(sender, e);
             }
         }
 
         public event EventHandler pictureSelectedHandler;
-        protected void raise_pictureSelectedHandler(object value0, System.EventArgs value1)
+        protected void raise_pictureSelectedHandler(object sender, System.EventArgs e)
         {
-            EventHandler local0 = this.pictureSelectedHandler;
-            if ((local0 != null))
+            EventHandler handler = this.pictureSelectedHandler;
+            if ((handler != null))
             {
-                local0(value0, value1);
+                handler(sender, e);
             }
         }
 
@@ -177,10 +177,10 @@ namespace DucoUI
         private void startBtn_Click(object sender, System.EventArgs e)
         {
             IntPtr pictureDatabase = (IntPtr)database.Database();
-            PictureDatabase ptr0 = new PictureDatabase(ref pictureDatabase);
+            PictureDatabase pictures = new PictureDatabase(ref pictureDatabase);
             // The list refreshes only when a first picture is found. Otherwise the current page
             // stays as it is.
-            if (new PictureAccessor(ref ptr0).findFirstPicture(ref pictureIdToShow, false))
+            if (new PictureAccessor(ref pictures).findFirstPicture(ref pictureIdToShow, false))
             {
                 RefreshList(false, false, false);
             };
@@ -200,9 +200,9 @@ namespace DucoUI
         private void endBtn_Click(object sender, System.EventArgs e)
         {
             IntPtr pictureDatabase = (IntPtr)database.Database();
-            PictureDatabase ptr0 = new PictureDatabase(ref pictureDatabase);
+            PictureDatabase pictures = new PictureDatabase(ref pictureDatabase);
             // The list refreshes only when a last picture is found.
-            if (new PictureAccessor(ref ptr0).findLastPicture(ref pictureIdToShow, false))
+            if (new PictureAccessor(ref pictures).findLastPicture(ref pictureIdToShow, false))
             {
                 RefreshList(false, false, false);
             }

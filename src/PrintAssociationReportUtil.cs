@@ -136,11 +136,11 @@ namespace DucoUI
 
         private unsafe void ReleaseNativeResources()
         {
-            AssociationIdList* ptr = pealIds;
+            AssociationIdList* idsToFree = pealIds;
             AssociationIdList* thisAddress;
-            if (ptr != null)
+            if (idsToFree != null)
             {
-                thisAddress = ptr;
+                thisAddress = idsToFree;
 
                 NativeMethods.DestroyNativeIdList((NativeIdList*)thisAddress);
 

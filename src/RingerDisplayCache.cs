@@ -28,10 +28,10 @@ namespace DucoUI
         /// Builds the cache and fills the ringer list at once, so the returned cache is ready to
         /// bind to a combo box.
         /// </summary>
-        public static RingerDisplayCache CreateDisplayCacheWithRingers(DatabaseManager database, PerformanceDate* _nameRenderingDate, bool currentRingers, bool addBlank)
+        public static RingerDisplayCache CreateDisplayCacheWithRingers(DatabaseManager database, PerformanceDate* renderingDate, bool currentRingers, bool addBlank)
         {
-            RingerDisplayCache newCache = new RingerDisplayCache(database, _nameRenderingDate, addBlank, currentRingers);
-            newCache.GenerateRingerOptions(_nameRenderingDate);
+            RingerDisplayCache newCache = new RingerDisplayCache(database, renderingDate, addBlank, currentRingers);
+            newCache.GenerateRingerOptions(renderingDate);
             return newCache;
         }
 
@@ -186,9 +186,9 @@ namespace DucoUI
         /// <summary>
         /// Whether better to reload or not
         /// </summary>
-        /// <param name="_nameRenderingDate"></param>
+        /// <param name="newRenderingDate"></param>
         /// <returns></returns>
-        public unsafe bool NeedRegeneration(PerformanceDate* _nameRenderingDate)
+        public unsafe bool NeedRegeneration(PerformanceDate* newRenderingDate)
         {
             // With filtering off or an empty list, the method drops through to the final return
             // and always asks for a reload.
@@ -203,13 +203,13 @@ namespace DucoUI
 
                 // Moving to a later date keeps the cached list, since an earlier date gives a
                 // superset of the current ringers.
-                if (DateUtils.operator_less(nameRenderingDate, _nameRenderingDate))
+                if (DateUtils.operator_less(nameRenderingDate, newRenderingDate))
                 {
                     GC.KeepAlive(this);
                     return false; // prior date will give a superset of current ringers so don't need to reload
                 }
 
-                uint diffInDays = DateUtils.DifferenceInDays(_nameRenderingDate, nameRenderingDate);
+                uint diffInDays = DateUtils.DifferenceInDays(newRenderingDate, nameRenderingDate);
 
                 // Up to 90 days later keeps the cached list, for example a move of 60 days.
                 if (diffInDays < 91)
@@ -342,39 +342,39 @@ namespace DucoUI
             this.yearsToCache = DucoUIConstants.DefaultYearsToCache;
             this.ringerSubsetDisplayEnabled = false;
 
-            bool __throwBlock = false;
-            PerformanceDate* _operatorNew = null;
+            bool constructed = false;
+            PerformanceDate* memory = null;
 
-            PerformanceDate* _localNameRenderingDate;
+            PerformanceDate* renderingDate;
             try
             {
                 // Allocates a 12-byte native date that _DisposeObjects frees using the same size.
-                _operatorNew = (PerformanceDate*)DuIUtilities.operator_new(12);
+                memory = (PerformanceDate*)DuIUtilities.operator_new(12);
 
-                if (_operatorNew != null)
+                if (memory != null)
                 {
                     // Copies the caller's date so the cache owns its own copy, separate from the
                     // caller's pointer.
-                    _localNameRenderingDate = DateUtils.PerformanceDate(_operatorNew, (PerformanceDate*)perfDate);
-                    __throwBlock = true;
+                    renderingDate = DateUtils.PerformanceDate(memory, (PerformanceDate*)perfDate);
+                    constructed = true;
                 }
                 else
                 {
-                    _localNameRenderingDate = null;
-                    __throwBlock = true;
+                    renderingDate = null;
+                    constructed = true;
                 }
             }
             finally
             {
                 // The flag is set only after allocation and construction both succeed, so an
                 // exception in between frees the raw block.
-                if (!__throwBlock)
+                if (!constructed)
                 // entered catch block
                 {
-                    DuIUtilities.operator_delete(_operatorNew, 12);
+                    DuIUtilities.operator_delete(memory, 12);
                 }
             }
-            this.nameRenderingDate = _localNameRenderingDate;
+            this.nameRenderingDate = renderingDate;
             // The list starts empty and is filled by GenerateRingerOptions in the factory.
             this.bindingList = new BindingList<RingerItem>();
         }

@@ -163,10 +163,10 @@ namespace DucoUI
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public override bool SetIndex([MarshalAs(UnmanagedType.U1)] bool __unnamed000, int index) {
+		public override bool SetIndex([MarshalAs(UnmanagedType.U1)] bool forStrapper, int index) {
 			// true targets the strapper child; it returns true even when there is no child to
 			// update.
-			if (__unnamed000) {
+			if (forStrapper) {
 				if (strapper!=null && strapperCtrl!=null) {
 					strapperCtrl.SetIndex(false, index);
 				}

@@ -92,11 +92,11 @@ namespace DucoUI
     /// </summary>
     private unsafe void ReleaseResources()
     {
-      AssociationIdList* ptr = objectIdsToUpdate;
-      if (ptr != null)
+      AssociationIdList* idsToFree = objectIdsToUpdate;
+      if (idsToFree != null)
       {
-        Module1.DestroyIdList((NativeIdList*)ptr);
-        Module1.delete(ptr, 16UL);
+        Module1.DestroyIdList((NativeIdList*)idsToFree);
+        Module1.delete(idsToFree, 16UL);
       }
       objectIdsToUpdate = null;
       System.ComponentModel.Container container = components;
