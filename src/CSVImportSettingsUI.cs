@@ -175,11 +175,11 @@ namespace DucoUI
         /// </summary>
         private unsafe void ReleaseSettings()
         {
-            SettingsFile* ptr = settings;
-            if (ptr != null)
+            SettingsFile* settingsToFree = settings;
+            if (settingsToFree != null)
             {
-                NativeMethods.DestroySettingsFile(ptr);
-                NativeMethods.delete((void*)ptr, 64ul);
+                NativeMethods.DestroySettingsFile(settingsToFree);
+                NativeMethods.delete((void*)settingsToFree, 64ul);
                 settings = null;
             }
             // Keeps the form reachable until the native calls above have returned.
@@ -344,8 +344,8 @@ namespace DucoUI
         {
             // Each spinner's Minimum is -1 and its default Maximum is 100, so the truncating cast
             // to int always yields -1 to 100.
-            int num = (int)field.Value;
-            NativeMethods.SetSetting(settings, settingId, num);
+            int column = (int)field.Value;
+            NativeMethods.SetSetting(settings, settingId, column);
         }
 
         private void InitializeComponent()

@@ -27,7 +27,7 @@ namespace DucoUI
             this.owner = newOwner;
             this.database = theDatabase;
             this.showingUpgradeDialog = true;
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 this.downloadingInstaller = false;
@@ -41,11 +41,11 @@ namespace DucoUI
                 this.versionTemporaryfile = tempFileName;
                 this.client.DownloadFileAsync(address, tempFileName);
                 GC.KeepAlive(this);
-                flag = true;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }
@@ -58,7 +58,7 @@ namespace DucoUI
             this.database = theDatabase;
             this.showingUpgradeDialog = false;
             this.userForced = userForced;
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 this.InitializeComponent();
@@ -71,11 +71,11 @@ namespace DucoUI
                 this.versionTemporaryfile = tempFileName;
                 this.client.DownloadFileAsync(address, tempFileName);
                 GC.KeepAlive(this);
-                flag = true;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }
@@ -150,12 +150,12 @@ namespace DucoUI
                     if (e.Error != null)
                     {
                         string message = e.Error.Message;
-                        string str3 = ".\nPlease visit the website:";
+                        string pleaseVisit = ".\nPlease visit the website:";
                         string hostNameAndPath = this.UpdatesHostNameAndPath();
-                        string str5 = ", to download file manually";
-                        string text4 = "Error downloading update!";
-                        string text2 = "Could not download the update.\n" + message + str3 + " http://" + hostNameAndPath + str5;
-                        MessageBox.Show(this.owner, text2, text4, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        string downloadManually = ", to download file manually";
+                        string caption = "Error downloading update!";
+                        string messageText = "Could not download the update.\n" + message + pleaseVisit + " http://" + hostNameAndPath + downloadManually;
+                        MessageBox.Show(this.owner, messageText, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                     File.Delete(this.downloadedFilePath);
                 }

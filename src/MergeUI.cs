@@ -23,102 +23,102 @@ namespace DucoUI
         {
             this.database = theDatabase;
             this.mergeStarted = false;
-            bool flag = false;
+            bool constructed = false;
             try
             {
-                ProgressCallbackWrapper* ptr;
-                ProgressCallbackWrapper* val;
-                AssociationIdList* val2;
-                AssociationIdList* val3;
-                MergeDatabase* ptr2;
-                MergeDatabase* val4;
+                ProgressCallbackWrapper* newWrapper;
+                ProgressCallbackWrapper* wrapper;
+                AssociationIdList* newIds;
+                AssociationIdList* ids;
+                MergeDatabase* newMergeDatabase;
+                MergeDatabase* mergeDatabase;
                 // Raw native allocation of 16 bytes, which CreateProgressCallbackWrapper then
-                // initialises in place. If that call throws, flag2 stays false and the finally
-                // block frees the block with the same size.
-                ptr = (ProgressCallbackWrapper*)NativeModule.@new((ulong)16);
-                bool flag2 = false;
+                // initialises in place. If that call throws, wrapperCreated stays false and the
+                // finally block frees the block with the same size.
+                newWrapper = (ProgressCallbackWrapper*)NativeModule.@new((ulong)16);
+                bool wrapperCreated = false;
                 try
                 {
                     // If the allocation returned null, the field is left null and the constructor
                     // goes on. Later uses of progressWrapper do not check for this.
-                    if (ptr != null)
+                    if (newWrapper != null)
                     {
-                        val = NativeModule.CreateProgressCallbackWrapper(ptr, this);
-                        flag2 = true;
+                        wrapper = NativeModule.CreateProgressCallbackWrapper(newWrapper, this);
+                        wrapperCreated = true;
                     }
                     else
                     {
-                        val = null;
-                        flag2 = true;
+                        wrapper = null;
+                        wrapperCreated = true;
                     }
                 }
                 finally
                 {
-                    if (!flag2)
+                    if (!wrapperCreated)
                     {
-                        NativeModule.delete((void*)ptr, (ulong)16);
+                        NativeModule.delete((void*)newWrapper, (ulong)16);
                     }
                 }
-                this.progressWrapper = val;
-                val2 = (AssociationIdList*)NativeModule.@new((ulong)16);
-                bool flag3 = false;
+                this.progressWrapper = wrapper;
+                newIds = (AssociationIdList*)NativeModule.@new((ulong)16);
+                bool idsCreated = false;
                 try
                 {
-                    if (val2 != null)
+                    if (newIds != null)
                     {
-                        val3 = NativeModule.CreateAssociationIdList(val2);
-                        flag3 = true;
+                        ids = NativeModule.CreateAssociationIdList(newIds);
+                        idsCreated = true;
                     }
                     else
                     {
-                        val3 = null;
-                        flag3 = true;
+                        ids = null;
+                        idsCreated = true;
                     }
                 }
                 finally
                 {
-                    if (!flag3)
+                    if (!idsCreated)
                     {
-                        NativeModule.delete((void*)val2, (ulong)16);
+                        NativeModule.delete((void*)newIds, (ulong)16);
                     }
                 }
-                this.pealIdsToImport = val3;
+                this.pealIdsToImport = ids;
                 // The size 352 passed to new must match the size passed to delete below. If the
                 // two differ, the release does not match the allocation.
-                ptr2 = (MergeDatabase*)NativeModule.@new((ulong)352);
-                bool flag4 = false;
+                newMergeDatabase = (MergeDatabase*)NativeModule.@new((ulong)352);
+                bool mergeDatabaseCreated = false;
                 try
                 {
-                    if (ptr2 != null)
+                    if (newMergeDatabase != null)
                     {
                         // The merge database keeps this form, through the wrapper, as its progress
                         // sink. It is also bound to the open database, so it must not outlive
                         // either one.
-                        val4 = NativeModule.CreateMergeDatabase(ptr2, (ProgressCallback*)this.progressWrapper, this.database.Database());
-                        flag4 = true;
+                        mergeDatabase = NativeModule.CreateMergeDatabase(newMergeDatabase, (ProgressCallback*)this.progressWrapper, this.database.Database());
+                        mergeDatabaseCreated = true;
                     }
                     else
                     {
-                        val4 = null;
-                        flag4 = true;
+                        mergeDatabase = null;
+                        mergeDatabaseCreated = true;
                     }
                 }
                 finally
                 {
-                    if (!flag4)
+                    if (!mergeDatabaseCreated)
                     {
-                        NativeModule.delete((void*)ptr2, (ulong)352);
+                        NativeModule.delete((void*)newMergeDatabase, (ulong)352);
                     }
                 }
-                this.externalDatabase = val4;
+                this.externalDatabase = mergeDatabase;
                 this.InitializeComponent();
-                flag = true;
+                constructed = true;
             }
             finally
             {
                 // Reached only when a step above threw. This releases whatever was already
                 // created, through Dispose.
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }

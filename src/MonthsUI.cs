@@ -42,18 +42,18 @@ namespace DucoUI
                 // The filters live in 264 bytes of native memory owned by this form. If
                 // construction throws, the block is freed here before rethrowing, so nothing
                 // leaks.
-                StatisticFilters* local21 = Duco.MiscWrapper.@new(264);
-                StatisticFilters* local3;
+                StatisticFilters* memory = Duco.MiscWrapper.@new(264);
+                StatisticFilters* createdFilters;
                 try
                 {
-                    local3 = local21 != null ? Duco.MiscWrapper.ConstructStatisticFilters(local21, this.database.Database()) : null;
+                    createdFilters = memory != null ? Duco.MiscWrapper.ConstructStatisticFilters(memory, this.database.Database()) : null;
                 }
                 catch
                 {
-                    Duco.MiscWrapper.delete(local21, 264);
+                    Duco.MiscWrapper.delete(memory, 264);
                     throw;
                 }
-                this.filters = local3;
+                this.filters = createdFilters;
                 this.InitializeComponent();
             }
             catch
@@ -82,11 +82,11 @@ namespace DucoUI
         /// </summary>
         private unsafe void ReleaseNativeResources()
         {
-            StatisticFilters* local2 = this.filters;
-            if (local2 != null)
+            StatisticFilters* filtersToFree = this.filters;
+            if (filtersToFree != null)
             {
-                Duco.MiscWrapper.DestroyStatisticFilters(local2);
-                Duco.MiscWrapper.delete(local2, 264);
+                Duco.MiscWrapper.DestroyStatisticFilters(filtersToFree);
+                Duco.MiscWrapper.delete(filtersToFree, 264);
                 this.filters = null;
             }
             this.database.RemoveObserver(this);
@@ -96,10 +96,10 @@ namespace DucoUI
         {
             this.ReleaseNativeResources();
             this.backgroundGenerator.CancelAsync();
-            Container local2 = this.components;
-            if (local2 != null)
+            Container container = this.components;
+            if (container != null)
             {
-                local2.Dispose();
+                container.Dispose();
             }
             GC.KeepAlive(this);
         }
@@ -124,85 +124,84 @@ namespace DucoUI
             this.totalColumn = new DataGridViewTextBoxColumn();
             this.runningTotalColumn = new DataGridViewTextBoxColumn();
             this.backgroundGenerator = new BackgroundWorker();
-            StatusStrip local2 = new StatusStrip();
-            ToolStrip local3 = new ToolStrip();
-            ToolStripButton local5 = new ToolStripButton();
-            local2.SuspendLayout();
-            local3.SuspendLayout();
+            StatusStrip statusStrip = new StatusStrip();
+            ToolStrip toolStrip = new ToolStrip();
+            ToolStripButton filtersBtn = new ToolStripButton();
+            statusStrip.SuspendLayout();
+            toolStrip.SuspendLayout();
             ((ISupportInitialize) this.dataGridView).BeginInit();
             base.SuspendLayout();
-            ToolStripItem[] local21 = new ToolStripItem[] { progressBar };
-            local2.Items.AddRange(local21);
-            local2.Location = new Point(0, 0x17c);
-            local2.Name = "statusStrip1";
-            local2.Size = new Size(0x225, 0x16);
-            local2.TabIndex = 1;
-            local2.Text = "statusStrip1";
+            ToolStripItem[] statusItems = new ToolStripItem[] { progressBar };
+            statusStrip.Items.AddRange(statusItems);
+            statusStrip.Location = new Point(0, 0x17c);
+            statusStrip.Name = "statusStrip1";
+            statusStrip.Size = new Size(0x225, 0x16);
+            statusStrip.TabIndex = 1;
+            statusStrip.Text = "statusStrip1";
             this.progressBar.Name = "progressBar";
-            ToolStripProgressBar local22 = this.progressBar;
-            Size local23 = new Size(100, 0x10);
-            local22.Size = local23;
-            local3.GripStyle = ToolStripGripStyle.Hidden;
-            ToolStripItem[] itemArray2 = new ToolStripItem[] { local5 };
-            local3.Items.AddRange(itemArray2);
-            local3.Location = new Point(0, 0);
-            local3.Name = "toolStrip1";
-            local3.Size = new Size(0x225, 0x19);
-            local3.TabIndex = 2;
-            local3.Text = "toolStrip1";
-            local5.DisplayStyle = ToolStripItemDisplayStyle.Text;
-            local5.Image = (Image) manager.GetObject("filtersBtn.Image");
-            Color local24 = Color.Magenta;
-            local5.ImageTransparentColor = local24;
-            local5.Name = "filtersBtn";
-            Size local25 = new Size(0x2a, 0x16);
-            local5.Size = local25;
-            local5.Text = "&Filters";
-            local5.Click += new EventHandler(this.filtersBtn_Click);
+            Size progressBarSize = new Size(100, 0x10);
+            this.progressBar.Size = progressBarSize;
+            toolStrip.GripStyle = ToolStripGripStyle.Hidden;
+            ToolStripItem[] toolStripItems = new ToolStripItem[] { filtersBtn };
+            toolStrip.Items.AddRange(toolStripItems);
+            toolStrip.Location = new Point(0, 0);
+            toolStrip.Name = "toolStrip1";
+            toolStrip.Size = new Size(0x225, 0x19);
+            toolStrip.TabIndex = 2;
+            toolStrip.Text = "toolStrip1";
+            filtersBtn.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            filtersBtn.Image = (Image) manager.GetObject("filtersBtn.Image");
+            Color transparentColor = Color.Magenta;
+            filtersBtn.ImageTransparentColor = transparentColor;
+            filtersBtn.Name = "filtersBtn";
+            Size filtersBtnSize = new Size(0x2a, 0x16);
+            filtersBtn.Size = filtersBtnSize;
+            filtersBtn.Text = "&Filters";
+            filtersBtn.Click += new EventHandler(this.filtersBtn_Click);
             this.dataGridView.AllowUserToAddRows = false;
             this.dataGridView.AllowUserToDeleteRows = false;
             this.dataGridView.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableAlwaysIncludeHeaderText;
-            DataGridViewCellStyle style1 = new DataGridViewCellStyle {
+            DataGridViewCellStyle headerStyle = new DataGridViewCellStyle {
                 Alignment = DataGridViewContentAlignment.MiddleCenter
             };
-            Color local26 = SystemColors.Control;
-            style1.BackColor = local26;
-            Font local27 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte) 0));
-            style1.Font = local27;
-            Color local28 = SystemColors.WindowText;
-            style1.ForeColor = local28;
-            Color local29 = SystemColors.Highlight;
-            style1.SelectionBackColor = local29;
-            Color local30 = SystemColors.HighlightText;
-            style1.SelectionForeColor = local30;
-            style1.WrapMode = DataGridViewTriState.True;
-            this.dataGridView.ColumnHeadersDefaultCellStyle = style1;
+            Color headerBackColor = SystemColors.Control;
+            headerStyle.BackColor = headerBackColor;
+            Font headerFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte) 0));
+            headerStyle.Font = headerFont;
+            Color headerForeColor = SystemColors.WindowText;
+            headerStyle.ForeColor = headerForeColor;
+            Color headerSelectionBackColor = SystemColors.Highlight;
+            headerStyle.SelectionBackColor = headerSelectionBackColor;
+            Color headerSelectionForeColor = SystemColors.HighlightText;
+            headerStyle.SelectionForeColor = headerSelectionForeColor;
+            headerStyle.WrapMode = DataGridViewTriState.True;
+            this.dataGridView.ColumnHeadersDefaultCellStyle = headerStyle;
             this.dataGridView.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            DataGridViewColumn[] local4 = new DataGridViewColumn[] { this.januaryColumn, this.februaryColumn, this.marchColumn, this.aprilColumn, this.mayColumn, this.juneColumn, this.julyColumn, this.augustColumn, this.septemberColumn, this.octoberColumn, this.novemberColumn, this.decemberColumn, this.totalColumn, this.runningTotalColumn };
-            this.dataGridView.Columns.AddRange(local4);
-            DataGridViewCellStyle style2 = new DataGridViewCellStyle {
+            DataGridViewColumn[] columns = new DataGridViewColumn[] { this.januaryColumn, this.februaryColumn, this.marchColumn, this.aprilColumn, this.mayColumn, this.juneColumn, this.julyColumn, this.augustColumn, this.septemberColumn, this.octoberColumn, this.novemberColumn, this.decemberColumn, this.totalColumn, this.runningTotalColumn };
+            this.dataGridView.Columns.AddRange(columns);
+            DataGridViewCellStyle cellStyle = new DataGridViewCellStyle {
                 Alignment = DataGridViewContentAlignment.MiddleRight
             };
-            Color local31 = SystemColors.Window;
-            style2.BackColor = local31;
-            Font local32 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte) 0));
-            style2.Font = local32;
-            Color local33 = SystemColors.ControlText;
-            style2.ForeColor = local33;
-            Color local34 = SystemColors.Highlight;
-            style2.SelectionBackColor = local34;
-            Color local35 = SystemColors.HighlightText;
-            style2.SelectionForeColor = local35;
-            style2.WrapMode = DataGridViewTriState.False;
-            this.dataGridView.DefaultCellStyle = style2;
+            Color cellBackColor = SystemColors.Window;
+            cellStyle.BackColor = cellBackColor;
+            Font cellFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, ((byte) 0));
+            cellStyle.Font = cellFont;
+            Color cellForeColor = SystemColors.ControlText;
+            cellStyle.ForeColor = cellForeColor;
+            Color cellSelectionBackColor = SystemColors.Highlight;
+            cellStyle.SelectionBackColor = cellSelectionBackColor;
+            Color cellSelectionForeColor = SystemColors.HighlightText;
+            cellStyle.SelectionForeColor = cellSelectionForeColor;
+            cellStyle.WrapMode = DataGridViewTriState.False;
+            this.dataGridView.DefaultCellStyle = cellStyle;
             this.dataGridView.Dock = DockStyle.Fill;
-            Point local36 = new Point(0, 0x19);
-            this.dataGridView.Location = local36;
+            Point gridLocation = new Point(0, 0x19);
+            this.dataGridView.Location = gridLocation;
             this.dataGridView.Name = "dataGridView";
             this.dataGridView.ReadOnly = true;
             this.dataGridView.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToDisplayedHeaders;
-            Size local37 = new Size(0x225, 0x15f);
-            this.dataGridView.Size = local37;
+            Size gridSize = new Size(0x225, 0x15f);
+            this.dataGridView.Size = gridSize;
             this.dataGridView.StandardTab = true;
             this.dataGridView.TabIndex = 1;
             this.januaryColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
@@ -278,12 +277,12 @@ namespace DucoUI
             this.decemberColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
             this.decemberColumn.Width = 0x21;
             this.totalColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-            DataGridViewCellStyle style3 = new DataGridViewCellStyle {
+            DataGridViewCellStyle totalStyle = new DataGridViewCellStyle {
                 Alignment = DataGridViewContentAlignment.MiddleRight
             };
-            Font local38 = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, ((byte) 0));
-            style3.Font = local38;
-            this.totalColumn.DefaultCellStyle = style3;
+            Font totalFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Bold, GraphicsUnit.Point, ((byte) 0));
+            totalStyle.Font = totalFont;
+            this.totalColumn.DefaultCellStyle = totalStyle;
             this.totalColumn.HeaderText = "Year";
             this.totalColumn.Name = "totalColumn";
             this.totalColumn.ReadOnly = true;
@@ -300,21 +299,21 @@ namespace DucoUI
             this.backgroundGenerator.DoWork += new DoWorkEventHandler(this.backgroundGenerator_DoWork);
             this.backgroundGenerator.ProgressChanged += new ProgressChangedEventHandler(this.backgroundGenerator_ProgressChanged);
             this.backgroundGenerator.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.backgroundGenerator_RunWorkerCompleted);
-            SizeF tf = new SizeF(6f, 13f);
-            base.AutoScaleDimensions = tf;
+            SizeF scaleDimensions = new SizeF(6f, 13f);
+            base.AutoScaleDimensions = scaleDimensions;
             base.AutoScaleMode = AutoScaleMode.Font;
-            Size local39 = new Size(0x225, 0x192);
-            base.ClientSize = local39;
+            Size clientSize = new Size(0x225, 0x192);
+            base.ClientSize = clientSize;
             base.Controls.Add(this.dataGridView);
-            base.Controls.Add(local3);
-            base.Controls.Add(local2);
+            base.Controls.Add(toolStrip);
+            base.Controls.Add(statusStrip);
             base.Name = "MonthsUI";
             this.Text = "Month and year statistics";
             base.Load += new EventHandler(this.MonthsUI_Load);
-            local2.ResumeLayout(false);
-            local2.PerformLayout();
-            local3.ResumeLayout(false);
-            local3.PerformLayout();
+            statusStrip.ResumeLayout(false);
+            statusStrip.PerformLayout();
+            toolStrip.ResumeLayout(false);
+            toolStrip.PerformLayout();
             ((ISupportInitialize) this.dataGridView).EndInit();
             base.ResumeLayout(false);
             base.PerformLayout();
@@ -363,8 +362,8 @@ namespace DucoUI
         {
             // The filters dialog edits the native filters in place; the table is rebuilt only when
             // the dialog returns OK.
-            FiltersUI local1 = new FiltersUI(this.filters, this.database);
-            if (local1.ShowDialog(this) == DialogResult.OK)
+            FiltersUI filtersDialog = new FiltersUI(this.filters, this.database);
+            if (filtersDialog.ShowDialog(this) == DialogResult.OK)
             {
                 this.GenerateData();
             }
@@ -404,18 +403,17 @@ namespace DucoUI
             // dropped, so the grid holds only rows from the current run.
             if (!this.backgroundGenerator.CancellationPending)
             {
-                ToolStripProgressBar local3 = this.progressBar;
-                if (local3 != null)
+                ToolStripProgressBar progress = this.progressBar;
+                if (progress != null)
                 {
-                    ToolStripProgressBar local4 = local3;
-                    local4.Value = e.ProgressPercentage;
+                    progress.Value = e.ProgressPercentage;
                     if ((e != null) && (e.UserState != null))
                     {
-                        DataGridViewRowCollection local1 = this.dataGridView.Rows;
+                        DataGridViewRowCollection rows = this.dataGridView.Rows;
                         // UserState carries one finished row per report; a report with no state
                         // only moves the progress bar.
-                        DataGridViewRow local2 = (DataGridViewRow) e.UserState;
-                        local1.Add(local2);
+                        DataGridViewRow row = (DataGridViewRow) e.UserState;
+                        rows.Add(row);
                     }
                 }
             }

@@ -109,9 +109,9 @@ namespace DucoUI {
                     DataGridViewCellCollection cells = row.Cells;
                     int index = e.ColumnIndex;
                     DataGridViewCell cell = cells[index];
-                    uint num = (uint)Convert.ToInt16(row.HeaderCell.Value);
-                    string str = Convert.ToString(cell.Value);
-                    database.UpdateOrderName(num, str, true);
+                    uint stage = (uint)Convert.ToInt16(row.HeaderCell.Value);
+                    string name = Convert.ToString(cell.Value);
+                    database.UpdateOrderName(stage, name, true);
                 } catch (Exception) {
                     SoundUtils.PlayErrorSound();
                 }
@@ -140,27 +140,27 @@ namespace DucoUI {
         /// names FindOrderName can find, this loop would not end.
         /// </summary>
         protected void GenerateOrders() {
-            string text = null;
+            string name = null;
             ordersDisplay.Rows.Clear();
-            uint num = 0U;
-            uint num2 = 0U;
+            uint stage = 0U;
+            uint found = 0U;
             // With no stage names the loop is skipped entirely. The do-while would otherwise probe
             // number 0 before checking the count.
             if (0L < (long)database.NumberOfObjects(TObjectType.EOrderName)) {
                 do {
-                    text = "";
-                    if (database.FindOrderName(num, ref text)) {
+                    name = "";
+                    if (database.FindOrderName(stage, ref name)) {
                         var dataGridViewRow = new DataGridViewRow();
-                        dataGridViewRow.HeaderCell.Value = Convert.ToString(num);
+                        dataGridViewRow.HeaderCell.Value = Convert.ToString(stage);
                         var dataGridViewCells = dataGridViewRow.Cells;
                         var dataGridViewTextBoxCell = new DataGridViewTextBoxCell();
-                        dataGridViewTextBoxCell.Value = text;
+                        dataGridViewTextBoxCell.Value = name;
                         dataGridViewCells.Add(dataGridViewTextBoxCell);
                         ordersDisplay.Rows.Add(dataGridViewRow);
-                        num2 += 1U;
+                        found += 1U;
                     }
-                    num += 1U;
-                } while (num2 < (long)database.NumberOfObjects(TObjectType.EOrderName));
+                    stage += 1U;
+                } while (found < (long)database.NumberOfObjects(TObjectType.EOrderName));
             }
             GC.KeepAlive(this);
         }

@@ -49,46 +49,43 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
     {
         database = theDatabase;
         loading = true;
-        bool flag2 = false;
+        bool constructed = false;
         try
         {
             InitializeComponent();
-            StatisticFilters* ptr = (StatisticFilters*)Module1.@new(sizeof(StatisticFilters));
-            bool flag = false;
-            StatisticFilters* ptr2;
+            StatisticFilters* memory = (StatisticFilters*)Module1.@new(sizeof(StatisticFilters));
+            bool filtersCreated = false;
+            StatisticFilters* createdFilters;
             try
             {
-                if (ptr != null)
+                if (memory != null)
                 {
-                    ptr2 = Module1.ConstructStatisticFilters(ptr, database.Database());
-                    flag = true;
+                    createdFilters = Module1.ConstructStatisticFilters(memory, database.Database());
+                    filtersCreated = true;
                 }
                 else
                 {
-                    ptr2 = null;
-                    flag = true;
+                    createdFilters = null;
+                    filtersCreated = true;
                 }
             }
             finally
             {
-                if (!flag)
+                if (!filtersCreated)
                 {
-                    Module1.delete((void*)ptr, sizeof(StatisticFilters));
+                    Module1.delete((void*)memory, sizeof(StatisticFilters));
                 }
             }
-            filters = ptr2;
-            BackgroundWorker backgroundWorker = statsGenerator;
-            backgroundWorker.DoWork += GenerateStats;
-            BackgroundWorker backgroundWorker2 = statsGenerator;
-            backgroundWorker2.RunWorkerCompleted += StatsCompleted;
-            BackgroundWorker backgroundWorker3 = statsGenerator;
-            backgroundWorker3.ProgressChanged += statsGenerator_ProgressChanged;
+            filters = createdFilters;
+            statsGenerator.DoWork += GenerateStats;
+            statsGenerator.RunWorkerCompleted += StatsCompleted;
+            statsGenerator.ProgressChanged += statsGenerator_ProgressChanged;
             GC.KeepAlive(this);
-            flag2 = true;
+            constructed = true;
         }
         finally
         {
-            if (!flag2)
+            if (!constructed)
             {
                 base.Dispose(true);
             }
@@ -144,11 +141,11 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
     {
         database.RemoveObserver(this);
         statsGenerator.CancelAsync();
-        StatisticFilters* ptr = filters;
-        if (ptr != null)
+        StatisticFilters* filtersToFree = filters;
+        if (filtersToFree != null)
         {
-            Module1.DestructStatisticFilters(ptr);
-            Module1.delete((void*)ptr, sizeof(StatisticFilters));
+            Module1.DestructStatisticFilters(filtersToFree);
+            Module1.delete((void*)filtersToFree, sizeof(StatisticFilters));
             filters = null;
         }
         Container container = components;
@@ -477,9 +474,9 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         {
             do
             {
-                uint num = maxDays - 1;
+                uint column = maxDays - 1;
                 maxDays++;
-                dataGridViewRow.Cells[(int)num].Style.BackColor = SystemColors.ControlDark;
+                dataGridViewRow.Cells[(int)column].Style.BackColor = SystemColors.ControlDark;
             }
             while (maxDays <= 31);
         }
@@ -524,9 +521,9 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         {
             do
             {
-                uint num = maxDays - 1;
+                uint column = maxDays - 1;
                 maxDays--;
-                DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[(int)num];
+                DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[(int)column];
                 dataGridViewCell.Value = "";
                 dataGridViewCell.ToolTipText = "";
                 dataGridViewCell.Style.BackColor = yearCirclingData.DefaultCellStyle.BackColor;
