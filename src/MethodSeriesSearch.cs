@@ -151,7 +151,7 @@ namespace DucoUI
         /// While the worker runs it uses the native result list and progress wrapper. Closing would
         /// dispose them under it, so the close is refused and cancellation is requested instead.
         /// </summary>
-        protected void ClosingEvent(System.Object __unnamed000, CancelEventArgs e)
+        protected void ClosingEvent(System.Object sender, CancelEventArgs e)
         {
             if (backgroundWorker.IsBusy == true) {
                 backgroundWorker.CancelAsync();

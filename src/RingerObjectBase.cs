@@ -221,7 +221,7 @@ namespace DucoUI
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		public virtual bool SetIndex([MarshalAs(UnmanagedType.U1)] bool __unnamed000, int index) {
+		public virtual bool SetIndex([MarshalAs(UnmanagedType.U1)] bool forStrapper, int index) {
 			if (ringerEditor.DataSource == null) {
 				DucoUILog.PrintError("Cannot set index - no data source");
 				GC.KeepAlive(this);
