@@ -355,7 +355,7 @@ namespace DucoUI
                 {
                     // Copies the caller's date so the cache owns its own copy, separate from the
                     // caller's pointer.
-                    renderingDate = DateUtils.PerformanceDate(memory, (PerformanceDate*)perfDate);
+                    renderingDate = DateUtils.PerformanceDate(memory, perfDate);
                     constructed = true;
                 }
                 else
