@@ -23,8 +23,8 @@ namespace DucoUI
         private unsafe void DeleteStatisticFilters(Duco.StatisticFilters* theFilters) => Duco.StatisticFilters.Delete(theFilters);
 
         /// <summary>
-        /// The native filters are freed only when the pointer is set; the pointer itself is left as
-        /// it is.
+        /// The native filters are freed only when the pointer is set, and the pointer is cleared, so
+        /// a second dispose frees nothing.
         /// </summary>
         private unsafe void ReleaseFilters()
         {

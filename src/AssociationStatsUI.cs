@@ -207,6 +207,7 @@ namespace DucoUI
       this.Name = "AssociationStatsUI";
       this.Text = "Associations";
       this.Load += new System.EventHandler(this.AssociationStatsUI_Load);
+      this.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundGenerator, e);
       statusStrip1.ResumeLayout(false);
       statusStrip1.PerformLayout();
       toolStrip1.ResumeLayout(false);

@@ -320,6 +320,7 @@ namespace DucoUI
         this.Name = "ConductedStatsUI";
         this.Text = "Conducted statistics";
         this.Load += new System.EventHandler(this.ConductedStatsUI_Load);
+        this.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundWorker, e);
         statusStrip.ResumeLayout(false);
         statusStrip.PerformLayout();
         innerTabControl.ResumeLayout(false);

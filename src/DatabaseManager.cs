@@ -1446,6 +1446,12 @@ namespace DucoUI
                         GC.KeepAlive(this);
                         return ret;
                     }
+                case Duco.TObjectType.kAssociation:
+                    {
+                        bool ret = DucoNative.ObjectExists(DucoNative.AssociationsDatabase(database), id);
+                        GC.KeepAlive(this);
+                        return ret;
+                    }
             }
             GC.KeepAlive(this);
             return false;
@@ -1461,9 +1467,9 @@ namespace DucoUI
             GC.KeepAlive(this);
         }
         /// <summary>
-        /// Runs on the worker thread. Exceptions are logged and swallowed, so the worker's
-        /// completion handler sees no error in e.Error. A null or non-DatabaseCallbackArgs argument
-        /// ends up in the same log path.
+        /// Runs on the worker thread. An exception is logged and reported to the caller's callback
+        /// as a failure of the load or save, so the worker's completion handler sees no error in
+        /// e.Error. A null or non-DatabaseCallbackArgs argument ends up in the same path.
         /// </summary>
         protected void ProcessData(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
@@ -1484,6 +1490,7 @@ namespace DucoUI
             {
                 DucoUILog.PrintError("DatabaseManager::ProcessData");
                 DucoUILog.PrintError(ex.ToString());
+                ImportExportFailed(import, import ? Duco.RingingDatabaseData.ErrorUnreadable : Duco.RingingDatabaseData.ErrorNotWritten);
             }
             GC.KeepAlive(this);
         }

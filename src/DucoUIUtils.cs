@@ -57,6 +57,25 @@ namespace DucoUI
         }
 
         /// <summary>
+        /// Closing while the worker runs waits for it: the close is put off, the work cancelled, and
+        /// the screen closes once the worker has finished, so that nothing it reads is freed under it.
+        /// </summary>
+        public static void CloseWhenWorkerDone(Form form, BackgroundWorker worker, FormClosingEventArgs e)
+        {
+            if (!worker.IsBusy)
+                return;
+            e.Cancel = true;
+            worker.CancelAsync();
+            RunWorkerCompletedEventHandler close = null;
+            close = (sender, done) =>
+            {
+                worker.RunWorkerCompleted -= close;
+                form.Close();
+            };
+            worker.RunWorkerCompleted += close;
+        }
+
+        /// <summary>
         /// Hands each row built on the worker's thread to its progress report, which adds it to a
         /// table on the screen's thread; stops, marking the work cancelled, once a cancel is asked for.
         /// </summary>

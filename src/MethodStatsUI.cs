@@ -1009,6 +1009,7 @@ namespace DucoUI
             this.Name = "MethodStatsUI";
             this.Text = "Methods";
             this.Load += new System.EventHandler(this.MethodStatsUI_Load);
+            this.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundGenerator, e);
             statusStrip1.ResumeLayout(false);
             statusStrip1.PerformLayout();
             tabMethods.ResumeLayout(false);

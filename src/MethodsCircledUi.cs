@@ -563,6 +563,7 @@ namespace DucoUI
             this.Name = "MethodsCircledUI";
             this.Text = "Method circling";
             this.Load += new System.EventHandler(this.MethodsCircledUI_Load);
+            this.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundWorker, e);
             toolStrip1.ResumeLayout(false);
             toolStrip1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).EndInit();

@@ -310,6 +310,7 @@ namespace DucoUI
             base.Name = "MonthsUI";
             this.Text = "Month and year statistics";
             base.Load += new EventHandler(this.MonthsUI_Load);
+            base.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundGenerator, e);
             statusStrip.ResumeLayout(false);
             statusStrip.PerformLayout();
             toolStrip.ResumeLayout(false);

@@ -477,6 +477,7 @@ namespace DucoUI
 			this.Name = "SingleTowerCirclingUI";
 			this.Text = "Ringers who have circled ";
 			this.Load += new EventHandler(SingleTowerCirclingUI_Load);
+			this.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundWorker1, e);
 			tableLayoutPanel.ResumeLayout(false);
 			this.settingsPanel.ResumeLayout(false);
 			this.settingsPanel.PerformLayout();

@@ -522,6 +522,7 @@ namespace DucoUI
             this.Name = "TowersCircledUI";
             this.Text = "Tower circling";
             this.Load += new System.EventHandler(this.TowersCircledUI_Load);
+            this.FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, backgroundWorker, e);
             statusStrip1.ResumeLayout(false);
             statusStrip1.PerformLayout();
             toolStrip1.ResumeLayout(false);

@@ -637,6 +637,7 @@ public partial class YearCirclingUI : Form, RingingDatabaseObserver
         Name = "YearCirclingUI";
         Text = "Year circling";
         Load += new EventHandler(YearCirclingUI_Load);
+        FormClosing += (sender, e) => DucoUIUtils.CloseWhenWorkerDone(this, statsGenerator, e);
         statusStrip.ResumeLayout(false);
         statusStrip.PerformLayout();
         toolStrip.ResumeLayout(false);

@@ -54,6 +54,8 @@ namespace DucoUI.Tests
                 created.Close();
             }
             Assert.Equal(new[] { "Guild", "Society" }, Data.Associations.Bodies<AssociationData>().Select(a => a.name));
+            ObjectId society = new ObjectId(2), none = new ObjectId(3);
+            Assert.True(main.Database.ObjectExists(TObjectType.kAssociation, &society) && !main.Database.ObjectExists(TObjectType.kAssociation, &none));
 
             AssociationsUI window = Open<AssociationsUI>("Browse");
             Assert.Equal("Guild", Find<TextBox>(window, "nameEditor").Text);

@@ -179,6 +179,12 @@ namespace DucoUI.Tests
                     Assert.True(keptOpen);
                     WaitFor(() => stages.Rows.Count == 1 && form.Cursor == Cursors.Arrow);
                     Assert.Equal(new[] { "Minor 2 10080 5:20" }, Rows(stages));
+
+                    // Closed while a count runs, the window closes once the count has stopped, not under it.
+                    Find<TabControl>(form, "tabControl1").SelectedIndex = 0;
+                    form.Close();
+                    Assert.False(form.IsDisposed);
+                    WaitFor(() => form.IsDisposed);
                 }
             }
         }
